@@ -1,0 +1,8 @@
+/// <summary>
+/// One tutorial text row.
+/// </summary>
+class TutorialTbl
+{
+    public int			m_iIndex;
+    public string		m_szString;
+}
