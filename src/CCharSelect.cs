@@ -21,6 +21,15 @@ class CAiplaneSelect
 class CCharSelect
 {
     /// <summary>
+    /// BtnLeft and BtnRight return 0 at an end of the list, 1 on a move, 2 on a move to an aircraft
+    /// not owned.
+    /// </summary>
+    public enum eCH_DealType
+    {
+        m_DealType_Locked = 2,
+    }
+
+    /// <summary>
     /// 캐릭터 선택 
     /// </summary>
     List<CAiplaneSelect> m_ListChar = new List<CAiplaneSelect>();

@@ -189,7 +189,7 @@ class CEnemyNpc_Infarny : CNpcBase
 		// second knockback.
 		if(m_iNpcHP <= 0 && m_bNpcDeadRighing == false)
 		{	
-			Singleton<CInGameStageMgr>.Instance.GetUserInteface().SetDestroyMsgString(this, (int)GetNpcType(), m_bNpcEventUnit);
+			Singleton<CInGameStageMgr>.Instance.GetUserInteface().SetDestroyMsgString(this, (int)GetNpcType(), m_bNpcEventUnit, false);
 			m_iNpcHP = 0;
 			m_pNpcAi.SetState(enAIState.enAS_DEAD);
 

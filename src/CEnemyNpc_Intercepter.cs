@@ -50,7 +50,7 @@ class CEnemyNpc_Intercepter : CNpcBase
 	{
 		// Kills the unit without damage, for example on collision, using the same effects as a
 		// lethal hit but with no item drop.
-		Singleton<CInGameStageMgr>.Instance.GetUserInteface().SetDestroyMsgString(this, (int)GetNpcType(), m_bNpcEventUnit);
+		Singleton<CInGameStageMgr>.Instance.GetUserInteface().SetDestroyMsgString(this, (int)GetNpcType(), m_bNpcEventUnit, false);
 		m_iNpcHP = 0;
 		m_pNpcAi.SetState(enAIState.enAS_DEAD);
 		m_bNpcDeadRighing = true;
@@ -185,7 +185,7 @@ class CEnemyNpc_Intercepter : CNpcBase
 
 		if(m_iNpcHP <= 0  && m_bNpcDeadRighing == false)
 		{	
-			Singleton<CInGameStageMgr>.Instance.GetUserInteface().SetDestroyMsgString(this, (int)GetNpcType(), m_bNpcEventUnit);
+			Singleton<CInGameStageMgr>.Instance.GetUserInteface().SetDestroyMsgString(this, (int)GetNpcType(), m_bNpcEventUnit, false);
 			m_iNpcHP = 0;
 			m_pNpcAi.SetState(enAIState.enAS_DEAD);
 			m_bNpcDeadRighing = true;
@@ -263,7 +263,7 @@ class CEnemyNpc_Intercepter : CNpcBase
 						// iFlag picks both the muzzle dummy and the damage entry, so m_ListShot
 						// must have an entry for every Dummy_Shot number.
 						Singleton<CFireObjectMgr>.Instance.AddFireObject(new Vector3(pShotDummy.transform.position.x, pShotDummy.transform.position.y, pShotDummy.transform.position.z), vShotDir, vMyCharPos, m_pNpcAi.m_fBulletSpeed, m_pNpcAi.m_ListShot[iFlag].m_fAttackDmg, 0, enFireObjectType.enFT_NPCBULLET);
-						Singleton<CParticleMgr>.Instance.SetParticle(11, new Vector3(pShotDummy.transform.position.x, pShotDummy.transform.position.y, pShotDummy.transform.position.z), Vector3.zero).GetTransform().parent = GetObject().transform;
+						Singleton<CParticleMgr>.Instance.SetParticle(11, new Vector3(pShotDummy.transform.position.x, pShotDummy.transform.position.y, pShotDummy.transform.position.z), Vector3.zero, -1).GetTransform().parent = GetObject().transform;
 					}
 				}
 				else if(iShotType == 1)

@@ -158,16 +158,16 @@ class CEventNpc_AirBalloon : CNpcBase
             m_bNpcDeadRighing = true;
 
             // 파티클 나오도록.
-            Singleton<CParticleMgr>.Instance.SetParticle((int)enParticleType.enParticle_Destoy_B
+            Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_AIR_EXPLOSION
                                                         , new Vector3(m_pNpcObject.transform.position.x, m_pNpcObject.transform.position.y, m_pNpcObject.transform.position.z)
                                                         , new Vector3(0, 0, 0)
                                                         , m_iNpcIndex);
-            Singleton<CParticleMgr>.Instance.SetParticle((int)enParticleType.enParticle_StageObj_Destroy_D
+            Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_AIR_FIRE
                                                         , new Vector3(m_pNpcObject.transform.position.x, m_pNpcObject.transform.position.y, m_pNpcObject.transform.position.z)
                                                         , new Vector3(0, 0, 0)
                                                         , 0).GetTransform().parent = m_pNpcObject.transform;
 
-            Singleton<CSoundMgr>.Instance.PlayFX((int)enSoundFX.FX_DESTROY, m_pNpcObject);
+            Singleton<CSoundMgr>.Instance.PlayFX((int)enSoundFX.enSFX_EXPLOSION, m_pNpcObject);
 
             if (m_pItemBox != null)
             {
@@ -229,7 +229,7 @@ class CEventNpc_AirBalloon : CNpcBase
                         // random distance between half and twice the speed.
                         vMyCharPos = vMyCharPos + TargetPos * (UnityEngine.Random.Range(CMyChar.m_fCurSpeed / 2.0f, CMyChar.m_fCurSpeed * 2.0f));
                         Singleton<CFireObjectMgr>.Instance.AddFireObject(new Vector3(o1.transform.position.x, o1.transform.position.y, o1.transform.position.z), TargetPos, vMyCharPos, m_pNpcAi.m_fBulletSpeed, m_pNpcAi.m_ListShot[iFlag].m_fAttackDmg, 0.0f, enFireObjectType.enFT_NPCBULLET);
-                        Singleton<CParticleMgr>.Instance.SetParticle((int)enParticleType.enParticle_EnmeyAttack
+                        Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_NPC_BULLET_EFFECT
 											                    , new Vector3(o1.transform.position.x, o1.transform.position.y, o1.transform.position.z)
 											                    , new Vector3(0, 0, 0), -1);
                     }

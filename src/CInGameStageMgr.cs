@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using IAP;
 
 class CInGameStageMgr : Singleton<CInGameStageMgr>
 {
@@ -370,7 +369,7 @@ class CInGameStageMgr : Singleton<CInGameStageMgr>
 		// NPCOBJ and ITEMOBJECT below, and nothing is renamed in the reuse case.
 		if (GameObject.Find("MapRoot") == null)
 		{
-			m_pMap = Instantiate(Resources.Load(pInfo.m_szMapResource)) as GameObject;
+			m_pMap = GameObject.Instantiate(Resources.Load(pInfo.m_szMapResource)) as GameObject;
 			m_pMap.name = "Terrain";
 		}
 		else
@@ -383,7 +382,7 @@ class CInGameStageMgr : Singleton<CInGameStageMgr>
 
 		if (GameObject.Find("NPCOBJ") == null)
 		{
-			m_pNpcobj = Instantiate(Resources.Load(pInfo.m_szUnitResource)) as GameObject;
+			m_pNpcobj = GameObject.Instantiate(Resources.Load(pInfo.m_szUnitResource)) as GameObject;
 
 			m_pNpcobj.name = "NPCOBJ";
 		}
@@ -396,7 +395,7 @@ class CInGameStageMgr : Singleton<CInGameStageMgr>
 
 		if (GameObject.Find("ITEMOBJECT") == null)
 		{
-			m_pItemObject = Instantiate(Resources.Load(pInfo.m_szIetmObject)) as GameObject;
+			m_pItemObject = GameObject.Instantiate(Resources.Load(pInfo.m_szIetmObject)) as GameObject;
 
 			m_pItemObject.name = "ITEMOBJECT";
 		}
@@ -469,7 +468,7 @@ class CInGameStageMgr : Singleton<CInGameStageMgr>
 
 		if (GameObject.Find("MainCamera/cloud_effect") == null && (pInfo.m_szCloudEffect != "NONE"))
 		{
-			GameObject pEffect = Instantiate(Resources.Load(pInfo.m_szCloudEffect)) as GameObject;
+			GameObject pEffect = GameObject.Instantiate(Resources.Load(pInfo.m_szCloudEffect)) as GameObject;
 
 			// The prefab's own world position is captured before parenting, then reapplied as a
 			// local offset. This way the effect keeps that offset relative to the main camera.
@@ -545,7 +544,7 @@ class CInGameStageMgr : Singleton<CInGameStageMgr>
 
 
 
-		m_pSkyBox = Instantiate(Resources.Load(pInfo.m_szSkyBox)) as GameObject;
+		m_pSkyBox = GameObject.Instantiate(Resources.Load(pInfo.m_szSkyBox)) as GameObject;
 		m_pSkyBox.name = "SKYBOX";
 		m_pSkyBox.renderer.enabled = true;
 

@@ -1,4 +1,3 @@
-using U3DDll;
 using UnityEngine;
 
 class CMain3dCamera

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using UI;
 using LitJson;
-using WebNetWork;
 using UserInfo;
 /////////////////////////////////////////////////////////////////////////////////////////////////
 // 적기 스테이지 온라인...

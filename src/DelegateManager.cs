@@ -36,3 +36,11 @@ public delegate void DelegateSliderButton(int iValue);
 public delegate void DelegateStageEnd(int iStage);
 public delegate void DelegateStartPointCheck(int iType);
 public delegate void DelegateWayPoint(Vector3 vPos, int iType);
+/// <summary>
+/// Button callbacks get the touch position in layout units.
+/// </summary>
+public delegate void DelegateButtonClick(float fPosX, float fPosY);
+public delegate void DelegateButtonMove(float fPosX, float fPosY);
+public delegate void DelegateMessageBox(int iFlag);
+public delegate void DelegateUIAnimateEventDone(CUIBase pUI, int iIndex);
+public delegate void DelegateAIPatternEvent(int iType, int iShotType, int iFlag);

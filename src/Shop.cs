@@ -125,7 +125,7 @@ internal class Shop : SceneBase
         {
             this.m_bLock = false;
             CPopupMessageBox popupMessageBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-            if (this.m_pCurShopBase.GetShopType() == enShopTab.enTAB_AIRPLANE)
+            if (this.m_pCurShopBase.GetShopType() == enShopItem.enItem_AIRPLANE)
             {
                 this.m_pShopAirPlane.SetVisible(false);
                 popupMessageBox.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
@@ -151,7 +151,7 @@ internal class Shop : SceneBase
         {
             this.m_bLock = false;
             CPopupMessageBox popupMessageBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-            if (this.m_pCurShopBase.GetShopType() == enShopTab.enTAB_AIRPLANE)
+            if (this.m_pCurShopBase.GetShopType() == enShopItem.enItem_AIRPLANE)
             {
                 this.m_pShopAirPlane.SetVisible(false);
                 popupMessageBox.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
@@ -185,7 +185,7 @@ internal class Shop : SceneBase
         if (this.m_pCurShopBase.GetSelectItem() == -1)
         {
             CPopupMessageBox popupMessageBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-            if (this.m_pCurShopBase.GetShopType() == enShopTab.enTAB_AIRPLANE)
+            if (this.m_pCurShopBase.GetShopType() == enShopItem.enItem_AIRPLANE)
             {
                 this.m_pShopAirPlane.SetVisible(false);
                 popupMessageBox.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
@@ -223,7 +223,7 @@ internal class Shop : SceneBase
         if (this.m_pCurShopBase.GetSelectItem() == -1)
         {
             CPopupMessageBox popupMessageBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-            if (this.m_pCurShopBase.GetShopType() == enShopTab.enTAB_AIRPLANE)
+            if (this.m_pCurShopBase.GetShopType() == enShopItem.enItem_AIRPLANE)
             {
                 this.m_pShopAirPlane.SetVisible(false);
                 popupMessageBox.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
@@ -279,7 +279,7 @@ internal class Shop : SceneBase
                     int num1 = cashPoint1 - shopTable.m_iCash;
                     Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().SetCashPoint(num1);
                     CPopupMessageBox popupMessageBox1 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-                    if (this.m_pCurShopBase.GetShopType() == enShopTab.enTAB_AIRPLANE)
+                    if (this.m_pCurShopBase.GetShopType() == enShopItem.enItem_AIRPLANE)
                     {
                         this.m_pShopAirPlane.SetVisible(false);
                         popupMessageBox1.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
@@ -362,7 +362,7 @@ internal class Shop : SceneBase
                     if (airplaneData.m_iCash > Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint())
                     {
                         CPopupMessageBox popupMessageBox1 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-                        if (this.m_pCurShopBase.GetShopType() == enShopTab.enTAB_AIRPLANE)
+                        if (this.m_pCurShopBase.GetShopType() == enShopItem.enItem_AIRPLANE)
                         {
                             this.m_pShopAirPlane.SetVisible(false);
                             popupMessageBox1.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
@@ -439,70 +439,70 @@ internal class Shop : SceneBase
         Color color2 = CMath.GetColor(btnString2.m_iColorA, btnString2.m_iColorR, btnString2.m_iColorG, btnString2.m_iColorB);
         this.m_pAirPlaneTAB = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 1);
         this.m_pAirPlaneTAB.SetButtonUpDelegate(new DelegateButtonUp(this.BtnClickAirPlaneTab));
-        this.m_pAirPlaneTAB.SetUIText(0, (uint)btnString2.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
+        this.m_pAirPlaneTAB.SetUIText(0, btnString2.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
         this.m_pAirPlaneTAB.GetUIText().SetString(btnString2.szMsg);
         this.m_pAirPlaneTAB.SetVisible(false);
         this.m_pAirPlaneTAB_DISABLE = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 7);
-        this.m_pAirPlaneTAB_DISABLE.SetUIText(0, (uint)btnString2.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
+        this.m_pAirPlaneTAB_DISABLE.SetUIText(0, btnString2.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
         this.m_pAirPlaneTAB_DISABLE.GetUIText().SetString(btnString2.szMsg);
         BtnStringTbl btnString3 = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_TAB_CASH");
         this.m_pCashTAB = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 2);
         this.m_pCashTAB.SetButtonUpDelegate(new DelegateButtonUp(this.BtnClickCashTab));
-        this.m_pCashTAB.SetUIText(0, (uint)btnString3.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
+        this.m_pCashTAB.SetUIText(0, btnString3.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
         this.m_pCashTAB.GetUIText().SetString(btnString3.szMsg);
         this.m_pCashTAB_DISABLE = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 8);
-        this.m_pCashTAB_DISABLE.SetUIText(0, (uint)btnString3.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
+        this.m_pCashTAB_DISABLE.SetUIText(0, btnString3.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
         this.m_pCashTAB_DISABLE.GetUIText().SetString(btnString3.szMsg);
         this.m_pCashTAB_DISABLE.SetVisible(false);
         BtnStringTbl btnString4 = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_TAB_MMONEY");
         this.m_pMMoneyTAB = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 3);
         this.m_pMMoneyTAB.SetButtonUpDelegate(new DelegateButtonUp(this.BtnClickMMoneyTab));
-        this.m_pMMoneyTAB.SetUIText(0, (uint)btnString4.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
+        this.m_pMMoneyTAB.SetUIText(0, btnString4.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
         this.m_pMMoneyTAB.GetUIText().SetString(btnString4.szMsg);
         this.m_pMMoneyTAB_DISABLE = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 9);
-        this.m_pMMoneyTAB_DISABLE.SetUIText(0, (uint)btnString4.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
+        this.m_pMMoneyTAB_DISABLE.SetUIText(0, btnString4.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
         this.m_pMMoneyTAB_DISABLE.GetUIText().SetString(btnString4.szMsg);
         this.m_pMMoneyTAB_DISABLE.SetVisible(false);
         BtnStringTbl btnString5 = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_PURCHASE");
         this.m_pPurchase = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 4);
         this.m_pPurchase.SetButtonUpDelegate(new DelegateButtonUp(this.BtnClickPurchase));
-        this.m_pPurchase.SetUIText(0, (uint)btnString5.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
+        this.m_pPurchase.SetUIText(0, btnString5.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
         this.m_pPurchase.GetUIText().SetString(btnString5.szMsg);
         BtnStringTbl btnString6 = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_PURCHASE_MMONEY");
         this.m_pMMoneyPurchase = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 5);
         this.m_pMMoneyPurchase.SetButtonUpDelegate(new DelegateButtonUp(this.BtnClickPurchaseMMoney));
-        this.m_pMMoneyPurchase.SetUIText(0, (uint)btnString6.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
+        this.m_pMMoneyPurchase.SetUIText(0, btnString6.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
         this.m_pMMoneyPurchase.GetUIText().SetString(btnString6.szMsg);
         BtnStringTbl btnString7 = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_PURCHASE_CASH");
         this.m_pCashPurchase = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 6);
         this.m_pCashPurchase.SetButtonUpDelegate(new DelegateButtonUp(this.BtnClickPurchaseCash));
-        this.m_pCashPurchase.SetUIText(0, (uint)btnString7.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
+        this.m_pCashPurchase.SetUIText(0, btnString7.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
         this.m_pCashPurchase.GetUIText().SetString(btnString7.szMsg);
         CUIBase ui2 = this.m_pUserInterface.GetUI(enUIType.enUIAREA, 0);
         BtnStringTbl btnString8 = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_SHOP");
         Color color3 = CMath.GetColor(btnString8.m_iColorA, btnString8.m_iColorR, btnString8.m_iColorG, btnString8.m_iColorB);
-        CUIText cuiText2 = this.m_pUserInterface.AddTextFont(0, 1U, CUIText.enTextFontType.enFont_SHADOW, (int)ui2.GetPosX(), (int)ui2.GetPosY(), color3, TextAnchor.MiddleCenter);
+        CUIText cuiText2 = this.m_pUserInterface.AddTextFont(0, 1, CUIText.enTextFontType.enFont_SHADOW, (int)ui2.GetPosX(), (int)ui2.GetPosY(), color3, TextAnchor.MiddleCenter);
         cuiText2.SetString(btnString8.szMsg);
         CUIBase ui3 = this.m_pUserInterface.GetUI(enUIType.enUIAREA, 1);
-        this.m_pTextStarPoint = this.m_pUserInterface.AddTextFont(1, 12U, CUIText.enTextFontType.enFont_SHADOW, (int)ui3.GetPosX(), (int)ui3.GetPosY(), color3, TextAnchor.MiddleRight);
+        this.m_pTextStarPoint = this.m_pUserInterface.AddTextFont(1, 12, CUIText.enTextFontType.enFont_SHADOW, (int)ui3.GetPosX(), (int)ui3.GetPosY(), color3, TextAnchor.MiddleRight);
         this.m_pTextStarPoint.SetString(string.Format("{0:n0}", (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetStarPoint()));
         CUIBase ui4 = this.m_pUserInterface.GetUI(enUIType.enUIAREA, 2);
-        this.m_pTextMMMoney = this.m_pUserInterface.AddTextFont(2, 13U, CUIText.enTextFontType.enFont_SHADOW, (int)ui4.GetPosX(), (int)ui4.GetPosY(), color3, TextAnchor.MiddleRight);
+        this.m_pTextMMMoney = this.m_pUserInterface.AddTextFont(2, 13, CUIText.enTextFontType.enFont_SHADOW, (int)ui4.GetPosX(), (int)ui4.GetPosY(), color3, TextAnchor.MiddleRight);
         this.m_pTextMMMoney.SetString(string.Format("{0:n0}", (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney()));
         CUIBase ui5 = this.m_pUserInterface.GetUI(enUIType.enUIAREA, 3);
-        this.m_pTextCashPoint = this.m_pUserInterface.AddTextFont(3, 11U, CUIText.enTextFontType.enFont_SHADOW, (int)ui5.GetPosX(), (int)ui5.GetPosY(), color3, TextAnchor.MiddleRight);
+        this.m_pTextCashPoint = this.m_pUserInterface.AddTextFont(3, 11, CUIText.enTextFontType.enFont_SHADOW, (int)ui5.GetPosX(), (int)ui5.GetPosY(), color3, TextAnchor.MiddleRight);
         this.m_pTextCashPoint.SetString(string.Format("{0:n0}", (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint()));
         this.m_pShopAirPlane = new CShopAirplane();
-        this.m_pShopAirPlane.Init((SceneBase)this);
+        this.m_pShopAirPlane.Init(this);
         this.m_pShopAirPlane.SetActive(false);
         this.m_pShopCash = new CShopCash();
-        this.m_pShopCash.Init((SceneBase)this);
+        this.m_pShopCash.Init(this);
         this.m_pShopCash.SetActive(false);
         this.m_pShopMMoney = new CShopMMoney();
-        this.m_pShopMMoney.Init((SceneBase)this);
+        this.m_pShopMMoney.Init(this);
         this.m_pShopMMoney.SetActive(false);
         Color color4 = CMath.GetColor((int)byte.MaxValue, 0, (int)byte.MaxValue, (int)byte.MaxValue);
-        this.m_pDebugText = this.m_pUserInterface.AddTextFont(1000, 10U, CUIText.enTextFontType.enFont_SHADOW, 20, 250, color4, TextAnchor.MiddleLeft);
+        this.m_pDebugText = this.m_pUserInterface.AddTextFont(1000, 10, CUIText.enTextFontType.enFont_SHADOW, 20, 250, color4, TextAnchor.MiddleLeft);
         if (!tableActive)
         {
             SoundFXTable soundFx = Singleton<GlobalTableMgr>.Instance.GetSoundInfoTableMgr().GetSoundFX();

@@ -1,0 +1,49 @@
+using System;
+using System.IO;
+using Player;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>Runs the game through the player, as a phone would, on a fresh data folder; the
+    /// options and the save in memory start over too.</summary>
+    public sealed class Play : IDisposable
+    {
+        public readonly StringWriter Output = new StringWriter();
+        public readonly Runner Runner;
+        public readonly string Data;
+        readonly bool m_OwnData;
+
+        public Play(string scene, string data = null)
+        {
+            m_OwnData = data == null;
+            Data = data ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+            new Singleton<UserInfo.UserInfoItem>().Clear();
+            new Singleton<CPopupMgr>().Clear();
+            GlobalData.g_bFirst = false;
+            GlobalData.g_bJoysticMode = false;
+            UserInfo.CUserInfoOption.m_bKor = false;
+            Engine.Exceptions.Clear();
+            Engine.QuitRequested = false;
+            Console.SetOut(Output);
+            Runner = new Runner(Output, Data);
+            Assert.True(Runner.Start(scene));
+        }
+
+        /// <summary>Runs the script's lines; returns the screen dump after them.</summary>
+        public string Run(params string[] lines)
+        {
+            foreach (string line in lines) Runner.Command(line);
+            return Runner.Dump();
+        }
+
+        public void Dispose()
+        {
+            Assert.Empty(Engine.Exceptions);
+            if (m_OwnData && Directory.Exists(Data)) Directory.Delete(Data, true);
+        }
+    }
+}
