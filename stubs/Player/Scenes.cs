@@ -17,6 +17,7 @@ namespace Player
         {
             { "Logo", "MainCamera Camera()\n" + UiCamera + MessageBox + "Logo Logo()" },
             { "Profile", UiCamera + MessageBox + "Profile Profile()" },
+            { "Tutorial", UiCamera + "Tutorial TutorialScene()" },
         };
 
         /// <summary>The object whose script gets the Android side's messages.</summary>
@@ -24,6 +25,7 @@ namespace Player
         {
             { "Logo", "Logo" },
             { "Profile", "Profile" },
+            { "Tutorial", "Tutorial" },
         };
     }
 }

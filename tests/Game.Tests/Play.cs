@@ -21,15 +21,16 @@ namespace Game.Tests
         {
             m_OwnData = data == null;
             Data = data ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-            new Singleton<UserInfo.UserInfoItem>().Clear();
-            new Singleton<CPopupMgr>().Clear();
+            Console.SetOut(Output);
+            Runner = new Runner(Output, Data);
             GlobalData.g_bFirst = false;
             GlobalData.g_bJoysticMode = false;
             UserInfo.CUserInfoOption.m_bKor = false;
+            new Singleton<UserInfo.UserInfoItem>().Clear();
+            new Singleton<CPopupMgr>().Clear();
+            new Singleton<GooglePlayGameService>().Clear();
             Engine.Exceptions.Clear();
             Engine.QuitRequested = false;
-            Console.SetOut(Output);
-            Runner = new Runner(Output, Data);
             Assert.True(Runner.Start(scene));
         }
 

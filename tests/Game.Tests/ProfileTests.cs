@@ -5,12 +5,6 @@ namespace Game.Tests
 {
     public class ProfileTests
     {
-        public ProfileTests()
-        {
-            // Not signed in, as when the scene starts without Logo.
-            new Singleton<GooglePlayGameService>().Clear();
-        }
-
         static UserInfo.CUserInfoBase Save()
         {
             return Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo();
@@ -35,7 +29,9 @@ namespace Game.Tests
 
                 using (Play again = new Play("Profile", play.Data))
                 {
-                    Assert.Contains("(600,400) \"0\"", again.Run("wait 0.1"));
+                    Assert.Contains("(600,400) \"1,234,567\"", again.Run("wait 0.1"));
+                    Save().SetTotalScore(5);
+                    Save().SetDestroyUnit(6);
                     screen = again.Run("tap 840 130");
                     Assert.Contains("\"The saved game was loaded.\"", screen);
                     Assert.Contains("(600,400) \"1,234,567\"", screen);
