@@ -16,12 +16,16 @@ namespace Player
         internal static readonly Dictionary<string, string> Table = new Dictionary<string, string>
         {
             { "Logo", "MainCamera Camera()\n" + UiCamera + MessageBox + "Logo Logo()" },
+            { "StageSelect", UiCamera + "MissionSelect MissionSelect()" },
+            { "Loading", "LOADINGUICAMERA\n  CAMERA Camera(orthographic=1)\n" + "LoadingScene LoadingScene()" },
         };
 
         /// <summary>The object whose script gets the Android side's messages.</summary>
         internal static readonly Dictionary<string, string> ScriptObject = new Dictionary<string, string>
         {
             { "Logo", "Logo" },
+            { "StageSelect", "MissionSelect" },
+            { "Loading", "LoadingScene" },
         };
     }
 }
