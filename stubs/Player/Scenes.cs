@@ -18,6 +18,8 @@ namespace Player
             { "Logo", "MainCamera Camera()\n" + UiCamera + MessageBox + "Logo Logo()" },
             { "Profile", UiCamera + MessageBox + "Profile Profile()" },
             { "Tutorial", UiCamera + "Tutorial TutorialScene()" },
+            { "StageSelect", UiCamera + "MissionSelect MissionSelect()" },
+            { "Loading", "LOADINGUICAMERA\n  CAMERA Camera(orthographic=1)\n" + "LoadingScene LoadingScene()" },
         };
 
         /// <summary>The object whose script gets the Android side's messages.</summary>
@@ -26,6 +28,8 @@ namespace Player
             { "Logo", "Logo" },
             { "Profile", "Profile" },
             { "Tutorial", "Tutorial" },
+            { "StageSelect", "MissionSelect" },
+            { "Loading", "LoadingScene" },
         };
     }
 }
