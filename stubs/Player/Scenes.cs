@@ -13,15 +13,22 @@ namespace Player
         /// <summary>Where CPopupMgr builds message boxes.</summary>
         const string MessageBox = "MessageBox\n  CAMERA Camera(orthographic=1)\n";
 
+        /// <summary>The main menu: the BGM goes on MainCamera, the aircraft at CHARPOSITION.</summary>
+        const string MainMenu = "MainCamera Camera()\n" + UiCamera + "CHARPOSITION pos=0,0,10\nMissionStart MissionStart()";
+
         internal static readonly Dictionary<string, string> Table = new Dictionary<string, string>
         {
             { "Logo", "MainCamera Camera()\n" + UiCamera + MessageBox + "Logo Logo()" },
+            { "MainMenu", MainMenu },
+            { "MissionStart", MainMenu },
         };
 
         /// <summary>The object whose script gets the Android side's messages.</summary>
         internal static readonly Dictionary<string, string> ScriptObject = new Dictionary<string, string>
         {
             { "Logo", "Logo" },
+            { "MainMenu", "MissionStart" },
+            { "MissionStart", "MissionStart" },
         };
     }
 }

@@ -19,8 +19,7 @@ namespace Game.Tests
 
                 screen = play.Run("wait 9");
                 Assert.Contains("Google Play sign-in failed.", screen);
-                play.Run("tap 640 250");
-                Assert.Contains("'MainMenu'", play.Output.ToString());
+                Assert.StartsWith("scene MainMenu", play.Run("tap 640 250"));
             }
         }
 
@@ -34,11 +33,9 @@ namespace Game.Tests
                 File.WriteAllText(save, File.ReadAllText(save).Replace("\"m_iCashPoint\":0", "\"m_iCashPoint\":77"));
                 using (Play again = new Play("Logo", first.Data))
                 {
-                    again.Run("wait 2");
+                    Assert.StartsWith("scene Logo", again.Run("wait 2"));
                     Assert.Equal(77, Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint());
-                    Assert.DoesNotContain("'MainMenu'", again.Output.ToString());
-                    again.Run("wait 2");
-                    Assert.Contains("'MainMenu'", again.Output.ToString());
+                    Assert.StartsWith("scene MainMenu", again.Run("wait 2"));
                 }
             }
         }
