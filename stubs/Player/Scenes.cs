@@ -13,6 +13,9 @@ namespace Player
         /// <summary>Where CPopupMgr builds message boxes.</summary>
         const string MessageBox = "MessageBox\n  CAMERA Camera(orthographic=1)\n";
 
+        /// <summary>The main menu: the BGM goes on MainCamera, the aircraft at CHARPOSITION.</summary>
+        const string MainMenu = "MainCamera Camera()\n" + UiCamera + "CHARPOSITION pos=0,0,10\nMissionStart MissionStart()";
+
         internal static readonly Dictionary<string, string> Table = new Dictionary<string, string>
         {
             { "Logo", "MainCamera Camera()\n" + UiCamera + MessageBox + "Logo Logo()" },
@@ -20,6 +23,8 @@ namespace Player
             { "Tutorial", UiCamera + "Tutorial TutorialScene()" },
             { "StageSelect", UiCamera + "MissionSelect MissionSelect()" },
             { "Loading", "LOADINGUICAMERA\n  CAMERA Camera(orthographic=1)\n" + "LoadingScene LoadingScene()" },
+            { "MainMenu", MainMenu },
+            { "MissionStart", MainMenu },
         };
 
         /// <summary>The object whose script gets the Android side's messages.</summary>
@@ -30,6 +35,8 @@ namespace Player
             { "Tutorial", "Tutorial" },
             { "StageSelect", "MissionSelect" },
             { "Loading", "LoadingScene" },
+            { "MainMenu", "MissionStart" },
+            { "MissionStart", "MissionStart" },
         };
     }
 }
