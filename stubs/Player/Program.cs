@@ -42,6 +42,7 @@ namespace Player
                 return false;
             }
             m_Scene = name;
+            Out.WriteLine("Player: scene '" + name + "'");
             foreach (GameObject root in Prefab.ParseRoots(text.Split('\n'))) Engine.Spawn(root);
             return true;
         }

@@ -363,13 +363,20 @@ namespace UnityEngine
         /// the named scene through the host.</summary>
         internal static bool DoLoadLevel(string name)
         {
-            foreach (GameObject go in SceneObjects())
-                if (go.transform.parent == null && !go.m_DontDestroy) DestroyNow(go);
-            ProcessDestroys();
-            Compact();
+            UnloadScene(false);
             Application.s_LoadedLevelName = name;
             Time.s_TimeSinceLevelLoad = 0;
             return LevelLoader == null || LevelLoader(name);
+        }
+
+        /// <summary>Destroys the scene's objects (and those kept by DontDestroyOnLoad too when
+        /// all is true), calling their OnDestroy.</summary>
+        internal static void UnloadScene(bool all)
+        {
+            foreach (GameObject go in SceneObjects())
+                if (go.transform.parent == null && (all || !go.m_DontDestroy)) DestroyNow(go);
+            ProcessDestroys();
+            Compact();
         }
 
         // ---- Frame ----

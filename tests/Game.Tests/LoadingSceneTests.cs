@@ -12,7 +12,7 @@ namespace Game.Tests
                 Assert.Contains("UIIMAGE_1 [596,348 - 684,372] rot=330", play.Run("wait 0.1"));
                 Assert.Contains("rot=240", play.Run("wait 0.3"));
                 play.Run("wait 0.2");
-                Assert.Contains("scene 'inGame' is not in the player's scene table", play.Output.ToString());
+                Assert.Contains("scene 'inGame'", play.Output.ToString());
             }
         }
     }

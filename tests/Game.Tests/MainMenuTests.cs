@@ -68,7 +68,7 @@ namespace Game.Tests
             {
                 Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().AddAirPlane(0);
                 play.Run("wait 0.2", "tap 820 360", "tap 1100 80");
-                Assert.Contains("'StageSelect' is not in", play.Output.ToString());
+                Assert.Contains("scene 'StageSelect'", play.Output.ToString());
                 Assert.Contains("\"m_iAirPlane\":1,\"m_iGun\":1,\"m_iBomb\":1,\"m_iRocket\":1", File.ReadAllText(Path.Combine(play.Data, "UserInfo.json")));
             }
         }
@@ -80,7 +80,7 @@ namespace Game.Tests
             {
                 GlobalData.g_bFirst = true;
                 play.Run("wait 0.2", "tap 1100 80");
-                Assert.Contains("'Tutorial' is not in", play.Output.ToString());
+                Assert.Contains("scene 'Tutorial'", play.Output.ToString());
             }
         }
 
@@ -91,7 +91,7 @@ namespace Game.Tests
                 using (Play play = new Play("MissionStart"))
                 {
                     play.Run("wait 0.2", "tap " + x + " 650");
-                    Assert.Contains("'" + scene + "' is not in", play.Output.ToString());
+                    Assert.Contains("scene '" + scene + "'", play.Output.ToString());
                 }
         }
 

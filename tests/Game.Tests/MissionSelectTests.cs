@@ -51,7 +51,7 @@ namespace Game.Tests
                 Assert.Contains("UIIMAGE_2 [340,345 - 940,375]", screen);
                 Assert.DoesNotContain("'InGame'", play.Output.ToString());
                 play.Run("wait 0.5");
-                Assert.Contains("scene 'InGame' is not in the player's scene table", play.Output.ToString());
+                Assert.Contains("scene 'InGame'", play.Output.ToString());
             }
         }
 
@@ -63,7 +63,7 @@ namespace Game.Tests
                 play.Run("wait 0.1", "tap 240 425", "tap 880 70");
                 Assert.Contains("Leaderboard Mission2: no scores", play.Output.ToString());
                 play.Run("tap 640 70");
-                Assert.Contains("scene 'Tutorial' is not", play.Output.ToString());
+                Assert.Contains("scene 'Tutorial'", play.Output.ToString());
             }
         }
 
@@ -73,12 +73,12 @@ namespace Game.Tests
             using (Play play = new Play("StageSelect"))
             {
                 play.Run("wait 0.1", "tap 90 670");
-                Assert.Contains("scene 'MainMenu' is not", play.Output.ToString());
+                Assert.Contains("scene 'MainMenu'", play.Output.ToString());
             }
             using (Play play = new Play("StageSelect"))
             {
                 play.Run("wait 0.1", "key Escape");
-                Assert.Contains("scene 'MainMenu' is not", play.Output.ToString());
+                Assert.Contains("scene 'MainMenu'", play.Output.ToString());
             }
         }
     }

@@ -43,6 +43,10 @@ namespace Game.Tests
 
         public void Dispose()
         {
+            // One more frame lets a scene loaded by the last command start, as it would before
+            // anything could close it.
+            Engine.Step(1f / 60f);
+            Engine.UnloadScene(true);
             Assert.Empty(Engine.Exceptions);
             if (m_OwnData && Directory.Exists(Data)) Directory.Delete(Data, true);
         }

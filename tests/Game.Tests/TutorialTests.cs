@@ -28,7 +28,7 @@ namespace Game.Tests
                 Assert.DoesNotContain("'StageSelect'", play.Output.ToString());
 
                 play.Run(Next);
-                Assert.Contains("'StageSelect' is not in the player's scene table", play.Output.ToString());
+                Assert.Contains("scene 'StageSelect'", play.Output.ToString());
             }
         }
 
@@ -44,7 +44,7 @@ namespace Game.Tests
 
                 play.Run("tap 110 660");
                 Assert.False(GlobalData.g_bFirst);
-                Assert.Contains("'StageSelect' is not in the player's scene table", play.Output.ToString());
+                Assert.Contains("scene 'StageSelect'", play.Output.ToString());
             }
         }
 
