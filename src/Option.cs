@@ -169,8 +169,10 @@ internal class Option : SceneBase
 		m_pBtnBgmOFF.GetUIText().SetString(tcsTmp.szMsg);
 		tcsTmp = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_OPTION_ON");
 		m_pBtnFxON.GetUIText().SetString(tcsTmp.szMsg);
+		m_pBtnJoyON.GetUIText().SetString(tcsTmp.szMsg);
 		tcsTmp = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_OPTION_OFF");
 		m_pBtnFxOFF.GetUIText().SetString(tcsTmp.szMsg);
+		m_pBtnJoyOFF.GetUIText().SetString(tcsTmp.szMsg);
 		tcsTmp = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_OPTION_GYRO_DEFAULT");
 		m_pBtnGyro_Default.GetUIText().SetString(tcsTmp.szMsg);
 
@@ -340,7 +342,7 @@ internal class Option : SceneBase
 
 		m_pBtnGyro_LandScape_DeadZone.SetPos(fMovePos, m_pBtnGyro_LandScape_DeadZone.GetPosY());
 		// Same dead-zone mapping as on save, times ten for display. At X = 820 the label reads 35.
-		int iCount = (int)(((m_pBtnGyro_LandScape_DeadZone.GetPosX() - 420f) * 3f / 400f + 0.5f) * 10f);
+		int iCount = Mathf.RoundToInt(((m_pBtnGyro_LandScape_DeadZone.GetPosX() - 420f) * 3f / 400f + 0.5f) * 10f);
 		m_pTextGyro_LandScape_DeadZone_Count.SetString(""+iCount);
 		
 	}
@@ -366,7 +368,7 @@ internal class Option : SceneBase
 		
 		m_pBtnGyro_LandScape.SetPos(fMovePos, m_pBtnGyro_LandScape.GetPosY());
 		// At X = 420 the label reads 10, and at X = 820 it reads 80.
-		int iCount = (int)(((m_pBtnGyro_LandScape.GetPosX() - 420f) * 7f / 400f + 1f) * 10f);
+		int iCount = Mathf.RoundToInt(((m_pBtnGyro_LandScape.GetPosX() - 420f) * 7f / 400f + 1f) * 10f);
 		m_pTextGyro_LandScape_Count.SetString(""+iCount);
 	}
 	protected void BtnUpDelegateGyro_LandScape()
@@ -391,7 +393,7 @@ internal class Option : SceneBase
 	    
 		m_pBtnGyro_Portrait_DeadZone.SetPos(fMovePos, m_pBtnGyro_Portrait_DeadZone.GetPosY());
 		// Same dead-zone mapping as the landscape slider.
-		int iCount = (int)(((m_pBtnGyro_Portrait_DeadZone.GetPosX() - 420f) * 3f / 400f + 0.5f) * 10f);
+		int iCount = Mathf.RoundToInt(((m_pBtnGyro_Portrait_DeadZone.GetPosX() - 420f) * 3f / 400f + 0.5f) * 10f);
 		m_pTextGyro_Portrait_DeadZone_Count.SetString(""+iCount);
 	}
 	protected void BtnUpDelegateGyro_Portrait_DeadZone()
@@ -415,7 +417,7 @@ internal class Option : SceneBase
 		}
 		
 		m_pBtnGyro_Portrait.SetPos(fMovePos, m_pBtnGyro_Portrait.GetPosY());
-		int iCount = (int)(((m_pBtnGyro_Portrait.GetPosX() - 420f) * 7f / 400f + 1f) * 10f);
+		int iCount = Mathf.RoundToInt(((m_pBtnGyro_Portrait.GetPosX() - 420f) * 7f / 400f + 1f) * 10f);
 		m_pTextGyro_Portrait_Count.SetString(""+iCount);
 	}
 	protected void BtnUpDelegateGyro_Portrait()
@@ -440,7 +442,7 @@ internal class Option : SceneBase
 		
 		m_pBtnGyro_MinGam.SetPos(fMovePos, m_pBtnGyro_MinGam.GetPosY());
 		// At X = 420 the label reads 120, and at X = 820 it reads 240.
-		int iCount = (int)(((m_pBtnGyro_MinGam.GetPosX() - 420f) * 12f / 400f + 12f) * 10f);
+		int iCount = Mathf.RoundToInt(((m_pBtnGyro_MinGam.GetPosX() - 420f) * 12f / 400f + 12f) * 10f);
 		m_pTextGyro_MinGam_Count.SetString(""+iCount);
 	}
 	protected void BtnUpDelegateGyro_MinGam()
@@ -798,20 +800,19 @@ internal class Option : SceneBase
 		// 33.333332 is 400 / 12, so a value of 18 places the knob at 420 + 33.333332 * 6 = 620.
 		m_pBtnGyro_MinGam.SetPos(420f + 33.333332f * (UserInfo.CUserInfoOption.m_fGyro_MinGam - 12f), m_pBtnGyro_MinGam.GetPosY());
 		int iCount;
-		// Labels show the value times ten, cast to int. The cast truncates toward zero, so 2.0
-		// shows 20 and a float result just under 2.0 would show 19. Display ranges are 5..35,
-		// 10..80 and 120..240.
-		iCount = (int)(((m_pBtnGyro_LandScape_DeadZone.GetPosX() - 420f) * 3f / 400f + 0.5f) * 10f);
+		// Labels show the value times ten, rounded, as on a drag: a knob placed from 1.5 lands a
+		// float step short of it and still shows 15. Display ranges are 5..35, 10..80 and 120..240.
+		iCount = Mathf.RoundToInt(((m_pBtnGyro_LandScape_DeadZone.GetPosX() - 420f) * 3f / 400f + 0.5f) * 10f);
 		m_pTextGyro_LandScape_DeadZone_Count.SetString(""+iCount);
 		
-		iCount = (int)(((m_pBtnGyro_LandScape.GetPosX() - 420f) * 7f / 400f + 1f) * 10f);
+		iCount = Mathf.RoundToInt(((m_pBtnGyro_LandScape.GetPosX() - 420f) * 7f / 400f + 1f) * 10f);
 		m_pTextGyro_LandScape_Count.SetString(""+iCount);
-		iCount = (int)(((m_pBtnGyro_Portrait_DeadZone.GetPosX() - 420f) * 3f / 400f + 0.5f) * 10f);
+		iCount = Mathf.RoundToInt(((m_pBtnGyro_Portrait_DeadZone.GetPosX() - 420f) * 3f / 400f + 0.5f) * 10f);
 		m_pTextGyro_Portrait_DeadZone_Count.SetString(""+iCount);
 		
-		iCount = (int)(((m_pBtnGyro_Portrait.GetPosX() - 420f) * 7f / 400f + 1f) * 10f);
+		iCount = Mathf.RoundToInt(((m_pBtnGyro_Portrait.GetPosX() - 420f) * 7f / 400f + 1f) * 10f);
 		m_pTextGyro_Portrait_Count.SetString(""+iCount);
-		iCount = (int)(((m_pBtnGyro_MinGam.GetPosX() - 420f) * 12f / 400f + 12f) * 10f);
+		iCount = Mathf.RoundToInt(((m_pBtnGyro_MinGam.GetPosX() - 420f) * 12f / 400f + 12f) * 10f);
 		m_pTextGyro_MinGam_Count.SetString(""+iCount);
 	}
 	

@@ -25,6 +25,12 @@ namespace Game.Tests
             new Singleton<CPopupMgr>().Clear();
             GlobalData.g_bFirst = false;
             GlobalData.g_bJoysticMode = false;
+            UserInfo.CUserInfoOption.m_bBGM = UserInfo.CUserInfoOption.m_bFX = true;
+            UserInfo.CUserInfoOption.m_bJoyMode = false;
+            UserInfo.CUserInfoOption.m_iGyro = 1;
+            UserInfo.CUserInfoOption.m_fGyro_MinGam = 18;
+            UserInfo.CUserInfoOption.m_fGyro_LandScpae_DeadZone = UserInfo.CUserInfoOption.m_fGyro_Portrait_DeadZone = 1.5f;
+            UserInfo.CUserInfoOption.m_fGyro_LandScpae = UserInfo.CUserInfoOption.m_fGyro_Portrait = 4;
             UserInfo.CUserInfoOption.m_bKor = false;
             Engine.Exceptions.Clear();
             Engine.QuitRequested = false;
