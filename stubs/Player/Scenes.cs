@@ -25,6 +25,7 @@ namespace Player
             { "Loading", "LOADINGUICAMERA\n  CAMERA Camera(orthographic=1)\n" + "LoadingScene LoadingScene()" },
             { "MainMenu", MainMenu },
             { "MissionStart", MainMenu },
+            { "Option", UiCamera + "Option Option()" },
         };
 
         /// <summary>The object whose script gets the Android side's messages.</summary>
@@ -37,6 +38,7 @@ namespace Player
             { "Loading", "LoadingScene" },
             { "MainMenu", "MissionStart" },
             { "MissionStart", "MissionStart" },
+            { "Option", "Option" },
         };
     }
 }
