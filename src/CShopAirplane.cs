@@ -336,8 +336,9 @@ class CShopAirplane : ShopBase
 	}
 
 	/// <summary>
-	/// Labels each button with the purchase-complete text if owned, otherwise with the shop name;
-	/// assumes the inventory list has no more entries than m_pBtn.
+	/// Labels each button with the purchase-complete text if owned, otherwise with the shop name,
+	/// and hides the purchase buttons once the selected airplane is owned; assumes the inventory
+	/// list has no more entries than m_pBtn.
 	/// </summary>
 	public override void UpdateInfo()
 	{
@@ -351,6 +352,13 @@ class CShopAirplane : ShopBase
 				m_pBtn[iInven].GetUIText().SetString(pBtnStringTbl.szMsg);
 			else
 				m_pBtn[iInven].GetUIText().SetString(Singleton<GlobalTableMgr>.Instance.GetShopTable().GetAirplaneData(iInven).m_szName);
+		}
+
+		if (m_iSelectItem != -1 && pListItem[m_iSelectItem].m_bHave == true)
+		{
+			m_pShopBase.SetVisiblePurchase(false);
+			m_pShopBase.SetVisibleCash(false);
+			m_pShopBase.SetVisibleMMoney(false);
 		}
 	}
 	

@@ -254,7 +254,7 @@ internal class Shop : SceneBase
                     popupMessageBox2.SetDelegateMsgOK(new DelegateMessageBox(this.OnDelegatePurchaseMMoneyOK));
                     popupMessageBox2.SetDelegateMsgCancel(new DelegateMessageBox(this.OnDelegatePurchaseCancel));
                     Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox2, "MessageBox", "Table/UI/ASHMessageBox");
-                    string str1 = string.Format(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("SHOP_PURCHASE_MMONEY_OK"), (object)this.m_szItemIndex, (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint(), (object)airplaneData.m_iCash);
+                    string str1 = string.Format(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("SHOP_PURCHASE_MMONEY_OK"), (object)this.m_szItemIndex, (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney(), (object)airplaneData.m_iMissionMoney);
                     popupMessageBox2.SetString(this.m_szItemIndex, str1);
                     break;
                 case enShopItem.enItem_CASH:

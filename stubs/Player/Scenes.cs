@@ -16,12 +16,14 @@ namespace Player
         internal static readonly Dictionary<string, string> Table = new Dictionary<string, string>
         {
             { "Logo", "MainCamera Camera()\n" + UiCamera + MessageBox + "Logo Logo()" },
+            { "Shop", "MainCamera Camera()\n" + UiCamera + MessageBox + "CHARPOSITION pos=2,-1,8 rot=0,150,0\n" + "Shop Shop()" },
         };
 
         /// <summary>The object whose script gets the Android side's messages.</summary>
         internal static readonly Dictionary<string, string> ScriptObject = new Dictionary<string, string>
         {
             { "Logo", "Logo" },
+            { "Shop", "Shop" },
         };
     }
 }
