@@ -26,6 +26,7 @@ namespace Player
             { "MainMenu", MainMenu },
             { "MissionStart", MainMenu },
             { "Option", UiCamera + "Option Option()" },
+            { "Shop", "MainCamera Camera()\n" + UiCamera + MessageBox + "CHARPOSITION pos=2,-1,8 rot=0,150,0\n" + "Shop Shop()" },
         };
 
         /// <summary>The object whose script gets the Android side's messages.</summary>
@@ -39,6 +40,7 @@ namespace Player
             { "MainMenu", "MissionStart" },
             { "MissionStart", "MissionStart" },
             { "Option", "Option" },
+            { "Shop", "Shop" },
         };
     }
 }
