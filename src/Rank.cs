@@ -360,7 +360,7 @@ class Rank : SceneBase
 		}
 
 		m_pRankContainer = new CUserInterface();
-		m_pUserInterface.Init("UICAMERA" , -9.0f);
+		m_pRankContainer.Init("UICAMERA" , -9.0f);
 		// This UI only supplies the flag atlas material. It is kept hidden.
 		m_pRankContainer.LoadUI("Table/UI/ASHNational");
 		m_pRankContainer.SetVisible(false);

@@ -16,12 +16,22 @@ namespace Player
         internal static readonly Dictionary<string, string> Table = new Dictionary<string, string>
         {
             { "Logo", "MainCamera Camera()\n" + UiCamera + MessageBox + "Logo Logo()" },
+            { "Rank", UiCamera + "Rank Rank()" },
+            // Loaded by no scene name of the code: listed under their class names.
+            { "TestScene", "MainCamera Camera()\n" + UiCamera + "TestScene TestScene()" },
+            { "LogoScene", "LogoScene LogoScene()" },
+            // An older NGUI-style scene: its camera and NGUI's "UI Root", which it destroys on exit.
+            { "MissionStartScene", "MainCamera Camera()\n\"UI Root\"\nMissionStartScene MissionStartScene()" },
         };
 
         /// <summary>The object whose script gets the Android side's messages.</summary>
         internal static readonly Dictionary<string, string> ScriptObject = new Dictionary<string, string>
         {
             { "Logo", "Logo" },
+            { "Rank", "Rank" },
+            { "TestScene", "TestScene" },
+            { "LogoScene", "LogoScene" },
+            { "MissionStartScene", "MissionStartScene" },
         };
     }
 }

@@ -5,6 +5,7 @@
 //
 // Prefab text: one object a line, indented two spaces per child level:
 //   Name [inactive] [pos=x,y,z] [rot=x,y,z] [scale=x,y,z] [layer=n] [Component(field=value,...)]...
+// A name with spaces is written in double quotes ("UI Root").
 // Components are found by class name in the engine and the game; a field value is converted to the
 // field's type, and a field of an asset type (TerrainData, Texture...) loads that resource path.
 using System;
@@ -114,7 +115,7 @@ namespace UnityEngine
                 if (raw.Trim().Length == 0 || raw.TrimStart().StartsWith("#")) continue;
                 int depth = (raw.Length - raw.TrimStart(' ').Length) / 2;
                 List<string> tokens = Tokens(raw.Trim());
-                GameObject go = new GameObject(tokens[0], true);
+                GameObject go = new GameObject(tokens[0].Trim('"'), true);
                 if (depth == 0) roots.Add(go);
                 else
                 {
@@ -132,9 +133,11 @@ namespace UnityEngine
         {
             var list = new List<string>();
             int depth = 0, start = 0;
+            bool quoted = false;
             for (int i = 0; i <= line.Length; i++)
             {
-                if (i == line.Length || (line[i] == ' ' && depth == 0))
+                if (i < line.Length && line[i] == '"') quoted = !quoted;
+                if (i == line.Length || (line[i] == ' ' && depth == 0 && !quoted))
                 {
                     if (i > start) list.Add(line.Substring(start, i - start));
                     start = i + 1;
