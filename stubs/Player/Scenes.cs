@@ -27,6 +27,12 @@ namespace Player
             { "MissionStart", MainMenu },
             { "Option", UiCamera + "Option Option()" },
             { "Shop", "MainCamera Camera()\n" + UiCamera + MessageBox + "CHARPOSITION pos=2,-1,8 rot=0,150,0\n" + "Shop Shop()" },
+            { "Rank", UiCamera + "Rank Rank()" },
+            // Loaded by no scene name of the code: listed under their class names.
+            { "TestScene", "MainCamera Camera()\n" + UiCamera + "TestScene TestScene()" },
+            { "LogoScene", "LogoScene LogoScene()" },
+            // An older NGUI-style scene: its camera and NGUI's "UI Root", which it destroys on exit.
+            { "MissionStartScene", "MainCamera Camera()\n\"UI Root\"\nMissionStartScene MissionStartScene()" },
         };
 
         /// <summary>The object whose script gets the Android side's messages.</summary>
@@ -41,6 +47,10 @@ namespace Player
             { "MissionStart", "MissionStart" },
             { "Option", "Option" },
             { "Shop", "Shop" },
+            { "Rank", "Rank" },
+            { "TestScene", "TestScene" },
+            { "LogoScene", "LogoScene" },
+            { "MissionStartScene", "MissionStartScene" },
         };
     }
 }
