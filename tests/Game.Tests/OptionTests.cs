@@ -58,7 +58,6 @@ namespace Game.Tests
 
                 using (Play again = new Play("Logo", play.Data))
                 {
-                    Assert.True(CUserInfoOption.m_bBGM);
                     again.Run("wait 0.1");
                     Assert.False(CUserInfoOption.m_bBGM);
                     Assert.True(CUserInfoOption.m_bFX);

@@ -21,6 +21,7 @@ namespace Game.Tests
         {
             m_OwnData = data == null;
             Data = data ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+            Close();
             Console.SetOut(Output);
             Runner = new Runner(Output, Data);
             GlobalData.g_bFirst = false;
@@ -47,12 +48,17 @@ namespace Game.Tests
             return Runner.Dump();
         }
 
-        public void Dispose()
+        /// <summary>Ends the scene that runs. One more frame lets a scene loaded by the last
+        /// command start, as it would before anything could close it.</summary>
+        static void Close()
         {
-            // One more frame lets a scene loaded by the last command start, as it would before
-            // anything could close it.
             Engine.Step(1f / 60f);
             Engine.UnloadScene(true);
+        }
+
+        public void Dispose()
+        {
+            Close();
             Assert.Empty(Engine.Exceptions);
             if (m_OwnData && Directory.Exists(Data)) Directory.Delete(Data, true);
         }
