@@ -242,3 +242,14 @@ internal enum enBillboardType
 	enBT_STAR = 2,
 	enBT_BULLET_TAIL = 3,
 };
+
+
+/// <summary>
+/// Kinds of fire object CFireObjectMgr.AddFireObject makes.
+/// </summary>
+internal enum enFireObjectType
+{
+	enFT_NPCBULLET,
+	enFT_NPCBULLET_ROCKET,
+	enFT_AAAGUN,
+};

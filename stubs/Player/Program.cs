@@ -1,11 +1,12 @@
 // The player: runs the game as an Android phone would. It builds scenes from its scene table,
 // runs frames at 60 per second of game time, and reads commands, one a line, from a script file
 // or standard input:
-//   wait SECONDS | tap X Y | drag X1 Y1 X2 Y2 | key NAME | tilt X Y Z | send METHOD [ARG] | dump | quit
+//   wait SECONDS | tap X Y | drag X1 Y1 X2 Y2 | key NAME | tilt X Y Z | axis NAME VALUE
+//   | send METHOD [ARG] | dump | quit
 // Coordinates are screen pixels from the lower left (1280 x 720). A touch reaches the scripts both
 // as an Input touch and as the Android side's OnAndroidTouchEvent message to the scene's script
 // ("TOUCH_type_finger_x_y", y counted from the top). key NAME presses a KeyCode or a button name
-// (Fire1, Jump ...) for one frame.
+// (Fire1, Jump ...) for one frame; axis NAME VALUE holds a gamepad axis (Horizontal, Vertical).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -115,12 +116,19 @@ namespace Player
             Frame();
         }
 
-        /// <summary>What the screen shows: the scene, then each visible UI element (layer 10) with
-        /// its rectangle or anchor in screen pixels, its alpha below 1, its turn, and its text.</summary>
+        /// <summary>What the screen shows: the scene, the player's aircraft in a mission (position,
+        /// heading, pitch up positive), then each visible UI element (layer 10) with its rectangle or
+        /// anchor in screen pixels, its alpha below 1, its turn, and its text.</summary>
         public string Dump()
         {
             var sb = new System.Text.StringBuilder();
             sb.AppendLine("scene " + m_Scene);
+            GameObject me = GameObject.Find("MYCHAR");
+            if (me != null)
+            {
+                Vector3 p = me.transform.position, e = me.transform.eulerAngles;
+                sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  MYCHAR ({0:0.0},{1:0.0},{2:0.0}) heading {3:0} pitch {4:0}", p.x, p.y, p.z, e.y, (int)Math.Round(e.x > 180 ? 360 - e.x : -e.x)));
+            }
             foreach (GameObject go in Engine.SceneObjects())
             {
                 if (go.layer != 10 || !go.activeInHierarchy || go.name == "UITEXT_CHILD") continue;
@@ -162,6 +170,7 @@ namespace Player
                 case "drag": Drag(f(1), f(2), f(3), f(4)); break;
                 case "key": Key(w[1]); break;
                 case "tilt": Tilt(f(1), f(2), f(3)); break;
+                case "axis": Input.s_Axes[w[1]] = f(2); break;
                 case "send": Send(w[1], w.Length > 2 ? string.Join(" ", w.Skip(2)) : null); break;
                 case "dump": Out.Write(Dump()); break;
                 case "quit": Stopped = true; break;
