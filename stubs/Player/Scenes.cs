@@ -12,6 +12,10 @@ namespace Player
         const string UiCamera = "UICAMERA\n  CAMERA Camera(orthographic=1)\n";
         /// <summary>Where CPopupMgr builds message boxes.</summary>
         const string MessageBox = "MessageBox\n  CAMERA Camera(orthographic=1)\n";
+        /// <summary>A mission: the scene script on the main camera (so OnPreRender reaches it), the
+        /// map index -1 (the save's stage), and the picture-in-picture camera.</summary>
+        const string InGame = "MainCamera Camera() GrayscaleEffect() InGameScene(m_iMapIndex=-1)\n" + UiCamera + MessageBox
+            + "LOADINGUICAMERA\n  CAMERA Camera(orthographic=1)\nRTCAMERA Camera()\n";
 
         /// <summary>The main menu: the BGM goes on MainCamera, the aircraft at CHARPOSITION.</summary>
         const string MainMenu = "MainCamera Camera()\n" + UiCamera + "CHARPOSITION pos=0,0,10\nMissionStart MissionStart()";
@@ -33,6 +37,8 @@ namespace Player
             { "LogoScene", "LogoScene LogoScene()" },
             // An older NGUI-style scene: its camera and NGUI's "UI Root", which it destroys on exit.
             { "MissionStartScene", "MainCamera Camera()\n\"UI Root\"\nMissionStartScene MissionStartScene()" },
+            { "InGame", InGame },
+            { "inGame", InGame },
         };
 
         /// <summary>The object whose script gets the Android side's messages.</summary>
@@ -51,6 +57,8 @@ namespace Player
             { "TestScene", "TestScene" },
             { "LogoScene", "LogoScene" },
             { "MissionStartScene", "MissionStartScene" },
+            { "InGame", "MainCamera" },
+            { "inGame", "MainCamera" },
         };
     }
 }
