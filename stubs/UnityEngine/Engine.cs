@@ -373,6 +373,7 @@ namespace UnityEngine
         /// all is true), calling their OnDestroy.</summary>
         internal static void UnloadScene(bool all)
         {
+            if (all) { s_PendingLevel = null; s_PendingAsync = null; s_Invokes.Clear(); }
             foreach (GameObject go in SceneObjects())
                 if (go.transform.parent == null && (all || !go.m_DontDestroy)) DestroyNow(go);
             ProcessDestroys();

@@ -20,7 +20,13 @@ namespace Game.Tests
         /// <summary>A mission on the save's stage: loaded and started by a tap.</summary>
         static Play Started(params string[] lines)
         {
+            return Started(false, lines);
+        }
+
+        static Play Started(bool joyMode, params string[] lines)
+        {
             Play play = new Play("InGame");
+            CUserInfoOption.m_bJoyMode = joyMode;
             play.Run("tilt 0 0 -1", "wait 1.5", "tap 640 360");
             play.Run(lines);
             return play;
@@ -83,25 +89,17 @@ namespace Game.Tests
         [Fact]
         public void TheVirtualStickTurnsAndItsBoostLatchesUntilBoostDown()
         {
-            CUserInfoOption.m_bJoyMode = true;
-            try
+            using (Play play = Started(true, "wait 6"))
             {
-                using (Play play = Started("wait 6"))
-                {
-                    float[] a = Aircraft(play.Run("drag 200 180 300 180"));
-                    Assert.InRange(a[3], 1, 10);
-                    a = Aircraft(play.Run("tap 1150 520", "wait 3"));
-                    float[] b = Aircraft(play.Run("wait 1"));
-                    Assert.InRange(b[2] - a[2], 34, 36);
-                    Assert.Contains("UIBUTTON_6", play.Run());
-                    a = Aircraft(play.Run("tap 1150 520", "wait 3"));
-                    b = Aircraft(play.Run("wait 1"));
-                    Assert.InRange(b[2] - a[2], 14, 16);
-                }
-            }
-            finally
-            {
-                CUserInfoOption.m_bJoyMode = false;
+                float[] a = Aircraft(play.Run("drag 200 180 300 180"));
+                Assert.InRange(a[3], 1, 10);
+                a = Aircraft(play.Run("tap 1150 520", "wait 3"));
+                float[] b = Aircraft(play.Run("wait 1"));
+                Assert.InRange(b[2] - a[2], 34, 36);
+                Assert.Contains("UIBUTTON_6", play.Run());
+                a = Aircraft(play.Run("tap 1150 520", "wait 3"));
+                b = Aircraft(play.Run("wait 1"));
+                Assert.InRange(b[2] - a[2], 14, 16);
             }
         }
 

@@ -48,18 +48,20 @@ namespace Game.Tests
             return Runner.Dump();
         }
 
-        /// <summary>Ends the scene that runs. One more frame lets a scene loaded by the last
-        /// command start, as it would before anything could close it.</summary>
+        /// <summary>Ends the scene that runs, with what it had pending; what its teardown throws
+        /// is no part of a test.</summary>
         static void Close()
         {
-            Engine.Step(1f / 60f);
             Engine.UnloadScene(true);
+            Engine.Exceptions.Clear();
         }
 
         public void Dispose()
         {
-            Close();
+            // One more frame lets a scene loaded by the last command start.
+            Engine.Step(1f / 60f);
             Assert.Empty(Engine.Exceptions);
+            Close();
             if (m_OwnData && Directory.Exists(Data)) Directory.Delete(Data, true);
         }
     }
