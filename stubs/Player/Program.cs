@@ -148,7 +148,9 @@ namespace Player
                 }
                 else if (mesh != null && go.GetComponent<MeshRenderer>().enabled)
                 {
-                    Vector3 a = screen(mesh.mesh.bounds.min), b = screen(mesh.mesh.bounds.max);
+                    Vector3 lo = mesh.mesh.bounds.min, hi = mesh.mesh.bounds.max;
+                    Vector3[] c = { screen(lo), screen(hi), screen(new Vector3(lo.x, hi.y, 0)), screen(new Vector3(hi.x, lo.y, 0)) };
+                    Vector3 a = new Vector3(c.Min(v => v.x), c.Min(v => v.y), 0), b = new Vector3(c.Max(v => v.x), c.Max(v => v.y), 0);
                     float alpha = go.GetComponent<MeshRenderer>().sharedMaterial.color.a;
                     if (alpha < 0.995f) extra += " alpha=" + alpha.ToString("0.00", CultureInfo.InvariantCulture);
                     sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  {0} [{1:0},{2:0} - {3:0},{4:0}]{5}", go.name,
