@@ -209,7 +209,7 @@ class CEnemyNpc_AirBalloon : CNpcBase
                             new Vector3(pShot.transform.position.x, pShot.transform.position.y, pShot.transform.position.z), new Vector3(0.0f, 0.0f, 0.0f), -1);
                     }
                 }
-                else if (iShotType == 1)
+                else if (iShotType == 2)
                 {
                     GameObject pRocket = GameObject.Find(this.m_pNpcObject.name + "/Dummy_Rocket" + iFlag);
                     if (pRocket != null)

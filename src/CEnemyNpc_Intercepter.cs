@@ -237,8 +237,6 @@ class CEnemyNpc_Intercepter : CNpcBase
 				// 총알 발사
 				CMyChar pChar = Singleton<CInGameStageMgr>.Instance.GetMyChar();
 			
-				// Only shot type 1 fires. The rocket branch below checks the same value, so it
-				// never runs.
 				if(iShotType == 1)
 				{
 					GameObject pShotDummy = GameObject.Find(m_pNpcObject.name + "/Dummy_Shot" + iFlag);
@@ -266,7 +264,7 @@ class CEnemyNpc_Intercepter : CNpcBase
 						Singleton<CParticleMgr>.Instance.SetParticle(11, new Vector3(pShotDummy.transform.position.x, pShotDummy.transform.position.y, pShotDummy.transform.position.z), Vector3.zero, -1).GetTransform().parent = GetObject().transform;
 					}
 				}
-				else if(iShotType == 1)
+				else if(iShotType == 2)
 				{
 					GameObject pShotDummy = GameObject.Find(m_pNpcObject.name + "/Dummy_Rocket" + iFlag);
 

@@ -4,8 +4,9 @@ using UnityEngine;
 /// The player's aircraft. It flies as a CAirCraftFreeMoveMove: the controller's pitch and yaw steps
 /// turn it, SetAccel boosts it between the aircraft's minimum and maximum speed, a swipe rolls it
 /// aside, and the base keeps it above the terrain. It keeps the HP and the three weapons'
-/// cartridges the HUD shows, drives the aircraft effects, the chase camera and the target camera,
-/// and reports its fall and leaving the map to the stage.
+/// cartridges the HUD shows, fires their rounds through CFireObjectMgr, drives the aircraft
+/// effects, the chase camera and the target camera, and reports its fall and leaving the map to
+/// the stage.
 /// </summary>
 class CMyChar : CAirCraftFreeMoveMove
 {
@@ -26,6 +27,8 @@ class CMyChar : CAirCraftFreeMoveMove
 	CAirCraftShootingRocket m_pShootingRocket;
 	CAirCraftShootingBomb m_pShootingBomb;
 	AirCraftItemTbl m_pBulletItem;
+	AirCraftItemTbl m_pRocketItem;
+	AirCraftItemTbl m_pBombItem;
 
 	enFLIGHTYEP m_enFlightType;
 	int m_iHP;
@@ -68,15 +71,15 @@ class CMyChar : CAirCraftFreeMoveMove
 		m_pShootingBullet.SetDelegateShottingEvent(OnDelegateShotBullet);
 		m_pShootingBullet.SetDelegateReloadingEvent(OnDelegateReloadBullet);
 
-		AirCraftItemTbl pTbl = pItemTable.GetRocketItem(pInfo.GetRocket());
+		m_pRocketItem = pItemTable.GetRocketItem(pInfo.GetRocket());
 		m_pShootingRocket = new CAirCraftShootingRocket();
-		m_pShootingRocket.Init(pTbl, pTbl.m_fBulletTimer, 1);
+		m_pShootingRocket.Init(m_pRocketItem, m_pRocketItem.m_fBulletTimer, 1);
 		m_pShootingRocket.SetDelegateShottingEvent(OnDelegateShotRocket);
 		m_pShootingRocket.SetDelegateReloadingEvent(OnDelegateReloadRocket);
 
-		pTbl = pItemTable.GetBombItem(pInfo.GetBomb());
+		m_pBombItem = pItemTable.GetBombItem(pInfo.GetBomb());
 		m_pShootingBomb = new CAirCraftShootingBomb();
-		m_pShootingBomb.Init(pTbl, pTbl.m_fBulletTimer, 2);
+		m_pShootingBomb.Init(m_pBombItem, m_pBombItem.m_fBulletTimer, 2);
 		m_pShootingBomb.SetDelegateShottingEvent(OnDelegateShotBomb);
 		m_pShootingBomb.SetDelegateReloadingEvent(OnDelegateReloadBomb);
 
@@ -320,13 +323,30 @@ class CMyChar : CAirCraftFreeMoveMove
 	}
 
 	/// <summary>
-	/// One round: the sound and the HUD's cartridge. The round itself is a fire object that
-	/// CFireObjectMgr does not make yet.
+	/// One shot: a bullet from each of the aircraft's guns (its bullet dummies), the sound and the
+	/// HUD's cartridge.
 	/// </summary>
 	void OnDelegateShotBullet()
 	{
+		for (int i = 0; i < m_pAirCraftTbl.m_iBulletCount; i++)
+		{
+			Transform pDummy = m_pObject.transform.Find(i == 0 ? m_pAirCraftTbl.m_szBulletDummyName_1 : m_pAirCraftTbl.m_szBulletDummyName_2);
+			AddFireObject(pDummy.position, m_pBulletItem, enFireObjectType.enFT_BULLET);
+		}
 		Singleton<CSoundMgr>.Instance.PlayFX((int)enSoundFX.enSFX_GUN_01, GetPos());
 		Singleton<CInGameStageMgr>.Instance.GetUserInteface().GetUIBulletAnimation().SetAnimationBullet();
+	}
+
+	/// <summary>
+	/// A round of the weapon along the nose at its kind's speed (Resource/bullet_resource), flying
+	/// its life time. What the round costs goes to the weapon score.
+	/// </summary>
+	void AddFireObject(Vector3 vStart, AirCraftItemTbl pItem, enFireObjectType enType)
+	{
+		BulletResourceTbl pTbl = Singleton<GlobalTableMgr>.Instance.GetBulletResourceTable().GetData((int)enType);
+		Vector3 vDir = GetForward();
+		Singleton<CInGameStageMgr>.Instance.GetInGameMissionInfoMgr().SetAddWeaponScore(pItem.m_iGameMoney);
+		Singleton<CFireObjectMgr>.Instance.AddFireObject(vStart, vDir, vStart + vDir * pTbl.m_fSpeed * pTbl.m_fLifeTime, pTbl.m_fSpeed, pItem.m_fDmg, pItem.m_fSplashRange, enType);
 	}
 
 	/// <summary>
@@ -345,6 +365,7 @@ class CMyChar : CAirCraftFreeMoveMove
 
 	void OnDelegateShotRocket()
 	{
+		AddFireObject(GetPos(), m_pRocketItem, enFireObjectType.enFT_ROCKET);
 		Singleton<CSoundMgr>.Instance.PlayFX((int)enSoundFX.enSFX_ROCKET, GetPos());
 		((CUIText)m_pUserInterface.GetUI(enUIType.enUITEXT, (int)CInGameUserInterface.enUITextFont.enTextFont_ROCKET)).SetString(string.Empty + m_pShootingRocket.GetCartrige());
 	}
@@ -362,8 +383,18 @@ class CMyChar : CAirCraftFreeMoveMove
 		m_pUserInterface.GetUI(enUIType.enUIIMG, (int)CInGameUserInterface.enUIImage.enIMG_ROCKET_DISABLE).SetVisible(true);
 	}
 
+	/// <summary>
+	/// The bomb drops from the bomb dummy with the aircraft's speed; the chase camera and the
+	/// target camera follow it and the controls are off until it is over (SetTargetBombExit).
+	/// </summary>
 	void OnDelegateShotBomb()
 	{
+		Vector3 vStart = m_pObject.transform.Find(m_pAirCraftTbl.m_szBombDummyName).position;
+		Singleton<CInGameStageMgr>.Instance.GetInGameMissionInfoMgr().SetAddWeaponScore(m_pBombItem.m_iGameMoney);
+		CFireObjectBase pBomb = Singleton<CFireObjectMgr>.Instance.AddFireObject(vStart, GetForward(), vStart, m_fCurSpeed, m_pBombItem.m_fDmg, m_pBombItem.m_fSplashRange, enFireObjectType.enFT_BOMB);
+		Singleton<CInGameStageMgr>.Instance.GetMain3dCamera().SetTargetBomb(pBomb);
+		Singleton<CInGameStageMgr>.Instance.GetRenderTargetCamera().SetTarget(pBomb);
+		Singleton<CInGameStageMgr>.Instance.GetPlayerController().OnDelegateBombTime();
 		((CUIText)m_pUserInterface.GetUI(enUIType.enUITEXT, (int)CInGameUserInterface.enUITextFont.enTextFont_GODBLESS)).SetString(string.Empty + m_pShootingBomb.GetCartrige());
 	}
 
@@ -413,7 +444,7 @@ class CMyChar : CAirCraftFreeMoveMove
 	}
 
 	/// <summary>
-	/// A hit on the aircraft, for the hit detection to call: HP drops, the camera shakes, and at zero
+	/// A hit on the aircraft (an NPC round, MyCharCollison): HP drops, the camera shakes, and at zero
 	/// the stage is told of the fall. Ignored once falling.
 	/// </summary>
 	public void SetHitDamage(int iDamage)

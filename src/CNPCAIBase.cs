@@ -200,7 +200,7 @@ class CNPCAIBase
 
         m_iDeclaw = pTable.m_iDeclaw;
         // 총알 스피드.
-        m_fBulletSpeed = pTable.m_enObjType;
+        m_fBulletSpeed = pTable.m_fBulletSpeed;
 
         m_bMove = false;
 

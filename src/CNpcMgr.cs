@@ -421,6 +421,7 @@ class CNpcMgr : Singleton<CNpcMgr>
 				m_ListHitNumber[i].SetString(szStr,vPos);
 				m_ListHitNumber[i].SetActive(true);
 				bSetting = true;
+				break;
 			}
 		}
 

@@ -245,10 +245,14 @@ internal enum enBillboardType
 
 
 /// <summary>
-/// Kinds of fire object CFireObjectMgr.AddFireObject makes.
+/// Kinds of fire object CFireObjectMgr.AddFireObject makes; each value is its row of
+/// Resource/bullet_resource, the pool it is taken from.
 /// </summary>
 internal enum enFireObjectType
 {
+	enFT_BULLET,
+	enFT_ROCKET,
+	enFT_BOMB,
 	enFT_NPCBULLET,
 	enFT_NPCBULLET_ROCKET,
 	enFT_AAAGUN,

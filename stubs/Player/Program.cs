@@ -1,8 +1,8 @@
 // The player: runs the game as an Android phone would. It builds scenes from its scene table,
 // runs frames at 60 per second of game time, and reads commands, one a line, from a script file
 // or standard input:
-//   wait SECONDS | tap X Y | drag X1 Y1 X2 Y2 | key NAME | tilt X Y Z | axis NAME VALUE
-//   | send METHOD [ARG] | dump | quit
+//   wait SECONDS | tap X Y | hold X Y SECONDS | drag X1 Y1 X2 Y2 | key NAME | tilt X Y Z
+//   | axis NAME VALUE | send METHOD [ARG] | dump | quit
 // Coordinates are screen pixels from the lower left (1280 x 720). A touch reaches the scripts both
 // as an Input touch and as the Android side's OnAndroidTouchEvent message to the scene's script
 // ("TOUCH_type_finger_x_y", y counted from the top). key NAME presses a KeyCode or a button name
@@ -88,6 +88,18 @@ namespace Player
             Touch(TouchPhase.Ended, x, y);
         }
 
+        /// <summary>A finger held down on one point for the seconds, then lifted.</summary>
+        public void Hold(float x, float y, float seconds)
+        {
+            Touch(TouchPhase.Began, x, y);
+            for (int i = 1, n = (int)Math.Round(seconds / FrameTime); i < n && !Stopped; i++)
+            {
+                Input.s_Touches.Add(new Touch { fingerId = 0, position = new Vector2(x, y), phase = TouchPhase.Stationary, tapCount = 1 });
+                Frame();
+            }
+            Touch(TouchPhase.Ended, x, y);
+        }
+
         public void Drag(float x1, float y1, float x2, float y2)
         {
             Touch(TouchPhase.Began, x1, y1);
@@ -119,7 +131,8 @@ namespace Player
 
         /// <summary>What the screen shows: the scene, the player's aircraft in a mission (position,
         /// heading, pitch up positive), then each visible UI element (layer 10) with its rectangle or
-        /// anchor in screen pixels, its alpha below 1, its turn, and its text.</summary>
+        /// anchor in screen pixels, its alpha below 1, its turn, and its text, and each text shown in
+        /// the world (hit numbers) at its world position.</summary>
         public string Dump()
         {
             var sb = new System.Text.StringBuilder();
@@ -132,6 +145,11 @@ namespace Player
             }
             foreach (GameObject go in Engine.SceneObjects())
             {
+                if (go.layer != 10 && go.activeInHierarchy && go.GetComponent<TextMesh>() != null)
+                {
+                    Vector3 w = go.transform.position;
+                    sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  WORLDTEXT {0} ({1:0},{2:0},{3:0}) \"{4}\"", go.name, w.x, w.y, w.z, go.GetComponent<TextMesh>().text));
+                }
                 if (go.layer != 10 || !go.activeInHierarchy || go.name == "UITEXT_CHILD") continue;
                 Transform cam = go.transform;
                 while (cam != null && cam.name != "CAMERA") cam = cam.parent;
@@ -168,6 +186,7 @@ namespace Player
             {
                 case "wait": Wait(f(1)); break;
                 case "tap": Tap(f(1), f(2)); break;
+                case "hold": Hold(f(1), f(2), f(3)); break;
                 case "drag": Drag(f(1), f(2), f(3), f(4)); break;
                 case "key": Key(w[1]); break;
                 case "tilt": Tilt(f(1), f(2), f(3)); break;

@@ -13,9 +13,9 @@ namespace Player
         /// <summary>Where CPopupMgr builds message boxes.</summary>
         const string MessageBox = "MessageBox\n  CAMERA Camera(orthographic=1)\n";
         /// <summary>A mission: the scene script on the main camera (so OnPreRender reaches it), the
-        /// map index -1 (the save's stage), and the picture-in-picture camera.</summary>
+        /// map index -1 (the save's stage), and the picture-in-picture camera with its 256x256 target.</summary>
         const string InGame = "MainCamera Camera() GrayscaleEffect() InGameScene(m_iMapIndex=-1)\n" + UiCamera + MessageBox
-            + "LOADINGUICAMERA\n  CAMERA Camera(orthographic=1)\nRTCAMERA Camera()\n";
+            + "LOADINGUICAMERA\n  CAMERA Camera(orthographic=1)\nRTCAMERA Camera(targetTexture=Texture/RTCamera)\n";
 
         /// <summary>The main menu: the BGM goes on MainCamera, the aircraft at CHARPOSITION.</summary>
         const string MainMenu = "MainCamera Camera()\n" + UiCamera + "CHARPOSITION pos=0,0,10\nMissionStart MissionStart()";

@@ -117,7 +117,7 @@ namespace UnityEngine
     }
 
     /// <summary>Keeps what it would draw; the material is copied for this renderer on first
-    /// access, as in Unity.</summary>
+    /// access, as in Unity. A renderer made with no material (a prefab's) gets a default one.</summary>
     public class Renderer : Component
     {
         Material m_Material;
@@ -127,7 +127,7 @@ namespace UnityEngine
         public bool receiveShadows = true;
         public int lightmapIndex = -1;
         public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
-        public Material sharedMaterial { get { return m_Material; } set { m_Material = value; m_Instanced = false; } }
+        public Material sharedMaterial { get { return m_Material ?? (m_Material = new Material(Shader.Find("Diffuse"))); } set { m_Material = value; m_Instanced = false; } }
         public Material material
         {
             get

@@ -47,6 +47,7 @@ namespace UnityEngine
         {
             c.OnAdded();
             if (c is Collider) Physics.Add((Collider)c);
+            if (c is Rigidbody) Physics.Add((Rigidbody)c);
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb == null) return;
             s_Behaviours.Add(mb);

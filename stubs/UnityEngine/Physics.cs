@@ -1,7 +1,8 @@
 // Engine stand-in (Unity 4's UnityEngine): just enough physics for the game's colliders. Colliders
-// have axis-aligned bounds from their object; each fixed step rigidbodies move, and overlapping
-// colliders where one side has a rigidbody or is a trigger call OnTriggerEnter on both objects once
-// per contact. Raycasts test the same bounds; the terrain answers from its height grid.
+// have axis-aligned bounds from their object; each fixed step rigidbodies move (a body with a solid
+// collider rests on the terrain), and overlapping colliders where one side has a rigidbody or is a
+// trigger call OnTriggerEnter on both objects once per contact. Raycasts test the same bounds (not
+// the collider the ray starts in); the terrain answers from its height grid.
 using System;
 using System.Collections.Generic;
 
@@ -12,12 +13,14 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         internal Vector3 m_Force, m_Torque;
+        // Resting on the terrain with no speed left: no gravity until a force, a speed or a move.
+        internal bool m_Sleeping;
         public Vector3 velocity, angularVelocity;
         public float mass = 1f, drag, angularDrag = 0.05f;
         public bool useGravity = true, isKinematic, freezeRotation, detectCollisions = true;
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-        public void MovePosition(Vector3 p) { transform.position = p; }
+        public void MovePosition(Vector3 p) { transform.position = p; m_Sleeping = false; }
         public void MoveRotation(Quaternion q) { transform.rotation = q; }
         public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
         public void AddForce(Vector3 f, ForceMode mode)
@@ -29,11 +32,14 @@ namespace UnityEngine
         }
         public void AddTorque(Vector3 t) { m_Torque += t; }
         public void Sleep() { velocity = angularVelocity = Vector3.zero; }
-        public void WakeUp() { }
+        public void WakeUp() { m_Sleeping = false; }
 
-        internal void Integrate(float dt)
+        /// <summary>False when the body did not move (kinematic or asleep).</summary>
+        internal bool Integrate(float dt)
         {
-            if (isKinematic) { m_Force = m_Torque = Vector3.zero; return; }
+            if (isKinematic) { m_Force = m_Torque = Vector3.zero; return false; }
+            if (m_Sleeping && m_Force == Vector3.zero && m_Torque == Vector3.zero && velocity == Vector3.zero && angularVelocity == Vector3.zero) return false;
+            m_Sleeping = false;
             if (useGravity) velocity += Physics.gravity * dt;
             velocity += m_Force / mass * dt;
             angularVelocity += m_Torque / mass * dt;
@@ -43,6 +49,7 @@ namespace UnityEngine
             transform.position += velocity * dt;
             if (!freezeRotation && angularVelocity.sqrMagnitude > 1e-10f)
                 transform.rotation = Quaternion.AngleAxis(angularVelocity.magnitude * dt * Mathf.Rad2Deg, angularVelocity) * transform.rotation;
+            return true;
         }
     }
 
@@ -80,7 +87,8 @@ namespace UnityEngine
         internal virtual bool Overlaps(Bounds b) { return bounds.Intersects(b); }
         internal virtual bool Raycast(Ray ray, float max, out float dist)
         {
-            return bounds.IntersectRay(ray, out dist) && dist <= max;
+            Bounds b = bounds;
+            return b.IntersectRay(ray, out dist) && dist <= max && !b.Contains(ray.origin);
         }
     }
 
@@ -125,7 +133,7 @@ namespace UnityEngine
             dist = 0;
             Terrain t = Terrain;
             if (t == null || t.terrainData == null) return false;
-            for (float d = 0; d <= max; d += 0.5f)
+            for (float d = 0; d <= Mathf.Min(max, 10000f); d += 0.5f)
             {
                 Vector3 p = ray.GetPoint(d);
                 if (Overlaps(new Bounds(p, Vector3.zero))) { dist = d; return true; }
@@ -187,31 +195,42 @@ namespace UnityEngine
     public static class Physics
     {
         static readonly List<Collider> s_Colliders = new List<Collider>();
+        static readonly List<Rigidbody> s_Bodies = new List<Rigidbody>();
         static readonly HashSet<Tuple<int, int>> s_Contacts = new HashSet<Tuple<int, int>>();
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
         public const int DefaultRaycastLayers = -5;
 
         internal static void Add(Collider c) { s_Colliders.Add(c); }
-        internal static void Compact() { s_Colliders.RemoveAll(c => c.m_Destroyed); }
+        internal static void Add(Rigidbody r) { s_Bodies.Add(r); }
+        internal static void Compact() { s_Colliders.RemoveAll(c => c.m_Destroyed); s_Bodies.RemoveAll(r => r.m_Destroyed); }
 
         static bool Live(Collider c) { return !c.m_Destroyed && c.enabled && c.gameObject.activeInHierarchy; }
 
         internal static void Step(float dt)
         {
-            foreach (Rigidbody r in Engine.AllComponents<Rigidbody>())
-                if (r.gameObject.activeInHierarchy) r.Integrate(dt);
             List<Collider> live = s_Colliders.FindAll(Live);
-            var boxes = new Dictionary<Collider, Bounds>();
-            foreach (Collider c in live) boxes[c] = c.bounds;
+            foreach (Rigidbody r in s_Bodies.ToArray())
+                if (!r.m_Destroyed && r.gameObject.activeInHierarchy)
+                    if (r.Integrate(dt)) RestOnTerrain(r, live);
+            int n = live.Count;
+            var boxes = new Bounds[n];
+            var roots = new Transform[n];
+            var bodies = new Rigidbody[n];
+            for (int i = 0; i < n; i++)
+            {
+                boxes[i] = live[i].bounds;
+                roots[i] = live[i].transform.root;
+                bodies[i] = live[i].attachedRigidbody;
+            }
             var now = new HashSet<Tuple<int, int>>();
             var entered = new List<Tuple<Collider, Collider>>();
-            for (int i = 0; i < live.Count; i++)
-                for (int j = i + 1; j < live.Count; j++)
+            for (int i = 0; i < n; i++)
+                for (int j = i + 1; j < n; j++)
                 {
                     Collider a = live[i], b = live[j];
-                    if (a.transform.root == b.transform.root && a.attachedRigidbody == b.attachedRigidbody) continue;
-                    if (!(a.isTrigger || b.isTrigger || a.attachedRigidbody != null || b.attachedRigidbody != null)) continue;
-                    bool hit = a is TerrainCollider ? a.Overlaps(boxes[b]) : b is TerrainCollider ? b.Overlaps(boxes[a]) : boxes[a].Intersects(boxes[b]);
+                    if (roots[i] == roots[j] && bodies[i] == bodies[j]) continue;
+                    if (!(a.isTrigger || b.isTrigger || bodies[i] != null || bodies[j] != null)) continue;
+                    bool hit = a is TerrainCollider ? a.Overlaps(boxes[j]) : b is TerrainCollider ? b.Overlaps(boxes[i]) : boxes[i].Intersects(boxes[j]);
                     if (!hit) continue;
                     var key = Tuple.Create(a.GetInstanceID(), b.GetInstanceID());
                     now.Add(key);
@@ -223,6 +242,27 @@ namespace UnityEngine
             {
                 if (Live(p.Item1) && Live(p.Item2)) p.Item1.gameObject.SendMessage("OnTriggerEnter", p.Item2, SendMessageOptions.DontRequireReceiver);
                 if (Live(p.Item1) && Live(p.Item2)) p.Item2.gameObject.SendMessage("OnTriggerEnter", p.Item1, SendMessageOptions.DontRequireReceiver);
+            }
+        }
+
+        /// <summary>A body's solid collider that reaches below the terrain is lifted onto it and
+        /// stops falling; with no speed left it sleeps.</summary>
+        static void RestOnTerrain(Rigidbody r, List<Collider> live)
+        {
+            Collider c = r.GetComponent<Collider>();
+            if (c == null || c.isTrigger || !Live(c)) return;
+            foreach (Collider t in live)
+            {
+                if (!(t is TerrainCollider)) continue;
+                Bounds b = c.bounds;
+                if (!t.Overlaps(b)) continue;
+                r.transform.position += Vector3.up * (t.transform.position.y + t.GetComponent<Terrain>().SampleHeight(b.center) - b.min.y);
+                if (r.velocity.y < 0) r.velocity = new Vector3(r.velocity.x, 0, r.velocity.z);
+                if (r.velocity.sqrMagnitude < 0.01f && r.angularVelocity.sqrMagnitude < 0.01f)
+                {
+                    r.velocity = r.angularVelocity = Vector3.zero;
+                    r.m_Sleeping = true;
+                }
             }
         }
 

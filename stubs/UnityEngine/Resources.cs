@@ -1,7 +1,8 @@
 // Engine stand-in (Unity 4's UnityEngine): Resources.Load from the Resources/ folder next to the
 // build output. A path names a file with any extension: text gives a TextAsset, .prefab a
 // GameObject (the text form below), an image a Texture2D sized from its PNG header, a sound an
-// AudioClip, a font a Font. A missing file gives null, as in Unity.
+// AudioClip, a font a Font, a .renderTexture ("width height") a RenderTexture. A missing file gives
+// null, as in Unity.
 //
 // Prefab text: one object a line, indented two spaces per child level:
 //   Name [inactive] [pos=x,y,z] [rot=x,y,z] [scale=x,y,z] [layer=n] [Component(field=value,...)]...
@@ -67,6 +68,9 @@ namespace UnityEngine
                 case ".ttf":
                 case ".otf":
                     return new Font { name = name };
+                case ".rendertexture":
+                    int[] wh = Array.ConvertAll(File.ReadAllText(file).Trim().Split(' '), int.Parse);
+                    return new RenderTexture(wh[0], wh[1], 24) { name = name };
                 default:
                     string text = File.ReadAllText(file).TrimStart('\uFEFF');
                     if (type == typeof(TerrainData)) return ParseTerrain(text, name);
