@@ -408,13 +408,14 @@ internal class CInGameUserInterface
 		CAnimationEventPosition cAnimationEventPosition = new CAnimationEventPosition();
 		// Slides in from just past the left edge: start x is minus the text width minus 50. It
 		// ends at the screen centre.
-		cAnimationEventPosition.AddEvent(new UnityEngine.Vector2((0f - m_pInfoString.GetWidth()) - 50f, m_pInfoString.GetPosY()), new UnityEngine.Vector2(GlobalData.g_fBaseWidth / 2f, m_pInfoString.GetPosY()), CAnimationEventBase.enAnimationType.enANITYPE_LERP, m_pMiniString, 0f, 0f, 0.5f);
+		cAnimationEventPosition.AddEvent(new UnityEngine.Vector2((0f - m_pInfoString.GetWidth()) - 50f, m_pInfoString.GetPosY()), new UnityEngine.Vector2(GlobalData.g_fBaseWidth / 2f, m_pInfoString.GetPosY()), CAnimationEventBase.enAnimationType.enANITYPE_LERP, m_pInfoString, 0f, 0f, 0.5f);
 		CAnimationEventScale cAnimationEventScale = new CAnimationEventScale();
-		cAnimationEventPosition.AddEvent(new UnityEngine.Vector2(1f, 1f), new UnityEngine.Vector2(1.3f, 1f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, m_pMiniString, 0f, 0f, 0.3f);
+		cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 1f), new UnityEngine.Vector2(1.3f, 1f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, m_pInfoString, 0f, 0f, 0.3f);
 		CAnimationEventScale cAnimationEventScale2 = new CAnimationEventScale();
-		cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1.3f, 1f), new UnityEngine.Vector2(1f, 1f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, m_pMiniString, 0f, 0f, 0.3f);
+		cAnimationEventScale2.AddEvent(new UnityEngine.Vector2(1.3f, 1f), new UnityEngine.Vector2(1f, 1f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, m_pInfoString, 0f, 0f, 0.3f);
 		CAnimationEventScale cAnimationEventScale3 = new CAnimationEventScale();
-		cAnimationEventScale2.AddEvent(new UnityEngine.Vector2(1f, 1f), new UnityEngine.Vector2(1f, 1f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, m_pMiniString, 0f, 0f, 3f);
+		cAnimationEventScale3.AddEvent(new UnityEngine.Vector2(1f, 1f), new UnityEngine.Vector2(1f, 1f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, m_pInfoString, 0f, 0f, 3f);
+		cAnimationEventScale2.NextEvent(cAnimationEventScale3);
 		cAnimationEventScale.NextEvent(cAnimationEventScale2);
 		cAnimationEventPosition.NextEvent(cAnimationEventScale);
 		cAnimationEventPosition.SetAnimateDoneDelegate(OnDelegateUIEventGameEnd);

@@ -123,9 +123,9 @@ namespace Game.Tests
                 Assert.Equal(2 * 20 + 200, scores.GetMissionScore());
                 Assert.Equal(2 * 60, scores.GetDestroyScore());
                 Assert.Equal(10, scores.GetWeaponScore());
-                int total = 240 + 120 + scores.GetItemScore() - 10;
 
                 string screen = play.Run("wait 14");
+                int total = 240 + 120 + scores.GetItemScore() - 10;
                 Assert.Contains("TEXT UITEXT_4 (750,540) \"240\"", screen);
                 Assert.Contains("TEXT UITEXT_5 (750,500) \"120\"", screen);
                 Assert.Contains("TEXT UITEXT_7 (750,420) \"-10\"", screen);
