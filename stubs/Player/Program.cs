@@ -27,8 +27,7 @@ namespace Player
         {
             Out = output;
             // Loads the game's assembly, where scene scripts are found by class name.
-            Out.Flush();
-            System.Reflection.Assembly game = typeof(SceneBase).Assembly;
+            _ = typeof(SceneBase).Assembly;
             Application.persistentDataPath = Path.GetFullPath(dataDir);
             Engine.LevelLoader = Load;
         }

@@ -86,8 +86,6 @@ namespace UnityEngine
             Call(mb, b.enabled ? "OnEnable" : "OnDisable");
         }
 
-        internal static void ParentChanged(Transform t) { }
-
         static MethodInfo FindMethod(Type type, string name)
         {
             string key = type.FullName + ":" + name;
