@@ -91,6 +91,7 @@ public class CUserInterface : CSVParser
                 }
                 break;
             case "IMG":
+            case "BTN":
                 {
                     int iIndex = Convert.ToInt32(inputData[i++]);
                     float fX = Convert.ToSingle(inputData[i++]);
@@ -101,33 +102,27 @@ public class CUserInterface : CSVParser
                     int iTex = Convert.ToInt32(inputData[i++]);
                     int iChild = Convert.ToInt32(inputData[i++]);
 
-                    CUIImage pImage = new CUIImage();
-                    pImage.SetParentUI(this);
-                    pImage.m_bCenter = inputData[i++].Trim() == "1";
-                    pImage.AddImage(iIndex, iTex, iW, iH, iChild, fDepth);
-                    AddElement(pImage, fX, fY, inputData[i++].Trim() == "1");
-                    m_mapImage[iIndex] = pImage;
-                }
-                break;
-            case "BTN":
-                {
-                    int iIndex = Convert.ToInt32(inputData[i++]);
-                    float fX = Convert.ToSingle(inputData[i++]);
-                    float fY = Convert.ToSingle(inputData[i++]);
-                    int iW = Convert.ToInt32(inputData[i++]);
-                    int iH = Convert.ToInt32(inputData[i++]);
-                    float fDepth = Convert.ToSingle(inputData[i++]);
-                    int iTexNormal = Convert.ToInt32(inputData[i++]);
-                    int iChildNormal = Convert.ToInt32(inputData[i++]);
-                    int iTexDown = Convert.ToInt32(inputData[i++]);
-                    int iChildDown = Convert.ToInt32(inputData[i++]);
+                    if (inputData[0].Trim() == "IMG")
+                    {
+                        CUIImage pImage = new CUIImage();
+                        pImage.SetParentUI(this);
+                        pImage.m_bCenter = inputData[i++].Trim() == "1";
+                        pImage.AddImage(iIndex, iTex, iW, iH, iChild, fDepth);
+                        AddElement(pImage, fX, fY, inputData[i++].Trim() == "1");
+                        m_mapImage[iIndex] = pImage;
+                    }
+                    else
+                    {
+                        int iTexDown = Convert.ToInt32(inputData[i++]);
+                        int iChildDown = Convert.ToInt32(inputData[i++]);
 
-                    CUIButtonEX pButton = new CUIButtonEX();
-                    pButton.SetParentUI(this);
-                    pButton.m_bCenter = inputData[i++].Trim() == "1";
-                    pButton.AddButton(iIndex, iTexNormal, iTexDown, iChildNormal, iChildDown, iW, iH, fDepth);
-                    AddElement(pButton, fX, fY, inputData[i++].Trim() == "1");
-                    m_mapButton[iIndex] = pButton;
+                        CUIButtonEX pButton = new CUIButtonEX();
+                        pButton.SetParentUI(this);
+                        pButton.m_bCenter = inputData[i++].Trim() == "1";
+                        pButton.AddButton(iIndex, iTex, iTexDown, iChild, iChildDown, iW, iH, fDepth);
+                        AddElement(pButton, fX, fY, inputData[i++].Trim() == "1");
+                        m_mapButton[iIndex] = pButton;
+                    }
                 }
                 break;
             case "AREA":
