@@ -42,9 +42,8 @@ class CAirCraftShootingBullet
 
 	public virtual void SetCartrigeCount( int iCount )
 	{
-		// Resets the count to the table capacity plus iCount and does not add to the current
-		// ammunition.
-		m_iCartrige = m_pTable.m_iChargingCount + iCount;
+		// Adds iCount up to the table capacity, the full gauge the bullet slots show.
+		m_iCartrige = Mathf.Min(m_iCartrige + iCount, m_pTable.m_iChargingCount);
 	}
 
 	public virtual void Init( AirCraftItemTbl pTbl , float fShotTimer , int iType )

@@ -412,7 +412,7 @@ class CMyChar : CAirCraftFreeMoveMove
 	}
 
 	/// <summary>
-	/// The gun's cartridge is refilled to its capacity plus iCount.
+	/// Adds iCount rounds to the gun, up to its capacity, and refills the bullet slots.
 	/// </summary>
 	public void SetAddBulletCatrige(int iCount)
 	{
