@@ -12,15 +12,6 @@ namespace UserInfo
 	{
 		private CUserInfoBase m_pUserInfo = new CUserInfoBase();
 
-		/// <summary>
-		/// Reads what was saved, so a scene started on its own finds the options and the save.
-		/// </summary>
-		public UserInfoItem()
-		{
-			Load();
-			m_pUserInfo.Load();
-		}
-
 		public CUserInfoBase GetUserInfo()
 		{
 			return m_pUserInfo;

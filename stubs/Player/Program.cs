@@ -49,6 +49,10 @@ namespace Player
 
         public bool Start(string scene)
         {
+            // The saved options and save are read before the first scene, as a start at Logo reads
+            // them, so a scene started on its own finds them.
+            Singleton<UserInfo.UserInfoItem>.Instance.Load();
+            Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().Load();
             Stopped = !Engine.DoLoadLevel(scene);
             return !Stopped;
         }

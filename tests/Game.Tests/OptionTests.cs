@@ -68,6 +68,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AStartAtOptionShowsTheSavedValuesAndEscapeSavesTheEditsShown()
+        {
+            using (Play play = new Play("Option"))
+            {
+                play.Run("wait 0.1", "drag 553 200 820 200", "key Escape");
+                using (Play again = new Play("Option", play.Data))
+                {
+                    Assert.Contains("(900,200) \"35\"", again.Run("wait 0.1"));
+                    Assert.Contains("(900,200) \"5\"", again.Run("drag 820 200 420 200"));
+                    again.Run("key Escape");
+                    Assert.Contains("\"m_fGyro_Portrait_DeadZone\":0.5", File.ReadAllText(Path.Combine(play.Data, "UserOption.json")));
+                }
+            }
+        }
+
+        [Fact]
         public void EscapeSavesAsBackDoes()
         {
             using (Play play = new Play("Option"))
