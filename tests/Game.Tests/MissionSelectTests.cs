@@ -19,9 +19,9 @@ namespace Game.Tests
                 Assert.Contains("\"Episode 2\"", screen);
                 Assert.Contains("(240,495) \"Mission 7\"", screen);
                 Assert.Contains("\"Drachen Wall\"", screen);
-                Assert.Contains("\"Destroy the drachen balloons\"", screen);
+                Assert.Contains("\"Destroy the balloons\"", screen);
                 Assert.Contains("\"2600 Mission Money\"", screen);
-                Assert.Contains("\"Episode 2 - Mission 3.\\nThe enemy moves along the coast.\\nDestroy the drachen balloons.\"", screen);
+                Assert.Contains("\"Episode 2 - Mission 3.\\nThe enemy moves along the coast.\\nDestroy the balloons.\"", screen);
                 Assert.Contains("\"Best Score: 4200\"", screen);
                 Assert.Contains("UIIMAGE_3 [85,321 - 395,389]", screen);
                 Assert.DoesNotContain("UIBUTTON_9 ", screen);
