@@ -42,8 +42,9 @@ class CAirCraftShootingBullet
 
 	public virtual void SetCartrigeCount( int iCount )
 	{
-		// Adds iCount up to the table capacity, the full gauge the bullet slots show.
-		m_iCartrige = Mathf.Min(m_iCartrige + iCount, m_pTable.m_iChargingCount);
+		// Resets the count to the table capacity plus iCount and does not add to the current
+		// ammunition.
+		m_iCartrige = m_pTable.m_iChargingCount + iCount;
 	}
 
 	public virtual void Init( AirCraftItemTbl pTbl , float fShotTimer , int iType )

@@ -412,7 +412,7 @@ class CMyChar : CAirCraftFreeMoveMove
 	}
 
 	/// <summary>
-	/// Adds iCount rounds to the gun, up to its capacity, and refills the bullet slots.
+	/// The gun's cartridge is refilled to its capacity plus iCount.
 	/// </summary>
 	public void SetAddBulletCatrige(int iCount)
 	{

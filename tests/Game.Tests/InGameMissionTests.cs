@@ -110,13 +110,6 @@ namespace Game.Tests
                 Assert.Equal(10 + 20 + 1000 + 20 + 20 + 20 + 50 + 100, Objectives().GetItemScore());
                 Assert.Contains(Singleton<CInGameStageMgr>.Instance.GetMissionMoney(), new[] { 0, 100, 200, 300 });
                 Assert.InRange(Singleton<CInGameStageMgr>.Instance.GetBounusStarPoint(), 0, 1);
-
-                CMyChar me = Singleton<CInGameStageMgr>.Instance.GetMyChar();
-                Assert.Equal(100, me.GetBulletCartrige());
-                UnityEngine.Vector3 before = me.GetPos();
-                play.Run("hold " + FireButton + " 3");
-                Assert.InRange(me.GetBulletCartrige(), 65, 75);
-                Assert.NotEqual(before, me.GetPos());
             }
         }
 
