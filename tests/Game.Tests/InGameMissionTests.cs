@@ -110,6 +110,13 @@ namespace Game.Tests
                 Assert.Equal(10 + 20 + 1000 + 20 + 20 + 20 + 50 + 100, Objectives().GetItemScore());
                 Assert.Contains(Singleton<CInGameStageMgr>.Instance.GetMissionMoney(), new[] { 0, 100, 200, 300 });
                 Assert.InRange(Singleton<CInGameStageMgr>.Instance.GetBounusStarPoint(), 0, 1);
+
+                CMyChar me = Singleton<CInGameStageMgr>.Instance.GetMyChar();
+                Assert.Equal(100 + 50, me.GetBulletCartrige());
+                UnityEngine.Vector3 before = me.GetPos();
+                play.Run("hold " + FireButton + " 3");
+                Assert.InRange(me.GetBulletCartrige(), 115, 125);
+                Assert.NotEqual(before, me.GetPos());
             }
         }
 
