@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 using UnityEngine;
 
@@ -80,10 +81,10 @@ internal class AirCrafTable : CSVParser
         pTbl.m_szResourceName = inputData[ii++];
 
         pTbl.m_iHP = Convert.ToInt32(inputData[ii++]);
-        pTbl.m_fMinSpeed = Convert.ToSingle(inputData[ii++]);
-        pTbl.m_fMaxSpeed = Convert.ToSingle(inputData[ii++]);
-        pTbl.m_fTurningSpeed = Convert.ToSingle(inputData[ii++]);
-        pTbl.m_fAccelSpeed = Convert.ToSingle(inputData[ii++]);
+        pTbl.m_fMinSpeed = Convert.ToSingle(inputData[ii++], CultureInfo.InvariantCulture);
+        pTbl.m_fMaxSpeed = Convert.ToSingle(inputData[ii++], CultureInfo.InvariantCulture);
+        pTbl.m_fTurningSpeed = Convert.ToSingle(inputData[ii++], CultureInfo.InvariantCulture);
+        pTbl.m_fAccelSpeed = Convert.ToSingle(inputData[ii++], CultureInfo.InvariantCulture);
 
         pTbl.m_iBulletCount = Convert.ToInt32(inputData[ii++]);
         pTbl.m_szBulletDummyName_1 = inputData[ii++];
@@ -99,7 +100,7 @@ internal class AirCrafTable : CSVParser
         pTbl.m_szSmokeName_1 = inputData[ii++];
         pTbl.m_szSmokeName_2 = inputData[ii++];
 
-        pTbl.m_fBounusTime = Convert.ToSingle(inputData[ii++]);
+        pTbl.m_fBounusTime = Convert.ToSingle(inputData[ii++], CultureInfo.InvariantCulture);
         pTbl.m_szDesc = inputData[ii++];
         m_mapAirCrafTbl.Add(pTbl.m_iIndex, pTbl);
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 using UnityEngine;
 
@@ -61,18 +62,18 @@ internal class AirCraftItemTable : CSVParser
         // The special type and item type columns hold keyword names turned into indices, so the
         // keyword table must be loaded before this table.
         pAirCraftItem.m_iItemSpecialType = Singleton<GlobalTableMgr>.Instance.GetKeywordTable().GetDataIndex(inputData[ii++]);
-        pAirCraftItem.m_fDmg = Convert.ToSingle(inputData[ii++]);
+        pAirCraftItem.m_fDmg = Convert.ToSingle(inputData[ii++], CultureInfo.InvariantCulture);
 
         //misssiled 의 경우 차장 횟수
         pAirCraftItem.m_iChargingCount = Convert.ToInt32(inputData[ii++]);
 
-        pAirCraftItem.m_fBulletTimer = Convert.ToSingle(inputData[ii++]);
+        pAirCraftItem.m_fBulletTimer = Convert.ToSingle(inputData[ii++], CultureInfo.InvariantCulture);
 
-        pAirCraftItem.m_fReloadTimer = Convert.ToSingle(inputData[ii++]);
+        pAirCraftItem.m_fReloadTimer = Convert.ToSingle(inputData[ii++], CultureInfo.InvariantCulture);
         pAirCraftItem.m_iItemType = Singleton<GlobalTableMgr>.Instance.GetKeywordTable().GetDataIndex(inputData[ii++]);
         pAirCraftItem.m_iGameMoney = Convert.ToInt32(inputData[ii++]);
         pAirCraftItem.m_iCashMoney = Convert.ToInt32(inputData[ii++]);
-        pAirCraftItem.m_fSplashRange = Convert.ToSingle(inputData[ii++]);
+        pAirCraftItem.m_fSplashRange = Convert.ToSingle(inputData[ii++], CultureInfo.InvariantCulture);
 
 
         m_mapAirCrafItemTbl.Add(pAirCraftItem.m_iItemIndex, pAirCraftItem);

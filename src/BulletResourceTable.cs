@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 using UnityEngine;
 
@@ -47,8 +48,8 @@ internal class BulletResourceTable : CSVParser
 
         pTbl.m_iIndex = System.Convert.ToInt32(inputData[ii++]);
         pTbl.m_szResourceName = inputData[ii++];
-        pTbl.m_fLifeTime = Convert.ToSingle(inputData[ii++]);
-        pTbl.m_fSpeed = Convert.ToSingle(inputData[ii++]);
+        pTbl.m_fLifeTime = Convert.ToSingle(inputData[ii++], CultureInfo.InvariantCulture);
+        pTbl.m_fSpeed = Convert.ToSingle(inputData[ii++], CultureInfo.InvariantCulture);
 
         pTbl.m_iRemainCount = Convert.ToInt32(inputData[ii++]);
         m_mapBulletResource.Add(pTbl.m_iIndex, pTbl);

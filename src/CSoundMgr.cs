@@ -134,6 +134,7 @@ internal class CSoundMgr : Singleton<CSoundMgr>
         m_pSoundPlay.AddComponent<AudioSource>().playOnAwake = false;
         m_pSoundPlay.AddComponent<AudioSource>().pitch = 1.0f;
 
+        StopBGM();
         m_pSoundBGM = new CSoundInfo();
     }
 
@@ -161,6 +162,9 @@ internal class CSoundMgr : Singleton<CSoundMgr>
             pObj.AddComponent<AudioSource>();
         }
 
+        StopBGM();
+        if (m_pSoundBGM.m_pSound != null)
+            GameObject.Destroy(m_pSoundBGM.m_pSound);
         m_pSoundBGM.m_pSound = pObj.AddComponent<AudioSource>();
         m_pSoundBGM.m_pSound.playOnAwake = false;
         m_pSoundBGM.m_pSound.pitch = 1.0f;
@@ -190,9 +194,6 @@ internal class CSoundMgr : Singleton<CSoundMgr>
 
     public void StopBGM()
     {
-        if (!UserInfo.CUserInfoOption.m_bBGM)
-            return;
-
         if (m_pSoundBGM == null)
             return;
 
@@ -224,7 +225,7 @@ internal class CSoundMgr : Singleton<CSoundMgr>
         AudioSource pAudioSource = pObj.GetComponent<AudioSource>();
         pAudioSource.volume = fVolume;
         pAudioSource.loop = bLoop;
-        pAudioSource.PlayOneShot(m_mapSoundFX[iIndex]);
+        PlayClip(pAudioSource, m_mapSoundFX[iIndex]);
     }
 
     public void PlayFX(int iIndex, bool bLoop, float fVolume, Vector3 vPos)
@@ -237,7 +238,7 @@ internal class CSoundMgr : Singleton<CSoundMgr>
         AudioSource pAudioSource = m_pSoundPlay.GetComponent<AudioSource>();
         pAudioSource.volume = fVolume;
         pAudioSource.loop = bLoop;
-        pAudioSource.PlayOneShot(m_mapSoundFX[iIndex]);
+        PlayClip(pAudioSource, m_mapSoundFX[iIndex]);
     }
 
 
@@ -302,7 +303,22 @@ internal class CSoundMgr : Singleton<CSoundMgr>
 
         pAudioSource.volume = pTable.m_fVolume;
         pAudioSource.loop = pTable.m_iLoop == 1 ? true : false;
-        pAudioSource.PlayOneShot(m_mapSoundFX[iIndex]);
+        PlayClip(pAudioSource, m_mapSoundFX[iIndex]);
+    }
+
+    /// <summary>
+    /// PlayOneShot ignores the source's loop flag, so a looping effect is played as the source's
+    /// clip instead.
+    /// </summary>
+    private void PlayClip(AudioSource pAudioSource, AudioClip pClip)
+    {
+        if (pAudioSource.loop)
+        {
+            pAudioSource.clip = pClip;
+            pAudioSource.Play();
+        }
+        else
+            pAudioSource.PlayOneShot(pClip);
     }
 
     /// <summary>

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// One screen's UI: a root under "&lt;camera object&gt;/CAMERA" and the elements its layout file
@@ -81,10 +82,10 @@ public class CUserInterface : CSVParser
                     CTempTextureContainer pContainer = m_mapTexture[Convert.ToInt32(inputData[i++])];
                     int iChild = Convert.ToInt32(inputData[i++]);
                     CTempTexRect rect = new CTempTexRect();
-                    rect.fRectLeft = Convert.ToSingle(inputData[i++]) / pContainer.iTexSizeX;
-                    rect.fRectTop = Convert.ToSingle(inputData[i++]) / pContainer.iTexSizeY;
-                    rect.fRectRight = Convert.ToSingle(inputData[i++]) / pContainer.iTexSizeX;
-                    rect.fRectBottom = Convert.ToSingle(inputData[i++]) / pContainer.iTexSizeY;
+                    rect.fRectLeft = Convert.ToSingle(inputData[i++], CultureInfo.InvariantCulture) / pContainer.iTexSizeX;
+                    rect.fRectTop = Convert.ToSingle(inputData[i++], CultureInfo.InvariantCulture) / pContainer.iTexSizeY;
+                    rect.fRectRight = Convert.ToSingle(inputData[i++], CultureInfo.InvariantCulture) / pContainer.iTexSizeX;
+                    rect.fRectBottom = Convert.ToSingle(inputData[i++], CultureInfo.InvariantCulture) / pContainer.iTexSizeY;
                     while (pContainer.ListRect.Count <= iChild)
                         pContainer.ListRect.Add(null);
                     pContainer.ListRect[iChild] = rect;
@@ -94,11 +95,11 @@ public class CUserInterface : CSVParser
             case "BTN":
                 {
                     int iIndex = Convert.ToInt32(inputData[i++]);
-                    float fX = Convert.ToSingle(inputData[i++]);
-                    float fY = Convert.ToSingle(inputData[i++]);
+                    float fX = Convert.ToSingle(inputData[i++], CultureInfo.InvariantCulture);
+                    float fY = Convert.ToSingle(inputData[i++], CultureInfo.InvariantCulture);
                     int iW = Convert.ToInt32(inputData[i++]);
                     int iH = Convert.ToInt32(inputData[i++]);
-                    float fDepth = Convert.ToSingle(inputData[i++]);
+                    float fDepth = Convert.ToSingle(inputData[i++], CultureInfo.InvariantCulture);
                     int iTex = Convert.ToInt32(inputData[i++]);
                     int iChild = Convert.ToInt32(inputData[i++]);
 
@@ -129,7 +130,7 @@ public class CUserInterface : CSVParser
                 {
                     CUIArea pArea = new CUIArea();
                     int iIndex = Convert.ToInt32(inputData[i++]);
-                    pArea.SetPos(Convert.ToSingle(inputData[i++]), Convert.ToSingle(inputData[i++]));
+                    pArea.SetPos(Convert.ToSingle(inputData[i++], CultureInfo.InvariantCulture), Convert.ToSingle(inputData[i++], CultureInfo.InvariantCulture));
                     m_mapArea[iIndex] = pArea;
                 }
                 break;

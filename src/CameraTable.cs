@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -49,17 +50,17 @@ class NorCameraTable : CSVParser
 
         NorCameraTbl pTbl = new NorCameraTbl();
         pTbl.m_iIndex = Convert.ToInt32(inputData[iIndex++]);
-        pTbl.m_fLerpTime = Convert.ToSingle(inputData[iIndex++]);
+        pTbl.m_fLerpTime = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
         pTbl.m_iFov = Convert.ToInt32(inputData[iIndex++]);
-        pTbl.m_fCameraDIstance = Convert.ToSingle(inputData[iIndex++]);
-        pTbl.m_fHeightPerDistance = Convert.ToSingle(inputData[iIndex++]);
-        pTbl.m_fSpeedPerDistance = Convert.ToSingle(inputData[iIndex++]);
-        pTbl.m_fCameraHeight = Convert.ToSingle(inputData[iIndex++]);
-        pTbl.m_fRotSpeed = Convert.ToSingle(inputData[iIndex++]);
-        pTbl.m_fPosSpeed = Convert.ToSingle(inputData[iIndex++]);
-        pTbl.m_fDegree = Convert.ToSingle(inputData[iIndex++]);
-        pTbl.m_fBulletTimeScale = Convert.ToSingle(inputData[iIndex++]);
-        pTbl.m_fBulletTime = Convert.ToSingle(inputData[iIndex++]);
+        pTbl.m_fCameraDIstance = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
+        pTbl.m_fHeightPerDistance = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
+        pTbl.m_fSpeedPerDistance = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
+        pTbl.m_fCameraHeight = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
+        pTbl.m_fRotSpeed = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
+        pTbl.m_fPosSpeed = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
+        pTbl.m_fDegree = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
+        pTbl.m_fBulletTimeScale = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
+        pTbl.m_fBulletTime = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
 
         // Dictionary.Add throws on a repeated index, so every row in the file needs a distinct
         // first column.
@@ -121,13 +122,13 @@ class FovCameraTable : CSVParser
 
         FovCameraTbl pTbl = new FovCameraTbl();
         pTbl.m_iIndex = Convert.ToInt32(inputData[iIndex++]);
-        pTbl.m_fLerpTime = Convert.ToSingle(inputData[iIndex++]);
+        pTbl.m_fLerpTime = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
         pTbl.m_iFov = Convert.ToInt32(inputData[iIndex++]);
-        pTbl.m_fCameraDIstance = Convert.ToSingle(inputData[iIndex++]);
-        pTbl.m_fHeightDistance = Convert.ToSingle(inputData[iIndex++]);
-        pTbl.m_fRotSpeed = Convert.ToSingle(inputData[iIndex++]);
-        pTbl.m_fPosSpeed = Convert.ToSingle(inputData[iIndex++]);
-        pTbl.m_fDegree = Convert.ToSingle(inputData[iIndex++]);
+        pTbl.m_fCameraDIstance = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
+        pTbl.m_fHeightDistance = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
+        pTbl.m_fRotSpeed = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
+        pTbl.m_fPosSpeed = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
+        pTbl.m_fDegree = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
 
         m_mapCameraTbl.Add(pTbl.m_iIndex,pTbl);
     }
@@ -186,14 +187,14 @@ class GyroTable : CSVParser
 
         GyroTbl pTbl = new GyroTbl();
         pTbl.m_iIndex = Convert.ToInt32(inputData[iIndex++]);
-        pTbl.m_fAccelateMinGam = Convert.ToSingle(inputData[iIndex++]);
-        pTbl.m_fDeadZoneX = Convert.ToSingle(inputData[iIndex++]);
-        pTbl.m_fXValue = Convert.ToSingle(inputData[iIndex++]);
-        pTbl.m_fMaxXValue = Convert.ToSingle(inputData[iIndex++]);
+        pTbl.m_fAccelateMinGam = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
+        pTbl.m_fDeadZoneX = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
+        pTbl.m_fXValue = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
+        pTbl.m_fMaxXValue = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
 
-		pTbl.m_fDeadZoneY = Convert.ToSingle(inputData[iIndex++]);
-		pTbl.m_fYValue = Convert.ToSingle(inputData[iIndex++]);
-		pTbl.m_fMaxYValue = Convert.ToSingle(inputData[iIndex++]);
+		pTbl.m_fDeadZoneY = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
+		pTbl.m_fYValue = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
+		pTbl.m_fMaxYValue = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
         m_mapGyroTbl.Add(pTbl.m_iIndex, pTbl);
     }
 
@@ -244,8 +245,8 @@ class BaseSettingTable : CSVParser
 
         BaseSettingTbl pTbl = new BaseSettingTbl();
         pTbl.m_iIndex = Convert.ToInt32(inputData[iIndex++]);
-        pTbl.m_fTargetLength = Convert.ToSingle(inputData[iIndex++]);
-        pTbl.m_fNpcVisibleLength = Convert.ToSingle(inputData[iIndex++]);
+        pTbl.m_fTargetLength = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
+        pTbl.m_fNpcVisibleLength = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
         m_mapBaseSettingTbl.Add(pTbl.m_iIndex, pTbl);
     }
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -60,13 +61,13 @@ class MapInfoTable : CSVParser
         pTbl.m_szStageResource = inputData[iIndex++];
         // The file order differs from the field order here: mission time and night come before the
         // cloud effect column.
-        pTbl.m_fMissionTime = Convert.ToSingle(inputData[iIndex++]);
+        pTbl.m_fMissionTime = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
         pTbl.m_iNight = Convert.ToInt32(inputData[iIndex++]);
         pTbl.m_szCloudEffect =  inputData[iIndex++];
-        pTbl.m_fMapSizeX = Convert.ToSingle(inputData[iIndex++]);
-        pTbl.m_fMapSizeY = Convert.ToSingle(inputData[iIndex++]);
-        pTbl.m_fMapLow = Convert.ToSingle(inputData[iIndex++]);
-        pTbl.m_fMapHeight = Convert.ToSingle(inputData[iIndex++]);
+        pTbl.m_fMapSizeX = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
+        pTbl.m_fMapSizeY = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
+        pTbl.m_fMapLow = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
+        pTbl.m_fMapHeight = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
 
         // Dictionary.Add throws on a repeated map index.
         m_mapMapTable.Add(pTbl.m_iIndex, pTbl);

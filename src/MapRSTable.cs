@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -60,7 +61,7 @@ class MapRSTable : CSVParser
         pTbl.m_pFogColor = CMath.GetColor(255, Convert.ToInt32(szDataBuffer[0]), Convert.ToInt32(szDataBuffer[1]), Convert.ToInt32(szDataBuffer[2]));
         // Density sits after the fog color in the file even though the field is declared before
         // it.
-        pTbl.m_fDensity = Convert.ToSingle(inputData[iIndex++]);
+        pTbl.m_fDensity = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
         // Parsed with ToInt32, so a cell like "10.5" throws FormatException.
         pTbl.m_fRangeStart = Convert.ToInt32(inputData[iIndex++]);
         pTbl.m_fRangeEnd = Convert.ToInt32(inputData[iIndex++]);
@@ -89,7 +90,7 @@ class MapRSTable : CSVParser
         szDataBuffer = szData.Split('.');
         pTbl.m_pTargetLightColor = CMath.GetColor(255, Convert.ToInt32(szDataBuffer[0]), Convert.ToInt32(szDataBuffer[1]), Convert.ToInt32(szDataBuffer[2]));
 
-        pTbl.m_fTargetTimer = Convert.ToSingle(inputData[iIndex++]);
+        pTbl.m_fTargetTimer = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
 
         // Dictionary.Add throws on a repeated index.
         m_mapMapRSTable.Add(pTbl.m_iIndex, pTbl);

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using UnityEngine;
 
 class MissionInfoTbl
@@ -55,7 +56,7 @@ class MissionInfoTable : CSVParser
         pTbl.m_enMissionType = (enMissionType)Singleton<GlobalTableMgr>.Instance.GetKeywordTable().GetDataIndex(inputData[iIndex++]);
         pTbl.m_enNpcTarget = (enNpcType)Singleton<GlobalTableMgr>.Instance.GetKeywordTable().GetDataIndex(inputData[iIndex++]);
         pTbl.m_iCount = Convert.ToInt32(inputData[iIndex++]);
-        pTbl.m_fMissionTimer = Convert.ToSingle(inputData[iIndex++]);
+        pTbl.m_fMissionTimer = Convert.ToSingle(inputData[iIndex++], CultureInfo.InvariantCulture);
         pTbl.m_szMissionString = inputData[iIndex++];
         pTbl.m_iSuccessPoint = Convert.ToInt32(inputData[iIndex++]);
         pTbl.m_iUnitPoint = Convert.ToInt32(inputData[iIndex++]);

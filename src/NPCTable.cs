@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// One weapon stage; the damage column decides how many stages exist.
@@ -77,7 +78,7 @@ class NpcAiTable : CSVParser
         for(int i=0; i<aData.Length; i++)
         {
             AttackAttr pAtribute = new AttackAttr();
-            pAtribute.m_fAttackDmg = Convert.ToSingle(aData[i]);
+            pAtribute.m_fAttackDmg = Convert.ToSingle(aData[i], CultureInfo.InvariantCulture);
 
             pTbl.m_ListShot.Add(pAtribute);
         }
@@ -86,7 +87,7 @@ class NpcAiTable : CSVParser
         aData = inputData[iCnt++].Split('|');
         for (int i = 0; i < aData.Length; i++)
         {
-            pTbl.m_ListShot[i].m_fFireTime = Convert.ToSingle(aData[i]);
+            pTbl.m_ListShot[i].m_fFireTime = Convert.ToSingle(aData[i], CultureInfo.InvariantCulture);
         }
         aData = inputData[iCnt++].Split('|');
         for (int i = 0; i < aData.Length; i++)
@@ -96,7 +97,7 @@ class NpcAiTable : CSVParser
         aData = inputData[iCnt++].Split('|');
         for (int i = 0; i < aData.Length; i++)
         {
-            pTbl.m_ListShot[i].m_fReloadTime = Convert.ToSingle(aData[i]);
+            pTbl.m_ListShot[i].m_fReloadTime = Convert.ToSingle(aData[i], CultureInfo.InvariantCulture);
         }
 
         // Rockets follow the same rule: the damage column sets the count for the next three
@@ -105,14 +106,14 @@ class NpcAiTable : CSVParser
         for (int i = 0; i < aData.Length; i++)
         {
             AttackAttr pAtribute = new AttackAttr();
-            pAtribute.m_fAttackDmg = Convert.ToSingle(aData[i]);
+            pAtribute.m_fAttackDmg = Convert.ToSingle(aData[i], CultureInfo.InvariantCulture);
 
             pTbl.m_ListRocket.Add(pAtribute);
         }
         aData = inputData[iCnt++].Split('|');
         for (int i = 0; i < aData.Length; i++)
         {
-            pTbl.m_ListRocket[i].m_fFireTime = Convert.ToSingle(aData[i]);
+            pTbl.m_ListRocket[i].m_fFireTime = Convert.ToSingle(aData[i], CultureInfo.InvariantCulture);
         }
         aData = inputData[iCnt++].Split('|');
         for (int i = 0; i < aData.Length; i++)
@@ -122,18 +123,18 @@ class NpcAiTable : CSVParser
         aData = inputData[iCnt++].Split('|');
         for (int i = 0; i < aData.Length; i++)
         {
-            pTbl.m_ListRocket[i].m_fReloadTime = Convert.ToSingle(aData[i]);
+            pTbl.m_ListRocket[i].m_fReloadTime = Convert.ToSingle(aData[i], CultureInfo.InvariantCulture);
         }
 
         #endregion
 
         pTbl.m_iDeclaw = Convert.ToInt32(inputData[iCnt++]);
-        pTbl.m_fMovingMinSpeed = Convert.ToSingle(inputData[iCnt++]);
-        pTbl.m_fMovingMaxSpeed = Convert.ToSingle(inputData[iCnt++]);
-        pTbl.m_fMovingArea = Convert.ToSingle(inputData[iCnt++]);
-        pTbl.m_fAttackRadius = Convert.ToSingle(inputData[iCnt++]);
-        pTbl.m_fBulletSpeed = Convert.ToSingle(inputData[iCnt++]);
-        pTbl.m_fReactionDead = Convert.ToSingle(inputData[iCnt++]);
+        pTbl.m_fMovingMinSpeed = Convert.ToSingle(inputData[iCnt++], CultureInfo.InvariantCulture);
+        pTbl.m_fMovingMaxSpeed = Convert.ToSingle(inputData[iCnt++], CultureInfo.InvariantCulture);
+        pTbl.m_fMovingArea = Convert.ToSingle(inputData[iCnt++], CultureInfo.InvariantCulture);
+        pTbl.m_fAttackRadius = Convert.ToSingle(inputData[iCnt++], CultureInfo.InvariantCulture);
+        pTbl.m_fBulletSpeed = Convert.ToSingle(inputData[iCnt++], CultureInfo.InvariantCulture);
+        pTbl.m_fReactionDead = Convert.ToSingle(inputData[iCnt++], CultureInfo.InvariantCulture);
         // Keyword columns are stored as keyword indexes, read in the order attribute, type, object
         // type.
         pTbl.m_enAttAtribute = Singleton<GlobalTableMgr>.Instance.GetKeywordTable().GetDataIndex(inputData[iCnt++]);
@@ -144,7 +145,7 @@ class NpcAiTable : CSVParser
         // three parts throws.
         aData = inputData[iCnt++].Split('|');
         pTbl.m_pColor = CMath.GetColor(255, Convert.ToInt32(aData[0]), Convert.ToInt32(aData[1]), Convert.ToInt32(aData[2]));
-        pTbl.m_fScale = Convert.ToSingle(inputData[iCnt++]);
+        pTbl.m_fScale = Convert.ToSingle(inputData[iCnt++], CultureInfo.InvariantCulture);
         pTbl.m_iPoint = Convert.ToInt32(inputData[iCnt++]);
         m_mapAiTable.Add(pTbl.m_iIndex, pTbl);
     }

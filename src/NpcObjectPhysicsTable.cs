@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 /// <summary>
 /// Physics settings per NPC type, used for drag, mass and hit reactions.
 /// </summary>
@@ -46,18 +47,18 @@ class NpcObjectPhysicsTable : CSVParser
         // before this loads.
         pTbl.m_enNpcType = (enNpcType)Singleton<GlobalTableMgr>.Instance.GetKeywordTable().GetData(inputData[iCnt++]).m_iKeyWordType;
 
-        pTbl.m_fAngularDrag = Convert.ToSingle(inputData[iCnt++]);
-        pTbl.m_fDrag = Convert.ToSingle(inputData[iCnt++]);
-        pTbl.m_fMass = Convert.ToSingle(inputData[iCnt++]);
-        pTbl.m_fBulletForce = Convert.ToSingle(inputData[iCnt++]);
-        pTbl.m_fBulletangularVelocity = Convert.ToSingle(inputData[iCnt++]);
+        pTbl.m_fAngularDrag = Convert.ToSingle(inputData[iCnt++], CultureInfo.InvariantCulture);
+        pTbl.m_fDrag = Convert.ToSingle(inputData[iCnt++], CultureInfo.InvariantCulture);
+        pTbl.m_fMass = Convert.ToSingle(inputData[iCnt++], CultureInfo.InvariantCulture);
+        pTbl.m_fBulletForce = Convert.ToSingle(inputData[iCnt++], CultureInfo.InvariantCulture);
+        pTbl.m_fBulletangularVelocity = Convert.ToSingle(inputData[iCnt++], CultureInfo.InvariantCulture);
         // Random force ranges are whole numbers read as min then max; nothing here checks min is
         // not above max.
         pTbl.m_iBulletForceRandomMin = Convert.ToInt32(inputData[iCnt++]);
         pTbl.m_iBulletForceRandomMax = Convert.ToInt32(inputData[iCnt++]);
 
-        pTbl.m_fBombForce = Convert.ToSingle(inputData[iCnt++]);
-        pTbl.m_fBombangularVelocity = Convert.ToSingle(inputData[iCnt++]);
+        pTbl.m_fBombForce = Convert.ToSingle(inputData[iCnt++], CultureInfo.InvariantCulture);
+        pTbl.m_fBombangularVelocity = Convert.ToSingle(inputData[iCnt++], CultureInfo.InvariantCulture);
         pTbl.m_iBombForceRandomMin = Convert.ToInt32(inputData[iCnt++]);
         pTbl.m_iBombForceRandomMax = Convert.ToInt32(inputData[iCnt++]);
 

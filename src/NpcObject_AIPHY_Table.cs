@@ -67,15 +67,14 @@ class NpcObject_AIPHY_Table : CSVParser
         return null;
     }
     /// <summary>
-    /// Looks up physics by iIndex itself; the stored physics type and iAIIndex are not used, the
-    /// row only has to exist.
+    /// Looks up physics by the row's stored physics type; iAIIndex is not used.
     /// </summary>
     public NpcObjectPhysicsTbl GetPhysics(enNpcType iIndex, int iAIIndex)
     {
         NpcObject_AIPHY_Tbl pOut;
         if (m_mapAiPhyTable.TryGetValue(iIndex, out pOut))
         {
-            return Singleton<GlobalTableMgr>.Instance.GetNpcObjectPhysicsTable().GetData(iIndex);
+            return Singleton<GlobalTableMgr>.Instance.GetNpcObjectPhysicsTable().GetData(pOut.m_enPhyIndex);
         }
         return null;
     }

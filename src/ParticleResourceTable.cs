@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// One particle effect row keyed by its index.
@@ -39,8 +40,8 @@ class ParticleResourceTable : CSVParser
         // all but the name must parse as numbers.
         pTbl.m_iIndex = Convert.ToInt32(inputData[iCnt++]);
         pTbl.m_szResourceName = inputData[iCnt++];
-        pTbl.m_fSimTime = Convert.ToSingle(inputData[iCnt++]);
-        pTbl.m_fDeadTime = Convert.ToSingle(inputData[iCnt++]);
+        pTbl.m_fSimTime = Convert.ToSingle(inputData[iCnt++], CultureInfo.InvariantCulture);
+        pTbl.m_fDeadTime = Convert.ToSingle(inputData[iCnt++], CultureInfo.InvariantCulture);
         pTbl.m_iCacheCount = Convert.ToInt32(inputData[iCnt++]);
         pTbl.m_iDestroy = Convert.ToInt32(inputData[iCnt++]);
         m_mapParticleResource.Add(pTbl.m_iIndex, pTbl);

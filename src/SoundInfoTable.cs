@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// One sound row shared by music and effects.
@@ -38,9 +39,9 @@ class SoundBGMTable : CSVParser
         pTbl.m_iIndex = Convert.ToInt32(inputData[iCnt++]);
         pTbl.m_szCurDir = (inputData[iCnt++]);
         pTbl.m_iLoop = Convert.ToInt32(inputData[iCnt++]);
-        pTbl.m_fVolume = Convert.ToSingle(inputData[iCnt++]);
-        pTbl.m_fMin = Convert.ToSingle(inputData[iCnt++]);
-        pTbl.m_fMax = Convert.ToSingle(inputData[iCnt++]);
+        pTbl.m_fVolume = Convert.ToSingle(inputData[iCnt++], CultureInfo.InvariantCulture);
+        pTbl.m_fMin = Convert.ToSingle(inputData[iCnt++], CultureInfo.InvariantCulture);
+        pTbl.m_fMax = Convert.ToSingle(inputData[iCnt++], CultureInfo.InvariantCulture);
 
         m_mapSoundBgm.Add(pTbl.m_iIndex, pTbl);
     }
@@ -85,9 +86,9 @@ class SoundFXTable : CSVParser
         pTbl.m_iIndex = Convert.ToInt32(inputData[iCnt++]);
         pTbl.m_szCurDir = (inputData[iCnt++]);
         pTbl.m_iLoop = Convert.ToInt32(inputData[iCnt++]);
-        pTbl.m_fVolume = Convert.ToSingle(inputData[iCnt++]);
-        pTbl.m_fMin = Convert.ToSingle(inputData[iCnt++]);
-        pTbl.m_fMax = Convert.ToSingle(inputData[iCnt++]);
+        pTbl.m_fVolume = Convert.ToSingle(inputData[iCnt++], CultureInfo.InvariantCulture);
+        pTbl.m_fMin = Convert.ToSingle(inputData[iCnt++], CultureInfo.InvariantCulture);
+        pTbl.m_fMax = Convert.ToSingle(inputData[iCnt++], CultureInfo.InvariantCulture);
 
         m_mapSoundFX.Add(pTbl.m_iIndex, pTbl);
     }

@@ -141,5 +141,41 @@ namespace Game.Tests
                 Assert.Contains("'Loading'", play.Output.ToString());
             }
         }
+
+        [Fact]
+        public void TheFailureMusicTakesTheMissionMusicsPlaceOnTheCamera()
+        {
+            using (Play play = Started("wait 5"))
+            {
+                Singleton<CInGameStageMgr>.Instance.SetAddMissionTime(-190);
+                play.Run("wait 10");
+                UnityEngine.AudioSource[] sources = UnityEngine.GameObject.Find("MainCamera").GetComponents<UnityEngine.AudioSource>();
+                Assert.Equal(2, sources.Length);
+                Assert.True(sources[1].isPlaying);
+            }
+        }
+
+        /// <summary>A phone whose locale writes a decimal comma reads the tables' dotted decimals as
+        /// written: the aircraft turns as elsewhere and the music keeps its volume.</summary>
+        [Fact]
+        public void ADecimalCommaLocaleReadsTheTablesDecimalsAsWritten()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            new Singleton<GlobalTableMgr>().Clear();
+            try
+            {
+                using (Play play = Started("wait 6"))
+                {
+                    Assert.InRange(Aircraft(play.Run("tilt 0.4 0 -1", "wait 1", "tilt 0 0 -1"))[3], 10, 90);
+                    Assert.Equal(0.7f, UnityEngine.GameObject.Find("MainCamera").GetComponents<UnityEngine.AudioSource>()[1].volume);
+                }
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+                new Singleton<GlobalTableMgr>().Clear();
+            }
+        }
     }
 }
