@@ -216,8 +216,7 @@ class CShopAirplane : ShopBase
 	}
 	
 	/// <summary>
-	/// Hidden buttons from Init are made visible again here too, since all enBTN_MAX buttons are
-	/// shown.
+	/// Buttons beyond the table size stay hidden, as Init left them.
 	/// </summary>
 	public override void SetSelect()
 	{
@@ -230,7 +229,7 @@ class CShopAirplane : ShopBase
 
 		for(int i = 0 ; i < (int)enUIButton.enBTN_MAX ; ++i)
 		{
-			m_pBtn[i].SetVisible(true);
+			m_pBtn[i].SetVisible(i < Singleton<GlobalTableMgr>.Instance.GetShopTable().GetAirplaneDataSize());
 		}
 		
 		m_pItemBase.SetVisible(true);

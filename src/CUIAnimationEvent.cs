@@ -99,8 +99,8 @@ class CAnimationEventBase
     }
 
     /// <summary>
-    /// Resets the target, duration and type and marks the event active; the x component carries the
-    /// value for scale, angle, alpha and count events.
+    /// Resets the timer, target, duration and type and marks the event active; the x component
+    /// carries the value for scale, angle, alpha and count events.
     /// </summary>
     public void AddEvent(Vector2 vPos_1, Vector2 vPos_2, enAnimationType enType, CUIBase pUI, float fVel, float fSpeed, float fTime)
     {
@@ -115,6 +115,7 @@ class CAnimationEventBase
         m_pAniUI          = pUI;
 
 	    m_fTargetTimer    = fTime;
+	    m_fTimer          = 0.0f;
         m_bActive         = true; 
 	    m_vCurPos         = m_vOriPos;         
     }

@@ -302,6 +302,9 @@ class MainMenuCamera : MonoBehaviour
 
 	void OnDestroy()
 	{
+		UnityEngine.Object.Destroy(renderTexture);
+		UnityEngine.Object.Destroy(sourceRender);
+		UnityEngine.Object.Destroy(TargetrenderTexture);
 		renderTexture = null;
 		sourceRender = null;
 		TargetrenderTexture = null;

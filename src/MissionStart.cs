@@ -260,7 +260,7 @@ class MissionStart : SceneBase
 		m_pGameStartBtn.SetUIText (0, 1, CUIText.enTextFontType.enFont_SHADOW, txtCol);
 		m_pGameStartBtn.GetUIText ().SetString (btnInfo.szMsg);
 		m_pGameStartBtn.SetTextPos(150.0f, -5.0f);
-		m_pGameStartBtn.SetBtnRESize(pBtn.GetWidth()+170.0f, pBtn.GetHeight());
+		m_pGameStartBtn.SetBtnRESize(m_pGameStartBtn.GetWidth()+170.0f, m_pGameStartBtn.GetHeight());
 		
 		btnInfo = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_MAINMENU_PROFILE");
 		pBtn = (CUIButtonEX)m_pUserInterface.GetUI(CUIBase.enUIType.enUIBTN, (int)enUIButton.enBTN_PROFILE);

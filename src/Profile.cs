@@ -184,6 +184,7 @@ internal class Profile : SceneBase
 			// Authentication succeeded, so the handler runs again and now takes the authenticated
 			// branch to open the saved game.
 			BtnClickDelegateSaveGame();
+			return;
 		}
 		else
 		{
@@ -203,6 +204,7 @@ internal class Profile : SceneBase
 			// Authentication succeeded, so the handler runs again and now takes the authenticated
 			// branch to open the load.
 			BtnClickDelegateLoadGame();
+			return;
 		}
 		else
 		{
@@ -298,7 +300,7 @@ internal class Profile : SceneBase
 		btnTextColor = CMath.GetColor(pBtnTbl.m_iColorA, pBtnTbl.m_iColorR, pBtnTbl.m_iColorG, pBtnTbl.m_iColorB);
 		
 		pButtonEx = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIButton.enBTN_TOTAL_SCORE);
-		pButtonEx.SetButtonUpDelegate(new DelegateButtonUp(BtnClickDelegateLBDestroyScore));
+		pButtonEx.SetButtonUpDelegate(new DelegateButtonUp(BtnClickDelegateLBTotalScore));
 		pButtonEx.SetUIText(0, pBtnTbl.m_iFont, CUIText.enTextFontType.enFont_SHADOW, btnTextColor);
 		pButtonEx.GetUIText().SetString(pBtnTbl.szMsg);
 		
@@ -323,7 +325,7 @@ internal class Profile : SceneBase
 		btnTextColor = CMath.GetColor(pBtnTbl.m_iColorA, pBtnTbl.m_iColorR, pBtnTbl.m_iColorG, pBtnTbl.m_iColorB);
 		
 		pButtonEx = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIButton.enBTN_DESTROY_SCORE);
-		pButtonEx.SetButtonUpDelegate(new DelegateButtonUp(BtnClickDelegateLBTotalScore));
+		pButtonEx.SetButtonUpDelegate(new DelegateButtonUp(BtnClickDelegateLBDestroyScore));
 		pButtonEx.SetUIText(0, pBtnTbl.m_iFont, CUIText.enTextFontType.enFont_SHADOW, btnTextColor);
 		pButtonEx.GetUIText().SetString(pBtnTbl.szMsg);
 		

@@ -102,9 +102,9 @@ class Rank : SceneBase
 	/// </summary>
 	public void SetRankPos(float iPosY)
 	{
-		// On the first page, drags in the negative direction are ignored, so the list cannot
-		// scroll past the top.
-		if(m_iCurPage==0 && iPosY<0) return;
+		// On the first page, a drag in the negative direction moves the list back to its top at
+		// most, so the list cannot scroll past the top.
+		if(m_iCurPage==0 && m_fPosY+iPosY<0) iPosY = -m_fPosY;
 		m_fPosY += iPosY;
 
 		if(m_fPosY >= 52)
@@ -399,14 +399,14 @@ class Rank : SceneBase
 	{
 		if(Application.platform == RuntimePlatform.Android)
 		{
-			// The Escape key state toggles m_bBackKeyPress. Only the first press of a pair asks
+			// Each Escape press toggles m_bBackKeyPress. Only the first press of a pair asks
 			// the activity to show the exit prompt.
-			if ( Input.GetKey(KeyCode.Escape) && !m_bBackKeyPress)
+			if ( Input.GetKeyDown(KeyCode.Escape) && !m_bBackKeyPress)
 			{
 				m_bBackKeyPress = true;
 				AndroidActivity.GetInstance().GetCurActivity().Call("OnQuit",   Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("GAME_EXIT_MSG"));
 			}	
-			else if( Input.GetKey(KeyCode.Escape) && m_bBackKeyPress )
+			else if( Input.GetKeyDown(KeyCode.Escape) && m_bBackKeyPress )
 			{
 				m_bBackKeyPress = false;
 			}
@@ -431,6 +431,7 @@ class Rank : SceneBase
 				if(m_bTouchDown )
 				{
 					m_vMousePos = pMousePos;
+					m_vOldMousePos = pMousePos;
 				}
 			}
 			else if (pTouch.phase == TouchPhase.Moved)
@@ -514,11 +515,13 @@ class Rank : SceneBase
 			if(m_bTouchDown )
 			{
 				m_vMousePos = pMousePos;
+				m_vOldMousePos = pMousePos;
 			}
 		}
 			break;
 		case 1:
 			int index1 = m_pUserInterface.MouseTouchBtnCheck(1 , (int)pMousePos.x , (int)pMousePos.y , iTouchIndex);
+			if(m_bTouchDown ) m_vOldMousePos = pMousePos;
 			break;
 		case 2:
 			int index2 = m_pUserInterface.MouseTouchBtnCheck(2 , (int)pMousePos.x , (int)pMousePos.y , iTouchIndex);	

@@ -167,13 +167,13 @@ public RankItem(int IIndex , CUserInterface pNational)
 		m_pNational.SetVisible(true);
 		CTempTexRect rect = new CTempTexRect();
 		// The flag atlas is 512 wide with 64-pixel cells, 8 per row, so each cell is 0.125 in UV.
-		// Example: index 10 is column 2, row 1, which gives left 0.251 and top 0.125.
+		// Example: index 10 is column 2, row 1, which gives left 0.251 and top 0.126.
 		rect.fRectLeft = (64 * (iNationalInfo % 8 )/512.0f) + 0.001f;
 		// The 0.001 inset keeps neighbouring flags from bleeding in at the cell edges.
 		rect.fRectRight = rect.fRectLeft + 0.125f - 0.001f;
 		rect.fRectTop = (64 * (iNationalInfo / 8 )/512.0f);
-		rect.fRectBottom = rect.fRectTop + 0.125f + 0.001f;
-		rect.fRectTop -= 0.001f;
+		rect.fRectBottom = rect.fRectTop + 0.125f - 0.001f;
+		rect.fRectTop += 0.001f;
 		
 		m_pNational.SetUVRect(rect);
 

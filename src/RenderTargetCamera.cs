@@ -300,6 +300,9 @@ class RenderTargetCamera : MonoBehaviour
 
 	void OnDestroy()
 	{
+		UnityEngine.Object.Destroy(renderTexture);
+		UnityEngine.Object.Destroy(sourceRender);
+		UnityEngine.Object.Destroy(TargetrenderTexture);
 		renderTexture = null;
 		sourceRender = null;
 		TargetrenderTexture = null;

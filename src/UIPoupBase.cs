@@ -11,6 +11,7 @@ class UIPoupBase
 
     public UIPoupBase(string szName)
     {
+        m_pPopup = new CUserInterface();
         m_pPopup.LoadUI(szName);
         m_bVIsible = true;
     }

@@ -61,8 +61,7 @@ namespace UI
         }
 
         /// <summary>
-        /// Starts the count at 1. A failed load is only logged, and the width read then needs a
-        /// texture.
+        /// A loaded texture starts the count at 1; a failed load is logged and returns false.
         /// </summary>
         public bool CreateTexture(string szName)
         {
@@ -73,6 +72,7 @@ namespace UI
             if (TexResource == null)
             {
                 Debug.Log("Texture Not Loading:" + szName);
+                return false;
             }
 
             m_pTexture = TexResource;

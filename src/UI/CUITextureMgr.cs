@@ -39,7 +39,7 @@ namespace UI
             {
                 pTexture = new CUITexture();
 
-                // CreateTexture always returns true, so a new entry is always stored.
+                // A texture that failed to load is not stored.
                 if (pTexture.CreateTexture(szName) == true)
                 {
                     m_mapTextureContainer.Add(szName, pTexture);

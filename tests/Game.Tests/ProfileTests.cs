@@ -62,7 +62,10 @@ namespace Game.Tests
             {
                 Singleton<GooglePlayGameService>.Instance.ReportTotalScore(500);
                 Singleton<GooglePlayGameService>.Instance.ReportDestroyUnitScore(7);
-                play.Run("wait 0.1", "tap 1040 400");
+                string screen = play.Run("wait 0.1");
+                Assert.Contains("UIBUTTON_" + (int)Profile.enUIButton.enBTN_TOTAL_SCORE + " [940,365 - 1140,435]", screen);
+                Assert.Contains("UIBUTTON_" + (int)Profile.enUIButton.enBTN_DESTROY_SCORE + " [940,265 - 1140,335]", screen);
+                play.Run("tap 1040 400");
                 Assert.Contains("Leaderboard TotalScore: 500", play.Output.ToString());
                 Assert.DoesNotContain("DestroyUnit", play.Output.ToString());
                 play.Run("tap 1040 300");

@@ -17,9 +17,12 @@ namespace Game.Tests
                 Assert.Contains("TEXT UITEXT_3 (610,588) \"Test nick Name_0\"", screen);
                 Assert.Contains("TEXT UITEXT_1 (350,536) \"United States\"", screen);
 
+                // A tap on the list does not scroll it; each drag scrolls by its own movement.
+                Assert.Contains("TEXT UITEXT_0 (230,588) \"1\"", play.Run("tap 640 400"));
                 screen = play.Run("drag 640 500 640 300");
-                Assert.Contains("TEXT UITEXT_0 (230,588) \"4\"", screen);
-                Assert.Contains("TEXT UITEXT_3 (610,588) \"Test nick Name_3\"", screen);
+                Assert.Contains("TEXT UITEXT_0 (230,608) \"4\"", screen);
+                Assert.Contains("TEXT UITEXT_3 (610,608) \"Test nick Name_3\"", screen);
+                Assert.Contains("TEXT UITEXT_0 (230,628) \"4\"", play.Run("drag 640 200 640 180"));
 
                 play.Run("tap 90 670");
                 Assert.Contains("'MainMenu'", play.Output.ToString());
