@@ -59,9 +59,13 @@ class CAnimationCtrl
 		m_pAniObject.animation[m_mapAnimation[ iindex ]].speed = 1f;
 
 		AnimationState AnimState = m_pAniObject.animation.CrossFadeQueued( m_mapAnimation[iNextAni], fBelndTIme, QueueMode.CompleteOthers, PlayMode.StopSameLayer );
-		// Unlike the three-index overload, the queued clip plays once, so Update later falls back
-		// to clip 0; iLastAni is not read.
+		// Unlike the three-index overload, the second clip plays once and the last clip, queued
+		// after it, loops.
 		AnimState.wrapMode = WrapMode.Once;
+		AnimState.speed = 1f;
+
+		AnimState = m_pAniObject.animation.CrossFadeQueued( m_mapAnimation[iLastAni], fBelndTIme, QueueMode.CompleteOthers, PlayMode.StopSameLayer );
+		AnimState.wrapMode = WrapMode.Loop;
 		AnimState.speed = 1f;
 	}
 
@@ -89,10 +93,10 @@ class CAnimationCtrl
 	// 更新
 	public void Update()
 	{
-		// Once nothing is playing, clip 0 is restarted in a loop, so index 0 must always be
-		// registered.
+		// Once nothing is playing, clip 0 is restarted with the wrap mode set by SetWrapMode
+		// (Loop by default), so index 0 must always be registered.
 		if( !m_pAniObject.animation.isPlaying ){
-			SetAnimation( 0, WrapMode.Loop );
+			SetAnimation( 0, m_WrapAnimationType );
 		}
 	}
 }

@@ -103,7 +103,7 @@ class CDummyNpc : CNpcBase
         }
 
         // NPC Visible false 일 경우 Alpha 값 흐려지기
-        if(m_bVisible == false && ((int)m_fAlpha != 0))
+        if(m_bVisible == false && (m_fAlpha != 0))
         {
             m_fAlpha -= Time.deltaTime * 512.0f;
             // The renderer is only switched off once the fade-out reaches 0, so a partly faded

@@ -225,7 +225,7 @@ class CEnemyNpc_Infarny : CNpcBase
 				m_pNpcObject.rigidbody.angularVelocity = vDeadLength * (m_pPhyTbl.m_fBulletangularVelocity + UnityEngine.Random.Range(m_pPhyTbl.m_iBulletForceRandomMin, m_pPhyTbl.m_iBulletForceRandomMax) * 2f);
 			}
 
-			m_pAni.SetAnimation((int)enAnimation.enNpcAni_IDLE, WrapMode.Once);
+			m_pAni.SetAnimation((int)enAnimation.enNpcAni_DEAD, WrapMode.Once);
 		}
 		
 		// 채력바 업데이트
@@ -270,7 +270,7 @@ class CEnemyNpc_Infarny : CNpcBase
 			m_pMeshRender.material.color = CMath.GetColor((int)m_fAlpha, 255, 255, 255);
 		}
 
-		if(m_bVisible == false && (int)m_fAlpha != 0)
+		if(m_bVisible == false && m_fAlpha != 0)
 		{
 			m_fAlpha -= Time.deltaTime * 512f;
 			if(m_fAlpha <= 0)

@@ -124,7 +124,7 @@ class CNPCAIBase
                         // and attacks when it is not.
                         if (bActive)
                         {
-                            m_enActiveAim = enActiveAim.enActiveAim_ATTACK;
+                            m_enActiveAim = enActiveAim.enActiveAim_AVOID;
                             SetState(enAIState.enAS_AVOID);
                         }
                         else

@@ -83,6 +83,7 @@ class CNpcBase
     public void SetMustVisible(bool bIS)
     {
         m_bMustVisible = bIS;
+        m_fMustVisibleTimer = 0f;
     }
 
     public void SetISVisible(bool bIS)
@@ -317,7 +318,7 @@ class CNpcBase
             m_pNpcObject.GetComponent<MeshRenderer>().material.color = color;
         }
 
-        if (!m_bVisible && (int)m_fAlpha != 0)
+        if (!m_bVisible && m_fAlpha != 0)
         {
             m_fAlpha -= (Time.deltaTime * 512);
 

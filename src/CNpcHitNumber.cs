@@ -63,7 +63,8 @@ class CNpcHitNumber
 
         float distance = Vector3.Distance(m_vPos, cm.transform.position);
 
-        m_vPos.y += speed / 5;
+        // Scaled by frame time: a fifth of a unit a frame at 60 frames a second.
+        m_vPos.y += speed * 12f * Time.deltaTime;
 
         m_pHitText.transform.position = new Vector3(m_vPos.x, m_vPos.y, m_vPos.z);
 

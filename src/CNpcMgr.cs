@@ -219,6 +219,7 @@ class CNpcMgr : Singleton<CNpcMgr>
 			// 스테이지 정보를 셋팅해준다... 
 			m_mapNpcStage.Add(i+1,pNpc);
 		}
+		SetFindStaticObject();
 		// 미션구간 서칭도 면서..
 		SetFindMissionWayPoint(vPos);
 	}
@@ -299,8 +300,6 @@ class CNpcMgr : Singleton<CNpcMgr>
 			}
 			pStage.AddGroup(pNpcGroup);
 		}
-
-		SetFindStaticObject();
 	}
 
 	// 스태틱 오브젝트 셋팅...

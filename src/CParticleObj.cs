@@ -197,7 +197,7 @@ class CParticleObj
             // Only the first child emitter found gets the velocity; the loop stops after one.
             foreach (Transform parControl in trans)
             {
-                if (parControl != null && parControl.gameObject != null && parControl.gameObject.GetComponent<ParticleEmitter>() != null)
+                if (parControl != null && parControl != m_pParticleObject.transform && parControl.gameObject != null && parControl.gameObject.GetComponent<ParticleEmitter>() != null)
                 {
                     parControl.gameObject.GetComponent<ParticleEmitter>().localVelocity = vDirResult.normalized * 4.0f;
                     break;

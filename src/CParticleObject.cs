@@ -76,14 +76,14 @@ class CParticleObject
     }
 
     /// <summary>
-    /// Reuses the first hidden entry; only when every entry is visible does the pool grow by one
+    /// Reuses the first inactive entry; only when every entry is active does the pool grow by one
     /// new instance.
     /// </summary>
     public CParticleObj SetRestartParticle(ParticlcleTbl pTable, Vector3 vPos, Vector3 vDir, int iParentIndex, Transform pParent)
     {
         foreach (CParticleObj par in m_ListParticle)
         {
-            if (par.m_bVisible == false)
+            if (par.GetActive() == false)
             {
                 return par.SetPlayParticle(vPos, vDir, iParentIndex);  
             }
@@ -111,7 +111,7 @@ class CParticleObject
 
         if (Chile != null)
 	    {
-            Chile.AllClear();
+            GameObject.Destroy(Chile.GetObject());
             m_ListParticle.Remove(Chile);
 	    }
     }

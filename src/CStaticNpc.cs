@@ -14,9 +14,9 @@ class CStaticNpc : CNpcBase
 	// 이벤트 오피젝트 일경우 Active를 셋팅해준다.. 
 	public void SetEventActiveVisible(bool bActive,Vector3 vPos)
 	{
-		// This always sets the flag to true whatever bActive is. The object is detached from its
-		// parent so it stays at vPos in world space.
-		m_bEventActive = true;
+		// The flag follows bActive. The object is detached from its parent so it stays at vPos in
+		// world space.
+		m_bEventActive = bActive;
 		GetObject().transform.parent = null ;
 		GetObject().transform.position = vPos;
 		GetObject().transform.rotation = Quaternion.identity;
@@ -120,8 +120,8 @@ class CStaticNpc : CNpcBase
 		m_bStatic			= true;
 		
 		m_pNpcObject.GetComponent<MeshRenderer>().enabled = false;
-		// sharedMaterial changes the color of every object that uses the same material.
-		m_pNpcObject.GetComponent<MeshRenderer>().sharedMaterial.color = Color;
+		// material gives this renderer its own copy, so items sharing a material keep their colors.
+		m_pNpcObject.GetComponent<MeshRenderer>().material.color = Color;
 		m_fAlpha = 0;
 	}
 
@@ -159,7 +159,7 @@ class CStaticNpc : CNpcBase
 						// 배틀포인트 이펙트 보여주고...
 						Singleton<CInGameStageMgr>.Instance.GetUserInteface().SetInfoString(string.Format(
 							Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("ITEM_MISSIONPOINT"),
-							pCollison.m_iBattlePointCount));
+							pCollison.m_iMissionMoneyCount));
 							
 						Singleton<CInGameStageMgr>.Instance.AddMissionMoney(pCollison.m_iMissionMoneyCount);
 					}
@@ -322,7 +322,7 @@ class CStaticNpc : CNpcBase
 			if(m_fDeltaTime >= 3)
 			{
 				// 비지블 설정을 해준다...
-				SetActive(true);
+				SetActive(false);
 				m_pNpcObject.SetActive(false);
 				// 폭을 켜제 시킨다...
 				m_bIsDead = true;

@@ -44,9 +44,9 @@ class DummyParticle : CNpcBase
     {
         m_pNpcObject = pObj;
         SetActive(true);
-        // The flag is forced to false first so that SetVisible(false) is not skipped by the
+        // The flag is forced to true first so that SetVisible(false) is not skipped by the
         // same-state check and really deactivates the object.
-        m_bVisible = false;
+        m_bVisible = true;
         SetVisible(false);
         m_bStatic = true;
         m_fAlpha = 255.0f;

@@ -197,5 +197,32 @@ namespace Game.Tests
                 Assert.Null(objectives.GetMissionTbl(enNpcType.enCP_AIRBALOON_1));
             }
         }
+
+        [Fact]
+        public void TheBombedInfantryPlayTheirDeathClip()
+        {
+            using (Play play = Mission(0, "wait 20.8", "tap 130 330", "wait 7"))
+            {
+                Assert.Contains("TEXT UITEXT_6 (1195,505) \"3\"", play.Run());
+                for (int i = 0; i < 3; i++)
+                {
+                    CNpcBase soldier = Singleton<CNpcMgr>.Instance.GetGroup(1, 0).GetNpc(i);
+                    Assert.True(soldier.GetObject().animation.IsPlaying("npc_infarny_dead"));
+                }
+            }
+        }
+
+        [Fact]
+        public void TheTankTargetedWithinItsAttackRadiusDrivesAway()
+        {
+            using (Play play = Mission(2, "wait 23"))
+            {
+                CNpcBase tank = Singleton<CNpcMgr>.Instance.GetGroup(1, 0).GetNpc(3);
+                tank.SetTargetActive(true);
+                UnityEngine.Vector3 before = tank.GetPos();
+                play.Run("wait 3");
+                Assert.True(UnityEngine.Vector3.Distance(before, tank.GetPos()) > 5);
+            }
+        }
     }
 }
