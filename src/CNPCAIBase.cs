@@ -32,11 +32,11 @@ class AIAttackAttr
             m_fAttTime = 0.0f;
             ++m_iAttackCount;
 
-            // The attack count is never reset here, so once the burst is used up every later shot
-            // also waits for a reload.
+            // Once the burst is used up, the slot waits for a reload and starts a new burst.
             if (m_iAttackCount >= m_iFireCount)
             {
                 m_fAttTime = -(m_fReloadTime);
+                m_iAttackCount = 0;
 
             }
 

@@ -213,6 +213,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnAttackSlotFiresAWholeBurstAfterEachReload()
+        {
+            AIAttackAttr shot = new AIAttackAttr { m_fAttackDmg = 3, m_fFireTime = 0.2f, m_iFireCount = 3, m_fReloadTime = 1 };
+            int shots = 0;
+            for (int frame = 0; frame < 600; frame++)
+            {
+                shot.m_fAttTime += 1f / 60f;
+                if (shot.Update()) shots++;
+            }
+            // Bursts of 3 shots 0.2 s apart, each followed by a 1 s reload: 6 bursts in 10 s.
+            Assert.InRange(shots, 18, 19);
+        }
+
+        [Fact]
         public void TheTankTargetedWithinItsAttackRadiusDrivesAway()
         {
             using (Play play = Mission(2, "wait 23"))
