@@ -25,6 +25,8 @@ class CBillboad3D {
 
 	public virtual void AllClear()
     {
+        Object.Destroy(m_pBillObject.GetComponent<MeshFilter>().mesh);
+        Object.Destroy(m_pBillObject.GetComponent<MeshRenderer>().material);
         Object.Destroy(m_pBillObject);
     }
 
@@ -361,9 +363,9 @@ class CBillboad3D {
         float fStandardSize = Mathf.Min(m_fWidth, m_fHeight);
         float fTextureLengthSize = Mathf.Min(m_fWidth, m_fHeight);
 
-        // The previous mesh is emptied before the replacement is assigned; the old Mesh object
-        // itself is not destroyed here.
-        m_pBillObject.GetComponent<MeshFilter>().mesh.Clear();
+        // The previous mesh is destroyed (at the end of the frame) before the replacement is
+        // assigned, so repeated calls leave no Mesh behind.
+        Object.Destroy(m_pBillObject.GetComponent<MeshFilter>().mesh);
         Mesh mesh = new Mesh();
         mesh.name = "Plane";
 

@@ -76,9 +76,9 @@ class CCharEffect
 	// 更新
 	public void Update()
 	{
-		// The angle accumulates speed times time and is multiplied by speed again, so the spin per
-		// frame grows with the square of the speed and with time flown.
-		m_fProfellerRotate += Time.deltaTime * CMyChar.m_fCurSpeed;
+		// The frame's angle is speed times time, multiplied by speed again, so the spin grows with
+		// the square of the speed.
+		m_fProfellerRotate = Time.deltaTime * CMyChar.m_fCurSpeed;
 		// The rotation is composed onto the current one every frame, so it adds to the spin from
 		// earlier frames.
 		m_pProfellerDummy.rotation *= Quaternion.Euler( new Vector3( 0, 0f, 3700f * m_fProfellerRotate * CMyChar.m_fCurSpeed ) );

@@ -177,12 +177,12 @@ class CMain3dCamera
     }
 
     /// <summary>
-    /// Only the bomb currently followed can end the close-up. Other indices return false and leave
-    /// the time scale alone.
+    /// Only the bomb currently followed can end the close-up, and only while it is shown. Other
+    /// indices, or a crash view that took over, return false and leave the time scale alone.
     /// </summary>
     public bool SetTargetBombExit(int iIndex)
     {
-        if (m_pHighlightBomp != null && m_pHighlightBomp.GetIndex() == iIndex)
+        if (m_pHighlightBomp != null && m_pHighlightBomp.GetIndex() == iIndex && m_enCameraType == enCameraType.enCT_BOMB)
         {
             // Restores normal speed in case the bomb leaves during bullet time.
             Time.timeScale = 1.0f;
@@ -269,7 +269,7 @@ class CMain3dCamera
             {
                 m_enCameraType = enCameraType.enCT_CHANGE_TO_FOV;
             }
-            else if (enType == enCameraType.enCT_CHAR_FOV && m_enCameraType == enCameraType.enCT_CHANGE_FOV_TO)
+            else if (enType == enCameraType.enCT_CHAR_FOV && m_enCameraType == enCameraType.enCT_CHANGE_TO_FOV)
             {
                 m_enCameraType = enCameraType.enCT_CHANGE_FOV_TO;
             }

@@ -151,7 +151,7 @@ class CMapMgr
 		
 		m_pSkybox = pSkyBox;
 		
-		m_bNightLerpMode = true;
+		m_bNightLerpMode = m_pMapRSTbl != null;
 	}
 	
 	public void AllClear()
@@ -181,7 +181,8 @@ class CMapMgr
 		{
 		    RenderSettings.fogColor = m_pMapRSTbl.m_pTargetFogColor;
 		    RenderSettings.ambientLight = m_pMapRSTbl.m_pTargetAmbientColor;
-		    m_pLight.light.color = m_pMapRSTbl.m_pTargetLightColor;
+		    if( m_pLight != null )
+		      m_pLight.light.color = m_pMapRSTbl.m_pTargetLightColor;
 		    m_pSkybox.material.color = m_pMapRSTbl.m_pTargetSkyBoxColor;
 			
 			Singleton<CInGameStageMgr>.Instance.m_iNight = 1; 
@@ -200,7 +201,8 @@ class CMapMgr
 		
 		    RenderSettings.fogColor = m_pFogColor;
 		    RenderSettings.ambientLight = m_pAmbientColor;
-		    m_pLight.light.color = m_pLightColor;
+		    if( m_pLight != null )
+		      m_pLight.light.color = m_pLightColor;
 		    m_pSkybox.material.color = m_pSkyBoxColor;
 		}
 	}

@@ -21,6 +21,7 @@ class CPlayerController
 		int m_iAccZ  ;
 
 		bool m_bMouseClick  ;
+		bool m_bRocketClick  ;
 
 		public bool   m_bControllerDisable    { get; set;  }
 		bool m_bGameStart  ;
@@ -61,23 +62,23 @@ class CPlayerController
 	        m_pDelegateGameModeSelect = p;
         }
         /// <summary>
-        /// The press sets m_bMouseClick so the matching release only stops firing when this
+        /// The press sets m_bRocketClick so the matching release only stops firing when this
         /// controller started it.
         /// </summary>
         protected void SetRocketBtnClickDelegate(float fPosX, float fPosY)
         {
-	        m_bMouseClick = true;
+	        m_bRocketClick = true;
 	        m_pMyChar.SetRocket(true);
         }
         /// <summary>
-        /// The flag is shared with the bullet button, so releasing one weapon can stop the other if
+        /// The bullet button has its own flag, so releasing one weapon leaves the other firing if
         /// both were held.
         /// </summary>
         public void SetRocketBtnUpDelegate()
         {
-	        if (m_bMouseClick == true)
+	        if (m_bRocketClick == true)
 		        m_pMyChar.SetRocket(false);
-	         m_bMouseClick = false;
+	         m_bRocketClick = false;
         }
         protected void SetBulletBtnClickDelegate(float fPosX, float fPosY)
         {
@@ -609,7 +610,7 @@ class CPlayerController
 			}
 			if (Input.GetButtonUp("Fire2"))
 			{
-				// The release handler has its own m_bMouseClick check, so no visibility test is
+				// The release handler has its own m_bRocketClick check, so no visibility test is
 				// needed here.
 				SetRocketBtnUpDelegate ();
 			}

@@ -75,14 +75,14 @@ public class CThirdPersonCameraCS
 	}
 
 	/// <summary>
-	/// Both angles are wrapped into 0..360 before subtracting, so the result can exceed 180, e.g.
-	/// 350 and 10 give 340.
+	/// Both angles are wrapped into 0..360 and the shorter way round is taken, so the result is at
+	/// most 180, e.g. 350 and 10 give 20.
 	/// </summary>
 	float AngleDistance (float a, float b) {
 		a = Mathf.Repeat(a, 360.0f);
 		b = Mathf.Repeat(b, 360.0f);
 		
-		return  Mathf.Abs(b - a);
+		return  Mathf.Abs(Mathf.DeltaAngle(a, b));
 	}
 
 	void Apply ( Transform dummyTarget ,Vector3 dummyCenter) 

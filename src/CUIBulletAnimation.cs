@@ -98,14 +98,14 @@ class CUIBulletAnimation
         // with a capacity of 30 and 20 rounds left, 7*20/30 = 4.67 gives 4 slots.
         int iBulletSlot = (int)(7.0f * Singleton<CInGameStageMgr>.Instance.GetMyChar().GetBulletCartrige() / m_iBulletCount);
 
-        // Only one slot is hidden per call, even if the computed count dropped by more than one.
-        // Once the count reaches zero, nothing shrinks again until the reload callback sets it
-        // back to 7.
-        if(iBulletSlot != m_iBulletSlotCount && m_iBulletSlotCount != 0)
+        // Only one slot is hidden per call, even if the computed count dropped by more than one, and
+        // none while rounds above the capacity give more than 7. Once the count reaches zero,
+        // nothing shrinks again until the reload callback or ResetCatrige sets it back to 7.
+        if(iBulletSlot < m_iBulletSlotCount && m_iBulletSlotCount != 0)
         {
             // The index is taken from the old count before it is overwritten, so the slot hidden
-            // is the one just above the new count.
-            CUIImage pImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 23 + m_iBulletSlotCount);
+            // is the top one still shown.
+            CUIImage pImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 23 + m_iBulletSlotCount - 1);
             m_iBulletSlotCount = iBulletSlot;
 
             CAnimationEventScale cAnimationEventScale = new CAnimationEventScale();
@@ -215,6 +215,7 @@ class CUIBulletAnimation
         if (m_bAnimation)
             return;
 
+        m_iBulletSlotCount = 7;
         for (int i = 0; i < 7; i++)
         {
             CUIImage pImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 23 + i);

@@ -274,6 +274,7 @@ class CUIInGameResult
             // The stage index moves forward only on the path without an ad, just before "Loading"
             // is loaded.
             Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().m_iStageIndex++;
+            Singleton<GooglePlayGameService>.Instance.SetDelegateServiceEvent(null);
             Application.LoadLevel("Loading");
         }
     }
@@ -679,7 +680,7 @@ class CUIInGameResult
         pAni3.AddEvent(new Vector2(2.5f, 3.0f), new Vector2(1.5f, 3.0f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, pMirror, 0, 0, 0.1f);
         
         CAnimationEventScale pAni4 = new CAnimationEventScale();
-        pAni4.AddEvent(new Vector2(1.6f, 3.0f), new Vector2(1.8f, 1.0f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, pMirror, 0, 0, 0.2f);
+        pAni4.AddEvent(new Vector2(1.5f, 3.0f), new Vector2(1.8f, 1.0f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, pMirror, 0, 0, 0.2f);
         pAni3.NextEvent(pAni4);
         
         pAni2.NextEvent(pAni3);

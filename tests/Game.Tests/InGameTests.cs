@@ -141,5 +141,112 @@ namespace Game.Tests
                 Assert.Contains("'Loading'", play.Output.ToString());
             }
         }
+
+        /// <summary>A mission on the stage given, loaded and started by a tap.</summary>
+        static Play OnStage(int iStage, params string[] lines)
+        {
+            Play play = new Play("InGame");
+            Singleton<UserInfoItem>.Instance.GetUserInfo().m_iStageIndex = iStage;
+            UnityEngine.Random.seed = 1;
+            play.Run("tilt 0 0 -1", "wait 1.5", "tap 640 360");
+            play.Run(lines);
+            return play;
+        }
+
+        /// <summary>The gun's cartridge slots shown on the HUD (images 23 to 29).</summary>
+        static int Slots(string screen)
+        {
+            return Regex.Matches(screen, @"UIIMAGE_(2[3-9]) \[\d+,265 - ").Count;
+        }
+
+        [Fact]
+        public void ThePropellerTurnsByTheSameStepEachFrameAtASteadySpeed()
+        {
+            using (Play play = Started("wait 6"))
+            {
+                UnityEngine.Transform propeller = UnityEngine.GameObject.Find("MYCHAR/Propeller").transform;
+                UnityEngine.Quaternion a = propeller.localRotation;
+                play.Run("wait 0.0167");
+                UnityEngine.Quaternion b = propeller.localRotation;
+                play.Run("wait 0.0167");
+                Assert.InRange(UnityEngine.Quaternion.Angle(b, propeller.localRotation) - UnityEngine.Quaternion.Angle(a, b), -0.5f, 0.5f);
+            }
+        }
+
+        [Fact]
+        public void ShotDownJustAfterATurnAcrossNorthTheFallingCameraStaysBehind()
+        {
+            using (Play play = Started("wait 6", "tilt -0.4 0 -1", "wait 0.5", "tilt 0.4 0 -1"))
+            {
+                CMyChar me = Singleton<CInGameStageMgr>.Instance.GetMyChar();
+                for (int i = 0; i < 120 && Aircraft(play.Run("wait 0.0167"))[3] > 90; i++) { }
+                play.Run("tilt 0 0 -1");
+                me.SetHitDamage(100);
+                play.Run("wait 5");
+                UnityEngine.Vector3 behind = Singleton<CInGameStageMgr>.Instance.GetMain3dCamera().GetTransForm().position - me.GetPos();
+                Assert.InRange(behind.z, -30, -5);
+            }
+        }
+
+        [Fact]
+        public void LiftingTheRocketButtonWhileTheGunIsHeldKeepsTheGunFiringUntilItsOwnFingerLifts()
+        {
+            using (Play play = Started("wait 6"))
+            {
+                CMyChar me = Singleton<CInGameStageMgr>.Instance.GetMyChar();
+                play.Run("send OnAndroidTouchEvent TOUCH_0_0_1150_590", "send OnAndroidTouchEvent TOUCH_0_1_980_630", "wait 0.5",
+                    "send OnAndroidTouchEvent TOUCH_2_1_980_630");
+                int rounds = me.GetBulletCartrige();
+                play.Run("wait 0.5");
+                Assert.True(me.GetBulletCartrige() < rounds);
+
+                rounds = me.GetBulletCartrige();
+                play.Run("send OnAndroidTouchEvent TOUCH_2_0_1150_590", "wait 1");
+                Assert.InRange(me.GetBulletCartrige(), rounds - 2, rounds);
+            }
+        }
+
+        [Fact]
+        public void TheFirstShotsHideTheTopCartridgeSlotAndTheBulletItemShowsAllSevenUntilTheGunIsBelowItsCapacity()
+        {
+            using (Play play = Started("wait 6", "hold 1150 130 0.1", "wait 0.5"))
+            {
+                string screen = play.Run();
+                Assert.Equal(6, Slots(screen));
+                Assert.DoesNotContain("UIIMAGE_29 [", screen);
+            }
+            using (Play play = OnStage(1, "wait 6.3", "hold 1150 130 1.2", "wait 0.5"))
+            {
+                CMyChar me = Singleton<CInGameStageMgr>.Instance.GetMyChar();
+                Assert.InRange(Slots(play.Run()), 5, 6);
+                Assert.Equal(7, Slots(play.Run("wait 2")));
+                Assert.Equal(100 + 50, me.GetBulletCartrige());
+                Assert.Equal(7, Slots(play.Run("tilt 0.5 0 -1", "wait 1", "tilt 0 0 -1", "hold 1150 130 2", "wait 0.5")));
+                string screen = play.Run("hold 1150 130 5", "wait 0.5");
+                Assert.InRange(me.GetBulletCartrige(), 60, 90);
+                Assert.Equal(7 * me.GetBulletCartrige() / 100, Slots(screen));
+            }
+        }
+
+        [Fact]
+        public void ShotDownWhileTheBombFallsTheMissionStillFails()
+        {
+            using (Play play = OnStage(2, "wait 20.8", "tap 130 330", "wait 0.5"))
+            {
+                Singleton<CInGameStageMgr>.Instance.GetMyChar().SetHitDamage(100);
+                Assert.Contains("UIIMAGE_4 [390,570 - 890,670]", play.Run("wait 12"));
+            }
+        }
+
+        [Fact]
+        public void ANightMissionWithoutRenderSettingsFliesOn()
+        {
+            using (Play play = OnStage(1, "wait 5"))
+            {
+                Singleton<CInGameStageMgr>.Instance.m_iNight = 2;
+                string time = Regex.Match(play.Run("wait 1"), "\"TIME [^\"]*").Value;
+                Assert.NotEqual(time, Regex.Match(play.Run("wait 1"), "\"TIME [^\"]*").Value);
+            }
+        }
     }
 }
