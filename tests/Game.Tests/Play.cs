@@ -33,6 +33,8 @@ namespace Game.Tests
             UserInfo.CUserInfoOption.m_fGyro_LandScpae_DeadZone = UserInfo.CUserInfoOption.m_fGyro_Portrait_DeadZone = 1.5f;
             UserInfo.CUserInfoOption.m_fGyro_LandScpae = UserInfo.CUserInfoOption.m_fGyro_Portrait = 4;
             UserInfo.CUserInfoOption.m_bKor = false;
+            // The tables load again, so the scene sets up the sound with them, as at a phone's start.
+            new Singleton<GlobalTableMgr>().Clear();
             new Singleton<UserInfo.UserInfoItem>().Clear();
             new Singleton<CPopupMgr>().Clear();
             new Singleton<GooglePlayGameService>().Clear();
