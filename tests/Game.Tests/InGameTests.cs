@@ -162,7 +162,6 @@ namespace Game.Tests
         {
             CultureInfo culture = CultureInfo.CurrentCulture;
             CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-            new Singleton<GlobalTableMgr>().Clear();
             try
             {
                 using (Play play = Started("wait 6"))
@@ -174,7 +173,6 @@ namespace Game.Tests
             finally
             {
                 CultureInfo.CurrentCulture = culture;
-                new Singleton<GlobalTableMgr>().Clear();
             }
         }
 
