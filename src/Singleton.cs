@@ -8,7 +8,7 @@ public class Singleton<T> where T : class, new() {
   public Singleton() {
   }
   static Singleton() {
-    if ((object)Singleton<T>.Instance == null) {
+    if (Singleton<T>.Instance == null) {
       Singleton<T>.Instance = System.Activator.CreateInstance<T>();
     }
   }
@@ -20,7 +20,7 @@ public class Singleton<T> where T : class, new() {
   /// keep an old reference.
   /// </summary>
   public virtual void Clear() {
-    Singleton<T>.Instance = (T)(object)null;
+    Singleton<T>.Instance = null;
     Singleton<T>.Instance = System.Activator.CreateInstance<T>();
   }
 }
