@@ -284,8 +284,7 @@ internal class CSoundMgr : Singleton<CSoundMgr>
             return;
         }
 
-        AudioSource pAudioSource = pObj.GetComponent<AudioSource>();
-        pAudioSource.Stop();
+        pObj.GetComponent<AudioSource>().Stop();
 
     }
 

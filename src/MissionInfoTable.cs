@@ -40,8 +40,7 @@ class MissionInfoTable : CSVParser
     public void SetResourceTable(string szFileName)
     {
         string szRootPath = "Table/Android/";
-        string filename = szRootPath + szFileName;
-        LoadFile(filename);
+        LoadFile(szRootPath + szFileName);
     }   
 
     public override void Parse(string[] inputData)

@@ -17,8 +17,7 @@ class NpcAiTableMgr : CSVParser
         // referenced elsewhere.
         foreach (KeyValuePair<string, NpcAiTable> pair in m_mapNpcAiTable)
         {
-            NpcAiTable pNpcAi = pair.Value;
-            pNpcAi.AllClear();
+            pair.Value.AllClear();
         }
         m_mapNpcAiTable.Clear();
     }

@@ -31,11 +31,9 @@ class NpcObject_AIPHY_Table : CSVParser
         int iCnt = 0;
 
         NpcObject_AIPHY_Tbl pTbl = new NpcObject_AIPHY_Tbl();
-        string szKeyWord = inputData[iCnt++];
-        pTbl.m_enIndex = (enNpcType)Singleton<GlobalTableMgr>.Instance.GetKeywordTable().GetData(szKeyWord).m_iKeyWordType;
+        pTbl.m_enIndex = (enNpcType)Singleton<GlobalTableMgr>.Instance.GetKeywordTable().GetData(inputData[iCnt++]).m_iKeyWordType;
         pTbl.m_szAIKeyWord = inputData[iCnt++];
-        string szPhyKeyWord = inputData[iCnt++];
-        pTbl.m_enPhyIndex = (enNpcType)Singleton<GlobalTableMgr>.Instance.GetKeywordTable().GetData(szPhyKeyWord).m_iKeyWordType;
+        pTbl.m_enPhyIndex = (enNpcType)Singleton<GlobalTableMgr>.Instance.GetKeywordTable().GetData(inputData[iCnt++]).m_iKeyWordType;
 
         m_mapAiPhyTable.Add(pTbl.m_enIndex, pTbl);
     }
