@@ -62,10 +62,9 @@ internal class CSoundInfo
     }
 
     /// <summary>
-    /// Returns the current playback position in seconds, not the clip's duration. It is 0 with no
-    /// source.
+    /// Returns the current playback position in seconds. It is 0 with no source.
     /// </summary>
-    public float GetLength()
+    public float GetTime()
     {
         if (m_pSound != null)
         {
@@ -331,7 +330,7 @@ internal class CSoundMgr : Singleton<CSoundMgr>
         return m_pSoundPlay.GetComponent<AudioSource>().isPlaying;
     }
 
-    public void IsFxStop()
+    public void StopFX()
     {
         if (!UserInfo.CUserInfoOption.m_bFX)
             return;
