@@ -22,7 +22,7 @@ internal class AirCrafEffectTbl
 /// </summary>
 internal class AirCraftEffectTable : CSVParser
 {
-    private Dictionary<int, AirCrafEffectTbl> m_mapAirCrafTbl =
+    private Dictionary<int, AirCrafEffectTbl> m_mapAirCrafEffectTbl =
         new Dictionary<int, AirCrafEffectTbl>();
 
     public AirCraftEffectTable(string szFileName)
@@ -33,7 +33,7 @@ internal class AirCraftEffectTable : CSVParser
 
     public void AllClear()
     {
-        m_mapAirCrafTbl.Clear();
+        m_mapAirCrafEffectTbl.Clear();
     }
 
     /// <summary>
@@ -52,12 +52,12 @@ internal class AirCraftEffectTable : CSVParser
         pTbl.m_szFireEffect = inputData[ii++];
         pTbl.m_szSmokeEffect = inputData[ii++];
 
-        m_mapAirCrafTbl.Add(pTbl.m_iIndex, pTbl);
+        m_mapAirCrafEffectTbl.Add(pTbl.m_iIndex, pTbl);
     }
 
     public int GetSize()
     {
-        return m_mapAirCrafTbl.Count;
+        return m_mapAirCrafEffectTbl.Count;
     }
 
     /// <summary>
@@ -66,7 +66,7 @@ internal class AirCraftEffectTable : CSVParser
     public AirCrafEffectTbl GetData(int iID)
     {
         AirCrafEffectTbl pTbl;
-        if (m_mapAirCrafTbl.TryGetValue(iID, out pTbl))
+        if (m_mapAirCrafEffectTbl.TryGetValue(iID, out pTbl))
         {
             return pTbl;
         }

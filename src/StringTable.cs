@@ -158,10 +158,10 @@ class BtnStringTable : CSVParser
     }
     public BtnStringTbl GetData(string szStr)
     {
-        BtnStringTbl szOut;
-        if (m_mapBtnString.TryGetValue(szStr, out szOut))
+        BtnStringTbl pOut;
+        if (m_mapBtnString.TryGetValue(szStr, out pOut))
         {
-            return szOut;
+            return pOut;
         }
         Debug.LogError("Error Find BtnString:" + szStr);
         return null;
