@@ -46,7 +46,7 @@ public class GooglePlayGameService
             m_pDelegateServiceEvent(true);
     }
 
-    /// <summary>False when the slot was never saved.</summary>
+    /// <summary>The service delegate gets false when the slot was never saved.</summary>
     public void OpenLoadGame(string szSlot)
     {
         bool bFound = File.Exists(SlotPath(szSlot));
