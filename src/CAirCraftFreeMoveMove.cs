@@ -25,11 +25,11 @@ class CAirCraftFreeMoveMove : CAirCraftMoveBase
 	public override void SetTilt(float fDeg )
 	{
 		m_vRotationRadian.x += fDeg * m_pAirCraftTbl.m_fTurningSpeed;
-		if (m_vRotationRadian.x * 57.29578f > 80)
+		if (m_vRotationRadian.x * CDefine.RadianDegree > 80)
 		{
 			m_vRotationRadian.x = 1.3962634f; 
 		}
-		if (m_vRotationRadian.x * 57.29578f < -80)
+		if (m_vRotationRadian.x * CDefine.RadianDegree < -80)
 		{
 			m_vRotationRadian.x = -1.3962634f; 
 		}
@@ -43,15 +43,15 @@ class CAirCraftFreeMoveMove : CAirCraftMoveBase
 	public override void SetTurn(float fDeg )
 	{
 		m_vRotationRadian.y += fDeg * m_pAirCraftTbl.m_fTurningSpeed;
-		if (m_vRotationRadian.y * 57.29578f > 360)
+		if (m_vRotationRadian.y * CDefine.RadianDegree > 360)
 		{
 			m_vRotationRadian.y = 0.0f; 
 		}
-		if (57.29578f* fDeg  < -0.5f)
+		if (CDefine.RadianDegree * fDeg  < -0.5f)
 		{
 			m_fTargetRotation = 0.87f;
 		}else		
-		if (57.29578f* fDeg  > 0.5f)
+		if (CDefine.RadianDegree * fDeg  > 0.5f)
 		{
 			m_fTargetRotation = -0.87f;
 		}else
