@@ -14,7 +14,7 @@ class CAirCraftShootingBomb : CAirCraftShootingBullet
 	// 弾数をセット
 	public override void SetCartrigeCount(int iCount)
 	{
-		m_iCartrige += (int)iCount;
+		m_iCartrige += iCount;
 	}
 	// 更新
 	public override void Update()

@@ -430,7 +430,7 @@ internal class CInGameUserInterface
 	{
 		int num = (int)fRemainTIme / 60;
 		int num2 = (int)fRemainTIme % 60;
-		int num3 = (int)((fRemainTIme - (float)(int)fRemainTIme) * 100f);
+		int num3 = (int)((fRemainTIme - (int)fRemainTIme) * 100f);
 		m_pTimeAttString.SetVisible(true);
 		m_pTimeAttString.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("GAME_TIME_ATTACK") + num + ":" + num2 + ":" + num3);
 	}
@@ -715,9 +715,9 @@ internal class CInGameUserInterface
 			CUIImage cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 1 + i);
 			cUIImage.SetVisible(true);
 			cUIImage.SetColor(color);
-			cUIImage.SetPos((int)m_vLifeGageFirstPos.x + 10.2f * (float)i, (int)m_vLifeGageFirstPos.y);
+			cUIImage.SetPos((int)m_vLifeGageFirstPos.x + 10.2f * i, (int)m_vLifeGageFirstPos.y);
 			CAnimationEventScale cAnimationEventScale = new CAnimationEventScale();
-			cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 1f), new UnityEngine.Vector2(1f, 1.5f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, cUIImage, 1f, 1f, 0.1f + 0.04f * (float)i);
+			cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 1f), new UnityEngine.Vector2(1f, 1.5f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, cUIImage, 1f, 1f, 0.1f + 0.04f * i);
 			m_fLifeBarPosY = m_vLifeGageFirstPos.y;
 			CAnimationEventColor cAnimationEventColor = new CAnimationEventColor();
 			cAnimationEventColor.AddEvent(new UnityEngine.Vector2(0f, 1f), new UnityEngine.Vector2(1f, 1.5f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, cUIImage, 1f, 1f, 0.5f);

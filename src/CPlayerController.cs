@@ -280,7 +280,7 @@ class CPlayerController
             m_pGesture = new CGesture();
             m_pGesture.SetDelegateGesture(OnDelegateGestureEvent);
 
-			((GrayscaleEffect)GameObject.Find("MainCamera").GetComponent<GrayscaleEffect>()).enabled = true;
+			GameObject.Find("MainCamera").GetComponent<GrayscaleEffect>().enabled = true;
 			// Multi-touch lets the stick and the fire buttons be held at once.
 			Input.multiTouchEnabled = true;
         }
@@ -302,7 +302,7 @@ class CPlayerController
 		/// Takes a new rest pose from the current tilt, scaled by the selected gyro table entry.
 		/// </summary>
 		public void GyroReload() {
-            GyroTbl pGyroTbl = Singleton<GlobalTableMgr>.Instance.GetCameraTableMgr().GetGyro((int)CUserInfoOption.m_iGyro);
+            GyroTbl pGyroTbl = Singleton<GlobalTableMgr>.Instance.GetCameraTableMgr().GetGyro(CUserInfoOption.m_iGyro);
 
             m_iAccX = (int)(Input.acceleration.x * pGyroTbl.m_fAccelateMinGam);
             m_iAccY = (int)(Input.acceleration.y * pGyroTbl.m_fAccelateMinGam);
@@ -446,7 +446,7 @@ class CPlayerController
 			// The timer runs only while controls are enabled, so the rest pose is kept for the
 			// first 4 seconds of active play.
 			m_fStartTimer += Time.deltaTime;
-            GyroTbl pGyroTbl = Singleton<GlobalTableMgr>.Instance.GetCameraTableMgr().GetGyro((int)CUserInfoOption.m_iGyro);
+            GyroTbl pGyroTbl = Singleton<GlobalTableMgr>.Instance.GetCameraTableMgr().GetGyro(CUserInfoOption.m_iGyro);
 
 
 			if (m_fStartTimer <= 4f)
@@ -683,7 +683,7 @@ class CPlayerController
             int iTempPosX = iTempX;
             int iTempPosY = iTempY;
 
-            GyroTbl pGyroTbl = Singleton<GlobalTableMgr>.Instance.GetCameraTableMgr().GetGyro((int)CUserInfoOption.m_iGyro);
+            GyroTbl pGyroTbl = Singleton<GlobalTableMgr>.Instance.GetCameraTableMgr().GetGyro(CUserInfoOption.m_iGyro);
 
 			// The dead zone is half the tilt value and the turn rate a third of tilt, since stick
 			// offsets are coarser.

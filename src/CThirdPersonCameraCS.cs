@@ -177,9 +177,9 @@ public class CThirdPersonCameraCS
 		
 		
 		// Calculate the necessary rotation to center the head
-		Ray originalCenterRay = ((Component) cameraTransform).camera.ViewportPointToRay( new Vector3(0.5f,0.5f,1));
+		Ray originalCenterRay = cameraTransform.camera.ViewportPointToRay( new Vector3(0.5f,0.5f,1));
 		// Requires a Camera component on cameraTransform.
-		Ray centerRay = ((Component) cameraTransform).camera.ViewportPointToRay ( new Vector3(0.5f,clampHeadPositionScreenSpace,1));
+		Ray centerRay = cameraTransform.camera.ViewportPointToRay ( new Vector3(0.5f,clampHeadPositionScreenSpace,1));
 		Vector3 centerRayPos = originalCenterRay.GetPoint( distance);
 		Vector3 centerRayPosOffseted = centerRay.GetPoint( distance);
 		

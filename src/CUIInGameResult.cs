@@ -87,45 +87,45 @@ class CUIInGameResult
         CUIBase Score = m_pUserInterface.GetUI(enUIType.enUIAREA, (int)enUIArea.enArea_SCORE);
 
         Color BaseColor = CMath.GetColor(255, 0, 0, 0);
-        CUIText pText = (CUIText)m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_MISSION_BG, 1, CUIText.enTextFontType.enFont_SHADOW, (int)head.GetPosX(), (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
+        CUIText pText = m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_MISSION_BG, 1, CUIText.enTextFontType.enFont_SHADOW, (int)head.GetPosX(), (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
         pText.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("GAME_RESULT_MISSION_PRIZE"));
 
         BaseColor = CMath.GetColor(255, 23, 23, 23);
-        pText = (CUIText)m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_MISSION_SCORE, 1, CUIText.enTextFontType.enFont_SHADOW, (int)Score.GetPosX() + 150, (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
+        pText = m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_MISSION_SCORE, 1, CUIText.enTextFontType.enFont_SHADOW, (int)Score.GetPosX() + 150, (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
         pText.SetString("0");
 
         head = m_pUserInterface.GetUI(enUIType.enUIAREA, (int)enUIArea.enArea_DESTROY);
 
         BaseColor = CMath.GetColor(255, 0, 0, 0);
-        pText = (CUIText)m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_DESTROY_BG, 1, CUIText.enTextFontType.enFont_SHADOW, (int)head.GetPosX(), (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
+        pText = m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_DESTROY_BG, 1, CUIText.enTextFontType.enFont_SHADOW, (int)head.GetPosX(), (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
         pText.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("GAME_RESULT_DESTROY_PRIZE"));
 
         BaseColor = CMath.GetColor(255, 23, 23, 23);
-        pText = (CUIText)m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_DESTROY_SCORE, 1, CUIText.enTextFontType.enFont_SHADOW, (int)Score.GetPosX() + 150, (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
+        pText = m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_DESTROY_SCORE, 1, CUIText.enTextFontType.enFont_SHADOW, (int)Score.GetPosX() + 150, (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
         pText.SetString("0");
 
         head = m_pUserInterface.GetUI(enUIType.enUIAREA, (int)enUIArea.enArea_ITEM);
 
         BaseColor = CMath.GetColor(255, 0, 0, 0);
-        pText = (CUIText)m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_ITEM_BG, 1, CUIText.enTextFontType.enFont_SHADOW, (int)head.GetPosX(), (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
+        pText = m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_ITEM_BG, 1, CUIText.enTextFontType.enFont_SHADOW, (int)head.GetPosX(), (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
         pText.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("GAME_RESULT_GET_ITEM"));
 
         BaseColor = CMath.GetColor(255, 23, 23, 23);
-        pText = (CUIText)m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_ITEM_SCORE, 1, CUIText.enTextFontType.enFont_SHADOW, (int)Score.GetPosX() + 150, (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
+        pText = m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_ITEM_SCORE, 1, CUIText.enTextFontType.enFont_SHADOW, (int)Score.GetPosX() + 150, (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
         pText.SetString("0");
 
         head = m_pUserInterface.GetUI(enUIType.enUIAREA, (int)enUIArea.enArea_WEAPON);
 
         BaseColor = CMath.GetColor(255, 0, 0, 0);
-        pText = (CUIText)m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_WEAPON_BG, 1, CUIText.enTextFontType.enFont_SHADOW, (int)head.GetPosX(), (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
+        pText = m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_WEAPON_BG, 1, CUIText.enTextFontType.enFont_SHADOW, (int)head.GetPosX(), (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
         pText.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("GAME_RESULT_WEAPON_ITEM"));
 
         BaseColor = CMath.GetColor(255, 23, 23, 23);
-        pText = (CUIText)m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_WEAPON_SCORE, 1, CUIText.enTextFontType.enFont_SHADOW, (int)Score.GetPosX() + 150, (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
+        pText = m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_WEAPON_SCORE, 1, CUIText.enTextFontType.enFont_SHADOW, (int)Score.GetPosX() + 150, (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
         pText.SetString("0");
 
         BaseColor = CMath.GetColor(255, 23, 23, 23);
-        pText = (CUIText)m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_TOTAL_SCORE, 1, CUIText.enTextFontType.enFont_SHADOW, (int)Score.GetPosX() + 100, (int)Score.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
+        pText = m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_TOTAL_SCORE, 1, CUIText.enTextFontType.enFont_SHADOW, (int)Score.GetPosX() + 100, (int)Score.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
         // The total is drawn larger than the part scores. Its later scale animations start from
         // and end on 1.8 to match this.
         pText.SetScale(1.8f);
