@@ -222,8 +222,7 @@ internal class CInGameUserInterface
 		m_iMiniStringIndex = -1;
 		cUIText = m_pUserInterface.AddTextFont(15, 7, CUIText.enTextFontType.enFont_SHADOW, 50, 400, CMath.GetColor(255, 0, 0, 0), UnityEngine.TextAnchor.MiddleRight);
 		// Mission names are shown 1-based: map index 0 shows as "1. " followed by the name.
-		int num = Singleton<CInGameStageMgr>.Instance.GetMapIndex() + 1;
-		string szString = string.Empty + num + ". " + Singleton<GlobalTableMgr>.Instance.GetMissionSelectTable().GetData(Singleton<CInGameStageMgr>.Instance.GetMapIndex()).m_szMissionName;
+		string szString = string.Empty + (Singleton<CInGameStageMgr>.Instance.GetMapIndex() + 1) + ". " + Singleton<GlobalTableMgr>.Instance.GetMissionSelectTable().GetData(Singleton<CInGameStageMgr>.Instance.GetMapIndex()).m_szMissionName;
 		cUIText.SetString(szString);
 		cUIText.SetVisible(false);
 		m_pTimeAttString = m_pUserInterface.AddTextFont(16, 6, CUIText.enTextFontType.enFont_OUTLINE, (int)(GlobalData.g_fBaseWidth / 2f), (int)(GlobalData.g_fBaseHeight - 20f), CMath.GetColor(200, 0, 0, 0), UnityEngine.TextAnchor.MiddleCenter);

@@ -424,9 +424,7 @@ class CPlayerController
         public void Update()
         {
 
-            float fWidth = 1f;
-            float fHeight = 1f;
-            Vector2 vPos = new Vector2(Input.mousePosition.x * fWidth, Input.mousePosition.y * fHeight);
+            Vector2 vPos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
             if (Singleton<CPopupMgr>.Instance.ISPopup())
             {
                 Singleton<CPopupMgr>.Instance.PopupTouch();

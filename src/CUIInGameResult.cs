@@ -722,17 +722,13 @@ class CUIInGameResult
 	{
         m_pUserInterface.Update();
 
-        // Both ratios are 1, so touch coordinates pass through unscaled.
-        float fWRatio = 1.0f;
-        float fHRatio = 1.0f;
-
-        Vector2 MousePosition = new Vector2(Input.mousePosition.x * fWRatio, Input.mousePosition.y * fHRatio);
+        Vector2 MousePosition = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
 
         for (int i = 0; i < Input.touchCount; i++)
         {
             Touch tTouchTest = Input.GetTouch(i);
 
-            MousePosition = new Vector2(tTouchTest.position.x * fWRatio, tTouchTest.position.y * fHRatio);
+            MousePosition = new Vector2(tTouchTest.position.x, tTouchTest.position.y);
             if (tTouchTest.phase == TouchPhase.Began)
             {
                 int iResult = m_pUserInterface.MouseTouchBtnCheck((int)CUserInterface.MouseTocuhCheckType.MTT_TOUCH_DOWN, (int)MousePosition.x, (int)MousePosition.y, tTouchTest.fingerId);
