@@ -19,8 +19,8 @@ class BillboardParticle	: CBillboad3D
 
 	public void Init(int iParticleCount)
 	{
-		CUITexture p = Singleton<CUITextureMgr>.Instance.AddTexture("UI/Sand_1_pt01");
-		CreateMesh(iParticleCount,p,true,0f,-1);
+		CUITexture pTex = Singleton<CUITextureMgr>.Instance.AddTexture("UI/Sand_1_pt01");
+		CreateMesh(iParticleCount,pTex,true,0f,-1);
 	}
 
 	public override void Update ()

@@ -253,10 +253,10 @@ class CInGameStageMgr : Singleton<CInGameStageMgr>
 		GetMain3dCamera().SetDeadFallTerrainColl(CMain3dCamera.enDeadFallCameraType.enDEADFALL_CAMERATYPE_2);
 		Singleton<CParticleMgr>.Instance.SetParticle(7, new Vector3(GetMyChar().GetTransForm().position.x, GetMyChar().GetTransForm().position.y, GetMyChar().GetTransForm().position.z), new Vector3(0f, 0f, 0f), 0);
 		Singleton<CParticleMgr>.Instance.SetParticle(9, new Vector3(GetMyChar().GetTransForm().position.x, GetMyChar().GetTransForm().position.y, GetMyChar().GetTransForm().position.z), new Vector3(0f, 0f, 0f), 0).GetTransform().parent = GetMyChar().GetTransForm();
-		CAnimationEventBase c = new CAnimationEventBase();
-		c.AddEvent(new Vector2(0.0f, 0.0f), new Vector2(0.0f, 0.0f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, null, 0f, 0f, 4f);
-		c.SetAnimateDoneDelegate(OnDelegateDeadEnd);
-		Singleton<CUIAnimationEventMgr>.Instance.AddEvent(c);
+		CAnimationEventBase pAni = new CAnimationEventBase();
+		pAni.AddEvent(new Vector2(0.0f, 0.0f), new Vector2(0.0f, 0.0f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, null, 0f, 0f, 4f);
+		pAni.SetAnimateDoneDelegate(OnDelegateDeadEnd);
+		Singleton<CUIAnimationEventMgr>.Instance.AddEvent(pAni);
 	}
 	public void SetGameMissionFail()
 	{
@@ -306,10 +306,10 @@ class CInGameStageMgr : Singleton<CInGameStageMgr>
 		m_pUserInterface.SetGyroReload(3);
 		m_fGyroTime = 5f;
 
-		CAnimationEventBase c = new CAnimationEventBase();
-		c.AddEvent(Vector2.zero, Vector2.zero, CAnimationEventBase.enAnimationType.enANITYPE_NOTIME, null, 0, 0, 4f);
-		c.SetAnimateDoneDelegate(OnDelegateEndGyroReload);
-		Singleton<CUIAnimationEventMgr>.Instance.AddEvent(c);
+		CAnimationEventBase pAni = new CAnimationEventBase();
+		pAni.AddEvent(Vector2.zero, Vector2.zero, CAnimationEventBase.enAnimationType.enANITYPE_NOTIME, null, 0, 0, 4f);
+		pAni.SetAnimateDoneDelegate(OnDelegateEndGyroReload);
+		Singleton<CUIAnimationEventMgr>.Instance.AddEvent(pAni);
 
 		m_enGyroScene = m_enInGameStateMgr;
 		m_enInGameStateMgr = enInGameState.enIGS_GYRO_RELOAD;
@@ -706,9 +706,9 @@ class CInGameStageMgr : Singleton<CInGameStageMgr>
 		CUIImage pImage = (CUIImage)m_pUserInterface.GetUserInterface().GetUI(enUIType.enUIIMG, 48);
 		if (pImage != null)
 		{
-			CUIImage p = (CUIImage)m_pUserInterface.GetUserInterface().GetUI(enUIType.enUIIMG, 21);
+			CUIImage pFrame = (CUIImage)m_pUserInterface.GetUserInterface().GetUI(enUIType.enUIIMG, 21);
 
-			p.SetVisible(bRet);
+			pFrame.SetVisible(bRet);
 			pImage.SetVisible(bRet);
 		}
 

@@ -135,14 +135,14 @@ internal class CInGameUserInterface
 		cUIImage.SetScale(0.5f);
 		cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 39);
 		cUIImage.SetVisible(true);
-		CUIImage cUIImage2 = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 21);
+		CUIImage pRttBase = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 21);
 		// Adds the enIMG_RTCAMERA (48) image that shows the target camera's render texture inside
 		// the enIMG_RTT_BASE frame.
 		cUIImage = m_pUserInterface.AddImage(48, -1, -1, 256, 210, 0);
 		cUIImage.SetMaterial(Singleton<CInGameStageMgr>.Instance.GetRenderTargetCamera().TargetrenderTexture);
 		// One ten-thousandth above the frame's depth, so it stays in the same layer and its order
 		// against the frame does not change.
-		cUIImage.m_fDepth = cUIImage2.m_fDepth + 0.0001f;
+		cUIImage.m_fDepth = pRttBase.m_fDepth + 0.0001f;
 		CTempTexRect cTempTexRect = new CTempTexRect();
 		cTempTexRect.fRectLeft = 0f;
 		cTempTexRect.fRectRight = 1f;
@@ -152,20 +152,20 @@ internal class CInGameUserInterface
 		cUIImage.SetUVRect(cTempTexRect);
 		// Offsets of 13 and 14 place the picture inside the frame. The frame and picture are then
 		// given to the render target camera, which shows and hides them.
-		cUIImage.SetPos(cUIImage2.GetPosX() + 13f, cUIImage2.GetPosY() + 14f);
+		cUIImage.SetPos(pRttBase.GetPosX() + 13f, pRttBase.GetPosY() + 14f);
 		cUIImage.SetVisible(false);
-		Singleton<CInGameStageMgr>.Instance.GetRenderTargetCamera().SetPannel(cUIImage, cUIImage2);
+		Singleton<CInGameStageMgr>.Instance.GetRenderTargetCamera().SetPannel(cUIImage, pRttBase);
 		// Area 1 is enArea_GODBLESS_COUNT and takes text 0 (enTextFont_GODBLESS), which shows the
 		// bomb charge count. Area 0 below takes text 1, the rocket count. The counts start hidden
 		// until the button slide-in animations reveal them.
-		CUIBase uI = m_pUserInterface.GetUI(enUIType.enUIAREA, 1);
+		CUIBase pCountArea = m_pUserInterface.GetUI(enUIType.enUIAREA, 1);
 		UnityEngine.Color color = CMath.GetColor(255, 0, 0, 0);
-		CUIText cUIText = m_pUserInterface.AddTextFont(0, 0, CUIText.enTextFontType.enFont_OUTLINE, (int)uI.GetPosX(), (int)uI.GetPosY(), color, UnityEngine.TextAnchor.MiddleLeft);
+		CUIText cUIText = m_pUserInterface.AddTextFont(0, 0, CUIText.enTextFontType.enFont_OUTLINE, (int)pCountArea.GetPosX(), (int)pCountArea.GetPosY(), color, UnityEngine.TextAnchor.MiddleLeft);
 		cUIText.SetString(string.Empty + m_pAirCraftItemBomb.m_iChargingCount);
 		cUIText.SetVisible(false);
-		uI = m_pUserInterface.GetUI(enUIType.enUIAREA, 0);
+		pCountArea = m_pUserInterface.GetUI(enUIType.enUIAREA, 0);
 		color = CMath.GetColor(255, 0, 0, 0);
-		cUIText = m_pUserInterface.AddTextFont(1, 0, CUIText.enTextFontType.enFont_OUTLINE, (int)uI.GetPosX(), (int)uI.GetPosY(), color, UnityEngine.TextAnchor.MiddleLeft);
+		cUIText = m_pUserInterface.AddTextFont(1, 0, CUIText.enTextFontType.enFont_OUTLINE, (int)pCountArea.GetPosX(), (int)pCountArea.GetPosY(), color, UnityEngine.TextAnchor.MiddleLeft);
 		cUIText.SetString(string.Empty + m_pAirCraftItemRocket.m_iChargingCount);
 		cUIText.SetVisible(false);
 		color = CMath.GetColor(255, 0, 0, 255);
@@ -195,11 +195,11 @@ internal class CInGameUserInterface
 		cUIButtonEX.m_bSound = false;
 		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 3);
 		cUIButtonEX.SetButtonClickDelegate(OnDelegateClickPause);
-		CUIImage cUIImage3 = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 1);
+		CUIImage pGageBar = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 1);
 		// The first gauge bar's position is the anchor for all 20 bar segments laid out in
 		// SetStatrtGagegBar.
-		m_vLifeGageFirstPos = new UnityEngine.Vector2(cUIImage3.GetPosX(), cUIImage3.GetPosY());
-		cUIImage3.SetVisible(false);
+		m_vLifeGageFirstPos = new UnityEngine.Vector2(pGageBar.GetPosX(), pGageBar.GetPosY());
+		pGageBar.SetVisible(false);
 		m_pUIBulletAnimation = new CUIBulletAnimation(m_pUserInterface, m_pAirCraftItemBullet.m_iChargingCount);
 		m_pInfoString = m_pUserInterface.AddTextFont(3, 4, CUIText.enTextFontType.enFont_OUTLINE, (int)(GlobalData.g_fBaseWidth / 2f), (int)(GlobalData.g_fBaseHeight - 70f), CMath.GetColor(200, 0, 0, 0), UnityEngine.TextAnchor.MiddleCenter);
 		m_pInfoString.SetString(string.Empty);
@@ -264,8 +264,8 @@ internal class CInGameUserInterface
 
 	public void StopTouchEventStart()
 	{
-		CUIImage uI = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 46);
-		uI.SetVisible(false);
+		CUIImage pTouchStart = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 46);
+		pTouchStart.SetVisible(false);
 		Singleton<CUIAnimationEventMgr>.Instance.StopEvent(m_iTouchEventStart);
 	}
 
@@ -287,11 +287,11 @@ internal class CInGameUserInterface
 		CAnimationEventScale cAnimationEventScale = new CAnimationEventScale();
 		cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 0f), new UnityEngine.Vector2(1.2f, 0f), CAnimationEventBase.enAnimationType.enANITYPE_SIN, m_pInfoString, 0.1f, 4f, 3f);
 		Singleton<CUIAnimationEventMgr>.Instance.AddEvent(cAnimationEventScale);
-		CUIBase uI = m_pUserInterface.GetUI(enUIType.enUIIMG, 43);
-		uI.SetVisible(true);
+		CUIBase pCountImage = m_pUserInterface.GetUI(enUIType.enUIIMG, 43);
+		pCountImage.SetVisible(true);
 		CAnimationEventScale cAnimationEventScale2 = new CAnimationEventScale();
 		cAnimationEventScale2.SetAnimateDoneDelegate(OnDelegateUIAnimateEventStartImage);
-		cAnimationEventScale2.AddEvent(new UnityEngine.Vector2(1f, 0f), new UnityEngine.Vector2(1.2f, 0f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, uI, 0.5f, 3.14f, 1f);
+		cAnimationEventScale2.AddEvent(new UnityEngine.Vector2(1f, 0f), new UnityEngine.Vector2(1.2f, 0f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, pCountImage, 0.5f, 3.14f, 1f);
 		Singleton<CUIAnimationEventMgr>.Instance.AddEvent(cAnimationEventScale2);
 	}
 
@@ -324,11 +324,11 @@ internal class CInGameUserInterface
 		}
 		else
 		{
-			CUIBase uI = m_pUserInterface.GetUI(enUIType.enUIIMG, p.GetIndex() - 1);
-			uI.SetVisible(true);
+			CUIBase pCountImage = m_pUserInterface.GetUI(enUIType.enUIIMG, p.GetIndex() - 1);
+			pCountImage.SetVisible(true);
 			CAnimationEventScale cAnimationEventScale = new CAnimationEventScale();
 			cAnimationEventScale.SetAnimateDoneDelegate(OnDelegateUIAnimateEventStartImage);
-			cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 0f), new UnityEngine.Vector2(1.2f, 0f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, uI, 0.5f, 3.14f, 1f);
+			cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 0f), new UnityEngine.Vector2(1.2f, 0f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, pCountImage, 0.5f, 3.14f, 1f);
 			Singleton<CUIAnimationEventMgr>.Instance.AddEvent(cAnimationEventScale);
 		}
 	}
@@ -427,11 +427,11 @@ internal class CInGameUserInterface
 	/// </summary>
 	public void SetTimeAttString(float fRemainTIme)
 	{
-		int num = (int)fRemainTIme / 60;
-		int num2 = (int)fRemainTIme % 60;
-		int num3 = (int)((fRemainTIme - (int)fRemainTIme) * 100f);
+		int iMinute = (int)fRemainTIme / 60;
+		int iSecond = (int)fRemainTIme % 60;
+		int iHundredth = (int)((fRemainTIme - (int)fRemainTIme) * 100f);
 		m_pTimeAttString.SetVisible(true);
-		m_pTimeAttString.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("GAME_TIME_ATTACK") + num + ":" + num2 + ":" + num3);
+		m_pTimeAttString.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("GAME_TIME_ATTACK") + iMinute + ":" + iSecond + ":" + iHundredth);
 	}
 
 	public void OnDelegateUIAnimateEventDistanceOverMsg(CUIBase p, int iIndex)
@@ -561,14 +561,14 @@ internal class CInGameUserInterface
 
 	public void OnDelegateUIAnimationGODBLESSBtn(CUIBase p, int iIndex)
 	{
-		CUIBase uI = m_pUserInterface.GetUI(enUIType.enUITEXT, 0);
-		uI.SetVisible(true);
+		CUIBase pCountText = m_pUserInterface.GetUI(enUIType.enUITEXT, 0);
+		pCountText.SetVisible(true);
 		CAnimationEventTextCount cAnimationEventTextCount = new CAnimationEventTextCount();
-		cAnimationEventTextCount.AddEvent(new UnityEngine.Vector2(0f, 0f), new UnityEngine.Vector2(m_pAirCraftItemBomb.m_iChargingCount, 1f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, uI, 0f, 0f, 1.5f);
+		cAnimationEventTextCount.AddEvent(new UnityEngine.Vector2(0f, 0f), new UnityEngine.Vector2(m_pAirCraftItemBomb.m_iChargingCount, 1f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, pCountText, 0f, 0f, 1.5f);
 		CAnimationEventScale cAnimationEventScale = new CAnimationEventScale();
-		cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 3f), new UnityEngine.Vector2(1.4f, 3f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, uI, 0f, 0f, 0.2f);
+		cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 3f), new UnityEngine.Vector2(1.4f, 3f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, pCountText, 0f, 0f, 0.2f);
 		CAnimationEventScale cAnimationEventScale2 = new CAnimationEventScale();
-		cAnimationEventScale2.AddEvent(new UnityEngine.Vector2(1.4f, 3f), new UnityEngine.Vector2(1f, 1f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, uI, 0f, 0f, 0.2f);
+		cAnimationEventScale2.AddEvent(new UnityEngine.Vector2(1.4f, 3f), new UnityEngine.Vector2(1f, 1f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, pCountText, 0f, 0f, 0.2f);
 		cAnimationEventScale.NextEvent(cAnimationEventScale2);
 		cAnimationEventTextCount.NextEvent(cAnimationEventScale);
 		Singleton<CUIAnimationEventMgr>.Instance.AddEvent(cAnimationEventTextCount);
@@ -576,14 +576,14 @@ internal class CInGameUserInterface
 
 	public void OnDelegateUIAnimationRocketBtn(CUIBase p, int iIndex)
 	{
-		CUIBase uI = m_pUserInterface.GetUI(enUIType.enUITEXT, 1);
-		uI.SetVisible(true);
+		CUIBase pCountText = m_pUserInterface.GetUI(enUIType.enUITEXT, 1);
+		pCountText.SetVisible(true);
 		CAnimationEventTextCount cAnimationEventTextCount = new CAnimationEventTextCount();
-		cAnimationEventTextCount.AddEvent(new UnityEngine.Vector2(0f, 0f), new UnityEngine.Vector2(m_pAirCraftItemRocket.m_iChargingCount, 1f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, uI, 0f, 0f, 1.5f);
+		cAnimationEventTextCount.AddEvent(new UnityEngine.Vector2(0f, 0f), new UnityEngine.Vector2(m_pAirCraftItemRocket.m_iChargingCount, 1f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, pCountText, 0f, 0f, 1.5f);
 		CAnimationEventScale cAnimationEventScale = new CAnimationEventScale();
-		cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 3f), new UnityEngine.Vector2(1.4f, 3f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, uI, 0f, 0f, 0.2f);
+		cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 3f), new UnityEngine.Vector2(1.4f, 3f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, pCountText, 0f, 0f, 0.2f);
 		CAnimationEventScale cAnimationEventScale2 = new CAnimationEventScale();
-		cAnimationEventScale2.AddEvent(new UnityEngine.Vector2(1.4f, 3f), new UnityEngine.Vector2(1f, 1f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, uI, 0f, 0f, 0.2f);
+		cAnimationEventScale2.AddEvent(new UnityEngine.Vector2(1.4f, 3f), new UnityEngine.Vector2(1f, 1f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, pCountText, 0f, 0f, 0.2f);
 		cAnimationEventScale.NextEvent(cAnimationEventScale2);
 		cAnimationEventTextCount.NextEvent(cAnimationEventScale);
 		Singleton<CUIAnimationEventMgr>.Instance.AddEvent(cAnimationEventTextCount);
@@ -593,23 +593,23 @@ internal class CInGameUserInterface
 	/// iCurCatrige 0 means the rocket was empty. The button is shown again and the disabled image
 	/// 33 (enIMG_ROCKET_DISABLE) is hidden before the count animates up to the maximum.
 	/// </summary>
-	public void ResetUIAnimationRocketBtn(int iCurCatrige, int m_iMaxCatrige)
+	public void ResetUIAnimationRocketBtn(int iCurCatrige, int iMaxCatrige)
 	{
 		if (iCurCatrige == 0)
 		{
 			CUIButtonEX cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 1);
 			cUIButtonEX.SetVisible(true);
-			CUIBase uI = m_pUserInterface.GetUI(enUIType.enUIIMG, 33);
-			uI.SetVisible(false);
+			CUIBase pDisableImage = m_pUserInterface.GetUI(enUIType.enUIIMG, 33);
+			pDisableImage.SetVisible(false);
 		}
-		CUIBase uI2 = m_pUserInterface.GetUI(enUIType.enUITEXT, 1);
-		uI2.SetVisible(true);
+		CUIBase pCountText = m_pUserInterface.GetUI(enUIType.enUITEXT, 1);
+		pCountText.SetVisible(true);
 		CAnimationEventTextCount cAnimationEventTextCount = new CAnimationEventTextCount();
-		cAnimationEventTextCount.AddEvent(new UnityEngine.Vector2(iCurCatrige, 0f), new UnityEngine.Vector2(m_iMaxCatrige, 1f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, uI2, 0f, 0f, 1.5f);
+		cAnimationEventTextCount.AddEvent(new UnityEngine.Vector2(iCurCatrige, 0f), new UnityEngine.Vector2(iMaxCatrige, 1f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, pCountText, 0f, 0f, 1.5f);
 		CAnimationEventScale cAnimationEventScale = new CAnimationEventScale();
-		cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 3f), new UnityEngine.Vector2(1.4f, 3f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, uI2, 0f, 0f, 0.2f);
+		cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 3f), new UnityEngine.Vector2(1.4f, 3f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, pCountText, 0f, 0f, 0.2f);
 		CAnimationEventScale cAnimationEventScale2 = new CAnimationEventScale();
-		cAnimationEventScale2.AddEvent(new UnityEngine.Vector2(1.4f, 3f), new UnityEngine.Vector2(1f, 1f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, uI2, 0f, 0f, 0.2f);
+		cAnimationEventScale2.AddEvent(new UnityEngine.Vector2(1.4f, 3f), new UnityEngine.Vector2(1f, 1f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, pCountText, 0f, 0f, 0.2f);
 		cAnimationEventScale.NextEvent(cAnimationEventScale2);
 		cAnimationEventTextCount.NextEvent(cAnimationEventScale);
 		Singleton<CUIAnimationEventMgr>.Instance.AddEvent(cAnimationEventTextCount);
@@ -619,23 +619,23 @@ internal class CInGameUserInterface
 	/// Same as ResetUIAnimationRocketBtn for the bomb button: button 4, disabled image 31
 	/// (enIMG_GODBLESS_DISABLE) and text 0.
 	/// </summary>
-	public void ResetUIAnimationGobtBtn(int iCurCatrige, int m_iMaxCatrige)
+	public void ResetUIAnimationGobtBtn(int iCurCatrige, int iMaxCatrige)
 	{
 		if (iCurCatrige == 0)
 		{
 			CUIButtonEX cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 4);
 			cUIButtonEX.SetVisible(true);
-			CUIBase uI = m_pUserInterface.GetUI(enUIType.enUIIMG, 31);
-			uI.SetVisible(false);
+			CUIBase pDisableImage = m_pUserInterface.GetUI(enUIType.enUIIMG, 31);
+			pDisableImage.SetVisible(false);
 		}
-		CUIBase uI2 = m_pUserInterface.GetUI(enUIType.enUITEXT, 0);
-		uI2.SetVisible(true);
+		CUIBase pCountText = m_pUserInterface.GetUI(enUIType.enUITEXT, 0);
+		pCountText.SetVisible(true);
 		CAnimationEventTextCount cAnimationEventTextCount = new CAnimationEventTextCount();
-		cAnimationEventTextCount.AddEvent(new UnityEngine.Vector2(iCurCatrige, 0f), new UnityEngine.Vector2(m_iMaxCatrige, 1f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, uI2, 0f, 0f, 1.5f);
+		cAnimationEventTextCount.AddEvent(new UnityEngine.Vector2(iCurCatrige, 0f), new UnityEngine.Vector2(iMaxCatrige, 1f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, pCountText, 0f, 0f, 1.5f);
 		CAnimationEventScale cAnimationEventScale = new CAnimationEventScale();
-		cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 3f), new UnityEngine.Vector2(1.4f, 3f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, uI2, 0f, 0f, 0.2f);
+		cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 3f), new UnityEngine.Vector2(1.4f, 3f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, pCountText, 0f, 0f, 0.2f);
 		CAnimationEventScale cAnimationEventScale2 = new CAnimationEventScale();
-		cAnimationEventScale2.AddEvent(new UnityEngine.Vector2(1.4f, 3f), new UnityEngine.Vector2(1f, 1f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, uI2, 0f, 0f, 0.2f);
+		cAnimationEventScale2.AddEvent(new UnityEngine.Vector2(1.4f, 3f), new UnityEngine.Vector2(1f, 1f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, pCountText, 0f, 0f, 0.2f);
 		cAnimationEventScale.NextEvent(cAnimationEventScale2);
 		cAnimationEventTextCount.NextEvent(cAnimationEventScale);
 		Singleton<CUIAnimationEventMgr>.Instance.AddEvent(cAnimationEventTextCount);

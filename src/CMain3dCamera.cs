@@ -370,14 +370,14 @@ class CMain3dCamera
 
         Vector3 vT = vNovCameraPos - m_pCamera.transform.position;
         vT = vT.normalized;
-		Vector3 m_vDir = Vector3.Slerp(m_pCamera.transform.forward, vT, fElapsedTime * pFovCameraTbl.m_fRotSpeed);
+		Vector3 vDir = Vector3.Slerp(m_pCamera.transform.forward, vT, fElapsedTime * pFovCameraTbl.m_fRotSpeed);
         m_pCamera.transform.forward = Singleton<CInGameStageMgr>.Instance.GetMyChar().GetObject().transform.forward;
         // Pitch is added on top of the aircraft's forward, growing from 0 to m_fDegree over the
         // same lerp time as the field of view.
         m_pCamera.transform.rotation *= Quaternion.Euler(Mathf.Lerp(0, pFovCameraTbl.m_fDegree, m_fChangeFovTimer * 1 / pFovCameraTbl.m_fLerpTime), 0, 0);
 
-        Vector3 m_vCurPos = Vector3.Slerp(m_pCamera.transform.position, vNovCameraPos, fElapsedTime * pFovCameraTbl.m_fPosSpeed);
-        m_pCamera.transform.position = m_vCurPos;
+        Vector3 vCurPos = Vector3.Slerp(m_pCamera.transform.position, vNovCameraPos, fElapsedTime * pFovCameraTbl.m_fPosSpeed);
+        m_pCamera.transform.position = vCurPos;
 
         // At the end of the blend the values snap to the table targets so truncation leaves no
         // residue, and the state settles into the steady wide view.
@@ -407,13 +407,13 @@ class CMain3dCamera
         Vector3 vNovCameraPos = new Vector3(m_vTargetPos.x, m_vTargetPos.y + pCameraTbl.m_fCameraHeight + m_fCurDistanceSpeed / pCameraTbl.m_fHeightPerDistance, m_vTargetPos.z);
         vNovCameraPos = vNovCameraPos + m_vTargetDir;
 
-        Vector3 m_vCurPos = Vector3.Lerp(m_pCamera.transform.position, vNovCameraPos, fElapsedTime * pCameraTbl.m_fPosSpeed);
-        m_pCamera.transform.position = m_vCurPos;
+        Vector3 vCurPos = Vector3.Lerp(m_pCamera.transform.position, vNovCameraPos, fElapsedTime * pCameraTbl.m_fPosSpeed);
+        m_pCamera.transform.position = vCurPos;
 
         Vector3 vT = vNovCameraPos - m_pCamera.transform.position;
         vT = vT.normalized;
-		Vector3 m_vDir = Vector3.Lerp(m_pCamera.transform.forward, Singleton<CInGameStageMgr>.Instance.GetMyChar().GetTransForm().forward, fElapsedTime * pCameraTbl.m_fRotSpeed * 2);
-        m_pCamera.transform.forward = m_vDir;
+		Vector3 vDir = Vector3.Lerp(m_pCamera.transform.forward, Singleton<CInGameStageMgr>.Instance.GetMyChar().GetTransForm().forward, fElapsedTime * pCameraTbl.m_fRotSpeed * 2);
+        m_pCamera.transform.forward = vDir;
 
         // When the blend finishes, the field of view snaps back to the normal table value and
         // control returns to the chase view.
@@ -437,12 +437,12 @@ class CMain3dCamera
 
         Vector3 vT = vNovCameraPos - m_pCamera.transform.position;
         vT = vT.normalized;
-        Vector3 m_vDir = Vector3.Slerp(m_pCamera.transform.forward, vT, fElapsedTime * pFovCameraTbl.m_fRotSpeed);
+        Vector3 vDir = Vector3.Slerp(m_pCamera.transform.forward, vT, fElapsedTime * pFovCameraTbl.m_fRotSpeed);
         m_pCamera.transform.forward = Singleton<CInGameStageMgr>.Instance.GetMyChar().GetObject().transform.forward;
         m_pCamera.transform.rotation *= Quaternion.Euler(pFovCameraTbl.m_fDegree, 0, 0);
 
-        Vector3 m_vCurPos = Vector3.Slerp(m_pCamera.transform.position, vNovCameraPos, fElapsedTime * pFovCameraTbl.m_fPosSpeed);
-        m_pCamera.transform.position = m_vCurPos;
+        Vector3 vCurPos = Vector3.Slerp(m_pCamera.transform.position, vNovCameraPos, fElapsedTime * pFovCameraTbl.m_fPosSpeed);
+        m_pCamera.transform.position = vCurPos;
 
         if (m_bPikkak == true)
             m_fPikkakTimer += Time.deltaTime;
@@ -462,13 +462,13 @@ class CMain3dCamera
 
         // Smoothing uses fElapsedTime * speed as the lerp factor. It is clamped to 1, so a long
         // frame jumps straight to the target.
-        Vector3 m_vCurPos = Vector3.Lerp(m_pCamera.transform.position, vNovCameraPos, fElapsedTime * pCameraTbl.m_fPosSpeed);
-        m_pCamera.transform.position = m_vCurPos;
+        Vector3 vCurPos = Vector3.Lerp(m_pCamera.transform.position, vNovCameraPos, fElapsedTime * pCameraTbl.m_fPosSpeed);
+        m_pCamera.transform.position = vCurPos;
 
         Vector3 vT = vNovCameraPos - m_pCamera.transform.position;
         vT = vT.normalized;
-		Vector3 m_vDir = Vector3.Lerp(m_pCamera.transform.forward, Singleton<CInGameStageMgr>.Instance.GetMyChar().GetTransForm().forward, fElapsedTime * pCameraTbl.m_fRotSpeed * 2);
-        m_pCamera.transform.forward = m_vDir;
+		Vector3 vDir = Vector3.Lerp(m_pCamera.transform.forward, Singleton<CInGameStageMgr>.Instance.GetMyChar().GetTransForm().forward, fElapsedTime * pCameraTbl.m_fRotSpeed * 2);
+        m_pCamera.transform.forward = vDir;
 
         if (m_fMoveCameraLR != 0)
         {
@@ -484,7 +484,7 @@ class CMain3dCamera
         {
             m_fPikkakTimer += Time.deltaTime;
             // Shake amplitude is 1/40 = 0.025 units on x and y, at 40 radians per second.
-            m_pCamera.transform.position = new Vector3(m_vCurPos.x + (float)System.Math.Sin(m_fPikkakTimer * 40) / 40, m_vCurPos.y + (float)System.Math.Sin(m_fPikkakTimer * 40) / 40, m_vCurPos.z);
+            m_pCamera.transform.position = new Vector3(vCurPos.x + (float)System.Math.Sin(m_fPikkakTimer * 40) / 40, vCurPos.y + (float)System.Math.Sin(m_fPikkakTimer * 40) / 40, vCurPos.z);
         }
 
         // The hit shake runs after the NPC shake and writes the position from the same smoothed
@@ -494,7 +494,7 @@ class CMain3dCamera
             m_fHitTimer += fElapsedTime;
             // Hit shake amplitude is 0.1 units at 20 radians per second, lasting until the timer
             // passes 0.8 seconds.
-            m_pCamera.transform.position = new Vector3(m_vCurPos.x + (float)System.Math.Sin(m_fHitTimer * 20) / 10, m_vCurPos.y + (float)System.Math.Sin(m_fHitTimer * 20) / 10, m_vCurPos.z);
+            m_pCamera.transform.position = new Vector3(vCurPos.x + (float)System.Math.Sin(m_fHitTimer * 20) / 10, vCurPos.y + (float)System.Math.Sin(m_fHitTimer * 20) / 10, vCurPos.z);
 
             if (m_fHitTimer > 0.8f)
                 m_bHit = false;
@@ -613,13 +613,13 @@ class CMain3dCamera
         Vector3 vNovCameraPos = new Vector3(m_vTargetPos.x + m_fMoveCameraLR, m_vTargetPos.y + pCameraTbl.m_fCameraHeight + m_fCurDistanceSpeed / pCameraTbl.m_fHeightPerDistance, m_vTargetPos.z);
         vNovCameraPos = vNovCameraPos + m_vTargetDir;
 
-        Vector3 m_vCurPos = Vector3.Lerp(m_pCamera.transform.position, vNovCameraPos, fElapsedTime * pCameraTbl.m_fPosSpeed);
-        m_pCamera.transform.position = m_vCurPos;
+        Vector3 vCurPos = Vector3.Lerp(m_pCamera.transform.position, vNovCameraPos, fElapsedTime * pCameraTbl.m_fPosSpeed);
+        m_pCamera.transform.position = vCurPos;
 
         Vector3 vT = vNovCameraPos - m_pCamera.transform.position;
         vT = vT.normalized;
-		Vector3 m_vDir = Vector3.Lerp(m_pCamera.transform.forward, Singleton<CInGameStageMgr>.Instance.GetMyChar().GetTransForm().forward, fElapsedTime * pCameraTbl.m_fRotSpeed * 2);
-        m_pCamera.transform.forward = m_vDir;
+		Vector3 vDir = Vector3.Lerp(m_pCamera.transform.forward, Singleton<CInGameStageMgr>.Instance.GetMyChar().GetTransForm().forward, fElapsedTime * pCameraTbl.m_fRotSpeed * 2);
+        m_pCamera.transform.forward = vDir;
 
         if (m_fChangeFovTimer >= 1.0f)
         {

@@ -120,9 +120,9 @@ class CMapMgr
 	
 	List<CMapObject> m_pMapChild = new List<CMapObject>();
 	
-	public CMapMgr( GameObject Obj, int iMapIndex, MeshRenderer pSkyBox )
+	public CMapMgr( GameObject pMap, int iMapIndex, MeshRenderer pSkyBox )
 	{
-		m_pMap = Obj;
+		m_pMap = pMap;
 		m_pLight = GameObject.Find( m_pMap.name + "/LIGHT" );
 		// Takes at most 36 pieces, Map_0 to Map_35, and stops at the first missing name.
 		for( int i = 0; i < 36; i ++ )

@@ -244,9 +244,9 @@ public class CPopupInGamePause : CPopupBase
 		if(m_iItemIndex == -1)
 		{
 			m_bLock = false;
-			CPopupMessageBox popup2 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-			Singleton<CPopupMgr>.Instance.AddPopup(popup2,"MessageBox","Table/UI/ASHMessageBox");
-			popup2.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"),Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SELECT_FAIL"));
+			CPopupMessageBox errorPopup = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+			Singleton<CPopupMgr>.Instance.AddPopup(errorPopup,"MessageBox","Table/UI/ASHMessageBox");
+			errorPopup.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"),Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SELECT_FAIL"));
 			return;
 		}
 		m_bLock = true;
@@ -313,9 +313,9 @@ public class CPopupInGamePause : CPopupBase
 		if(m_iItemIndex == -1)
 		{
 			m_bLock = false;
-			CPopupMessageBox popup2 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-			Singleton<CPopupMgr>.Instance.AddPopup(popup2,"MessageBox","Table/UI/ASHMessageBox");
-			popup2.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"),Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SELECT_FAIL"));
+			CPopupMessageBox errorPopup = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+			Singleton<CPopupMgr>.Instance.AddPopup(errorPopup,"MessageBox","Table/UI/ASHMessageBox");
+			errorPopup.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"),Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SELECT_FAIL"));
 			return;
 		}
 		switch(m_iItemIndex)
@@ -394,9 +394,9 @@ public class CPopupInGamePause : CPopupBase
 					// 100 with a balance of 100 passes and leaves 0.
 					if(tbl.m_iCash > Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint())
 					{
-						CPopupMessageBox popup2 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-						Singleton<CPopupMgr>.Instance.AddPopup(popup2,"MessageBox","Table/UI/ASHMessageBox");
-						popup2.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"),Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_CASH"));
+						CPopupMessageBox errorPopup = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+						Singleton<CPopupMgr>.Instance.AddPopup(errorPopup,"MessageBox","Table/UI/ASHMessageBox");
+						errorPopup.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"),Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_CASH"));
 						return;
 					}
 					CPopupMessageBox popup = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_OKNCANCEL);
@@ -412,9 +412,9 @@ public class CPopupInGamePause : CPopupBase
 				{
 					if(tbl.m_iMissionMoney > Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney())
 					{
-						CPopupMessageBox popup2 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-						Singleton<CPopupMgr>.Instance.AddPopup(popup2,"MessageBox","Table/UI/ASHMessageBox");
-						popup2.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"),Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_MMONEY"));
+						CPopupMessageBox errorPopup = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+						Singleton<CPopupMgr>.Instance.AddPopup(errorPopup,"MessageBox","Table/UI/ASHMessageBox");
+						errorPopup.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"),Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_MMONEY"));
 						return;
 					}
 					CPopupMessageBox popup = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_OKNCANCEL);
@@ -433,9 +433,9 @@ public class CPopupInGamePause : CPopupBase
 				{
 					if(tbl.m_iCash > Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint())
 					{
-						CPopupMessageBox popup2 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-						Singleton<CPopupMgr>.Instance.AddPopup(popup2,"MessageBox","Table/UI/ASHMessageBox");
-						popup2.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"),Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_CASH"));
+						CPopupMessageBox errorPopup = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+						Singleton<CPopupMgr>.Instance.AddPopup(errorPopup,"MessageBox","Table/UI/ASHMessageBox");
+						errorPopup.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"),Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_CASH"));
 						return;
 					}
 					CPopupMessageBox popup = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_OKNCANCEL);
@@ -449,9 +449,9 @@ public class CPopupInGamePause : CPopupBase
 				{
 					if(tbl.m_iMissionMoney > Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney())
 					{
-						CPopupMessageBox popup2 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-						Singleton<CPopupMgr>.Instance.AddPopup(popup2,"MessageBox","Table/UI/ASHMessageBox");
-						popup2.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"),Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_MMONEY"));
+						CPopupMessageBox errorPopup = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+						Singleton<CPopupMgr>.Instance.AddPopup(errorPopup,"MessageBox","Table/UI/ASHMessageBox");
+						errorPopup.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"),Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_MMONEY"));
 						return;
 					}
 					CPopupMessageBox popup = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_OKNCANCEL);
@@ -470,9 +470,9 @@ public class CPopupInGamePause : CPopupBase
 				{
 					if(tbl.m_iCash > Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint())
 					{
-						CPopupMessageBox popup2 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-						Singleton<CPopupMgr>.Instance.AddPopup(popup2,"MessageBox","Table/UI/ASHMessageBox");
-						popup2.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"),Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_CASH"));
+						CPopupMessageBox errorPopup = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+						Singleton<CPopupMgr>.Instance.AddPopup(errorPopup,"MessageBox","Table/UI/ASHMessageBox");
+						errorPopup.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"),Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_CASH"));
 						return;
 					}
 					CPopupMessageBox popup = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_OKNCANCEL);
@@ -486,9 +486,9 @@ public class CPopupInGamePause : CPopupBase
 				{		
 					if(tbl.m_iMissionMoney > Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney())
 					{
-						CPopupMessageBox popup2 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-						Singleton<CPopupMgr>.Instance.AddPopup(popup2,"MessageBox","Table/UI/ASHMessageBox");
-						popup2.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"),Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_MMONEY"));
+						CPopupMessageBox errorPopup = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+						Singleton<CPopupMgr>.Instance.AddPopup(errorPopup,"MessageBox","Table/UI/ASHMessageBox");
+						errorPopup.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"),Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_MMONEY"));
 						return;
 					}
 					CPopupMessageBox popup = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_OKNCANCEL);
@@ -507,9 +507,9 @@ public class CPopupInGamePause : CPopupBase
 				{
 					if(tbl.m_iCash > Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint())
 					{
-						CPopupMessageBox popup2 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-						Singleton<CPopupMgr>.Instance.AddPopup(popup2,"MessageBox","Table/UI/ASHMessageBox");
-						popup2.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"),Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_CASH"));
+						CPopupMessageBox errorPopup = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+						Singleton<CPopupMgr>.Instance.AddPopup(errorPopup,"MessageBox","Table/UI/ASHMessageBox");
+						errorPopup.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"),Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_CASH"));
 						return;
 					}
 					CPopupMessageBox popup = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_OKNCANCEL);
@@ -523,9 +523,9 @@ public class CPopupInGamePause : CPopupBase
 				{
 					if(tbl.m_iMissionMoney > Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney())
 					{
-						CPopupMessageBox popup2 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-						Singleton<CPopupMgr>.Instance.AddPopup(popup2,"MessageBox","Table/UI/ASHMessageBox");
-						popup2.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"),Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_MMONEY"));
+						CPopupMessageBox errorPopup = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+						Singleton<CPopupMgr>.Instance.AddPopup(errorPopup,"MessageBox","Table/UI/ASHMessageBox");
+						errorPopup.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"),Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_MMONEY"));
 						return;
 					}
 					CPopupMessageBox popup = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_OKNCANCEL);

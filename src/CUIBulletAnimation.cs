@@ -147,7 +147,7 @@ class CUIBulletAnimation
         p.SetVisible(false);
     }
 
-    public void SetReloadCatrige(float m_fReloadTimer)
+    public void SetReloadCatrige(float fReloadTimer)
     {
         // While this flag is set, ResetCatrige does nothing, so the refill cannot start in the
         // middle of the reload spin.
@@ -163,18 +163,18 @@ class CUIBulletAnimation
         // The number of spins grows with reload time: above 6 s it is four turns, above 4 s three,
         // otherwise one. The spin lasts 1.7 s less than the timer. For example, a 5 s reload gives
         // 1080 degrees over 3.3 s.
-        if (m_fReloadTimer > 6.0f)
+        if (fReloadTimer > 6.0f)
         {
-            cAnimationEventRot_1.AddEvent(new Vector2(0.0f, 0.0f), new Vector2(1440.0f, 0f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, m_pBulletBG, 0.0f, 0.0f, m_fReloadTimer-1.7f);
+            cAnimationEventRot_1.AddEvent(new Vector2(0.0f, 0.0f), new Vector2(1440.0f, 0f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, m_pBulletBG, 0.0f, 0.0f, fReloadTimer-1.7f);
 
         }
-        else if (m_fReloadTimer > 4.0f)
+        else if (fReloadTimer > 4.0f)
         {
-            cAnimationEventRot_1.AddEvent(new Vector2(0.0f, 0.0f), new Vector2(1080.0f, 0f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, m_pBulletBG, 0.0f, 0.0f, m_fReloadTimer - 1.7f);
+            cAnimationEventRot_1.AddEvent(new Vector2(0.0f, 0.0f), new Vector2(1080.0f, 0f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, m_pBulletBG, 0.0f, 0.0f, fReloadTimer - 1.7f);
         }
         else
         {
-            cAnimationEventRot_1.AddEvent(new Vector2(0.0f, 0.0f), new Vector2(360.0f, 0f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, m_pBulletBG, 0.0f, 0.0f, m_fReloadTimer - 1.7f);
+            cAnimationEventRot_1.AddEvent(new Vector2(0.0f, 0.0f), new Vector2(360.0f, 0f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, m_pBulletBG, 0.0f, 0.0f, fReloadTimer - 1.7f);
         }
         // This 50 degree overshoot and its 0.2 s return add 0.8 s of wobble after the main spin.
         CAnimationEventRot cAnimationEventRot_2 = new CAnimationEventRot();
