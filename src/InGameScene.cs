@@ -42,21 +42,21 @@ public class InGameScene : SceneBase {
 	}
 	
 	/// <summary>
-	/// The message is split on '_' as a tag followed by touch number, x, y and phase, so it needs
+	/// The message is split on '_' as a tag followed by touch type, finger, x and y, so it needs
 	/// at least five parts or indexing throws.
 	/// </summary>
 	public override void OnAndroidTouchEvent( string szStr )
 	{
 		string[] szData = szStr.Split( '_' );
 		
-		int iNum = System.Convert.ToInt32( szData[1] );
-		int x = System.Convert.ToInt32( szData[2] );
-		int y = System.Convert.ToInt32( szData[3] );
+		int iType = System.Convert.ToInt32( szData[1] );
+		int iTouchIndex = System.Convert.ToInt32( szData[2] );
+		int iPosX = System.Convert.ToInt32( szData[3] );
 		// This value is Screen.height minus the last field, which flips a top-down y into Unity's
 		// bottom-up screen space.
-		int iPhase = Screen.height - System.Convert.ToInt32( szData[4] );
+		int iPosY = Screen.height - System.Convert.ToInt32( szData[4] );
 		
-		Singleton<CInGameStageMgr>.Instance.OnTouchEvent( iNum, x, y, iPhase );
+		Singleton<CInGameStageMgr>.Instance.OnTouchEvent( iType, iTouchIndex, iPosX, iPosY );
 	}
 	
 	public override void OnGyroEvent( string szStr )
