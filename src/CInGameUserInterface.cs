@@ -119,26 +119,23 @@ internal class CInGameUserInterface
 		m_pUserInterface = new CUserInterface();
 		m_pUserInterface.Init("UICAMERA", fDepth);
 		m_pUserInterface.LoadUI(szName);
-		CUIImage cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 38);
+		CUIImage cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_SPEEDLINE);
 		cUIImage.SetVisible(false);
-		cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 47);
-		// Indices here are raw enUIImage values: 38 is enIMG_SPEEDLINE, 47 is enIMG_JOY, 45 is
-		// enIMG_EVENT, 39 is enIMG_UI_TARGET and 21 is enIMG_RTT_BASE. Renumbering the enum
-		// without updating these literals breaks the lookups.
+		cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_JOY);
 		cUIImage.m_fDepth += -0.1f;
 		// The depth change is followed by SetPos with the unchanged position, presumably so the
 		// new depth is applied. Removing this call may leave the joystick image at its old depth.
 		cUIImage.SetPos(cUIImage.GetPosX(), cUIImage.GetPosY());
 		cUIImage.SetVisible(false);
-		cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 45);
+		cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_EVENT);
 		cUIImage.SetVisible(false);
 		cUIImage.SetScale(0.5f);
-		cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 39);
+		cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_UI_TARGET);
 		cUIImage.SetVisible(true);
-		CUIImage pRttBase = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 21);
-		// Adds the enIMG_RTCAMERA (48) image that shows the target camera's render texture inside
+		CUIImage pRttBase = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_RTT_BASE);
+		// Adds the enIMG_RTCAMERA image that shows the target camera's render texture inside
 		// the enIMG_RTT_BASE frame.
-		cUIImage = m_pUserInterface.AddImage(48, -1, -1, 256, 210, 0);
+		cUIImage = m_pUserInterface.AddImage((int)enUIImage.enIMG_RTCAMERA, -1, -1, 256, 210, 0);
 		cUIImage.SetMaterial(Singleton<CInGameStageMgr>.Instance.GetRenderTargetCamera().TargetrenderTexture);
 		// One ten-thousandth above the frame's depth, so it stays in the same layer and its order
 		// against the frame does not change.
@@ -155,80 +152,77 @@ internal class CInGameUserInterface
 		cUIImage.SetPos(pRttBase.GetPosX() + 13f, pRttBase.GetPosY() + 14f);
 		cUIImage.SetVisible(false);
 		Singleton<CInGameStageMgr>.Instance.GetRenderTargetCamera().SetPannel(cUIImage, pRttBase);
-		// Area 1 is enArea_GODBLESS_COUNT and takes text 0 (enTextFont_GODBLESS), which shows the
-		// bomb charge count. Area 0 below takes text 1, the rocket count. The counts start hidden
-		// until the button slide-in animations reveal them.
-		CUIBase pCountArea = m_pUserInterface.GetUI(enUIType.enUIAREA, 1);
+		// The bomb and rocket counts sit in their areas and start hidden until the button slide-in
+		// animations reveal them.
+		CUIBase pCountArea = m_pUserInterface.GetUI(enUIType.enUIAREA, (int)enUIArea.enArea_GODBLESS_COUNT);
 		UnityEngine.Color color = CMath.GetColor(255, 0, 0, 0);
-		CUIText cUIText = m_pUserInterface.AddTextFont(0, 0, CUIText.enTextFontType.enFont_OUTLINE, (int)pCountArea.GetPosX(), (int)pCountArea.GetPosY(), color, UnityEngine.TextAnchor.MiddleLeft);
+		CUIText cUIText = m_pUserInterface.AddTextFont((int)enUITextFont.enTextFont_GODBLESS, 0, CUIText.enTextFontType.enFont_OUTLINE, (int)pCountArea.GetPosX(), (int)pCountArea.GetPosY(), color, UnityEngine.TextAnchor.MiddleLeft);
 		cUIText.SetString(string.Empty + m_pAirCraftItemBomb.m_iChargingCount);
 		cUIText.SetVisible(false);
-		pCountArea = m_pUserInterface.GetUI(enUIType.enUIAREA, 0);
+		pCountArea = m_pUserInterface.GetUI(enUIType.enUIAREA, (int)enUIArea.enArea_ROCKET_COUNT);
 		color = CMath.GetColor(255, 0, 0, 0);
-		cUIText = m_pUserInterface.AddTextFont(1, 0, CUIText.enTextFontType.enFont_OUTLINE, (int)pCountArea.GetPosX(), (int)pCountArea.GetPosY(), color, UnityEngine.TextAnchor.MiddleLeft);
+		cUIText = m_pUserInterface.AddTextFont((int)enUITextFont.enTextFont_ROCKET, 0, CUIText.enTextFontType.enFont_OUTLINE, (int)pCountArea.GetPosX(), (int)pCountArea.GetPosY(), color, UnityEngine.TextAnchor.MiddleLeft);
 		cUIText.SetString(string.Empty + m_pAirCraftItemRocket.m_iChargingCount);
 		cUIText.SetVisible(false);
 		color = CMath.GetColor(255, 0, 0, 255);
-		m_pFPS = m_pUserInterface.AddTextFont(2, 0, CUIText.enTextFontType.enFont_SHADOW, 600, 650, color, UnityEngine.TextAnchor.MiddleLeft);
+		m_pFPS = m_pUserInterface.AddTextFont((int)enUITextFont.enTextFont_FPS, 0, CUIText.enTextFontType.enFont_SHADOW, 600, 650, color, UnityEngine.TextAnchor.MiddleLeft);
 		m_pFPS.SetString(string.Empty);
 		m_pFPS.SetVisible(false);
-		// Button indices follow enUIBUTTON: 4 GODBLESS, 0 BULLET, 1 ROCKET, 2 BOOST, 6 BOOST_DOWN,
-		// 5 JOY. All start hidden with their click sound off. SetStatrtGagegBar makes them
-		// visible. Pause (3) keeps its visibility and only gets the click handler.
-		CUIButtonEX cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 4);
+		// All buttons but pause start hidden with their click sound off; SetStatrtGagegBar makes
+		// them visible. Pause keeps its visibility and only gets the click handler.
+		CUIButtonEX cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_GODBLESS);
 		cUIButtonEX.SetVisible(false);
 		cUIButtonEX.m_bSound = false;
-		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 0);
+		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_BULLET);
 		cUIButtonEX.SetVisible(false);
 		cUIButtonEX.m_bSound = false;
-		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 1);
+		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_ROCKET);
 		cUIButtonEX.SetVisible(false);
 		cUIButtonEX.m_bSound = false;
-		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 2);
+		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_BOOST);
 		cUIButtonEX.SetVisible(false);
 		cUIButtonEX.m_bSound = false;
-		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 6);
+		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_BOOST_DOWN);
 		cUIButtonEX.SetVisible(false);
 		cUIButtonEX.m_bSound = false;
-		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 5);
+		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_JOY);
 		cUIButtonEX.SetVisible(false);
 		cUIButtonEX.m_bSound = false;
-		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 3);
+		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_PAUSE);
 		cUIButtonEX.SetButtonClickDelegate(OnDelegateClickPause);
-		CUIImage pGageBar = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 1);
+		CUIImage pGageBar = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_GAGE_BAR);
 		// The first gauge bar's position is the anchor for all 20 bar segments laid out in
 		// SetStatrtGagegBar.
 		m_vLifeGageFirstPos = new UnityEngine.Vector2(pGageBar.GetPosX(), pGageBar.GetPosY());
 		pGageBar.SetVisible(false);
 		m_pUIBulletAnimation = new CUIBulletAnimation(m_pUserInterface, m_pAirCraftItemBullet.m_iChargingCount);
-		m_pInfoString = m_pUserInterface.AddTextFont(3, 4, CUIText.enTextFontType.enFont_OUTLINE, (int)(GlobalData.g_fBaseWidth / 2f), (int)(GlobalData.g_fBaseHeight - 70f), CMath.GetColor(200, 0, 0, 0), UnityEngine.TextAnchor.MiddleCenter);
+		m_pInfoString = m_pUserInterface.AddTextFont((int)enUITextFont.enTextFont_INFOSTRING, 4, CUIText.enTextFontType.enFont_OUTLINE, (int)(GlobalData.g_fBaseWidth / 2f), (int)(GlobalData.g_fBaseHeight - 70f), CMath.GetColor(200, 0, 0, 0), UnityEngine.TextAnchor.MiddleCenter);
 		m_pInfoString.SetString(string.Empty);
 		m_pInfoString.SetVisible(false);
-		m_pMiniString = m_pUserInterface.AddTextFont(4, 3, CUIText.enTextFontType.enFont_SHADOW, 50, 400, CMath.GetColor(255, 2, 0, 0), UnityEngine.TextAnchor.MiddleLeft);
+		m_pMiniString = m_pUserInterface.AddTextFont((int)enUITextFont.enTextFont_INFOMINISTRING, 3, CUIText.enTextFontType.enFont_SHADOW, 50, 400, CMath.GetColor(255, 2, 0, 0), UnityEngine.TextAnchor.MiddleLeft);
 		m_pMiniString.SetString(string.Empty);
 		m_pMiniString.SetVisible(false);
-		// Text ids 5 to 13 are the three mission info rows, each with a string, a count and a
-		// count value. 3 rows times 3 texts gives 9, matching enTextFont_MISSIONINFOSTRING_1
-		// through enTextFont_MISSIONINFOCOUNTVALUE_3.
+		// The three mission info rows, each with a string, a count and a count value: 3 rows times
+		// 3 texts gives 9, enTextFont_MISSIONINFOSTRING_1 through enTextFont_MISSIONINFOCOUNTVALUE_3.
 		for (int i = 0; i < 9; i++)
 		{
-			cUIText = m_pUserInterface.AddTextFont(5 + i, 4, CUIText.enTextFontType.enFont_SHADOW, 50, 400, CMath.GetColor(255, 0, 0, 0), UnityEngine.TextAnchor.MiddleRight);
+			cUIText = m_pUserInterface.AddTextFont((int)enUITextFont.enTextFont_MISSIONINFOSTRING_1 + i, 4, CUIText.enTextFontType.enFont_SHADOW, 50, 400, CMath.GetColor(255, 0, 0, 0), UnityEngine.TextAnchor.MiddleRight);
 			cUIText.SetString(string.Empty);
 			cUIText.SetVisible(false);
 		}
-		cUIText = m_pUserInterface.AddTextFont(14, 3, CUIText.enTextFontType.enFont_SHADOW, 100, 250, CMath.GetColor(255, 2, 0, 0), UnityEngine.TextAnchor.MiddleRight);
+		cUIText = m_pUserInterface.AddTextFont((int)enUITextFont.enTextFont_TIME_STRING, 3, CUIText.enTextFontType.enFont_SHADOW, 100, 250, CMath.GetColor(255, 2, 0, 0), UnityEngine.TextAnchor.MiddleRight);
 		cUIText.SetString(string.Empty);
 		cUIText.SetVisible(false);
 		m_iMiniStringIndex = -1;
-		cUIText = m_pUserInterface.AddTextFont(15, 7, CUIText.enTextFontType.enFont_SHADOW, 50, 400, CMath.GetColor(255, 0, 0, 0), UnityEngine.TextAnchor.MiddleRight);
+		cUIText = m_pUserInterface.AddTextFont((int)enUITextFont.enTextFont_MISSION_INFO, 7, CUIText.enTextFontType.enFont_SHADOW, 50, 400, CMath.GetColor(255, 0, 0, 0), UnityEngine.TextAnchor.MiddleRight);
 		// Mission names are shown 1-based: map index 0 shows as "1. " followed by the name.
 		string szString = string.Empty + (Singleton<CInGameStageMgr>.Instance.GetMapIndex() + 1) + ". " + Singleton<GlobalTableMgr>.Instance.GetMissionSelectTable().GetData(Singleton<CInGameStageMgr>.Instance.GetMapIndex()).m_szMissionName;
 		cUIText.SetString(szString);
 		cUIText.SetVisible(false);
-		m_pTimeAttString = m_pUserInterface.AddTextFont(16, 6, CUIText.enTextFontType.enFont_OUTLINE, (int)(GlobalData.g_fBaseWidth / 2f), (int)(GlobalData.g_fBaseHeight - 20f), CMath.GetColor(200, 0, 0, 0), UnityEngine.TextAnchor.MiddleCenter);
+		m_pTimeAttString = m_pUserInterface.AddTextFont((int)enUITextFont.enTextFont_TIMEATT, 6, CUIText.enTextFontType.enFont_OUTLINE, (int)(GlobalData.g_fBaseWidth / 2f), (int)(GlobalData.g_fBaseHeight - 20f), CMath.GetColor(200, 0, 0, 0), UnityEngine.TextAnchor.MiddleCenter);
 		m_pTimeAttString.SetString(string.Empty);
 		m_pTimeAttString.SetVisible(false);
-		m_pItemString = m_pUserInterface.AddTextFont(17, 4, CUIText.enTextFontType.enFont_OUTLINE, (int)GlobalData.g_fBaseWidth - 30, (int)(GlobalData.g_fBaseHeight - 135f), CMath.GetColor(255, 255, 255, 128), UnityEngine.TextAnchor.MiddleRight);
+		m_pItemString = m_pUserInterface.AddTextFont((int)enUITextFont.enTextFont_ITEMSTRING, 4, CUIText.enTextFontType.enFont_OUTLINE, (int)GlobalData.g_fBaseWidth - 30, (int)(GlobalData.g_fBaseHeight - 135f), CMath.GetColor(255, 255, 255, 128), UnityEngine.TextAnchor.MiddleRight);
 		m_pItemString.SetString(string.Empty);
 		m_pItemString.SetVisible(false);
 		m_pUIInGameResult = new CUIInGameResult("Table/UI/Ingame_Result", -8f);
@@ -253,7 +247,7 @@ internal class CInGameUserInterface
 
 	public void SetTouchEventStart()
 	{
-		CUIImage cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 46);
+		CUIImage cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_TOUCHSTART);
 		cUIImage.SetVisible(true);
 		CAnimationEventScale cAnimationEventScale = new CAnimationEventScale();
 		// The duration is very large, so the touch-start pulse runs until StopTouchEventStart
@@ -264,7 +258,7 @@ internal class CInGameUserInterface
 
 	public void StopTouchEventStart()
 	{
-		CUIImage pTouchStart = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 46);
+		CUIImage pTouchStart = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_TOUCHSTART);
 		pTouchStart.SetVisible(false);
 		Singleton<CUIAnimationEventMgr>.Instance.StopEvent(m_iTouchEventStart);
 	}
@@ -287,7 +281,7 @@ internal class CInGameUserInterface
 		CAnimationEventScale cAnimationEventScale = new CAnimationEventScale();
 		cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 0f), new UnityEngine.Vector2(1.2f, 0f), CAnimationEventBase.enAnimationType.enANITYPE_SIN, m_pInfoString, 0.1f, 4f, 3f);
 		Singleton<CUIAnimationEventMgr>.Instance.AddEvent(cAnimationEventScale);
-		CUIBase pCountImage = m_pUserInterface.GetUI(enUIType.enUIIMG, 43);
+		CUIBase pCountImage = m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_COUNT03);
 		pCountImage.SetVisible(true);
 		CAnimationEventScale cAnimationEventScale2 = new CAnimationEventScale();
 		cAnimationEventScale2.SetAnimateDoneDelegate(OnDelegateUIAnimateEventStartImage);
@@ -314,7 +308,7 @@ internal class CInGameUserInterface
 	public void OnDelegateUIAnimateEventStartImage(CUIBase p, int iIndex)
 	{
 		p.SetVisible(false);
-		if (p.GetIndex() == 40)
+		if (p.GetIndex() == (int)enUIImage.enIMG_GAMESTART)
 		{
 			m_pInfoString.SetVisible(false);
 			if (Singleton<CInGameStageMgr>.Instance.GetMain3dCamera().GetObject().GetComponent<GrayscaleEffect>() != null)
@@ -561,7 +555,7 @@ internal class CInGameUserInterface
 
 	public void OnDelegateUIAnimationGODBLESSBtn(CUIBase p, int iIndex)
 	{
-		CUIBase pCountText = m_pUserInterface.GetUI(enUIType.enUITEXT, 0);
+		CUIBase pCountText = m_pUserInterface.GetUI(enUIType.enUITEXT, (int)enUITextFont.enTextFont_GODBLESS);
 		pCountText.SetVisible(true);
 		CAnimationEventTextCount cAnimationEventTextCount = new CAnimationEventTextCount();
 		cAnimationEventTextCount.AddEvent(new UnityEngine.Vector2(0f, 0f), new UnityEngine.Vector2(m_pAirCraftItemBomb.m_iChargingCount, 1f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, pCountText, 0f, 0f, 1.5f);
@@ -576,7 +570,7 @@ internal class CInGameUserInterface
 
 	public void OnDelegateUIAnimationRocketBtn(CUIBase p, int iIndex)
 	{
-		CUIBase pCountText = m_pUserInterface.GetUI(enUIType.enUITEXT, 1);
+		CUIBase pCountText = m_pUserInterface.GetUI(enUIType.enUITEXT, (int)enUITextFont.enTextFont_ROCKET);
 		pCountText.SetVisible(true);
 		CAnimationEventTextCount cAnimationEventTextCount = new CAnimationEventTextCount();
 		cAnimationEventTextCount.AddEvent(new UnityEngine.Vector2(0f, 0f), new UnityEngine.Vector2(m_pAirCraftItemRocket.m_iChargingCount, 1f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, pCountText, 0f, 0f, 1.5f);
@@ -597,12 +591,12 @@ internal class CInGameUserInterface
 	{
 		if (iCurCatrige == 0)
 		{
-			CUIButtonEX cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 1);
+			CUIButtonEX cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_ROCKET);
 			cUIButtonEX.SetVisible(true);
-			CUIBase pDisableImage = m_pUserInterface.GetUI(enUIType.enUIIMG, 33);
+			CUIBase pDisableImage = m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_ROCKET_DISABLE);
 			pDisableImage.SetVisible(false);
 		}
-		CUIBase pCountText = m_pUserInterface.GetUI(enUIType.enUITEXT, 1);
+		CUIBase pCountText = m_pUserInterface.GetUI(enUIType.enUITEXT, (int)enUITextFont.enTextFont_ROCKET);
 		pCountText.SetVisible(true);
 		CAnimationEventTextCount cAnimationEventTextCount = new CAnimationEventTextCount();
 		cAnimationEventTextCount.AddEvent(new UnityEngine.Vector2(iCurCatrige, 0f), new UnityEngine.Vector2(iMaxCatrige, 1f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, pCountText, 0f, 0f, 1.5f);
@@ -623,12 +617,12 @@ internal class CInGameUserInterface
 	{
 		if (iCurCatrige == 0)
 		{
-			CUIButtonEX cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 4);
+			CUIButtonEX cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_GODBLESS);
 			cUIButtonEX.SetVisible(true);
-			CUIBase pDisableImage = m_pUserInterface.GetUI(enUIType.enUIIMG, 31);
+			CUIBase pDisableImage = m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_GODBLESS_DISABLE);
 			pDisableImage.SetVisible(false);
 		}
-		CUIBase pCountText = m_pUserInterface.GetUI(enUIType.enUITEXT, 0);
+		CUIBase pCountText = m_pUserInterface.GetUI(enUIType.enUITEXT, (int)enUITextFont.enTextFont_GODBLESS);
 		pCountText.SetVisible(true);
 		CAnimationEventTextCount cAnimationEventTextCount = new CAnimationEventTextCount();
 		cAnimationEventTextCount.AddEvent(new UnityEngine.Vector2(iCurCatrige, 0f), new UnityEngine.Vector2(iMaxCatrige, 1f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, pCountText, 0f, 0f, 1.5f);
@@ -654,16 +648,16 @@ internal class CInGameUserInterface
 	/// </summary>
 	public void SetStatrtGagegBar()
 	{
-		CUIButtonEX cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 3);
+		CUIButtonEX cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_PAUSE);
 		cUIButtonEX.SetVisible(true);
-		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 4);
+		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_GODBLESS);
 		cUIButtonEX.SetVisible(true);
 		CAnimationEventPosition cAnimationEventPosition = new CAnimationEventPosition();
 		cAnimationEventPosition.AddEvent(new UnityEngine.Vector2(cUIButtonEX.GetPosX() - 600f, cUIButtonEX.GetPosY()), new UnityEngine.Vector2(cUIButtonEX.GetPosX(), cUIButtonEX.GetPosY()), CAnimationEventBase.enAnimationType.enANITYPE_LERP, cUIButtonEX, 0f, 0f, 0.5f);
 		cAnimationEventPosition.SetAnimateDoneDelegate(OnDelegateUIAnimationGODBLESSBtn);
 		Singleton<CUIAnimationEventMgr>.Instance.AddEvent(cAnimationEventPosition);
 		cUIButtonEX.SetPos(cUIButtonEX.GetPosX() - 600f, cUIButtonEX.GetPosY());
-		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 2);
+		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_BOOST);
 		cUIButtonEX.SetVisible(true);
 		cAnimationEventPosition = new CAnimationEventPosition();
 		// In joystick mode the boost button enters from the right; otherwise it enters from the
@@ -682,7 +676,7 @@ internal class CInGameUserInterface
 		}
 		if (UserInfo.CUserInfoOption.m_bJoyMode)
 		{
-			cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 5);
+			cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_JOY);
 			cUIButtonEX.SetVisible(true);
 			cAnimationEventPosition = new CAnimationEventPosition();
 			cAnimationEventPosition.AddEvent(new UnityEngine.Vector2(cUIButtonEX.GetPosX() - 600f, cUIButtonEX.GetPosY()), new UnityEngine.Vector2(cUIButtonEX.GetPosX(), cUIButtonEX.GetPosY()), CAnimationEventBase.enAnimationType.enANITYPE_LERP, cUIButtonEX, 0f, 0f, 0.7f);
@@ -690,7 +684,7 @@ internal class CInGameUserInterface
 			Singleton<CUIAnimationEventMgr>.Instance.AddEvent(cAnimationEventPosition);
 			cUIButtonEX.SetPos(cUIButtonEX.GetPosX() - 600f, cUIButtonEX.GetPosY());
 		}
-		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 0);
+		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_BULLET);
 		cUIButtonEX.SetVisible(true);
 		cAnimationEventPosition = new CAnimationEventPosition();
 		cAnimationEventPosition.AddEvent(new UnityEngine.Vector2(cUIButtonEX.GetPosX() + 400f, cUIButtonEX.GetPosY()), new UnityEngine.Vector2(cUIButtonEX.GetPosX(), cUIButtonEX.GetPosY()), CAnimationEventBase.enAnimationType.enANITYPE_LERP, cUIButtonEX, 0f, 0f, 0.7f);
@@ -698,7 +692,7 @@ internal class CInGameUserInterface
 		cAnimationEventPosition.SetAnimateDoneDelegate(OnDelegateUIAnimationBulletBtn);
 		Singleton<CUIAnimationEventMgr>.Instance.AddEvent(cAnimationEventPosition);
 		cUIButtonEX.SetPos(cUIButtonEX.GetPosX() + 400f, cUIButtonEX.GetPosY());
-		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 1);
+		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_ROCKET);
 		cUIButtonEX.SetVisible(true);
 		cAnimationEventPosition = new CAnimationEventPosition();
 		cAnimationEventPosition.AddEvent(new UnityEngine.Vector2(cUIButtonEX.GetPosX() + 600f, cUIButtonEX.GetPosY()), new UnityEngine.Vector2(cUIButtonEX.GetPosX(), cUIButtonEX.GetPosY()), CAnimationEventBase.enAnimationType.enANITYPE_LERP, cUIButtonEX, 0f, 0f, 0.5f);
@@ -711,7 +705,7 @@ internal class CInGameUserInterface
 		// 0.04 per segment, from 0.1 up to 0.86, so the bar fills left to right.
 		for (int i = 0; i < 20; i++)
 		{
-			CUIImage cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 1 + i);
+			CUIImage cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_GAGE_BAR + i);
 			cUIImage.SetVisible(true);
 			cUIImage.SetColor(color);
 			cUIImage.SetPos((int)m_vLifeGageFirstPos.x + 10.2f * i, (int)m_vLifeGageFirstPos.y);
@@ -729,7 +723,7 @@ internal class CInGameUserInterface
 
 	public void OnDelegateUIAnimationJoyBtn(CUIBase p, int iIndex)
 	{
-		CUIImage cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 47);
+		CUIImage cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_JOY);
 		cUIImage.SetVisible(true);
 	}
 
@@ -778,7 +772,7 @@ internal class CInGameUserInterface
 	/// </summary>
 	public void OnPreRender()
 	{
-		CUIImage cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 39);
+		CUIImage cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_UI_TARGET);
 		if (cUIImage != null)
 		{
 			cUIImage.Render(200f, 200f);

@@ -472,7 +472,7 @@ class CMyChar : CAirCraftFreeMoveMove
 		int iCount = Mathf.CeilToInt(fRate * 20.0f);
 		for (int i = 0; i < 20; i++)
 		{
-			m_pUserInterface.GetUI(enUIType.enUIIMG, 1 + i).SetVisible(i < iCount);
+			m_pUserInterface.GetUI(enUIType.enUIIMG, (int)CInGameUserInterface.enUIImage.enIMG_GAGE_BAR + i).SetVisible(i < iCount);
 		}
 		m_pCharEffect.SetHitSmokeParticle(fRate < 0.5f);
 		m_pCharEffect.SetHitFireParticle(fRate < 0.25f);

@@ -232,24 +232,24 @@ class CPlayerController
             m_pGesture = null;
         }
         /// <summary>
-        /// Button indices used: 0 bullet, 1 rocket, 2 boost, 4 shield, and in virtual-stick mode 5
-        /// stick and 6 boost-down, plus image 47 as the stick knob.
+        /// Binds the bullet, rocket, boost and shield buttons, and in virtual-stick mode the stick,
+        /// the boost-down button and the stick knob image.
         /// </summary>
         public  void SetMyChar(CMyChar pMy, CUserInterface pUI)
         {
 	        m_pMyChar = pMy;
-	        CUIButtonEX pBtn = (CUIButtonEX)pUI.GetUI(enUIType.enUIBTN, 4);
+	        CUIButtonEX pBtn = (CUIButtonEX)pUI.GetUI(enUIType.enUIBTN, (int)CInGameUserInterface.enUIBUTTON.enBtn_GODBLESS);
 	        pBtn.SetButtonClickDelegate(SetGODBLESSBtnClickDelegate);
 	        m_pBtnShiled = pBtn;
-            pBtn = (CUIButtonEX)pUI.GetUI(enUIType.enUIBTN, 0);
+            pBtn = (CUIButtonEX)pUI.GetUI(enUIType.enUIBTN, (int)CInGameUserInterface.enUIBUTTON.enBtn_BULLET);
             pBtn.SetButtonClickDelegate(SetBulletBtnClickDelegate);
             pBtn.SetButtonUpDelegate(SetBulletBtnUpDelegate);
             m_pBtnBullet = pBtn;
-            pBtn = (CUIButtonEX)pUI.GetUI(enUIType.enUIBTN, 1);
+            pBtn = (CUIButtonEX)pUI.GetUI(enUIType.enUIBTN, (int)CInGameUserInterface.enUIBUTTON.enBtn_ROCKET);
             pBtn.SetButtonClickDelegate(SetRocketBtnClickDelegate);
             pBtn.SetButtonUpDelegate(SetRocketBtnUpDelegate);
 			m_pBtnRocket = pBtn;
-			m_pBtnBoost = ((CUIButtonEX)pUI.GetUI(enUIType.enUIBTN, 2));
+			m_pBtnBoost = ((CUIButtonEX)pUI.GetUI(enUIType.enUIBTN, (int)CInGameUserInterface.enUIBUTTON.enBtn_BOOST));
 			// In virtual-stick mode boost has no press handler, so it acts only on release and
 			// latches.
 			if (!CUserInfoOption.m_bJoyMode)
@@ -260,19 +260,19 @@ class CPlayerController
 
 			if (CUserInfoOption.m_bJoyMode)
 			{
-				m_pBtnBoostDown = ((CUIButtonEX)pUI.GetUI(enUIType.enUIBTN, 6));
+				m_pBtnBoostDown = ((CUIButtonEX)pUI.GetUI(enUIType.enUIBTN, (int)CInGameUserInterface.enUIBUTTON.enBtn_BOOST_DOWN));
 				m_pBtnBoostDown.SetButtonUpDelegate(SetBoostDownBtnUpDelegate);
 			}
 
 			if (CUserInfoOption.m_bJoyMode)
 			{
-				m_pBtnJoy = ((CUIButtonEX)pUI.GetUI(enUIType.enUIBTN, 5));
+				m_pBtnJoy = ((CUIButtonEX)pUI.GetUI(enUIType.enUIBTN, (int)CInGameUserInterface.enUIBUTTON.enBtn_JOY));
 				m_pBtnJoy.SetButtonClickDelegate(SetJoytBtnClickDelegate);
 				m_pBtnJoy.SetButtonMoveDelegate(SetJoytBtnMoveDelegate);
 				m_pBtnJoy.SetButtonUpDelegate(SetJoyBtnUpDelegate);
 				// The stick's layout position is saved so the release handler can move it back.
 				m_vJoyOriPos = new Vector2(m_pBtnJoy.GetPosX(), m_pBtnJoy.GetPosY());
-				m_pIMGJoy = ((CUIImage)pUI.GetUI(enUIType.enUIIMG, 47));
+				m_pIMGJoy = ((CUIImage)pUI.GetUI(enUIType.enUIIMG, (int)CInGameUserInterface.enUIImage.enIMG_JOY));
 			}
 
 	        m_pMainInterface = pUI;

@@ -21,21 +21,21 @@ class CUIBulletAnimation
     {
         m_pUserInterface = pInterface;
 
-        // Images 23 to 29 are the seven slots, 22 is the ring, and 30 is the casing dummy. All
-        // stay hidden until SetStart.
+        // The seven slots from enIMG_GUN_BULLET, the ring (enIMG_GUN_BASE) and the casing dummy
+        // all stay hidden until SetStart.
         m_vFirstPosition = new Vector2[7];
 
         for (int i = 0; i < 7; i++)
         {
-            CUIImage pImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 23+i);
+            CUIImage pImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)CInGameUserInterface.enUIImage.enIMG_GUN_BULLET + i);
             m_vFirstPosition[i] = new Vector2(pImage.GetPosX(), pImage.GetPosY());
             pImage.SetVisible(false);
         }
 
-        m_pBulletBG = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 22);
+        m_pBulletBG = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)CInGameUserInterface.enUIImage.enIMG_GUN_BASE);
         m_pBulletBG.SetVisible(false);
 
-        m_pBulletDummy = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 30);
+        m_pBulletDummy = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)CInGameUserInterface.enUIImage.enIMG_GUN_BULLET_DUMMY);
         m_pBulletDummy.SetVisible(false);
 
         m_vBulletDummyPos = new Vector2(m_pBulletDummy.GetPosX(), m_pBulletDummy.GetPosY());
@@ -45,7 +45,7 @@ class CUIBulletAnimation
 
     public void SetStart()
     {
-        m_pBulletBG = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 22);
+        m_pBulletBG = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)CInGameUserInterface.enUIImage.enIMG_GUN_BASE);
         m_pBulletBG.SetVisible(true);
 
         // The scale is set before the event so the ring never shows at normal size before
@@ -74,7 +74,7 @@ class CUIBulletAnimation
         // one becomes visible only in the follow-up callback.
         for(int i = 0; i < 7; i ++)
         {
-            CUIImage pImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 23 + i);
+            CUIImage pImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)CInGameUserInterface.enUIImage.enIMG_GUN_BULLET + i);
             CAnimationEventScale cAnimationEventScale = new CAnimationEventScale();
             cAnimationEventScale.AddEvent(new Vector2(1, 1), new Vector2(2.0f, 1.0f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, pImage, 0.0f, 0.0f, 0.1f+i*0.1f);
             cAnimationEventScale.SetAnimateDoneDelegate(OnDelegateUIAnimationStartBullet);
@@ -105,7 +105,7 @@ class CUIBulletAnimation
         {
             // The index is taken from the old count before it is overwritten, so the slot hidden
             // is the top one still shown.
-            CUIImage pImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 23 + m_iBulletSlotCount - 1);
+            CUIImage pImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)CInGameUserInterface.enUIImage.enIMG_GUN_BULLET + m_iBulletSlotCount - 1);
             m_iBulletSlotCount = iBulletSlot;
 
             CAnimationEventScale cAnimationEventScale = new CAnimationEventScale();
@@ -114,7 +114,7 @@ class CUIBulletAnimation
             Singleton<CUIAnimationEventMgr>.Instance.AddEvent(cAnimationEventScale);
         }
 
-        CUIImage pDummyImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 30);
+        CUIImage pDummyImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)CInGameUserInterface.enUIImage.enIMG_GUN_BULLET_DUMMY);
 
         // A visible dummy means the previous casing flash is still running, so only one flash
         // plays at a time.
@@ -152,7 +152,7 @@ class CUIBulletAnimation
         // While this flag is set, ResetCatrige does nothing, so the refill cannot start in the
         // middle of the reload spin.
         m_bAnimation = true;
-        CUIImage pImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 23);
+        CUIImage pImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)CInGameUserInterface.enUIImage.enIMG_GUN_BULLET);
 
         CAnimationEventScale cAnimationEventScale = new CAnimationEventScale();
         cAnimationEventScale.AddEvent(new Vector2(3, 1), new Vector2(0.0f, 1.0f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, pImage, 0.0f, 0.0f, 0.3f);
@@ -201,7 +201,7 @@ class CUIBulletAnimation
         p.SetEulerAngle(0);
         for (int i = 0; i < 7; i++)
         {
-            CUIImage pImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 23 + i);
+            CUIImage pImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)CInGameUserInterface.enUIImage.enIMG_GUN_BULLET + i);
             CAnimationEventScale cAnimationEventScale = new CAnimationEventScale();
             cAnimationEventScale.AddEvent(new Vector2(1, 1), new Vector2(2.0f, 1.0f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, pImage, 0.0f, 0.0f, 0.1f + i * 0.1f);
             cAnimationEventScale.SetAnimateDoneDelegate(OnDelegateUIAnimationStartBullet);
@@ -218,7 +218,7 @@ class CUIBulletAnimation
         m_iBulletSlotCount = 7;
         for (int i = 0; i < 7; i++)
         {
-            CUIImage pImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 23 + i);
+            CUIImage pImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)CInGameUserInterface.enUIImage.enIMG_GUN_BULLET + i);
             CAnimationEventScale cAnimationEventScale = new CAnimationEventScale();
             cAnimationEventScale.AddEvent(new Vector2(1, 1), new Vector2(2.0f, 1.0f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, pImage, 0.0f, 0.0f, 0.1f + i * 0.1f);
             cAnimationEventScale.SetAnimateDoneDelegate(OnDelegateUIAnimationStartBullet);

@@ -10,8 +10,7 @@ class CUIInGameResult
 {
     /// <summary>
     /// The order of these values matters. The count-up chain steps from one label to the next by
-    /// adding to the index. Each score text sits at its label index plus enTEXT_MISSION_SCORE (4),
-    /// and the total is looked up as the literal 8.
+    /// adding to the index. Each score text sits at its label index plus enTEXT_MISSION_SCORE (4).
     /// </summary>
     public enum enUITextFont
     {
@@ -651,8 +650,7 @@ class CUIInGameResult
 
     private void OnDelegateUIAnimationTotalScore(CUIBase p, int iIndex)
     {
-        // 8 is enTEXT_TOTAL_SCORE.
-        CUIBase pMirror = m_pUserInterface.GetUI(enUIType.enUITEXT, 8);
+        CUIBase pMirror = m_pUserInterface.GetUI(enUIType.enUITEXT, (int)enUITextFont.enTEXT_TOTAL_SCORE);
 
         CAnimationEventTextCount pAni1 = new CAnimationEventTextCount();
 
