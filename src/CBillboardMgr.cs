@@ -197,8 +197,8 @@ class CBillboardMgr : Singleton<CBillboardMgr>
 
     public int SetBillboardBulletTail( Vector3 vStartPos )
     {
-        // Row 3 is read directly rather than through the enum; vStartPos is not used.
-        BillboarResourceTbl data = Singleton<GlobalTableMgr>.Instance.GetBillboarResourceTable().GetData(3);
+        // vStartPos is not used.
+        BillboarResourceTbl data = Singleton<GlobalTableMgr>.Instance.GetBillboarResourceTable().GetData((int)enBillboardType.enBT_BULLET_TAIL);
         CUITexture pTex = Singleton<CUITextureMgr>.Instance.AddTexture(data.m_szStrParent);
 
         CBillboad3D pBilboard = new CBillboad3D();

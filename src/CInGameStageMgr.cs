@@ -228,7 +228,7 @@ class CInGameStageMgr : Singleton<CInGameStageMgr>
 		GetMyChar().SetDeadSound();
 		GetMyChar().SetCollisionTerrain();
 		GetMain3dCamera().SetDeadFallTerrainColl(CMain3dCamera.enDeadFallCameraType.enDEADFALL_CAMERATYPE_3);
-		Singleton<CParticleMgr>.Instance.SetParticle(8, new Vector3(GetMyChar().GetTransForm().position.x, GetMyChar().GetTransForm().position.y, GetMyChar().GetTransForm().position.z), new Vector3(0f, 0f, 0f), 0);
+		Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_MYDEAD, new Vector3(GetMyChar().GetTransForm().position.x, GetMyChar().GetTransForm().position.y, GetMyChar().GetTransForm().position.z), new Vector3(0f, 0f, 0f), 0);
 
 	}
 
@@ -251,8 +251,8 @@ class CInGameStageMgr : Singleton<CInGameStageMgr>
 
 		GetMyChar().SetDeadFall();
 		GetMain3dCamera().SetDeadFallTerrainColl(CMain3dCamera.enDeadFallCameraType.enDEADFALL_CAMERATYPE_2);
-		Singleton<CParticleMgr>.Instance.SetParticle(7, new Vector3(GetMyChar().GetTransForm().position.x, GetMyChar().GetTransForm().position.y, GetMyChar().GetTransForm().position.z), new Vector3(0f, 0f, 0f), 0);
-		Singleton<CParticleMgr>.Instance.SetParticle(9, new Vector3(GetMyChar().GetTransForm().position.x, GetMyChar().GetTransForm().position.y, GetMyChar().GetTransForm().position.z), new Vector3(0f, 0f, 0f), 0).GetTransform().parent = GetMyChar().GetTransForm();
+		Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_AIR_EXPLOSION, new Vector3(GetMyChar().GetTransForm().position.x, GetMyChar().GetTransForm().position.y, GetMyChar().GetTransForm().position.z), new Vector3(0f, 0f, 0f), 0);
+		Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_MYDEAD_SMOKE, new Vector3(GetMyChar().GetTransForm().position.x, GetMyChar().GetTransForm().position.y, GetMyChar().GetTransForm().position.z), new Vector3(0f, 0f, 0f), 0).GetTransform().parent = GetMyChar().GetTransForm();
 		CAnimationEventBase pAni = new CAnimationEventBase();
 		pAni.AddEvent(new Vector2(0.0f, 0.0f), new Vector2(0.0f, 0.0f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, null, 0f, 0f, 4f);
 		pAni.SetAnimateDoneDelegate(OnDelegateDeadEnd);
@@ -651,7 +651,7 @@ class CInGameStageMgr : Singleton<CInGameStageMgr>
 			{
 				GetMyChar().SetCollisionTerrain();
 				GetMain3dCamera().SetDeadFallTerrainColl(CMain3dCamera.enDeadFallCameraType.enDEADFALL_CAMERATYPE_3);
-				Singleton<CParticleMgr>.Instance.SetParticle(8, new Vector3(GetMyChar().GetTransForm().position.x, GetMyChar().GetTransForm().position.y, GetMyChar().GetTransForm().position.z), new Vector3(0f, 0f, 0f), 0);
+				Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_MYDEAD, new Vector3(GetMyChar().GetTransForm().position.x, GetMyChar().GetTransForm().position.y, GetMyChar().GetTransForm().position.z), new Vector3(0f, 0f, 0f), 0);
 
 
 			}
@@ -666,7 +666,7 @@ class CInGameStageMgr : Singleton<CInGameStageMgr>
 			// This cast assumes any collider named with "Bomb" belongs to a CFireObjectBomb.
 			CFireObjectBomb pBomb = (CFireObjectBomb)Singleton<CFireObjectMgr>.Instance.FindFireObjectHitTrriger(collder);
 
-			Singleton<CSoundMgr>.Instance.PlayFX(3, new Vector3(collder.transform.position.x, collder.transform.position.y, collder.transform.position.z));
+			Singleton<CSoundMgr>.Instance.PlayFX((int)enSoundFX.enSFX_EXPLOSION, new Vector3(collder.transform.position.x, collder.transform.position.y, collder.transform.position.z));
 			Singleton<CNpcMgr>.Instance.SetHitBomb(pBomb, collder, 0);
 
 			Singleton<CFireObjectMgr>.Instance.DestroyObject(collder);
@@ -702,11 +702,11 @@ class CInGameStageMgr : Singleton<CInGameStageMgr>
 		bool bRet = m_pRTCamera.OutUpdate();
 
 
-		// UI image 21 is fetched without a null check, so it must exist whenever image 48 does.
-		CUIImage pImage = (CUIImage)m_pUserInterface.GetUserInterface().GetUI(enUIType.enUIIMG, 48);
+		// The frame is fetched without a null check, so it must exist whenever the picture does.
+		CUIImage pImage = (CUIImage)m_pUserInterface.GetUserInterface().GetUI(enUIType.enUIIMG, (int)CInGameUserInterface.enUIImage.enIMG_RTCAMERA);
 		if (pImage != null)
 		{
-			CUIImage pFrame = (CUIImage)m_pUserInterface.GetUserInterface().GetUI(enUIType.enUIIMG, 21);
+			CUIImage pFrame = (CUIImage)m_pUserInterface.GetUserInterface().GetUI(enUIType.enUIIMG, (int)CInGameUserInterface.enUIImage.enIMG_RTT_BASE);
 
 			pFrame.SetVisible(bRet);
 			pImage.SetVisible(bRet);

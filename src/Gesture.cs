@@ -49,17 +49,17 @@ class CGesture
 
 
 		// The direction is normalised, so x ranges from -1 to 1; any swipe over 100 units goes to
-		// exactly one of right 2, left 1 or vertical 4, with exactly ±0.5 matching none.
+		// exactly one of right, left or vertical (RIGHT_ANGLE), with exactly ±0.5 matching none.
 		if( vCalc.x > 0.5f && fLen > 100){
 			// 右の物があるか
-			m_pDelegateGestureEvent(2);
+			m_pDelegateGestureEvent((int)enGesture.enGesture_RIGHT_LINE);
 			return true;
 		}else if(vCalc.x < -0.5f && fLen > 100 ){
 			// 左の物があるか
-			m_pDelegateGestureEvent(1);
+			m_pDelegateGestureEvent((int)enGesture.enGesture_LEFT_LINE);
 			return true;
 		}else if(vCalc.x > -0.5f && vCalc.x < 0.5f && fLen > 100){
-			m_pDelegateGestureEvent(4);
+			m_pDelegateGestureEvent((int)enGesture.enGesture_RIGHT_ANGLE);
 			return true;
 		}
 
