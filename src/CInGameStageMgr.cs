@@ -554,7 +554,7 @@ class CInGameStageMgr : Singleton<CInGameStageMgr>
 
 
 
-		Singleton<CSoundMgr>.Instance.LoadSoundBgm(0, m_p3DCamera.GetObject());
+		Singleton<CSoundMgr>.Instance.LoadSoundBgm((int)enSoundBGM.enBGM_INGAME, m_p3DCamera.GetObject());
 
 		// The start waypoint comes from CNpcMgr, so this must run after StartNpcLoad. The
 		// character is updated once and the camera twice so the first visible frame shows both in

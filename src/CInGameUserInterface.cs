@@ -453,10 +453,10 @@ internal class CInGameUserInterface
 			Singleton<CInGameStageMgr>.Instance.GetUserInteface().GetUserInterface().SetVisible(false);
 			CInGameMissionInfoMgr inGameMissionInfoMgr = Singleton<CInGameStageMgr>.Instance.GetInGameMissionInfoMgr();
 			// The weapon score is passed negated. The success flag is true here and false in
-			// SetGameMissionFail. BGM track 1 is used for success and track 2 for failure.
+			// SetGameMissionFail.
 			Singleton<CInGameStageMgr>.Instance.GetUserInteface().GetUIInGameResult().SetResultStart(true, inGameMissionInfoMgr.GetMissionScore(), inGameMissionInfoMgr.GetDestroyScore(), inGameMissionInfoMgr.GetItemScore(), -inGameMissionInfoMgr.GetWeaponScore());
 			Singleton<CSoundMgr>.Instance.StopBGM();
-			Singleton<CSoundMgr>.Instance.LoadSoundBgm(1, UnityEngine.GameObject.Find("MainCamera"));
+			Singleton<CSoundMgr>.Instance.LoadSoundBgm((int)enSoundBGM.enBGM_RESULT_COMPLETE, UnityEngine.GameObject.Find("MainCamera"));
 			Singleton<CSoundMgr>.Instance.PlayBGM();
 		}
 	}
@@ -475,7 +475,7 @@ internal class CInGameUserInterface
 		CInGameMissionInfoMgr inGameMissionInfoMgr = Singleton<CInGameStageMgr>.Instance.GetInGameMissionInfoMgr();
 		Singleton<CInGameStageMgr>.Instance.GetUserInteface().GetUIInGameResult().SetResultStart(false, inGameMissionInfoMgr.GetMissionScore(), inGameMissionInfoMgr.GetDestroyScore(), inGameMissionInfoMgr.GetItemScore(), -inGameMissionInfoMgr.GetWeaponScore());
 		Singleton<CSoundMgr>.Instance.StopBGM();
-		Singleton<CSoundMgr>.Instance.LoadSoundBgm(2, UnityEngine.GameObject.Find("MainCamera"));
+		Singleton<CSoundMgr>.Instance.LoadSoundBgm((int)enSoundBGM.enBGM_RESULT_FAIL, UnityEngine.GameObject.Find("MainCamera"));
 		Singleton<CSoundMgr>.Instance.PlayBGM();
 	}
 

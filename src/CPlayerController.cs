@@ -461,7 +461,7 @@ class CPlayerController
 			// the fuel bonus is added only once.
 			if (m_pDelegateGameModeSelect != null)
 			{
-				m_pDelegateGameModeSelect(3);
+				m_pDelegateGameModeSelect((int)CInGameStageMgr.enInGameState.enIGS_GAME);
 				CInGameStageMgr.Instance.GetUserInteface().SetInfoString(string.Format(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("ITEM_FULE"), (int)m_pMyChar.GetAirCraftTbl().m_fBounusTime));
 				CInGameStageMgr.Instance.SetAddMissionTime((int)m_pMyChar.GetAirCraftTbl().m_fBounusTime);
 				m_pDelegateGameModeSelect = null;
