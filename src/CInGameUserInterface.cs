@@ -84,11 +84,11 @@ internal class CInGameUserInterface
 
 	private int m_iMiniStringIndex = -1;
 
-	private global::CUIText m_pMiniString;
+	private CUIText m_pMiniString;
 
-	private global::CUIText m_pInfoString;
+	private CUIText m_pInfoString;
 
-	private global::CUIText m_pTimeAttString;
+	private CUIText m_pTimeAttString;
 
 	private bool m_bResultStart;
 
@@ -106,9 +106,9 @@ internal class CInGameUserInterface
 
 	private bool m_bDistanceOverRange;
 
-	private global::CUIText m_pItemString;
+	private CUIText m_pItemString;
 
-	public global::CUIText m_pFPS;
+	public CUIText m_pFPS;
 
 	public CInGameUserInterface(string szName, float fDepth)
 	{
