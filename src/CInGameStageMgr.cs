@@ -228,7 +228,7 @@ class CInGameStageMgr : Singleton<CInGameStageMgr>
 		GetMyChar().SetDeadSound();
 		GetMyChar().SetCollisionTerrain();
 		GetMain3dCamera().SetDeadFallTerrainColl(CMain3dCamera.enDeadFallCameraType.enDEADFALL_CAMERATYPE_3);
-		Singleton<CParticleMgr>.Instance.SetParticle(8, new Vector3(GetMyChar().GetTransForm().position.x, GetMyChar().GetTransForm().position.y, GetMyChar().GetTransForm().position.z), new Vector3(0f, 0f, 0f), 0);
+		Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_MYDEAD, new Vector3(GetMyChar().GetTransForm().position.x, GetMyChar().GetTransForm().position.y, GetMyChar().GetTransForm().position.z), new Vector3(0f, 0f, 0f), 0);
 
 	}
 
@@ -251,12 +251,12 @@ class CInGameStageMgr : Singleton<CInGameStageMgr>
 
 		GetMyChar().SetDeadFall();
 		GetMain3dCamera().SetDeadFallTerrainColl(CMain3dCamera.enDeadFallCameraType.enDEADFALL_CAMERATYPE_2);
-		Singleton<CParticleMgr>.Instance.SetParticle(7, new Vector3(GetMyChar().GetTransForm().position.x, GetMyChar().GetTransForm().position.y, GetMyChar().GetTransForm().position.z), new Vector3(0f, 0f, 0f), 0);
-		Singleton<CParticleMgr>.Instance.SetParticle(9, new Vector3(GetMyChar().GetTransForm().position.x, GetMyChar().GetTransForm().position.y, GetMyChar().GetTransForm().position.z), new Vector3(0f, 0f, 0f), 0).GetTransform().parent = GetMyChar().GetTransForm();
-		CAnimationEventBase c = new CAnimationEventBase();
-		c.AddEvent(new Vector2(0.0f, 0.0f), new Vector2(0.0f, 0.0f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, null, 0f, 0f, 4f);
-		c.SetAnimateDoneDelegate(OnDelegateDeadEnd);
-		Singleton<CUIAnimationEventMgr>.Instance.AddEvent(c);
+		Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_AIR_EXPLOSION, new Vector3(GetMyChar().GetTransForm().position.x, GetMyChar().GetTransForm().position.y, GetMyChar().GetTransForm().position.z), new Vector3(0f, 0f, 0f), 0);
+		Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_MYDEAD_SMOKE, new Vector3(GetMyChar().GetTransForm().position.x, GetMyChar().GetTransForm().position.y, GetMyChar().GetTransForm().position.z), new Vector3(0f, 0f, 0f), 0).GetTransform().parent = GetMyChar().GetTransForm();
+		CAnimationEventBase pAni = new CAnimationEventBase();
+		pAni.AddEvent(new Vector2(0.0f, 0.0f), new Vector2(0.0f, 0.0f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, null, 0f, 0f, 4f);
+		pAni.SetAnimateDoneDelegate(OnDelegateDeadEnd);
+		Singleton<CUIAnimationEventMgr>.Instance.AddEvent(pAni);
 	}
 	public void SetGameMissionFail()
 	{
@@ -306,10 +306,10 @@ class CInGameStageMgr : Singleton<CInGameStageMgr>
 		m_pUserInterface.SetGyroReload(3);
 		m_fGyroTime = 5f;
 
-		CAnimationEventBase c = new CAnimationEventBase();
-		c.AddEvent(Vector2.zero, Vector2.zero, CAnimationEventBase.enAnimationType.enANITYPE_NOTIME, null, 0, 0, 4f);
-		c.SetAnimateDoneDelegate(OnDelegateEndGyroReload);
-		Singleton<CUIAnimationEventMgr>.Instance.AddEvent(c);
+		CAnimationEventBase pAni = new CAnimationEventBase();
+		pAni.AddEvent(Vector2.zero, Vector2.zero, CAnimationEventBase.enAnimationType.enANITYPE_NOTIME, null, 0, 0, 4f);
+		pAni.SetAnimateDoneDelegate(OnDelegateEndGyroReload);
+		Singleton<CUIAnimationEventMgr>.Instance.AddEvent(pAni);
 
 		m_enGyroScene = m_enInGameStateMgr;
 		m_enInGameStateMgr = enInGameState.enIGS_GYRO_RELOAD;
@@ -554,7 +554,7 @@ class CInGameStageMgr : Singleton<CInGameStageMgr>
 
 
 
-		Singleton<CSoundMgr>.Instance.LoadSoundBgm(0, m_p3DCamera.GetObject());
+		Singleton<CSoundMgr>.Instance.LoadSoundBgm((int)enSoundBGM.enBGM_INGAME, m_p3DCamera.GetObject());
 
 		// The start waypoint comes from CNpcMgr, so this must run after StartNpcLoad. The
 		// character is updated once and the camera twice so the first visible frame shows both in
@@ -651,7 +651,7 @@ class CInGameStageMgr : Singleton<CInGameStageMgr>
 			{
 				GetMyChar().SetCollisionTerrain();
 				GetMain3dCamera().SetDeadFallTerrainColl(CMain3dCamera.enDeadFallCameraType.enDEADFALL_CAMERATYPE_3);
-				Singleton<CParticleMgr>.Instance.SetParticle(8, new Vector3(GetMyChar().GetTransForm().position.x, GetMyChar().GetTransForm().position.y, GetMyChar().GetTransForm().position.z), new Vector3(0f, 0f, 0f), 0);
+				Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_MYDEAD, new Vector3(GetMyChar().GetTransForm().position.x, GetMyChar().GetTransForm().position.y, GetMyChar().GetTransForm().position.z), new Vector3(0f, 0f, 0f), 0);
 
 
 			}
@@ -666,7 +666,7 @@ class CInGameStageMgr : Singleton<CInGameStageMgr>
 			// This cast assumes any collider named with "Bomb" belongs to a CFireObjectBomb.
 			CFireObjectBomb pBomb = (CFireObjectBomb)Singleton<CFireObjectMgr>.Instance.FindFireObjectHitTrriger(collder);
 
-			Singleton<CSoundMgr>.Instance.PlayFX(3, new Vector3(collder.transform.position.x, collder.transform.position.y, collder.transform.position.z));
+			Singleton<CSoundMgr>.Instance.PlayFX((int)enSoundFX.enSFX_EXPLOSION, new Vector3(collder.transform.position.x, collder.transform.position.y, collder.transform.position.z));
 			Singleton<CNpcMgr>.Instance.SetHitBomb(pBomb, collder, 0);
 
 			Singleton<CFireObjectMgr>.Instance.DestroyObject(collder);
@@ -702,13 +702,13 @@ class CInGameStageMgr : Singleton<CInGameStageMgr>
 		bool bRet = m_pRTCamera.OutUpdate();
 
 
-		// UI image 21 is fetched without a null check, so it must exist whenever image 48 does.
-		CUIImage pImage = (CUIImage)m_pUserInterface.GetUserInterface().GetUI(enUIType.enUIIMG, 48);
+		// The frame is fetched without a null check, so it must exist whenever the picture does.
+		CUIImage pImage = (CUIImage)m_pUserInterface.GetUserInterface().GetUI(enUIType.enUIIMG, (int)CInGameUserInterface.enUIImage.enIMG_RTCAMERA);
 		if (pImage != null)
 		{
-			CUIImage p = (CUIImage)m_pUserInterface.GetUserInterface().GetUI(enUIType.enUIIMG, 21);
+			CUIImage pFrame = (CUIImage)m_pUserInterface.GetUserInterface().GetUI(enUIType.enUIIMG, (int)CInGameUserInterface.enUIImage.enIMG_RTT_BASE);
 
-			p.SetVisible(bRet);
+			pFrame.SetVisible(bRet);
 			pImage.SetVisible(bRet);
 		}
 

@@ -84,11 +84,11 @@ internal class CInGameUserInterface
 
 	private int m_iMiniStringIndex = -1;
 
-	private global::CUIText m_pMiniString;
+	private CUIText m_pMiniString;
 
-	private global::CUIText m_pInfoString;
+	private CUIText m_pInfoString;
 
-	private global::CUIText m_pTimeAttString;
+	private CUIText m_pTimeAttString;
 
 	private bool m_bResultStart;
 
@@ -106,9 +106,9 @@ internal class CInGameUserInterface
 
 	private bool m_bDistanceOverRange;
 
-	private global::CUIText m_pItemString;
+	private CUIText m_pItemString;
 
-	public global::CUIText m_pFPS;
+	public CUIText m_pFPS;
 
 	public CInGameUserInterface(string szName, float fDepth)
 	{
@@ -119,30 +119,27 @@ internal class CInGameUserInterface
 		m_pUserInterface = new CUserInterface();
 		m_pUserInterface.Init("UICAMERA", fDepth);
 		m_pUserInterface.LoadUI(szName);
-		CUIImage cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 38);
+		CUIImage cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_SPEEDLINE);
 		cUIImage.SetVisible(false);
-		cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 47);
-		// Indices here are raw enUIImage values: 38 is enIMG_SPEEDLINE, 47 is enIMG_JOY, 45 is
-		// enIMG_EVENT, 39 is enIMG_UI_TARGET and 21 is enIMG_RTT_BASE. Renumbering the enum
-		// without updating these literals breaks the lookups.
+		cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_JOY);
 		cUIImage.m_fDepth += -0.1f;
 		// The depth change is followed by SetPos with the unchanged position, presumably so the
 		// new depth is applied. Removing this call may leave the joystick image at its old depth.
 		cUIImage.SetPos(cUIImage.GetPosX(), cUIImage.GetPosY());
 		cUIImage.SetVisible(false);
-		cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 45);
+		cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_EVENT);
 		cUIImage.SetVisible(false);
 		cUIImage.SetScale(0.5f);
-		cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 39);
+		cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_UI_TARGET);
 		cUIImage.SetVisible(true);
-		CUIImage cUIImage2 = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 21);
-		// Adds the enIMG_RTCAMERA (48) image that shows the target camera's render texture inside
+		CUIImage pRttBase = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_RTT_BASE);
+		// Adds the enIMG_RTCAMERA image that shows the target camera's render texture inside
 		// the enIMG_RTT_BASE frame.
-		cUIImage = m_pUserInterface.AddImage(48, -1, -1, 256, 210, 0);
+		cUIImage = m_pUserInterface.AddImage((int)enUIImage.enIMG_RTCAMERA, -1, -1, 256, 210, 0);
 		cUIImage.SetMaterial(Singleton<CInGameStageMgr>.Instance.GetRenderTargetCamera().TargetrenderTexture);
 		// One ten-thousandth above the frame's depth, so it stays in the same layer and its order
 		// against the frame does not change.
-		cUIImage.m_fDepth = cUIImage2.m_fDepth + 0.0001f;
+		cUIImage.m_fDepth = pRttBase.m_fDepth + 0.0001f;
 		CTempTexRect cTempTexRect = new CTempTexRect();
 		cTempTexRect.fRectLeft = 0f;
 		cTempTexRect.fRectRight = 1f;
@@ -152,84 +149,80 @@ internal class CInGameUserInterface
 		cUIImage.SetUVRect(cTempTexRect);
 		// Offsets of 13 and 14 place the picture inside the frame. The frame and picture are then
 		// given to the render target camera, which shows and hides them.
-		cUIImage.SetPos(cUIImage2.GetPosX() + 13f, cUIImage2.GetPosY() + 14f);
+		cUIImage.SetPos(pRttBase.GetPosX() + 13f, pRttBase.GetPosY() + 14f);
 		cUIImage.SetVisible(false);
-		Singleton<CInGameStageMgr>.Instance.GetRenderTargetCamera().SetPannel(cUIImage, cUIImage2);
-		// Area 1 is enArea_GODBLESS_COUNT and takes text 0 (enTextFont_GODBLESS), which shows the
-		// bomb charge count. Area 0 below takes text 1, the rocket count. The counts start hidden
-		// until the button slide-in animations reveal them.
-		CUIBase uI = m_pUserInterface.GetUI(enUIType.enUIAREA, 1);
+		Singleton<CInGameStageMgr>.Instance.GetRenderTargetCamera().SetPannel(cUIImage, pRttBase);
+		// The bomb and rocket counts sit in their areas and start hidden until the button slide-in
+		// animations reveal them.
+		CUIBase pCountArea = m_pUserInterface.GetUI(enUIType.enUIAREA, (int)enUIArea.enArea_GODBLESS_COUNT);
 		UnityEngine.Color color = CMath.GetColor(255, 0, 0, 0);
-		CUIText cUIText = m_pUserInterface.AddTextFont(0, 0, CUIText.enTextFontType.enFont_OUTLINE, (int)uI.GetPosX(), (int)uI.GetPosY(), color, UnityEngine.TextAnchor.MiddleLeft);
+		CUIText cUIText = m_pUserInterface.AddTextFont((int)enUITextFont.enTextFont_GODBLESS, 0, CUIText.enTextFontType.enFont_OUTLINE, (int)pCountArea.GetPosX(), (int)pCountArea.GetPosY(), color, UnityEngine.TextAnchor.MiddleLeft);
 		cUIText.SetString(string.Empty + m_pAirCraftItemBomb.m_iChargingCount);
 		cUIText.SetVisible(false);
-		uI = m_pUserInterface.GetUI(enUIType.enUIAREA, 0);
+		pCountArea = m_pUserInterface.GetUI(enUIType.enUIAREA, (int)enUIArea.enArea_ROCKET_COUNT);
 		color = CMath.GetColor(255, 0, 0, 0);
-		cUIText = m_pUserInterface.AddTextFont(1, 0, CUIText.enTextFontType.enFont_OUTLINE, (int)uI.GetPosX(), (int)uI.GetPosY(), color, UnityEngine.TextAnchor.MiddleLeft);
+		cUIText = m_pUserInterface.AddTextFont((int)enUITextFont.enTextFont_ROCKET, 0, CUIText.enTextFontType.enFont_OUTLINE, (int)pCountArea.GetPosX(), (int)pCountArea.GetPosY(), color, UnityEngine.TextAnchor.MiddleLeft);
 		cUIText.SetString(string.Empty + m_pAirCraftItemRocket.m_iChargingCount);
 		cUIText.SetVisible(false);
 		color = CMath.GetColor(255, 0, 0, 255);
-		m_pFPS = m_pUserInterface.AddTextFont(2, 0, CUIText.enTextFontType.enFont_SHADOW, 600, 650, color, UnityEngine.TextAnchor.MiddleLeft);
+		m_pFPS = m_pUserInterface.AddTextFont((int)enUITextFont.enTextFont_FPS, 0, CUIText.enTextFontType.enFont_SHADOW, 600, 650, color, UnityEngine.TextAnchor.MiddleLeft);
 		m_pFPS.SetString(string.Empty);
 		m_pFPS.SetVisible(false);
-		// Button indices follow enUIBUTTON: 4 GODBLESS, 0 BULLET, 1 ROCKET, 2 BOOST, 6 BOOST_DOWN,
-		// 5 JOY. All start hidden with their click sound off. SetStatrtGagegBar makes them
-		// visible. Pause (3) keeps its visibility and only gets the click handler.
-		CUIButtonEX cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 4);
+		// All buttons but pause start hidden with their click sound off; SetStatrtGagegBar makes
+		// them visible. Pause keeps its visibility and only gets the click handler.
+		CUIButtonEX cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_GODBLESS);
 		cUIButtonEX.SetVisible(false);
 		cUIButtonEX.m_bSound = false;
-		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 0);
+		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_BULLET);
 		cUIButtonEX.SetVisible(false);
 		cUIButtonEX.m_bSound = false;
-		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 1);
+		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_ROCKET);
 		cUIButtonEX.SetVisible(false);
 		cUIButtonEX.m_bSound = false;
-		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 2);
+		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_BOOST);
 		cUIButtonEX.SetVisible(false);
 		cUIButtonEX.m_bSound = false;
-		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 6);
+		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_BOOST_DOWN);
 		cUIButtonEX.SetVisible(false);
 		cUIButtonEX.m_bSound = false;
-		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 5);
+		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_JOY);
 		cUIButtonEX.SetVisible(false);
 		cUIButtonEX.m_bSound = false;
-		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 3);
+		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_PAUSE);
 		cUIButtonEX.SetButtonClickDelegate(OnDelegateClickPause);
-		CUIImage cUIImage3 = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 1);
+		CUIImage pGageBar = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_GAGE_BAR);
 		// The first gauge bar's position is the anchor for all 20 bar segments laid out in
 		// SetStatrtGagegBar.
-		m_vLifeGageFirstPos = new UnityEngine.Vector2(cUIImage3.GetPosX(), cUIImage3.GetPosY());
-		cUIImage3.SetVisible(false);
+		m_vLifeGageFirstPos = new UnityEngine.Vector2(pGageBar.GetPosX(), pGageBar.GetPosY());
+		pGageBar.SetVisible(false);
 		m_pUIBulletAnimation = new CUIBulletAnimation(m_pUserInterface, m_pAirCraftItemBullet.m_iChargingCount);
-		m_pInfoString = m_pUserInterface.AddTextFont(3, 4, CUIText.enTextFontType.enFont_OUTLINE, (int)(GlobalData.g_fBaseWidth / 2f), (int)(GlobalData.g_fBaseHeight - 70f), CMath.GetColor(200, 0, 0, 0), UnityEngine.TextAnchor.MiddleCenter);
+		m_pInfoString = m_pUserInterface.AddTextFont((int)enUITextFont.enTextFont_INFOSTRING, 4, CUIText.enTextFontType.enFont_OUTLINE, (int)(GlobalData.g_fBaseWidth / 2f), (int)(GlobalData.g_fBaseHeight - 70f), CMath.GetColor(200, 0, 0, 0), UnityEngine.TextAnchor.MiddleCenter);
 		m_pInfoString.SetString(string.Empty);
 		m_pInfoString.SetVisible(false);
-		m_pMiniString = m_pUserInterface.AddTextFont(4, 3, CUIText.enTextFontType.enFont_SHADOW, 50, 400, CMath.GetColor(255, 2, 0, 0), UnityEngine.TextAnchor.MiddleLeft);
+		m_pMiniString = m_pUserInterface.AddTextFont((int)enUITextFont.enTextFont_INFOMINISTRING, 3, CUIText.enTextFontType.enFont_SHADOW, 50, 400, CMath.GetColor(255, 2, 0, 0), UnityEngine.TextAnchor.MiddleLeft);
 		m_pMiniString.SetString(string.Empty);
 		m_pMiniString.SetVisible(false);
-		// Text ids 5 to 13 are the three mission info rows, each with a string, a count and a
-		// count value. 3 rows times 3 texts gives 9, matching enTextFont_MISSIONINFOSTRING_1
-		// through enTextFont_MISSIONINFOCOUNTVALUE_3.
+		// The three mission info rows, each with a string, a count and a count value: 3 rows times
+		// 3 texts gives 9, enTextFont_MISSIONINFOSTRING_1 through enTextFont_MISSIONINFOCOUNTVALUE_3.
 		for (int i = 0; i < 9; i++)
 		{
-			cUIText = m_pUserInterface.AddTextFont(5 + i, 4, CUIText.enTextFontType.enFont_SHADOW, 50, 400, CMath.GetColor(255, 0, 0, 0), UnityEngine.TextAnchor.MiddleRight);
+			cUIText = m_pUserInterface.AddTextFont((int)enUITextFont.enTextFont_MISSIONINFOSTRING_1 + i, 4, CUIText.enTextFontType.enFont_SHADOW, 50, 400, CMath.GetColor(255, 0, 0, 0), UnityEngine.TextAnchor.MiddleRight);
 			cUIText.SetString(string.Empty);
 			cUIText.SetVisible(false);
 		}
-		cUIText = m_pUserInterface.AddTextFont(14, 3, CUIText.enTextFontType.enFont_SHADOW, 100, 250, CMath.GetColor(255, 2, 0, 0), UnityEngine.TextAnchor.MiddleRight);
+		cUIText = m_pUserInterface.AddTextFont((int)enUITextFont.enTextFont_TIME_STRING, 3, CUIText.enTextFontType.enFont_SHADOW, 100, 250, CMath.GetColor(255, 2, 0, 0), UnityEngine.TextAnchor.MiddleRight);
 		cUIText.SetString(string.Empty);
 		cUIText.SetVisible(false);
 		m_iMiniStringIndex = -1;
-		cUIText = m_pUserInterface.AddTextFont(15, 7, CUIText.enTextFontType.enFont_SHADOW, 50, 400, CMath.GetColor(255, 0, 0, 0), UnityEngine.TextAnchor.MiddleRight);
+		cUIText = m_pUserInterface.AddTextFont((int)enUITextFont.enTextFont_MISSION_INFO, 7, CUIText.enTextFontType.enFont_SHADOW, 50, 400, CMath.GetColor(255, 0, 0, 0), UnityEngine.TextAnchor.MiddleRight);
 		// Mission names are shown 1-based: map index 0 shows as "1. " followed by the name.
-		int num = Singleton<CInGameStageMgr>.Instance.GetMapIndex() + 1;
-		string szString = string.Empty + num + ". " + Singleton<GlobalTableMgr>.Instance.GetMissionSelectTable().GetData(Singleton<CInGameStageMgr>.Instance.GetMapIndex()).m_szMissionName;
+		string szString = string.Empty + (Singleton<CInGameStageMgr>.Instance.GetMapIndex() + 1) + ". " + Singleton<GlobalTableMgr>.Instance.GetMissionSelectTable().GetData(Singleton<CInGameStageMgr>.Instance.GetMapIndex()).m_szMissionName;
 		cUIText.SetString(szString);
 		cUIText.SetVisible(false);
-		m_pTimeAttString = m_pUserInterface.AddTextFont(16, 6, CUIText.enTextFontType.enFont_OUTLINE, (int)(GlobalData.g_fBaseWidth / 2f), (int)(GlobalData.g_fBaseHeight - 20f), CMath.GetColor(200, 0, 0, 0), UnityEngine.TextAnchor.MiddleCenter);
+		m_pTimeAttString = m_pUserInterface.AddTextFont((int)enUITextFont.enTextFont_TIMEATT, 6, CUIText.enTextFontType.enFont_OUTLINE, (int)(GlobalData.g_fBaseWidth / 2f), (int)(GlobalData.g_fBaseHeight - 20f), CMath.GetColor(200, 0, 0, 0), UnityEngine.TextAnchor.MiddleCenter);
 		m_pTimeAttString.SetString(string.Empty);
 		m_pTimeAttString.SetVisible(false);
-		m_pItemString = m_pUserInterface.AddTextFont(17, 4, CUIText.enTextFontType.enFont_OUTLINE, (int)GlobalData.g_fBaseWidth - 30, (int)(GlobalData.g_fBaseHeight - 135f), CMath.GetColor(255, 255, 255, 128), UnityEngine.TextAnchor.MiddleRight);
+		m_pItemString = m_pUserInterface.AddTextFont((int)enUITextFont.enTextFont_ITEMSTRING, 4, CUIText.enTextFontType.enFont_OUTLINE, (int)GlobalData.g_fBaseWidth - 30, (int)(GlobalData.g_fBaseHeight - 135f), CMath.GetColor(255, 255, 255, 128), UnityEngine.TextAnchor.MiddleRight);
 		m_pItemString.SetString(string.Empty);
 		m_pItemString.SetVisible(false);
 		m_pUIInGameResult = new CUIInGameResult("Table/UI/Ingame_Result", -8f);
@@ -254,7 +247,7 @@ internal class CInGameUserInterface
 
 	public void SetTouchEventStart()
 	{
-		CUIImage cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 46);
+		CUIImage cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_TOUCHSTART);
 		cUIImage.SetVisible(true);
 		CAnimationEventScale cAnimationEventScale = new CAnimationEventScale();
 		// The duration is very large, so the touch-start pulse runs until StopTouchEventStart
@@ -265,8 +258,8 @@ internal class CInGameUserInterface
 
 	public void StopTouchEventStart()
 	{
-		CUIImage uI = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 46);
-		uI.SetVisible(false);
+		CUIImage pTouchStart = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_TOUCHSTART);
+		pTouchStart.SetVisible(false);
 		Singleton<CUIAnimationEventMgr>.Instance.StopEvent(m_iTouchEventStart);
 	}
 
@@ -288,11 +281,11 @@ internal class CInGameUserInterface
 		CAnimationEventScale cAnimationEventScale = new CAnimationEventScale();
 		cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 0f), new UnityEngine.Vector2(1.2f, 0f), CAnimationEventBase.enAnimationType.enANITYPE_SIN, m_pInfoString, 0.1f, 4f, 3f);
 		Singleton<CUIAnimationEventMgr>.Instance.AddEvent(cAnimationEventScale);
-		CUIBase uI = m_pUserInterface.GetUI(enUIType.enUIIMG, 43);
-		uI.SetVisible(true);
+		CUIBase pCountImage = m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_COUNT03);
+		pCountImage.SetVisible(true);
 		CAnimationEventScale cAnimationEventScale2 = new CAnimationEventScale();
 		cAnimationEventScale2.SetAnimateDoneDelegate(OnDelegateUIAnimateEventStartImage);
-		cAnimationEventScale2.AddEvent(new UnityEngine.Vector2(1f, 0f), new UnityEngine.Vector2(1.2f, 0f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, uI, 0.5f, 3.14f, 1f);
+		cAnimationEventScale2.AddEvent(new UnityEngine.Vector2(1f, 0f), new UnityEngine.Vector2(1.2f, 0f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, pCountImage, 0.5f, 3.14f, 1f);
 		Singleton<CUIAnimationEventMgr>.Instance.AddEvent(cAnimationEventScale2);
 	}
 
@@ -315,7 +308,7 @@ internal class CInGameUserInterface
 	public void OnDelegateUIAnimateEventStartImage(CUIBase p, int iIndex)
 	{
 		p.SetVisible(false);
-		if (p.GetIndex() == 40)
+		if (p.GetIndex() == (int)enUIImage.enIMG_GAMESTART)
 		{
 			m_pInfoString.SetVisible(false);
 			if (Singleton<CInGameStageMgr>.Instance.GetMain3dCamera().GetObject().GetComponent<GrayscaleEffect>() != null)
@@ -325,11 +318,11 @@ internal class CInGameUserInterface
 		}
 		else
 		{
-			CUIBase uI = m_pUserInterface.GetUI(enUIType.enUIIMG, p.GetIndex() - 1);
-			uI.SetVisible(true);
+			CUIBase pCountImage = m_pUserInterface.GetUI(enUIType.enUIIMG, p.GetIndex() - 1);
+			pCountImage.SetVisible(true);
 			CAnimationEventScale cAnimationEventScale = new CAnimationEventScale();
 			cAnimationEventScale.SetAnimateDoneDelegate(OnDelegateUIAnimateEventStartImage);
-			cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 0f), new UnityEngine.Vector2(1.2f, 0f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, uI, 0.5f, 3.14f, 1f);
+			cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 0f), new UnityEngine.Vector2(1.2f, 0f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, pCountImage, 0.5f, 3.14f, 1f);
 			Singleton<CUIAnimationEventMgr>.Instance.AddEvent(cAnimationEventScale);
 		}
 	}
@@ -428,11 +421,11 @@ internal class CInGameUserInterface
 	/// </summary>
 	public void SetTimeAttString(float fRemainTIme)
 	{
-		int num = (int)fRemainTIme / 60;
-		int num2 = (int)fRemainTIme % 60;
-		int num3 = (int)((fRemainTIme - (float)(int)fRemainTIme) * 100f);
+		int iMinute = (int)fRemainTIme / 60;
+		int iSecond = (int)fRemainTIme % 60;
+		int iHundredth = (int)((fRemainTIme - (int)fRemainTIme) * 100f);
 		m_pTimeAttString.SetVisible(true);
-		m_pTimeAttString.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("GAME_TIME_ATTACK") + num + ":" + num2 + ":" + num3);
+		m_pTimeAttString.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("GAME_TIME_ATTACK") + iMinute + ":" + iSecond + ":" + iHundredth);
 	}
 
 	public void OnDelegateUIAnimateEventDistanceOverMsg(CUIBase p, int iIndex)
@@ -460,10 +453,10 @@ internal class CInGameUserInterface
 			Singleton<CInGameStageMgr>.Instance.GetUserInteface().GetUserInterface().SetVisible(false);
 			CInGameMissionInfoMgr inGameMissionInfoMgr = Singleton<CInGameStageMgr>.Instance.GetInGameMissionInfoMgr();
 			// The weapon score is passed negated. The success flag is true here and false in
-			// SetGameMissionFail. BGM track 1 is used for success and track 2 for failure.
+			// SetGameMissionFail.
 			Singleton<CInGameStageMgr>.Instance.GetUserInteface().GetUIInGameResult().SetResultStart(true, inGameMissionInfoMgr.GetMissionScore(), inGameMissionInfoMgr.GetDestroyScore(), inGameMissionInfoMgr.GetItemScore(), -inGameMissionInfoMgr.GetWeaponScore());
 			Singleton<CSoundMgr>.Instance.StopBGM();
-			Singleton<CSoundMgr>.Instance.LoadSoundBgm(1, UnityEngine.GameObject.Find("MainCamera"));
+			Singleton<CSoundMgr>.Instance.LoadSoundBgm((int)enSoundBGM.enBGM_RESULT_COMPLETE, UnityEngine.GameObject.Find("MainCamera"));
 			Singleton<CSoundMgr>.Instance.PlayBGM();
 		}
 	}
@@ -482,7 +475,7 @@ internal class CInGameUserInterface
 		CInGameMissionInfoMgr inGameMissionInfoMgr = Singleton<CInGameStageMgr>.Instance.GetInGameMissionInfoMgr();
 		Singleton<CInGameStageMgr>.Instance.GetUserInteface().GetUIInGameResult().SetResultStart(false, inGameMissionInfoMgr.GetMissionScore(), inGameMissionInfoMgr.GetDestroyScore(), inGameMissionInfoMgr.GetItemScore(), -inGameMissionInfoMgr.GetWeaponScore());
 		Singleton<CSoundMgr>.Instance.StopBGM();
-		Singleton<CSoundMgr>.Instance.LoadSoundBgm(2, UnityEngine.GameObject.Find("MainCamera"));
+		Singleton<CSoundMgr>.Instance.LoadSoundBgm((int)enSoundBGM.enBGM_RESULT_FAIL, UnityEngine.GameObject.Find("MainCamera"));
 		Singleton<CSoundMgr>.Instance.PlayBGM();
 	}
 
@@ -562,14 +555,14 @@ internal class CInGameUserInterface
 
 	public void OnDelegateUIAnimationGODBLESSBtn(CUIBase p, int iIndex)
 	{
-		CUIBase uI = m_pUserInterface.GetUI(enUIType.enUITEXT, 0);
-		uI.SetVisible(true);
+		CUIBase pCountText = m_pUserInterface.GetUI(enUIType.enUITEXT, (int)enUITextFont.enTextFont_GODBLESS);
+		pCountText.SetVisible(true);
 		CAnimationEventTextCount cAnimationEventTextCount = new CAnimationEventTextCount();
-		cAnimationEventTextCount.AddEvent(new UnityEngine.Vector2(0f, 0f), new UnityEngine.Vector2(m_pAirCraftItemBomb.m_iChargingCount, 1f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, uI, 0f, 0f, 1.5f);
+		cAnimationEventTextCount.AddEvent(new UnityEngine.Vector2(0f, 0f), new UnityEngine.Vector2(m_pAirCraftItemBomb.m_iChargingCount, 1f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, pCountText, 0f, 0f, 1.5f);
 		CAnimationEventScale cAnimationEventScale = new CAnimationEventScale();
-		cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 3f), new UnityEngine.Vector2(1.4f, 3f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, uI, 0f, 0f, 0.2f);
+		cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 3f), new UnityEngine.Vector2(1.4f, 3f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, pCountText, 0f, 0f, 0.2f);
 		CAnimationEventScale cAnimationEventScale2 = new CAnimationEventScale();
-		cAnimationEventScale2.AddEvent(new UnityEngine.Vector2(1.4f, 3f), new UnityEngine.Vector2(1f, 1f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, uI, 0f, 0f, 0.2f);
+		cAnimationEventScale2.AddEvent(new UnityEngine.Vector2(1.4f, 3f), new UnityEngine.Vector2(1f, 1f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, pCountText, 0f, 0f, 0.2f);
 		cAnimationEventScale.NextEvent(cAnimationEventScale2);
 		cAnimationEventTextCount.NextEvent(cAnimationEventScale);
 		Singleton<CUIAnimationEventMgr>.Instance.AddEvent(cAnimationEventTextCount);
@@ -577,14 +570,14 @@ internal class CInGameUserInterface
 
 	public void OnDelegateUIAnimationRocketBtn(CUIBase p, int iIndex)
 	{
-		CUIBase uI = m_pUserInterface.GetUI(enUIType.enUITEXT, 1);
-		uI.SetVisible(true);
+		CUIBase pCountText = m_pUserInterface.GetUI(enUIType.enUITEXT, (int)enUITextFont.enTextFont_ROCKET);
+		pCountText.SetVisible(true);
 		CAnimationEventTextCount cAnimationEventTextCount = new CAnimationEventTextCount();
-		cAnimationEventTextCount.AddEvent(new UnityEngine.Vector2(0f, 0f), new UnityEngine.Vector2(m_pAirCraftItemRocket.m_iChargingCount, 1f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, uI, 0f, 0f, 1.5f);
+		cAnimationEventTextCount.AddEvent(new UnityEngine.Vector2(0f, 0f), new UnityEngine.Vector2(m_pAirCraftItemRocket.m_iChargingCount, 1f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, pCountText, 0f, 0f, 1.5f);
 		CAnimationEventScale cAnimationEventScale = new CAnimationEventScale();
-		cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 3f), new UnityEngine.Vector2(1.4f, 3f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, uI, 0f, 0f, 0.2f);
+		cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 3f), new UnityEngine.Vector2(1.4f, 3f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, pCountText, 0f, 0f, 0.2f);
 		CAnimationEventScale cAnimationEventScale2 = new CAnimationEventScale();
-		cAnimationEventScale2.AddEvent(new UnityEngine.Vector2(1.4f, 3f), new UnityEngine.Vector2(1f, 1f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, uI, 0f, 0f, 0.2f);
+		cAnimationEventScale2.AddEvent(new UnityEngine.Vector2(1.4f, 3f), new UnityEngine.Vector2(1f, 1f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, pCountText, 0f, 0f, 0.2f);
 		cAnimationEventScale.NextEvent(cAnimationEventScale2);
 		cAnimationEventTextCount.NextEvent(cAnimationEventScale);
 		Singleton<CUIAnimationEventMgr>.Instance.AddEvent(cAnimationEventTextCount);
@@ -594,23 +587,23 @@ internal class CInGameUserInterface
 	/// iCurCatrige 0 means the rocket was empty. The button is shown again and the disabled image
 	/// 33 (enIMG_ROCKET_DISABLE) is hidden before the count animates up to the maximum.
 	/// </summary>
-	public void ResetUIAnimationRocketBtn(int iCurCatrige, int m_iMaxCatrige)
+	public void ResetUIAnimationRocketBtn(int iCurCatrige, int iMaxCatrige)
 	{
 		if (iCurCatrige == 0)
 		{
-			CUIButtonEX cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 1);
+			CUIButtonEX cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_ROCKET);
 			cUIButtonEX.SetVisible(true);
-			CUIBase uI = m_pUserInterface.GetUI(enUIType.enUIIMG, 33);
-			uI.SetVisible(false);
+			CUIBase pDisableImage = m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_ROCKET_DISABLE);
+			pDisableImage.SetVisible(false);
 		}
-		CUIBase uI2 = m_pUserInterface.GetUI(enUIType.enUITEXT, 1);
-		uI2.SetVisible(true);
+		CUIBase pCountText = m_pUserInterface.GetUI(enUIType.enUITEXT, (int)enUITextFont.enTextFont_ROCKET);
+		pCountText.SetVisible(true);
 		CAnimationEventTextCount cAnimationEventTextCount = new CAnimationEventTextCount();
-		cAnimationEventTextCount.AddEvent(new UnityEngine.Vector2(iCurCatrige, 0f), new UnityEngine.Vector2(m_iMaxCatrige, 1f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, uI2, 0f, 0f, 1.5f);
+		cAnimationEventTextCount.AddEvent(new UnityEngine.Vector2(iCurCatrige, 0f), new UnityEngine.Vector2(iMaxCatrige, 1f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, pCountText, 0f, 0f, 1.5f);
 		CAnimationEventScale cAnimationEventScale = new CAnimationEventScale();
-		cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 3f), new UnityEngine.Vector2(1.4f, 3f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, uI2, 0f, 0f, 0.2f);
+		cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 3f), new UnityEngine.Vector2(1.4f, 3f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, pCountText, 0f, 0f, 0.2f);
 		CAnimationEventScale cAnimationEventScale2 = new CAnimationEventScale();
-		cAnimationEventScale2.AddEvent(new UnityEngine.Vector2(1.4f, 3f), new UnityEngine.Vector2(1f, 1f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, uI2, 0f, 0f, 0.2f);
+		cAnimationEventScale2.AddEvent(new UnityEngine.Vector2(1.4f, 3f), new UnityEngine.Vector2(1f, 1f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, pCountText, 0f, 0f, 0.2f);
 		cAnimationEventScale.NextEvent(cAnimationEventScale2);
 		cAnimationEventTextCount.NextEvent(cAnimationEventScale);
 		Singleton<CUIAnimationEventMgr>.Instance.AddEvent(cAnimationEventTextCount);
@@ -620,23 +613,23 @@ internal class CInGameUserInterface
 	/// Same as ResetUIAnimationRocketBtn for the bomb button: button 4, disabled image 31
 	/// (enIMG_GODBLESS_DISABLE) and text 0.
 	/// </summary>
-	public void ResetUIAnimationGobtBtn(int iCurCatrige, int m_iMaxCatrige)
+	public void ResetUIAnimationGobtBtn(int iCurCatrige, int iMaxCatrige)
 	{
 		if (iCurCatrige == 0)
 		{
-			CUIButtonEX cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 4);
+			CUIButtonEX cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_GODBLESS);
 			cUIButtonEX.SetVisible(true);
-			CUIBase uI = m_pUserInterface.GetUI(enUIType.enUIIMG, 31);
-			uI.SetVisible(false);
+			CUIBase pDisableImage = m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_GODBLESS_DISABLE);
+			pDisableImage.SetVisible(false);
 		}
-		CUIBase uI2 = m_pUserInterface.GetUI(enUIType.enUITEXT, 0);
-		uI2.SetVisible(true);
+		CUIBase pCountText = m_pUserInterface.GetUI(enUIType.enUITEXT, (int)enUITextFont.enTextFont_GODBLESS);
+		pCountText.SetVisible(true);
 		CAnimationEventTextCount cAnimationEventTextCount = new CAnimationEventTextCount();
-		cAnimationEventTextCount.AddEvent(new UnityEngine.Vector2(iCurCatrige, 0f), new UnityEngine.Vector2(m_iMaxCatrige, 1f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, uI2, 0f, 0f, 1.5f);
+		cAnimationEventTextCount.AddEvent(new UnityEngine.Vector2(iCurCatrige, 0f), new UnityEngine.Vector2(iMaxCatrige, 1f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, pCountText, 0f, 0f, 1.5f);
 		CAnimationEventScale cAnimationEventScale = new CAnimationEventScale();
-		cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 3f), new UnityEngine.Vector2(1.4f, 3f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, uI2, 0f, 0f, 0.2f);
+		cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 3f), new UnityEngine.Vector2(1.4f, 3f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, pCountText, 0f, 0f, 0.2f);
 		CAnimationEventScale cAnimationEventScale2 = new CAnimationEventScale();
-		cAnimationEventScale2.AddEvent(new UnityEngine.Vector2(1.4f, 3f), new UnityEngine.Vector2(1f, 1f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, uI2, 0f, 0f, 0.2f);
+		cAnimationEventScale2.AddEvent(new UnityEngine.Vector2(1.4f, 3f), new UnityEngine.Vector2(1f, 1f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, pCountText, 0f, 0f, 0.2f);
 		cAnimationEventScale.NextEvent(cAnimationEventScale2);
 		cAnimationEventTextCount.NextEvent(cAnimationEventScale);
 		Singleton<CUIAnimationEventMgr>.Instance.AddEvent(cAnimationEventTextCount);
@@ -655,16 +648,16 @@ internal class CInGameUserInterface
 	/// </summary>
 	public void SetStatrtGagegBar()
 	{
-		CUIButtonEX cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 3);
+		CUIButtonEX cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_PAUSE);
 		cUIButtonEX.SetVisible(true);
-		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 4);
+		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_GODBLESS);
 		cUIButtonEX.SetVisible(true);
 		CAnimationEventPosition cAnimationEventPosition = new CAnimationEventPosition();
 		cAnimationEventPosition.AddEvent(new UnityEngine.Vector2(cUIButtonEX.GetPosX() - 600f, cUIButtonEX.GetPosY()), new UnityEngine.Vector2(cUIButtonEX.GetPosX(), cUIButtonEX.GetPosY()), CAnimationEventBase.enAnimationType.enANITYPE_LERP, cUIButtonEX, 0f, 0f, 0.5f);
 		cAnimationEventPosition.SetAnimateDoneDelegate(OnDelegateUIAnimationGODBLESSBtn);
 		Singleton<CUIAnimationEventMgr>.Instance.AddEvent(cAnimationEventPosition);
 		cUIButtonEX.SetPos(cUIButtonEX.GetPosX() - 600f, cUIButtonEX.GetPosY());
-		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 2);
+		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_BOOST);
 		cUIButtonEX.SetVisible(true);
 		cAnimationEventPosition = new CAnimationEventPosition();
 		// In joystick mode the boost button enters from the right; otherwise it enters from the
@@ -683,7 +676,7 @@ internal class CInGameUserInterface
 		}
 		if (UserInfo.CUserInfoOption.m_bJoyMode)
 		{
-			cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 5);
+			cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_JOY);
 			cUIButtonEX.SetVisible(true);
 			cAnimationEventPosition = new CAnimationEventPosition();
 			cAnimationEventPosition.AddEvent(new UnityEngine.Vector2(cUIButtonEX.GetPosX() - 600f, cUIButtonEX.GetPosY()), new UnityEngine.Vector2(cUIButtonEX.GetPosX(), cUIButtonEX.GetPosY()), CAnimationEventBase.enAnimationType.enANITYPE_LERP, cUIButtonEX, 0f, 0f, 0.7f);
@@ -691,7 +684,7 @@ internal class CInGameUserInterface
 			Singleton<CUIAnimationEventMgr>.Instance.AddEvent(cAnimationEventPosition);
 			cUIButtonEX.SetPos(cUIButtonEX.GetPosX() - 600f, cUIButtonEX.GetPosY());
 		}
-		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 0);
+		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_BULLET);
 		cUIButtonEX.SetVisible(true);
 		cAnimationEventPosition = new CAnimationEventPosition();
 		cAnimationEventPosition.AddEvent(new UnityEngine.Vector2(cUIButtonEX.GetPosX() + 400f, cUIButtonEX.GetPosY()), new UnityEngine.Vector2(cUIButtonEX.GetPosX(), cUIButtonEX.GetPosY()), CAnimationEventBase.enAnimationType.enANITYPE_LERP, cUIButtonEX, 0f, 0f, 0.7f);
@@ -699,7 +692,7 @@ internal class CInGameUserInterface
 		cAnimationEventPosition.SetAnimateDoneDelegate(OnDelegateUIAnimationBulletBtn);
 		Singleton<CUIAnimationEventMgr>.Instance.AddEvent(cAnimationEventPosition);
 		cUIButtonEX.SetPos(cUIButtonEX.GetPosX() + 400f, cUIButtonEX.GetPosY());
-		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, 1);
+		cUIButtonEX = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIBUTTON.enBtn_ROCKET);
 		cUIButtonEX.SetVisible(true);
 		cAnimationEventPosition = new CAnimationEventPosition();
 		cAnimationEventPosition.AddEvent(new UnityEngine.Vector2(cUIButtonEX.GetPosX() + 600f, cUIButtonEX.GetPosY()), new UnityEngine.Vector2(cUIButtonEX.GetPosX(), cUIButtonEX.GetPosY()), CAnimationEventBase.enAnimationType.enANITYPE_LERP, cUIButtonEX, 0f, 0f, 0.5f);
@@ -712,12 +705,12 @@ internal class CInGameUserInterface
 		// 0.04 per segment, from 0.1 up to 0.86, so the bar fills left to right.
 		for (int i = 0; i < 20; i++)
 		{
-			CUIImage cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 1 + i);
+			CUIImage cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_GAGE_BAR + i);
 			cUIImage.SetVisible(true);
 			cUIImage.SetColor(color);
-			cUIImage.SetPos((int)m_vLifeGageFirstPos.x + 10.2f * (float)i, (int)m_vLifeGageFirstPos.y);
+			cUIImage.SetPos((int)m_vLifeGageFirstPos.x + 10.2f * i, (int)m_vLifeGageFirstPos.y);
 			CAnimationEventScale cAnimationEventScale = new CAnimationEventScale();
-			cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 1f), new UnityEngine.Vector2(1f, 1.5f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, cUIImage, 1f, 1f, 0.1f + 0.04f * (float)i);
+			cAnimationEventScale.AddEvent(new UnityEngine.Vector2(1f, 1f), new UnityEngine.Vector2(1f, 1.5f), CAnimationEventBase.enAnimationType.enANITYPE_LERP, cUIImage, 1f, 1f, 0.1f + 0.04f * i);
 			m_fLifeBarPosY = m_vLifeGageFirstPos.y;
 			CAnimationEventColor cAnimationEventColor = new CAnimationEventColor();
 			cAnimationEventColor.AddEvent(new UnityEngine.Vector2(0f, 1f), new UnityEngine.Vector2(1f, 1.5f), CAnimationEventBase.enAnimationType.enANITYPE_VESSEL, cUIImage, 1f, 1f, 0.5f);
@@ -730,7 +723,7 @@ internal class CInGameUserInterface
 
 	public void OnDelegateUIAnimationJoyBtn(CUIBase p, int iIndex)
 	{
-		CUIImage cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 47);
+		CUIImage cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_JOY);
 		cUIImage.SetVisible(true);
 	}
 
@@ -779,7 +772,7 @@ internal class CInGameUserInterface
 	/// </summary>
 	public void OnPreRender()
 	{
-		CUIImage cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, 39);
+		CUIImage cUIImage = (CUIImage)m_pUserInterface.GetUI(enUIType.enUIIMG, (int)enUIImage.enIMG_UI_TARGET);
 		if (cUIImage != null)
 		{
 			cUIImage.Render(200f, 200f);

@@ -232,24 +232,24 @@ class CPlayerController
             m_pGesture = null;
         }
         /// <summary>
-        /// Button indices used: 0 bullet, 1 rocket, 2 boost, 4 shield, and in virtual-stick mode 5
-        /// stick and 6 boost-down, plus image 47 as the stick knob.
+        /// Binds the bullet, rocket, boost and shield buttons, and in virtual-stick mode the stick,
+        /// the boost-down button and the stick knob image.
         /// </summary>
         public  void SetMyChar(CMyChar pMy, CUserInterface pUI)
         {
 	        m_pMyChar = pMy;
-	        CUIButtonEX pBtn = (CUIButtonEX)pUI.GetUI(enUIType.enUIBTN, 4);
+	        CUIButtonEX pBtn = (CUIButtonEX)pUI.GetUI(enUIType.enUIBTN, (int)CInGameUserInterface.enUIBUTTON.enBtn_GODBLESS);
 	        pBtn.SetButtonClickDelegate(SetGODBLESSBtnClickDelegate);
 	        m_pBtnShiled = pBtn;
-            pBtn = (CUIButtonEX)pUI.GetUI(enUIType.enUIBTN, 0);
+            pBtn = (CUIButtonEX)pUI.GetUI(enUIType.enUIBTN, (int)CInGameUserInterface.enUIBUTTON.enBtn_BULLET);
             pBtn.SetButtonClickDelegate(SetBulletBtnClickDelegate);
             pBtn.SetButtonUpDelegate(SetBulletBtnUpDelegate);
             m_pBtnBullet = pBtn;
-            pBtn = (CUIButtonEX)pUI.GetUI(enUIType.enUIBTN, 1);
+            pBtn = (CUIButtonEX)pUI.GetUI(enUIType.enUIBTN, (int)CInGameUserInterface.enUIBUTTON.enBtn_ROCKET);
             pBtn.SetButtonClickDelegate(SetRocketBtnClickDelegate);
             pBtn.SetButtonUpDelegate(SetRocketBtnUpDelegate);
 			m_pBtnRocket = pBtn;
-			m_pBtnBoost = ((CUIButtonEX)pUI.GetUI(enUIType.enUIBTN, 2));
+			m_pBtnBoost = ((CUIButtonEX)pUI.GetUI(enUIType.enUIBTN, (int)CInGameUserInterface.enUIBUTTON.enBtn_BOOST));
 			// In virtual-stick mode boost has no press handler, so it acts only on release and
 			// latches.
 			if (!CUserInfoOption.m_bJoyMode)
@@ -260,19 +260,19 @@ class CPlayerController
 
 			if (CUserInfoOption.m_bJoyMode)
 			{
-				m_pBtnBoostDown = ((CUIButtonEX)pUI.GetUI(enUIType.enUIBTN, 6));
+				m_pBtnBoostDown = ((CUIButtonEX)pUI.GetUI(enUIType.enUIBTN, (int)CInGameUserInterface.enUIBUTTON.enBtn_BOOST_DOWN));
 				m_pBtnBoostDown.SetButtonUpDelegate(SetBoostDownBtnUpDelegate);
 			}
 
 			if (CUserInfoOption.m_bJoyMode)
 			{
-				m_pBtnJoy = ((CUIButtonEX)pUI.GetUI(enUIType.enUIBTN, 5));
+				m_pBtnJoy = ((CUIButtonEX)pUI.GetUI(enUIType.enUIBTN, (int)CInGameUserInterface.enUIBUTTON.enBtn_JOY));
 				m_pBtnJoy.SetButtonClickDelegate(SetJoytBtnClickDelegate);
 				m_pBtnJoy.SetButtonMoveDelegate(SetJoytBtnMoveDelegate);
 				m_pBtnJoy.SetButtonUpDelegate(SetJoyBtnUpDelegate);
 				// The stick's layout position is saved so the release handler can move it back.
 				m_vJoyOriPos = new Vector2(m_pBtnJoy.GetPosX(), m_pBtnJoy.GetPosY());
-				m_pIMGJoy = ((CUIImage)pUI.GetUI(enUIType.enUIIMG, 47));
+				m_pIMGJoy = ((CUIImage)pUI.GetUI(enUIType.enUIIMG, (int)CInGameUserInterface.enUIImage.enIMG_JOY));
 			}
 
 	        m_pMainInterface = pUI;
@@ -280,7 +280,7 @@ class CPlayerController
             m_pGesture = new CGesture();
             m_pGesture.SetDelegateGesture(OnDelegateGestureEvent);
 
-			((GrayscaleEffect)GameObject.Find("MainCamera").GetComponent<GrayscaleEffect>()).enabled = true;
+			GameObject.Find("MainCamera").GetComponent<GrayscaleEffect>().enabled = true;
 			// Multi-touch lets the stick and the fire buttons be held at once.
 			Input.multiTouchEnabled = true;
         }
@@ -302,7 +302,7 @@ class CPlayerController
 		/// Takes a new rest pose from the current tilt, scaled by the selected gyro table entry.
 		/// </summary>
 		public void GyroReload() {
-            GyroTbl pGyroTbl = Singleton<GlobalTableMgr>.Instance.GetCameraTableMgr().GetGyro((int)CUserInfoOption.m_iGyro);
+            GyroTbl pGyroTbl = Singleton<GlobalTableMgr>.Instance.GetCameraTableMgr().GetGyro(CUserInfoOption.m_iGyro);
 
             m_iAccX = (int)(Input.acceleration.x * pGyroTbl.m_fAccelateMinGam);
             m_iAccY = (int)(Input.acceleration.y * pGyroTbl.m_fAccelateMinGam);
@@ -424,9 +424,7 @@ class CPlayerController
         public void Update()
         {
 
-            float fWidth = 1f;
-            float fHeight = 1f;
-            Vector2 vPos = new Vector2(Input.mousePosition.x * fWidth, Input.mousePosition.y * fHeight);
+            Vector2 vPos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
             if (Singleton<CPopupMgr>.Instance.ISPopup())
             {
                 Singleton<CPopupMgr>.Instance.PopupTouch();
@@ -446,7 +444,7 @@ class CPlayerController
 			// The timer runs only while controls are enabled, so the rest pose is kept for the
 			// first 4 seconds of active play.
 			m_fStartTimer += Time.deltaTime;
-            GyroTbl pGyroTbl = Singleton<GlobalTableMgr>.Instance.GetCameraTableMgr().GetGyro((int)CUserInfoOption.m_iGyro);
+            GyroTbl pGyroTbl = Singleton<GlobalTableMgr>.Instance.GetCameraTableMgr().GetGyro(CUserInfoOption.m_iGyro);
 
 
 			if (m_fStartTimer <= 4f)
@@ -463,7 +461,7 @@ class CPlayerController
 			// the fuel bonus is added only once.
 			if (m_pDelegateGameModeSelect != null)
 			{
-				m_pDelegateGameModeSelect(3);
+				m_pDelegateGameModeSelect((int)CInGameStageMgr.enInGameState.enIGS_GAME);
 				CInGameStageMgr.Instance.GetUserInteface().SetInfoString(string.Format(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("ITEM_FULE"), (int)m_pMyChar.GetAirCraftTbl().m_fBounusTime));
 				CInGameStageMgr.Instance.SetAddMissionTime((int)m_pMyChar.GetAirCraftTbl().m_fBounusTime);
 				m_pDelegateGameModeSelect = null;
@@ -683,7 +681,7 @@ class CPlayerController
             int iTempPosX = iTempX;
             int iTempPosY = iTempY;
 
-            GyroTbl pGyroTbl = Singleton<GlobalTableMgr>.Instance.GetCameraTableMgr().GetGyro((int)CUserInfoOption.m_iGyro);
+            GyroTbl pGyroTbl = Singleton<GlobalTableMgr>.Instance.GetCameraTableMgr().GetGyro(CUserInfoOption.m_iGyro);
 
 			// The dead zone is half the tilt value and the turn rate a third of tilt, since stick
 			// offsets are coarser.

@@ -10,8 +10,7 @@ class CUIInGameResult
 {
     /// <summary>
     /// The order of these values matters. The count-up chain steps from one label to the next by
-    /// adding to the index. Each score text sits at its label index plus enTEXT_MISSION_SCORE (4),
-    /// and the total is looked up as the literal 8.
+    /// adding to the index. Each score text sits at its label index plus enTEXT_MISSION_SCORE (4).
     /// </summary>
     public enum enUITextFont
     {
@@ -87,45 +86,45 @@ class CUIInGameResult
         CUIBase Score = m_pUserInterface.GetUI(enUIType.enUIAREA, (int)enUIArea.enArea_SCORE);
 
         Color BaseColor = CMath.GetColor(255, 0, 0, 0);
-        CUIText pText = (CUIText)m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_MISSION_BG, 1, CUIText.enTextFontType.enFont_SHADOW, (int)head.GetPosX(), (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
+        CUIText pText = m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_MISSION_BG, 1, CUIText.enTextFontType.enFont_SHADOW, (int)head.GetPosX(), (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
         pText.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("GAME_RESULT_MISSION_PRIZE"));
 
         BaseColor = CMath.GetColor(255, 23, 23, 23);
-        pText = (CUIText)m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_MISSION_SCORE, 1, CUIText.enTextFontType.enFont_SHADOW, (int)Score.GetPosX() + 150, (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
+        pText = m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_MISSION_SCORE, 1, CUIText.enTextFontType.enFont_SHADOW, (int)Score.GetPosX() + 150, (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
         pText.SetString("0");
 
         head = m_pUserInterface.GetUI(enUIType.enUIAREA, (int)enUIArea.enArea_DESTROY);
 
         BaseColor = CMath.GetColor(255, 0, 0, 0);
-        pText = (CUIText)m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_DESTROY_BG, 1, CUIText.enTextFontType.enFont_SHADOW, (int)head.GetPosX(), (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
+        pText = m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_DESTROY_BG, 1, CUIText.enTextFontType.enFont_SHADOW, (int)head.GetPosX(), (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
         pText.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("GAME_RESULT_DESTROY_PRIZE"));
 
         BaseColor = CMath.GetColor(255, 23, 23, 23);
-        pText = (CUIText)m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_DESTROY_SCORE, 1, CUIText.enTextFontType.enFont_SHADOW, (int)Score.GetPosX() + 150, (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
+        pText = m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_DESTROY_SCORE, 1, CUIText.enTextFontType.enFont_SHADOW, (int)Score.GetPosX() + 150, (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
         pText.SetString("0");
 
         head = m_pUserInterface.GetUI(enUIType.enUIAREA, (int)enUIArea.enArea_ITEM);
 
         BaseColor = CMath.GetColor(255, 0, 0, 0);
-        pText = (CUIText)m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_ITEM_BG, 1, CUIText.enTextFontType.enFont_SHADOW, (int)head.GetPosX(), (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
+        pText = m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_ITEM_BG, 1, CUIText.enTextFontType.enFont_SHADOW, (int)head.GetPosX(), (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
         pText.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("GAME_RESULT_GET_ITEM"));
 
         BaseColor = CMath.GetColor(255, 23, 23, 23);
-        pText = (CUIText)m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_ITEM_SCORE, 1, CUIText.enTextFontType.enFont_SHADOW, (int)Score.GetPosX() + 150, (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
+        pText = m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_ITEM_SCORE, 1, CUIText.enTextFontType.enFont_SHADOW, (int)Score.GetPosX() + 150, (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
         pText.SetString("0");
 
         head = m_pUserInterface.GetUI(enUIType.enUIAREA, (int)enUIArea.enArea_WEAPON);
 
         BaseColor = CMath.GetColor(255, 0, 0, 0);
-        pText = (CUIText)m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_WEAPON_BG, 1, CUIText.enTextFontType.enFont_SHADOW, (int)head.GetPosX(), (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
+        pText = m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_WEAPON_BG, 1, CUIText.enTextFontType.enFont_SHADOW, (int)head.GetPosX(), (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
         pText.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("GAME_RESULT_WEAPON_ITEM"));
 
         BaseColor = CMath.GetColor(255, 23, 23, 23);
-        pText = (CUIText)m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_WEAPON_SCORE, 1, CUIText.enTextFontType.enFont_SHADOW, (int)Score.GetPosX() + 150, (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
+        pText = m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_WEAPON_SCORE, 1, CUIText.enTextFontType.enFont_SHADOW, (int)Score.GetPosX() + 150, (int)head.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
         pText.SetString("0");
 
         BaseColor = CMath.GetColor(255, 23, 23, 23);
-        pText = (CUIText)m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_TOTAL_SCORE, 1, CUIText.enTextFontType.enFont_SHADOW, (int)Score.GetPosX() + 100, (int)Score.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
+        pText = m_pUserInterface.AddTextFont((int)enUITextFont.enTEXT_TOTAL_SCORE, 1, CUIText.enTextFontType.enFont_SHADOW, (int)Score.GetPosX() + 100, (int)Score.GetPosY(), BaseColor, TextAnchor.MiddleLeft);
         // The total is drawn larger than the part scores. Its later scale animations start from
         // and end on 1.8 to match this.
         pText.SetScale(1.8f);
@@ -651,8 +650,7 @@ class CUIInGameResult
 
     private void OnDelegateUIAnimationTotalScore(CUIBase p, int iIndex)
     {
-        // 8 is enTEXT_TOTAL_SCORE.
-        CUIBase pMirror = m_pUserInterface.GetUI(enUIType.enUITEXT, 8);
+        CUIBase pMirror = m_pUserInterface.GetUI(enUIType.enUITEXT, (int)enUITextFont.enTEXT_TOTAL_SCORE);
 
         CAnimationEventTextCount pAni1 = new CAnimationEventTextCount();
 
@@ -722,17 +720,13 @@ class CUIInGameResult
 	{
         m_pUserInterface.Update();
 
-        // Both ratios are 1, so touch coordinates pass through unscaled.
-        float fWRatio = 1.0f;
-        float fHRatio = 1.0f;
-
-        Vector2 MousePosition = new Vector2(Input.mousePosition.x * fWRatio, Input.mousePosition.y * fHRatio);
+        Vector2 MousePosition = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
 
         for (int i = 0; i < Input.touchCount; i++)
         {
             Touch tTouchTest = Input.GetTouch(i);
 
-            MousePosition = new Vector2(tTouchTest.position.x * fWRatio, tTouchTest.position.y * fHRatio);
+            MousePosition = new Vector2(tTouchTest.position.x, tTouchTest.position.y);
             if (tTouchTest.phase == TouchPhase.Began)
             {
                 int iResult = m_pUserInterface.MouseTouchBtnCheck((int)CUserInterface.MouseTocuhCheckType.MTT_TOUCH_DOWN, (int)MousePosition.x, (int)MousePosition.y, tTouchTest.fingerId);
