@@ -181,8 +181,8 @@ class CEnemyNPC_TANK : CNpcBase
                 // forward direction, between 0.5x and 2x the current speed. The result is the
                 // direction from this unit, which is then normalized.
                 Vector3 vPos = new Vector3(pMyChar.GetPos().x, pMyChar.GetPos().y, pMyChar.GetPos().z);
-                Vector3 vPostmp = m_pNpcObject.rigidbody.transform.position;
-                Vector3 vTgt = vPos + ((pMyChar.GetTransForm().forward * (Random.Range(CMyChar.m_fCurSpeed, CMyChar.m_fCurSpeed * 4.0f)) / 2.0f) - vPostmp);
+                Vector3 vNpcPos = m_pNpcObject.rigidbody.transform.position;
+                Vector3 vTgt = vPos + ((pMyChar.GetTransForm().forward * (Random.Range(CMyChar.m_fCurSpeed, CMyChar.m_fCurSpeed * 4.0f)) / 2.0f) - vNpcPos);
                 // This adds sideways spread of up to ±1 unit before normalizing.
                 vTgt += Random.Range(-10.0f, 10.0f) * Vector3.right / 10.0f;
                 vTgt.Normalize();

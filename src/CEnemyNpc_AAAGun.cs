@@ -56,8 +56,8 @@ class CEnemyNpc_AAAGun : CEnemyNPC_TANK
                 GameObject EFFECT_SHOT = GameObject.Find(m_pNpcObject.name + "/EFFECT_SHOT");
                 
                 Vector3 vPos = new Vector3(pMyChar.GetPos().x, pMyChar.GetPos().y, pMyChar.GetPos().z);
-                Vector3 vPostmp = m_pNpcObject.rigidbody.transform.position;
-                Vector3 vTgt = vPos + ((pMyChar.GetTransForm().forward * (Random.Range(CMyChar.m_fCurSpeed, CMyChar.m_fCurSpeed * 4.0f)) / 2.0f) - vPostmp);
+                Vector3 vNpcPos = m_pNpcObject.rigidbody.transform.position;
+                Vector3 vTgt = vPos + ((pMyChar.GetTransForm().forward * (Random.Range(CMyChar.m_fCurSpeed, CMyChar.m_fCurSpeed * 4.0f)) / 2.0f) - vNpcPos);
                 vTgt += Random.Range(-10.0f, 10.0f) * Vector3.right / 10.0f;
                 vTgt.Normalize();
                 vPos = new Vector3(pMyChar.GetPos().x, pMyChar.GetPos().y, pMyChar.GetPos().z);

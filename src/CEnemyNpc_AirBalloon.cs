@@ -51,8 +51,8 @@ class CEnemyNpc_AirBalloon : CNpcBase
         // The delegate is set before SetAI so that any pattern event fired during setup reaches
         // this unit.
         m_pNpcAi.SetDelegateAIPatternEvent(OnDelegateAIPatternEvent);
-        AITbl temp = Singleton<GlobalTableMgr>.Instance.GetNpcObjAiPhyTableMgr().GetAI(enType, iAiIndex);
-        m_pNpcAi.SetAI(temp, m_pNpcObject.rigidbody);
+        AITbl pAiData = Singleton<GlobalTableMgr>.Instance.GetNpcObjAiPhyTableMgr().GetAI(enType, iAiIndex);
+        m_pNpcAi.SetAI(pAiData, m_pNpcObject.rigidbody);
         m_pNpcAi.SetWayPoint(vWayPoint);
 
         m_iGroupIndex = iGroupIndex;
@@ -76,13 +76,13 @@ class CEnemyNpc_AirBalloon : CNpcBase
         m_pNpcObject.rigidbody.mass = m_pPhyTbl.m_fMass;
 
         m_pNpcObject.rigidbody.useGravity = false;
-        m_pNpcObject.transform.localScale = new Vector3(temp.m_fScale, temp.m_fScale, temp.m_fScale);
-        MeshRenderer ttm = m_pNpcObject.GetComponent<MeshRenderer>();
-        ttm.material.color = temp.m_pColor;
+        m_pNpcObject.transform.localScale = new Vector3(pAiData.m_fScale, pAiData.m_fScale, pAiData.m_fScale);
+        MeshRenderer pMeshRender = m_pNpcObject.GetComponent<MeshRenderer>();
+        pMeshRender.material.color = pAiData.m_pColor;
 
         m_pHPBar = GameObject.Find(this.m_pNpcObject.name + "/HPBar");
         m_pLight = GameObject.Find(this.m_pNpcObject.name + "/LIGHT");
-        m_iNpcPoint = temp.m_iPoint;
+        m_iNpcPoint = pAiData.m_iPoint;
         if (m_pLight != null)
         {
             m_pLight.SetActive(false);
@@ -190,20 +190,20 @@ class CEnemyNpc_AirBalloon : CNpcBase
                     GameObject pShot = GameObject.Find(this.m_pNpcObject.name + "/Dummy_Shot" + iFlag);
                     if (pShot != null)
                     {
-                        Vector3 vPosBalloon = new Vector3(pMyChar.GetPos().x, pMyChar.GetPos().y, pMyChar.GetPos().z);
-                        Vector3 vPosBalloontmp = pShot.transform.position;
+                        Vector3 vMyCharPos = new Vector3(pMyChar.GetPos().x, pMyChar.GetPos().y, pMyChar.GetPos().z);
+                        Vector3 vShotPos = pShot.transform.position;
                         // The lead is between 0.5x and 1x the current speed, and the sideways
                         // spread is up to ±0.5 units before normalizing.
-                        Vector3 vTgt = vPosBalloon + ((pMyChar.GetTransForm().forward * (Random.Range(CMyChar.m_fCurSpeed, CMyChar.m_fCurSpeed * 2.0f)) / 2.0f) - vPosBalloontmp);
+                        Vector3 vTgt = vMyCharPos + ((pMyChar.GetTransForm().forward * (Random.Range(CMyChar.m_fCurSpeed, CMyChar.m_fCurSpeed * 2.0f)) / 2.0f) - vShotPos);
                         vTgt += Random.Range(-10.0f, 10.0f) * Vector3.right / 20.0f;
                         vTgt.Normalize();
-                        vPosBalloon = new Vector3(pMyChar.GetPos().x, pMyChar.GetPos().y, pMyChar.GetPos().z);
+                        vMyCharPos = new Vector3(pMyChar.GetPos().x, pMyChar.GetPos().y, pMyChar.GetPos().z);
                         // The target point is pushed further along the aim direction, by half to
                         // twice the current speed.
-                        vPosBalloon += vTgt * Random.Range(CMyChar.m_fCurSpeed / 2.0f, CMyChar.m_fCurSpeed * 2.0f);
+                        vMyCharPos += vTgt * Random.Range(CMyChar.m_fCurSpeed / 2.0f, CMyChar.m_fCurSpeed * 2.0f);
 
                         Singleton<CFireObjectMgr>.Instance.AddFireObject(new Vector3(pShot.transform.position.x, pShot.transform.position.y, pShot.transform.position.z),
-                            vTgt, vPosBalloon, m_pNpcAi.m_fBulletSpeed, m_pNpcAi.m_ListShot[iFlag].m_fAttackDmg, 0.0f, enFireObjectType.enFT_NPCBULLET);
+                            vTgt, vMyCharPos, m_pNpcAi.m_fBulletSpeed, m_pNpcAi.m_ListShot[iFlag].m_fAttackDmg, 0.0f, enFireObjectType.enFT_NPCBULLET);
                     
                         Singleton<CParticleMgr>.Instance.SetParticle(11,
                             new Vector3(pShot.transform.position.x, pShot.transform.position.y, pShot.transform.position.z), new Vector3(0.0f, 0.0f, 0.0f), -1);
@@ -214,16 +214,16 @@ class CEnemyNpc_AirBalloon : CNpcBase
                     GameObject pRocket = GameObject.Find(this.m_pNpcObject.name + "/Dummy_Rocket" + iFlag);
                     if (pRocket != null)
                     {
-                        Vector3 vPosBalloon = new Vector3(pMyChar.GetPos().x, pMyChar.GetPos().y, pMyChar.GetPos().z);
-                        Vector3 vPosBalloontmp = pRocket.transform.position;
-                        Vector3 vTgt = vPosBalloon + ((pMyChar.GetTransForm().forward * (Random.Range(CMyChar.m_fCurSpeed, CMyChar.m_fCurSpeed * 2.0f)) / 2.0f) - vPosBalloontmp);
+                        Vector3 vMyCharPos = new Vector3(pMyChar.GetPos().x, pMyChar.GetPos().y, pMyChar.GetPos().z);
+                        Vector3 vShotPos = pRocket.transform.position;
+                        Vector3 vTgt = vMyCharPos + ((pMyChar.GetTransForm().forward * (Random.Range(CMyChar.m_fCurSpeed, CMyChar.m_fCurSpeed * 2.0f)) / 2.0f) - vShotPos);
                         vTgt += Random.Range(-10.0f, 10.0f) * Vector3.right / 20.0f;
                         vTgt.Normalize();
-                        vPosBalloon = new Vector3(pMyChar.GetPos().x, pMyChar.GetPos().y, pMyChar.GetPos().z);
-                        vPosBalloon += vTgt * Random.Range(CMyChar.m_fCurSpeed / 2.0f, CMyChar.m_fCurSpeed * 2.0f);
+                        vMyCharPos = new Vector3(pMyChar.GetPos().x, pMyChar.GetPos().y, pMyChar.GetPos().z);
+                        vMyCharPos += vTgt * Random.Range(CMyChar.m_fCurSpeed / 2.0f, CMyChar.m_fCurSpeed * 2.0f);
 
                         Singleton<CFireObjectMgr>.Instance.AddFireObject(new Vector3(pRocket.transform.position.x, pRocket.transform.position.y, pRocket.transform.position.z), 
-                            vTgt, vPosBalloon, m_pNpcAi.m_fBulletSpeed, m_pNpcAi.m_ListRocket[iFlag].m_fAttackDmg, 0.0f, enFireObjectType.enFT_NPCBULLET_ROCKET);
+                            vTgt, vMyCharPos, m_pNpcAi.m_fBulletSpeed, m_pNpcAi.m_ListRocket[iFlag].m_fAttackDmg, 0.0f, enFireObjectType.enFT_NPCBULLET_ROCKET);
                    
                     }
                 }

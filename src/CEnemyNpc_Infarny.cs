@@ -321,12 +321,12 @@ class CEnemyNpc_Infarny : CNpcBase
 				break;
 			
 			case enAIState.enAS_ATTACK:
-				CAnimationEventBase _pShotEvent2 = new CAnimationEventBase();
+				CAnimationEventBase pShotEvent = new CAnimationEventBase();
 				// This only schedules an empty callback, so an attack has no visible effect for
 				// this unit.
-				_pShotEvent2.AddEvent(new Vector2(1f, 0f), new Vector2(1f, 0f), CAnimationEventBase.enAnimationType.enANITYPE_SIN, null, 1f, 5f, 0.9f);
-				_pShotEvent2.SetAnimateDoneDelegate(OnDelegateUIAnimateEventInfarnyShot);
-				Singleton<CUIAnimationEventMgr>.Instance.AddEvent(_pShotEvent2);
+				pShotEvent.AddEvent(new Vector2(1f, 0f), new Vector2(1f, 0f), CAnimationEventBase.enAnimationType.enANITYPE_SIN, null, 1f, 5f, 0.9f);
+				pShotEvent.SetAnimateDoneDelegate(OnDelegateUIAnimateEventInfarnyShot);
+				Singleton<CUIAnimationEventMgr>.Instance.AddEvent(pShotEvent);
 				break;
 
 			case enAIState.enAS_DEAD:

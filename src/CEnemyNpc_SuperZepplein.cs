@@ -37,9 +37,9 @@ class CNPCBossMeshSlice
 				m_pMesh.enabled = false;
 				m_fAlpha = 0f;
 			}
-			Color color2 = m_pMesh.material.color;
-			color2.a = m_fAlpha / 255f;
-			m_pMesh.material.color = color2;
+			Color color = m_pMesh.material.color;
+			color.a = m_fAlpha / 255f;
+			m_pMesh.material.color = color;
 		}
 	}
 	
@@ -69,11 +69,11 @@ class CNPCBossMeshSlice
 	public void UpdateVisible()
 	{
 		bool bTargetView = false;
-		foreach (GameObject current in m_pDummy)
+		foreach (GameObject pDummy in m_pDummy)
 		{
 			// A dummy counts as seen if it lands inside the main camera's screen with positive
 			// depth. A point behind the camera has z less than or equal to 0 and is rejected.
-			if (Singleton<CInGameStageMgr>.Instance.GetMain3dCamera().GetObject().GetComponent<Camera>().WorldToScreenPoint(current.transform.position).x < (float)Screen.width && Singleton<CInGameStageMgr>.Instance.GetMain3dCamera().GetObject().GetComponent<Camera>().WorldToScreenPoint(current.transform.position).x > 0f && Singleton<CInGameStageMgr>.Instance.GetMain3dCamera().GetObject().GetComponent<Camera>().WorldToScreenPoint(current.transform.position).y < (float)Screen.height && Singleton<CInGameStageMgr>.Instance.GetMain3dCamera().GetObject().GetComponent<Camera>().WorldToScreenPoint(current.transform.position).y > 0f && Singleton<CInGameStageMgr>.Instance.GetMain3dCamera().GetObject().GetComponent<Camera>().WorldToScreenPoint(current.transform.position).z > 0f)
+			if (Singleton<CInGameStageMgr>.Instance.GetMain3dCamera().GetObject().GetComponent<Camera>().WorldToScreenPoint(pDummy.transform.position).x < (float)Screen.width && Singleton<CInGameStageMgr>.Instance.GetMain3dCamera().GetObject().GetComponent<Camera>().WorldToScreenPoint(pDummy.transform.position).x > 0f && Singleton<CInGameStageMgr>.Instance.GetMain3dCamera().GetObject().GetComponent<Camera>().WorldToScreenPoint(pDummy.transform.position).y < (float)Screen.height && Singleton<CInGameStageMgr>.Instance.GetMain3dCamera().GetObject().GetComponent<Camera>().WorldToScreenPoint(pDummy.transform.position).y > 0f && Singleton<CInGameStageMgr>.Instance.GetMain3dCamera().GetObject().GetComponent<Camera>().WorldToScreenPoint(pDummy.transform.position).z > 0f)
 			{
 				bTargetView = true;
 				SetVisible(bTargetView);
@@ -81,7 +81,7 @@ class CNPCBossMeshSlice
 			}
 			// The render-target camera is checked against a fixed 256×256 area, and only while
 			// that camera has a target.
-			if (Singleton<CInGameStageMgr>.Instance.GetRenderTargetCamera().GetTarget() && Singleton<CInGameStageMgr>.Instance.GetRTCameraObject().GetComponent<Camera>().WorldToScreenPoint(current.transform.position).x < 256f && Singleton<CInGameStageMgr>.Instance.GetRTCameraObject().GetComponent<Camera>().WorldToScreenPoint(current.transform.position).x > 0f && Singleton<CInGameStageMgr>.Instance.GetRTCameraObject().GetComponent<Camera>().WorldToScreenPoint(current.transform.position).y < 256f && Singleton<CInGameStageMgr>.Instance.GetRTCameraObject().GetComponent<Camera>().WorldToScreenPoint(current.transform.position).y > 0f && Singleton<CInGameStageMgr>.Instance.GetRTCameraObject().GetComponent<Camera>().WorldToScreenPoint(current.transform.position).z > 0f)
+			if (Singleton<CInGameStageMgr>.Instance.GetRenderTargetCamera().GetTarget() && Singleton<CInGameStageMgr>.Instance.GetRTCameraObject().GetComponent<Camera>().WorldToScreenPoint(pDummy.transform.position).x < 256f && Singleton<CInGameStageMgr>.Instance.GetRTCameraObject().GetComponent<Camera>().WorldToScreenPoint(pDummy.transform.position).x > 0f && Singleton<CInGameStageMgr>.Instance.GetRTCameraObject().GetComponent<Camera>().WorldToScreenPoint(pDummy.transform.position).y < 256f && Singleton<CInGameStageMgr>.Instance.GetRTCameraObject().GetComponent<Camera>().WorldToScreenPoint(pDummy.transform.position).y > 0f && Singleton<CInGameStageMgr>.Instance.GetRTCameraObject().GetComponent<Camera>().WorldToScreenPoint(pDummy.transform.position).z > 0f)
 			{
 				bTargetView = true;
 				SetVisible(bTargetView);
@@ -183,8 +183,8 @@ class CEnemyNpc_SuperZepplein : CNpcBase
 		}
 		m_pNpcAi = new CNPCAIZepplein();
 		m_pNpcAi.SetDelegateAIPatternEvent(new DelegateAIPatternEvent(OnDelegateAIPatternEvent));
-		AITbl aI = Singleton<GlobalTableMgr>.Instance.GetNpcObjAiPhyTableMgr().GetAI(enType, iAiIndex);
-		m_pNpcAi.SetAI(aI, m_pNpcObject.GetComponent<Rigidbody>() );
+		AITbl pAiData = Singleton<GlobalTableMgr>.Instance.GetNpcObjAiPhyTableMgr().GetAI(enType, iAiIndex);
+		m_pNpcAi.SetAI(pAiData, m_pNpcObject.GetComponent<Rigidbody>() );
 		m_pNpcAi.SetWayPoint(vWayPoint);
 		
 		m_iGroupIndex = iGroupIndex;
@@ -197,19 +197,19 @@ class CEnemyNpc_SuperZepplein : CNpcBase
 		m_iNpcIndex = iIndex;
 		m_pNpcObject.GetComponent<NpcCollisonTest>().SetNpcType(this);
 		
-		var box = m_pNpcObject.GetComponent<BoxCollider>();
-		m_vBoundBoxCenter = box.center;
+		var pBox = m_pNpcObject.GetComponent<BoxCollider>();
+		m_vBoundBoxCenter = pBox.center;
 		
 		m_pPhyTbl = Singleton<GlobalTableMgr>.Instance.GetNpcObjectPhysicsTable().GetData(enType);
 		m_pNpcObject.GetComponent<Rigidbody>().angularDrag = m_pPhyTbl.m_fAngularDrag;
 		m_pNpcObject.GetComponent<Rigidbody>().drag = m_pPhyTbl.m_fDrag;
 		m_pNpcObject.GetComponent<Rigidbody>().mass = m_pPhyTbl.m_fMass;
 		m_pNpcObject.GetComponent<Rigidbody>().useGravity = false;
-		m_pNpcObject.transform.localScale = new Vector3(aI.m_fScale, aI.m_fScale, aI.m_fScale);
-		m_fScale = aI.m_fScale;
+		m_pNpcObject.transform.localScale = new Vector3(pAiData.m_fScale, pAiData.m_fScale, pAiData.m_fScale);
+		m_fScale = pAiData.m_fScale;
 		m_pHPBar = GameObject.Find(m_pNpcObject.name + "/HPBar");
 		m_pLight = GameObject.Find(m_pNpcObject.name + "/LIGHT");
-		m_iNpcPoint = aI.m_iPoint;
+		m_iNpcPoint = pAiData.m_iPoint;
 		
 		if (m_pLight != null)
 		{
@@ -217,17 +217,17 @@ class CEnemyNpc_SuperZepplein : CNpcBase
 		}
 
 		m_pMeshRender.m_pMesh = m_pNpcObject.GetComponent<MeshRenderer>();
-		m_pMeshRender.m_pMesh.material.color = aI.m_pColor;
+		m_pMeshRender.m_pMesh.material.color = pAiData.m_pColor;
 		m_pMeshRender.m_pMesh.enabled = false;
 
 		// Up to four optional culling dummies, Cull_0 to Cull_3, are collected for the visibility
 		// test.
 		for (int i = 0; i < 4; i++)
 		{
-			var obj = GameObject.Find(m_pNpcObject.name + "/Cull_" + i);
-			if (obj != null)
+			var pCullDummy = GameObject.Find(m_pNpcObject.name + "/Cull_" + i);
+			if (pCullDummy != null)
 			{
-				m_pMeshRender.m_pDummy.Add(obj);
+				m_pMeshRender.m_pDummy.Add(pCullDummy);
 			}
 		}
 		m_bStatic = false;
@@ -238,23 +238,23 @@ class CEnemyNpc_SuperZepplein : CNpcBase
 		// point. The item stays inactive until the boss dies.
 		if (GameObject.Find(m_pNpcObject.name + "/NPC_STATIC_ITEMBOX") != null)
 		{
-			GameObject obj2 = GameObject.Find(m_pNpcObject.name + "/NPC_STATIC_ITEMBOX");
+			GameObject pItemObject = GameObject.Find(m_pNpcObject.name + "/NPC_STATIC_ITEMBOX");
 			m_pItemBox = new CStaticNpc();
-			m_pItemBox.SetNpc(obj2, enNpcType.enNPC_STATIC_ITEMBOX, 0, 0, -1, Vector3.zero, Vector3.zero, -1, false);
+			m_pItemBox.SetNpc(pItemObject, enNpcType.enNPC_STATIC_ITEMBOX, 0, 0, -1, Vector3.zero, Vector3.zero, -1, false);
 			m_pItemBox.GetObject().SetActive(false);
 		}
 		else if (GameObject.Find(m_pNpcObject.name + "/NPC_STATIC_ITEMMONEY") != null)
 		{
-			GameObject obj3 = GameObject.Find(m_pNpcObject.name + "/NPC_STATIC_ITEMMONEY");
+			GameObject pItemObject = GameObject.Find(m_pNpcObject.name + "/NPC_STATIC_ITEMMONEY");
 			m_pItemBox = new CStaticNpc();
-			m_pItemBox.SetNpc(obj3, enNpcType.enNPC_STATIC_ITEMMONEY, 0, 0, -1, Vector3.zero, Vector3.zero, -1, false);
+			m_pItemBox.SetNpc(pItemObject, enNpcType.enNPC_STATIC_ITEMMONEY, 0, 0, -1, Vector3.zero, Vector3.zero, -1, false);
 			m_pItemBox.GetObject().SetActive(false);
 		}
 		else if (GameObject.Find(m_pNpcObject.name + "/NPC_STATIC_ITEMSTARPOINT") != null)
 		{
-			GameObject obj4 = GameObject.Find(m_pNpcObject.name + "/NPC_STATIC_ITEMSTARPOINT");
+			GameObject pItemObject = GameObject.Find(m_pNpcObject.name + "/NPC_STATIC_ITEMSTARPOINT");
 			m_pItemBox = new CStaticNpc();
-			m_pItemBox.SetNpc(obj4, enNpcType.enNPC_STATIC_ITEMSTARPOINT, 0, 0, -1, Vector3.zero, Vector3.zero, -1, false);
+			m_pItemBox.SetNpc(pItemObject, enNpcType.enNPC_STATIC_ITEMSTARPOINT, 0, 0, -1, Vector3.zero, Vector3.zero, -1, false);
 			m_pItemBox.GetObject().SetActive(false);
 		}
 		// Every boss takes its own type-1 billboard slot for its HP gauge.
@@ -284,9 +284,9 @@ class CEnemyNpc_SuperZepplein : CNpcBase
 			
 			// Death effects play at each Effect_0 to Effect_3 dummy that exists. With none, only
 			// the sound plays.
-			for (int num = 0; num < 4; num++)
+			for (int i = 0; i < 4; i++)
 			{
-				GameObject effect = GameObject.Find(m_pNpcObject.name + "/Effect_" + num);
+				GameObject effect = GameObject.Find(m_pNpcObject.name + "/Effect_" + i);
 				if (effect != null)
 				{
 					Singleton<CParticleMgr>.Instance.SetParticle(7, new Vector3(effect.transform.position.x, effect.transform.position.y, effect.transform.position.z), new Vector3(0f, 0f, 0f), m_iNpcIndex);
@@ -364,39 +364,39 @@ class CEnemyNpc_SuperZepplein : CNpcBase
 		{
 		case enAIState.enAS_ATTACK:
 		{
-			var data = Singleton<CInGameStageMgr>.Instance.GetMyChar();
+			var pMyChar = Singleton<CInGameStageMgr>.Instance.GetMyChar();
 			if (iShotType == 1)
 			{
-				var obj = GameObject.Find(m_pNpcObject.name + "/Dummy_Shot" + iFlag);
-				if (obj != null)
+				var pShotDummy = GameObject.Find(m_pNpcObject.name + "/Dummy_Shot" + iFlag);
+				if (pShotDummy != null)
 				{
-					Vector3 vAirPos = new Vector3(data.GetPos().x, data.GetPos().y, data.GetPos().z);
-					Vector3 vAirGuns = new Vector3(obj.transform.position.x, obj.transform.position.y, obj.transform.position.z);
-					Vector3 vDir = vAirPos + data.GetTransForm().forward * (UnityEngine.Random.Range(CMyChar.m_fCurSpeed, CMyChar.m_fCurSpeed * 2.0f) / 2.0f) - vAirGuns;
+					Vector3 vAirPos = new Vector3(pMyChar.GetPos().x, pMyChar.GetPos().y, pMyChar.GetPos().z);
+					Vector3 vAirGuns = new Vector3(pShotDummy.transform.position.x, pShotDummy.transform.position.y, pShotDummy.transform.position.z);
+					Vector3 vDir = vAirPos + pMyChar.GetTransForm().forward * (UnityEngine.Random.Range(CMyChar.m_fCurSpeed, CMyChar.m_fCurSpeed * 2.0f) / 2.0f) - vAirGuns;
 					vDir += UnityEngine.Random.Range(-10f, 10f) * Vector3.right / 20f;
 					vDir.Normalize();
-					vAirPos = new Vector3(data.GetPos().x, data.GetPos().y, data.GetPos().z);
+					vAirPos = new Vector3(pMyChar.GetPos().x, pMyChar.GetPos().y, pMyChar.GetPos().z);
 					vAirPos += vDir * UnityEngine.Random.Range(CMyChar.m_fCurSpeed / 2.0f, CMyChar.m_fCurSpeed * 2.0f);
 
-					Singleton<CFireObjectMgr>.Instance.AddFireObject(new Vector3(obj.transform.position.x, obj.transform.position.y, obj.transform.position.z), vDir, vAirPos, m_pNpcAi.m_fBulletSpeed, m_pNpcAi.m_ListShot[iFlag].m_fAttackDmg, 0f, enFireObjectType.enFT_NPCBULLET);
+					Singleton<CFireObjectMgr>.Instance.AddFireObject(new Vector3(pShotDummy.transform.position.x, pShotDummy.transform.position.y, pShotDummy.transform.position.z), vDir, vAirPos, m_pNpcAi.m_fBulletSpeed, m_pNpcAi.m_ListShot[iFlag].m_fAttackDmg, 0f, enFireObjectType.enFT_NPCBULLET);
 				}
 			}
 			else if (iShotType == 2)
 			{
-				var obj = GameObject.Find(m_pNpcObject.name + "/Dummy_Rocket" + iFlag);
-				if (obj != null)
+				var pShotDummy = GameObject.Find(m_pNpcObject.name + "/Dummy_Rocket" + iFlag);
+				if (pShotDummy != null)
 				{
-					Vector3 vAirPos = new Vector3(data.GetPos().x, data.GetPos().y, data.GetPos().z);
-					Vector3 vAirGuns = new Vector3(obj.transform.position.x, obj.transform.position.y, obj.transform.position.z);
-					Vector3 vDir = vAirPos + data.GetTransForm().forward * (UnityEngine.Random.Range(CMyChar.m_fCurSpeed, CMyChar.m_fCurSpeed * 2.0f) / 2.0f) - vAirGuns;
+					Vector3 vAirPos = new Vector3(pMyChar.GetPos().x, pMyChar.GetPos().y, pMyChar.GetPos().z);
+					Vector3 vAirGuns = new Vector3(pShotDummy.transform.position.x, pShotDummy.transform.position.y, pShotDummy.transform.position.z);
+					Vector3 vDir = vAirPos + pMyChar.GetTransForm().forward * (UnityEngine.Random.Range(CMyChar.m_fCurSpeed, CMyChar.m_fCurSpeed * 2.0f) / 2.0f) - vAirGuns;
 					vDir += UnityEngine.Random.Range(-10f, 10f) * Vector3.right / 20f;
 					vDir.Normalize();
-					vAirPos = new Vector3(data.GetPos().x, data.GetPos().y, data.GetPos().z);
+					vAirPos = new Vector3(pMyChar.GetPos().x, pMyChar.GetPos().y, pMyChar.GetPos().z);
 					vAirPos += vDir * UnityEngine.Random.Range(CMyChar.m_fCurSpeed / 2.0f, CMyChar.m_fCurSpeed * 2.0f);
 
 					if (!Physics.Raycast(vAirGuns, vDir, 20f))
 					{
-						Singleton<CFireObjectMgr>.Instance.AddFireObject(new Vector3(obj.transform.position.x, obj.transform.position.y, obj.transform.position.z), vDir, vAirPos, m_pNpcAi.m_fBulletSpeed, m_pNpcAi.m_ListRocket[iFlag].m_fAttackDmg, 0f, enFireObjectType.enFT_NPCBULLET_ROCKET);
+						Singleton<CFireObjectMgr>.Instance.AddFireObject(new Vector3(pShotDummy.transform.position.x, pShotDummy.transform.position.y, pShotDummy.transform.position.z), vDir, vAirPos, m_pNpcAi.m_fBulletSpeed, m_pNpcAi.m_ListRocket[iFlag].m_fAttackDmg, 0f, enFireObjectType.enFT_NPCBULLET_ROCKET);
 					}
 				}
 			}

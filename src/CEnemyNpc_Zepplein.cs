@@ -54,8 +54,8 @@ class CEnemyNpc_Zepplein : CNpcBase
 		// The callback must be set before SetAI, in case the AI raises pattern events while it
 		// sets up.
 		m_pNpcAi.SetDelegateAIPatternEvent(new DelegateAIPatternEvent(OnDelegateAIPatternEvent));
-		AITbl ai = Singleton<GlobalTableMgr>.Instance.GetNpcObjAiPhyTableMgr().GetAI(enType, iAiIndex);
-		m_pNpcAi.SetAI(ai, m_pNpcObject.GetComponent<Rigidbody>());
+		AITbl pAiData = Singleton<GlobalTableMgr>.Instance.GetNpcObjAiPhyTableMgr().GetAI(enType, iAiIndex);
+		m_pNpcAi.SetAI(pAiData, m_pNpcObject.GetComponent<Rigidbody>());
 		m_pNpcAi.SetWayPoint(vWayPoint);
 		
 		m_iGroupIndex = iGroupIndex;
@@ -70,24 +70,24 @@ class CEnemyNpc_Zepplein : CNpcBase
 		m_iNpcIndex = iIndex;
 		m_pNpcObject.GetComponent<NpcCollisonTest>().SetNpcType(this);
 		
-		var box = m_pNpcObject.GetComponent<BoxCollider>();
-		m_vBoundBoxCenter = box.center;
+		var pBox = m_pNpcObject.GetComponent<BoxCollider>();
+		m_vBoundBoxCenter = pBox.center;
 
 		m_pPhyTbl = Singleton<GlobalTableMgr>.Instance.GetNpcObjectPhysicsTable().GetData(enType);
 		m_pNpcObject.GetComponent<Rigidbody>().angularDrag = m_pPhyTbl.m_fAngularDrag;
 		m_pNpcObject.GetComponent<Rigidbody>().drag = m_pPhyTbl.m_fDrag;
 		m_pNpcObject.GetComponent<Rigidbody>().mass = m_pPhyTbl.m_fMass;
 		m_pNpcObject.GetComponent<Rigidbody>().useGravity = false;
-		m_pNpcObject.transform.localScale = new Vector3(ai.m_fScale, ai.m_fScale, ai.m_fScale);
-		m_fScale = ai.m_fScale;
+		m_pNpcObject.transform.localScale = new Vector3(pAiData.m_fScale, pAiData.m_fScale, pAiData.m_fScale);
+		m_fScale = pAiData.m_fScale;
 
 		m_pMeshRender = m_pNpcObject.GetComponent<MeshRenderer>();
-		m_pMeshRender.material.color = ai.m_pColor;
+		m_pMeshRender.material.color = pAiData.m_pColor;
 
 		m_pHPBar = GameObject.Find(m_pNpcObject.name + "/HPBar");
 		m_pLight = GameObject.Find(m_pNpcObject.name + "/LIGHT");
 
-		m_iNpcPoint = ai.m_iPoint;
+		m_iNpcPoint = pAiData.m_iPoint;
 
 		if (m_pLight != null)
 		{
@@ -155,48 +155,48 @@ class CEnemyNpc_Zepplein : CNpcBase
 			case enAIState.enAS_ATTACK:
 				{
 					
-					var data = Singleton<CInGameStageMgr>.Instance.GetMyChar();
+					var pMyChar = Singleton<CInGameStageMgr>.Instance.GetMyChar();
 					if (iShotType == 1)
 					{
-						var obj = GameObject.Find(m_pNpcObject.name + "/Dummy_Shot" + iFlag);
-						if (obj != null)
+						var pShotDummy = GameObject.Find(m_pNpcObject.name + "/Dummy_Shot" + iFlag);
+						if (pShotDummy != null)
 						{
-							Vector3 vAirPos = new Vector3(data.GetPos().x, data.GetPos().y, data.GetPos().z);
-							Vector3 vAirGuns = new Vector3(obj.transform.position.x, obj.transform.position.y, obj.transform.position.z);
+							Vector3 vAirPos = new Vector3(pMyChar.GetPos().x, pMyChar.GetPos().y, pMyChar.GetPos().z);
+							Vector3 vAirGuns = new Vector3(pShotDummy.transform.position.x, pShotDummy.transform.position.y, pShotDummy.transform.position.z);
 							// The aim point leads the player along their forward direction by a
 							// random 0.5 to 1 times the current speed. A small random sideways
 							// offset of up to ±0.5 is then added before normalising.
-							Vector3 vDir = vAirPos + data.GetTransForm().forward * (UnityEngine.Random.Range(CMyChar.m_fCurSpeed, CMyChar.m_fCurSpeed * 2.0f) / 2.0f) - vAirGuns;
+							Vector3 vDir = vAirPos + pMyChar.GetTransForm().forward * (UnityEngine.Random.Range(CMyChar.m_fCurSpeed, CMyChar.m_fCurSpeed * 2.0f) / 2.0f) - vAirGuns;
 							vDir += UnityEngine.Random.Range(-10f, 10f) * Vector3.right / 20f;
 							vDir.Normalize();
-							vAirPos = new Vector3(data.GetPos().x, data.GetPos().y, data.GetPos().z);
+							vAirPos = new Vector3(pMyChar.GetPos().x, pMyChar.GetPos().y, pMyChar.GetPos().z);
 							// The bullet target is past the player along the firing direction,
 							// between 0.5 and 2 times the current speed away.
 							vAirPos += vDir * UnityEngine.Random.Range(CMyChar.m_fCurSpeed / 2.0f, CMyChar.m_fCurSpeed * 2.0f);
 
 							// iFlag selects both the muzzle dummy and the shot table row, so each
 							// Dummy_ShotN must have a matching entry in m_ListShot.
-							Singleton<CFireObjectMgr>.Instance.AddFireObject(new Vector3(obj.transform.position.x, obj.transform.position.y, obj.transform.position.z), vDir, vAirPos, m_pNpcAi.m_fBulletSpeed, m_pNpcAi.m_ListShot[iFlag].m_fAttackDmg, 0f, enFireObjectType.enFT_NPCBULLET);
+							Singleton<CFireObjectMgr>.Instance.AddFireObject(new Vector3(pShotDummy.transform.position.x, pShotDummy.transform.position.y, pShotDummy.transform.position.z), vDir, vAirPos, m_pNpcAi.m_fBulletSpeed, m_pNpcAi.m_ListShot[iFlag].m_fAttackDmg, 0f, enFireObjectType.enFT_NPCBULLET);
 						}
 					}
 					else if (iShotType == 2)
 					{
-						var obj = GameObject.Find(m_pNpcObject.name + "/Dummy_Rocket" + iFlag);
-						if (obj != null)
+						var pShotDummy = GameObject.Find(m_pNpcObject.name + "/Dummy_Rocket" + iFlag);
+						if (pShotDummy != null)
 						{
-							Vector3 vAirPos = new Vector3(data.GetPos().x, data.GetPos().y, data.GetPos().z);
-							Vector3 vAirGuns = new Vector3(obj.transform.position.x, obj.transform.position.y, obj.transform.position.z);
-							Vector3 vDir = vAirPos + data.GetTransForm().forward * (UnityEngine.Random.Range(CMyChar.m_fCurSpeed, CMyChar.m_fCurSpeed * 2.0f) / 2.0f) - vAirGuns;
+							Vector3 vAirPos = new Vector3(pMyChar.GetPos().x, pMyChar.GetPos().y, pMyChar.GetPos().z);
+							Vector3 vAirGuns = new Vector3(pShotDummy.transform.position.x, pShotDummy.transform.position.y, pShotDummy.transform.position.z);
+							Vector3 vDir = vAirPos + pMyChar.GetTransForm().forward * (UnityEngine.Random.Range(CMyChar.m_fCurSpeed, CMyChar.m_fCurSpeed * 2.0f) / 2.0f) - vAirGuns;
 							vDir += UnityEngine.Random.Range(-10f, 10f) * Vector3.right / 20f;
 							vDir.Normalize();
-							vAirPos = new Vector3(data.GetPos().x, data.GetPos().y, data.GetPos().z);
+							vAirPos = new Vector3(pMyChar.GetPos().x, pMyChar.GetPos().y, pMyChar.GetPos().z);
 							vAirPos += vDir * UnityEngine.Random.Range(CMyChar.m_fCurSpeed / 2.0f, CMyChar.m_fCurSpeed * 2.0f);
 
 							// The rocket is skipped if any collider lies within 20 units in front
 							// of the launcher, so it is not fired into nearby geometry.
 							if (!Physics.Raycast(vAirGuns, vDir, 20f))
 							{
-								Singleton<CFireObjectMgr>.Instance.AddFireObject(new Vector3(obj.transform.position.x, obj.transform.position.y, obj.transform.position.z), vDir, vAirPos, m_pNpcAi.m_fBulletSpeed, m_pNpcAi.m_ListRocket[iFlag].m_fAttackDmg, 0f, enFireObjectType.enFT_NPCBULLET_ROCKET);
+								Singleton<CFireObjectMgr>.Instance.AddFireObject(new Vector3(pShotDummy.transform.position.x, pShotDummy.transform.position.y, pShotDummy.transform.position.z), vDir, vAirPos, m_pNpcAi.m_fBulletSpeed, m_pNpcAi.m_ListRocket[iFlag].m_fAttackDmg, 0f, enFireObjectType.enFT_NPCBULLET_ROCKET);
 							}
 						}
 					}

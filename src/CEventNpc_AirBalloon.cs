@@ -109,27 +109,27 @@ class CEventNpc_AirBalloon : CNpcBase
         // destroyed.
         if (GameObject.Find(m_pNpcObject.name + "/NPC_STATIC_ITEMBOX") != null)
         {
-            GameObject o1 = GameObject.Find(m_pNpcObject.name + "/NPC_STATIC_ITEMBOX");
+            GameObject pItemObject = GameObject.Find(m_pNpcObject.name + "/NPC_STATIC_ITEMBOX");
 
             m_pItemBox = new CStaticNpc();
-            m_pItemBox.SetNpc(o1, enNpcType.enNPC_STATIC_ITEMBOX, 0, 0, -1, Vector3.zero, Vector3.zero, -1, false);
+            m_pItemBox.SetNpc(pItemObject, enNpcType.enNPC_STATIC_ITEMBOX, 0, 0, -1, Vector3.zero, Vector3.zero, -1, false);
             m_pItemBox.GetObject().SetActive(false);
         }
         else if (GameObject.Find(m_pNpcObject.name + "/NPC_STATIC_ITEMMONEY") != null)
         {
-            GameObject o1 = GameObject.Find(m_pNpcObject.name + "/NPC_STATIC_ITEMMONEY");
+            GameObject pItemObject = GameObject.Find(m_pNpcObject.name + "/NPC_STATIC_ITEMMONEY");
 
             m_pItemBox = new CStaticNpc();
-            m_pItemBox.SetNpc(o1, enNpcType.enNPC_STATIC_ITEMMONEY, 0, 0, -1, Vector3.zero, Vector3.zero, -1, false);
+            m_pItemBox.SetNpc(pItemObject, enNpcType.enNPC_STATIC_ITEMMONEY, 0, 0, -1, Vector3.zero, Vector3.zero, -1, false);
             m_pItemBox.GetObject().SetActive(false);
 
         }
         else if (GameObject.Find(m_pNpcObject.name + "/NPC_STATIC_ITEMSTARPOINT") != null)
         {
-            GameObject o1 = GameObject.Find(m_pNpcObject.name + "/NPC_STATIC_ITEMSTARPOINT");
+            GameObject pItemObject = GameObject.Find(m_pNpcObject.name + "/NPC_STATIC_ITEMSTARPOINT");
 
             m_pItemBox = new CStaticNpc();
-            m_pItemBox.SetNpc(o1, enNpcType.enNPC_STATIC_ITEMSTARPOINT, 0, 0, -1, Vector3.zero, Vector3.zero, -1, false);
+            m_pItemBox.SetNpc(pItemObject, enNpcType.enNPC_STATIC_ITEMSTARPOINT, 0, 0, -1, Vector3.zero, Vector3.zero, -1, false);
             m_pItemBox.GetObject().SetActive(false);
 
         }
@@ -211,26 +211,26 @@ class CEventNpc_AirBalloon : CNpcBase
                 {
                     // iFlag is the index into m_ListShot and picks the matching Dummy_Shot muzzle
                     // child. When that child is missing, the shot is skipped without an error.
-                    GameObject o1 = GameObject.Find(m_pNpcObject.name + "/Dummy_Shot" + iFlag);
-                    if (o1 != null)
+                    GameObject pShotDummy = GameObject.Find(m_pNpcObject.name + "/Dummy_Shot" + iFlag);
+                    if (pShotDummy != null)
                     {
                         Vector3 vMyCharPos = new Vector3(pMyChar.GetPos().x, pMyChar.GetPos().y, pMyChar.GetPos().z);
-                        Vector3 vPos = o1.transform.position;
+                        Vector3 vPos = pShotDummy.transform.position;
                         // The aim point is ahead of the player by a random half to one times the
                         // current speed, with a small random sideways offset. For example, at
                         // speed 20 the lead is 10 to 20 units and the sideways offset is at most
                         // ±0.5.
-                        Vector3 TargetPos = vMyCharPos + pMyChar.GetTransForm().forward * (UnityEngine.Random.Range(CMyChar.m_fCurSpeed, CMyChar.m_fCurSpeed * 2.0f) / 2.0f) - vPos;
-                        TargetPos = TargetPos + UnityEngine.Random.Range(-10.0f, 10.0f) * Vector3.right / 20.0f;
-                        TargetPos.Normalize();
+                        Vector3 vShotDir = vMyCharPos + pMyChar.GetTransForm().forward * (UnityEngine.Random.Range(CMyChar.m_fCurSpeed, CMyChar.m_fCurSpeed * 2.0f) / 2.0f) - vPos;
+                        vShotDir = vShotDir + UnityEngine.Random.Range(-10.0f, 10.0f) * Vector3.right / 20.0f;
+                        vShotDir.Normalize();
 
                         vMyCharPos = new Vector3(pMyChar.GetPos().x, pMyChar.GetPos().y, pMyChar.GetPos().z);
                         // The end point is the player position plus the aim direction times a
                         // random distance between half and twice the speed.
-                        vMyCharPos = vMyCharPos + TargetPos * (UnityEngine.Random.Range(CMyChar.m_fCurSpeed / 2.0f, CMyChar.m_fCurSpeed * 2.0f));
-                        Singleton<CFireObjectMgr>.Instance.AddFireObject(new Vector3(o1.transform.position.x, o1.transform.position.y, o1.transform.position.z), TargetPos, vMyCharPos, m_pNpcAi.m_fBulletSpeed, m_pNpcAi.m_ListShot[iFlag].m_fAttackDmg, 0.0f, enFireObjectType.enFT_NPCBULLET);
+                        vMyCharPos = vMyCharPos + vShotDir * (UnityEngine.Random.Range(CMyChar.m_fCurSpeed / 2.0f, CMyChar.m_fCurSpeed * 2.0f));
+                        Singleton<CFireObjectMgr>.Instance.AddFireObject(new Vector3(pShotDummy.transform.position.x, pShotDummy.transform.position.y, pShotDummy.transform.position.z), vShotDir, vMyCharPos, m_pNpcAi.m_fBulletSpeed, m_pNpcAi.m_ListShot[iFlag].m_fAttackDmg, 0.0f, enFireObjectType.enFT_NPCBULLET);
                         Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_NPC_BULLET_EFFECT
-											                    , new Vector3(o1.transform.position.x, o1.transform.position.y, o1.transform.position.z)
+											                    , new Vector3(pShotDummy.transform.position.x, pShotDummy.transform.position.y, pShotDummy.transform.position.z)
 											                    , new Vector3(0, 0, 0), -1);
                     }
                 }
@@ -238,30 +238,30 @@ class CEventNpc_AirBalloon : CNpcBase
                 {
                     // Rockets use the Dummy_Rocket child with the same index as their entry in
                     // m_ListRocket.
-                    GameObject o1 = GameObject.Find(m_pNpcObject.name + "/Dummy_Rocket" + iFlag);
-                    if (o1 != null)
+                    GameObject pShotDummy = GameObject.Find(m_pNpcObject.name + "/Dummy_Rocket" + iFlag);
+                    if (pShotDummy != null)
                     {
                         Vector3 vMyCharPos = new Vector3(pMyChar.GetPos().x, pMyChar.GetPos().y, pMyChar.GetPos().z);
-                        Vector3 vPos = o1.transform.position;
-                        Vector3 TargetPos = vMyCharPos + pMyChar.GetTransForm().forward * (UnityEngine.Random.Range(CMyChar.m_fCurSpeed, CMyChar.m_fCurSpeed * 2.0f) / 2.0f) - vPos;
-                        TargetPos = TargetPos + UnityEngine.Random.Range(-10.0f, 10.0f) * Vector3.right / 20.0f;
-                        TargetPos.Normalize();
+                        Vector3 vPos = pShotDummy.transform.position;
+                        Vector3 vShotDir = vMyCharPos + pMyChar.GetTransForm().forward * (UnityEngine.Random.Range(CMyChar.m_fCurSpeed, CMyChar.m_fCurSpeed * 2.0f) / 2.0f) - vPos;
+                        vShotDir = vShotDir + UnityEngine.Random.Range(-10.0f, 10.0f) * Vector3.right / 20.0f;
+                        vShotDir.Normalize();
 
                         vMyCharPos = new Vector3(pMyChar.GetPos().x, pMyChar.GetPos().y, pMyChar.GetPos().z);
-                        vMyCharPos = vMyCharPos + TargetPos * (UnityEngine.Random.Range(CMyChar.m_fCurSpeed / 2.0f, CMyChar.m_fCurSpeed * 2.0f));
-                        Singleton<CFireObjectMgr>.Instance.AddFireObject(new Vector3(o1.transform.position.x, o1.transform.position.y, o1.transform.position.z), TargetPos, vMyCharPos, m_pNpcAi.m_fBulletSpeed, m_pNpcAi.m_ListRocket[iFlag].m_fAttackDmg, 0.0f, enFireObjectType.enFT_NPCBULLET_ROCKET);
+                        vMyCharPos = vMyCharPos + vShotDir * (UnityEngine.Random.Range(CMyChar.m_fCurSpeed / 2.0f, CMyChar.m_fCurSpeed * 2.0f));
+                        Singleton<CFireObjectMgr>.Instance.AddFireObject(new Vector3(pShotDummy.transform.position.x, pShotDummy.transform.position.y, pShotDummy.transform.position.z), vShotDir, vMyCharPos, m_pNpcAi.m_fBulletSpeed, m_pNpcAi.m_ListRocket[iFlag].m_fAttackDmg, 0.0f, enFireObjectType.enFT_NPCBULLET_ROCKET);
                     }
                 }
                 break;
             case enAIState.enAS_DEAD:
                 {
-                    Color pAlpha = m_pNpcObject.GetComponent<MeshRenderer>().material.color;
+                    Color pColor = m_pNpcObject.GetComponent<MeshRenderer>().material.color;
                     // The balloon is darkened to grey, keeping its alpha, before it is
                     // deactivated.
-                    pAlpha.r = 30f / 255f;
-                    pAlpha.g = 30f / 255f;
-                    pAlpha.b = 30f / 255f;
-                    m_pNpcObject.GetComponent<MeshRenderer>().material.color = pAlpha;
+                    pColor.r = 30f / 255f;
+                    pColor.g = 30f / 255f;
+                    pColor.b = 30f / 255f;
+                    m_pNpcObject.GetComponent<MeshRenderer>().material.color = pColor;
                     m_bIsDead = true;
                     m_pNpcObject.SetActive(false);
                 }

@@ -80,18 +80,18 @@ class CStaticNpc : CNpcBase
 		m_enType			= enType;
 		// 인덱스 셋팅...
 		m_iNpcIndex 		= iIndex;
-		Color Color;
+		Color pColor;
 		if(enType == enNpcType.enNPC_STATIC_ITEMBOX)
 		{
 			// An ITEMBOX needs an ItemBoxCollison component. Every other kind needs an
 			// ItemCollisonPoint.
 			m_pNpcObject.GetComponent<ItemBoxCollison>().SetNpcType(this);
-			Color = m_pNpcObject.GetComponent<ItemBoxCollison>().m_pColor;
+			pColor = m_pNpcObject.GetComponent<ItemBoxCollison>().m_pColor;
 		}
 		else
 		{
 			m_pNpcObject.GetComponent<ItemCollisonPoint>().SetNpcType(this);
-			Color = m_pNpcObject.GetComponent<ItemCollisonPoint>().m_pColor;
+			pColor = m_pNpcObject.GetComponent<ItemCollisonPoint>().m_pColor;
 		}
 
 		// 바운드 박스가 있을 경우 센터 포인트를 셋팅해준다..
@@ -121,7 +121,7 @@ class CStaticNpc : CNpcBase
 		
 		m_pNpcObject.GetComponent<MeshRenderer>().enabled = false;
 		// material gives this renderer its own copy, so items sharing a material keep their colors.
-		m_pNpcObject.GetComponent<MeshRenderer>().material.color = Color;
+		m_pNpcObject.GetComponent<MeshRenderer>().material.color = pColor;
 		m_fAlpha = 0;
 	}
 
@@ -131,14 +131,14 @@ class CStaticNpc : CNpcBase
 			return;
 		// The flag stops a second pickup and starts the rise-and-spin animation in Update.
 		m_bNpcDeadRighing = true;
-		Vector3 vMyCharPos2 = Singleton<CInGameStageMgr>.Instance.GetMyChar().GetObject().transform.position;
+		Vector3 vMyCharPos = Singleton<CInGameStageMgr>.Instance.GetMyChar().GetObject().transform.position;
 
 		Singleton<CParticleMgr>.Instance.SetParticle(12,new Vector3(m_pNpcObject.transform.position.x,
 																	m_pNpcObject.transform.position.y,
 																	m_pNpcObject.transform.position.z), new Vector3(0.0f,0.0f,0.0f),m_iNpcIndex);
-		Singleton<CParticleMgr>.Instance.SetParticle(12,new Vector3(vMyCharPos2.x,
-																		vMyCharPos2.y,
-																		vMyCharPos2.z), new Vector3(0.0f,0.0f,0.0f),m_iNpcIndex);
+		Singleton<CParticleMgr>.Instance.SetParticle(12,new Vector3(vMyCharPos.x,
+																		vMyCharPos.y,
+																		vMyCharPos.z), new Vector3(0.0f,0.0f,0.0f),m_iNpcIndex);
 
 		// The integer Random.Range excludes its upper bound, so the result is 0 to 2, and the full
 		// amount is granted only when it is 2, one time in three.
