@@ -154,10 +154,10 @@ class CNPCAIBase
 
     }
 
-    public void SetAI(AITbl pTable, Rigidbody transform)
+    public void SetAI(AITbl pTable, Rigidbody pRigidbody)
     {
         // Npc 타입별 HP.
-        m_pRigidbody = transform;
+        m_pRigidbody = pRigidbody;
         // The home point is copied at setup. REDRAW steers back to it and it bounds the movement
         // area.
         m_vFirstPos = new Vector3(m_pRigidbody.transform.position.x, m_pRigidbody.transform.position.y, m_pRigidbody.transform.position.z);

@@ -236,15 +236,15 @@ class CNPCAIIntercepter : CNPCAIBase
     float dot = Vector3.Dot(vVel, vDesFront);
 
     // The cross magnitude is sin(angle) and the dot is cos(angle), both scaled by Rad2Deg. A value
-    // of first2 < 20 means sin < 0.349, which is about 20 degrees. A value of first3 > 30 means
-    // cos > 0.524, which is under about 58 degrees. Since cos never exceeds 1, first3 never
+    // of fSinDeg < 20 means sin < 0.349, which is about 20 degrees. A value of fCosDeg > 30 means
+    // cos > 0.524, which is under about 58 degrees. Since cos never exceeds 1, fCosDeg never
     // exceeds about 57.3, so the < 65 test always passes.
-    float first = cross.magnitude;
+    float fSin = cross.magnitude;
  
-    float first2 = Mathf.Rad2Deg * first;
-    float first3 = Mathf.Rad2Deg * dot;
+    float fSinDeg = Mathf.Rad2Deg * fSin;
+    float fCosDeg = Mathf.Rad2Deg * dot;
 
-    if ((first2 < 20) && (first3 < 65 && first3 > 30))
+    if ((fSinDeg < 20) && (fCosDeg < 65 && fCosDeg > 30))
     {
       m_bTArgetCheck = true; 
     }

@@ -219,11 +219,11 @@ class CNPCGroup
 
             GameObject pObj = pNpcBase.GetObject();
 
-            Vector3 vCheck = Singleton<CInGameStageMgr>.Instance.GetMyChar().GetTransForm().position;
+            Vector3 vMyCharPos = Singleton<CInGameStageMgr>.Instance.GetMyChar().GetTransForm().position;
             // The current target must be non-null and still have its object, because it is used as
             // the reference direction.
-            Vector3 vCur = pCurTargetNpc.GetObject().transform.position - vCheck;
-            Vector3 vMap = pObj.transform.position - vCheck;
+            Vector3 vCur = pCurTargetNpc.GetObject().transform.position - vMyCharPos;
+            Vector3 vMap = pObj.transform.position - vMyCharPos;
 
             vCur.Normalize();
             vMap.Normalize();
@@ -255,9 +255,9 @@ class CNPCGroup
         for (int i = 0; i < m_ListNpc.Count; i++)
         {
             // 여기선 관통탄을 제외하고 폭탄으로 피격시키자
-            GameObject pobj = (GameObject)(m_ListNpc[i].GetObject());
+            GameObject pNpcObject = (GameObject)(m_ListNpc[i].GetObject());
 
-            float Dist = Vector3.Distance(pCollider.transform.position, pobj.transform.position);
+            float Dist = Vector3.Distance(pCollider.transform.position, pNpcObject.transform.position);
             // Only types 2 and 0 do splash damage. Other types hit nothing, and pNpc is not used
             // here.
             if (iType == 2)
@@ -293,9 +293,9 @@ class CNPCGroup
         for (int i = 0; i < m_ListNpc.Count; i++)
         {
             // 여기선 관통탄을 제외하고 폭탄으로 피격시키자
-            GameObject pobj = (GameObject)(m_ListNpc[i].GetObject());
+            GameObject pNpcObject = (GameObject)(m_ListNpc[i].GetObject());
 
-            float Dist = Vector3.Distance(pCollider.transform.position, pobj.transform.position);
+            float Dist = Vector3.Distance(pCollider.transform.position, pNpcObject.transform.position);
             if (iType == 2)
             {
 
@@ -338,10 +338,10 @@ class CNPCGroup
 
 
 
-            GameObject pobj = (GameObject)(m_ListNpc[i].GetObject());
+            GameObject pNpcObject = (GameObject)(m_ListNpc[i].GetObject());
 
             //광역폭탄
-            float fDist = Vector3.Distance(vPos, pobj.transform.position);
+            float fDist = Vector3.Distance(vPos, pNpcObject.transform.position);
 
 
             //spalsh    폭파반경
@@ -378,7 +378,7 @@ class CNPCGroup
 
         for (int i = 0; i < m_ListNpc.Count; i++)
         {
-                GameObject pobj = (GameObject)(m_ListNpc[i].GetObject());
+                GameObject pNpcObject = (GameObject)(m_ListNpc[i].GetObject());
 
                 float Dist = Vector3.Distance(vPos, m_ListNpc[i].GetPos());
 

@@ -29,7 +29,7 @@ class CNPCStage
     }
 
     //그룹 개수
-    public int GetStageCount()
+    public int GetGroupCount()
     {
         return m_ListGroup.Count();
     }
@@ -85,16 +85,16 @@ class CNPCStage
                 continue;
 
 
-            Vector3 vCheck = m_ListGroup[iIndex].m_pWayPoint.transform.position;
+            Vector3 vWayPointPos = m_ListGroup[iIndex].m_pWayPoint.transform.position;
 
-            Vector3 vCheck2 = Singleton<CInGameStageMgr>.Instance.GetMyChar().GetTransForm().position;
+            Vector3 vMyCharPos = Singleton<CInGameStageMgr>.Instance.GetMyChar().GetTransForm().position;
             // This is a point 10 units ahead of the player, so vMiddle is just the player's
             // forward direction.
-            Vector3 vCheck3 = Singleton<CInGameStageMgr>.Instance.GetMyChar().GetTransForm().position + Singleton<CInGameStageMgr>.Instance.GetMyChar().GetTransForm().forward * 10;
+            Vector3 vAheadPos = Singleton<CInGameStageMgr>.Instance.GetMyChar().GetTransForm().position + Singleton<CInGameStageMgr>.Instance.GetMyChar().GetTransForm().forward * 10;
 
-            Vector3 vMiddle = vCheck3 - vCheck2;
+            Vector3 vMiddle = vAheadPos - vMyCharPos;
 
-            Vector3 vMap = vCheck - vCheck2;
+            Vector3 vMap = vWayPointPos - vMyCharPos;
 
             vMiddle.Normalize();
             vMap.Normalize();

@@ -59,9 +59,9 @@ class CNpcHitNumber
 
         // Looks up an object named "MainCamera" every frame; that object must exist or this
         // throws.
-        GameObject cm = GameObject.Find("MainCamera");
+        GameObject pCamera = GameObject.Find("MainCamera");
 
-        float distance = Vector3.Distance(m_vPos, cm.transform.position);
+        float distance = Vector3.Distance(m_vPos, pCamera.transform.position);
 
         // Scaled by frame time: a fifth of a unit a frame at 60 frames a second.
         m_vPos.y += speed * 12f * Time.deltaTime;
@@ -72,7 +72,7 @@ class CNpcHitNumber
         // times as big at 200 units.
         m_pHitText.transform.localScale = new Vector3(1 + distance / 100, 1 + distance / 100, 1 + distance / 100);
 
-        m_pHitText.transform.LookAt(cm.transform);
+        m_pHitText.transform.LookAt(pCamera.transform);
 
         // LookAt points the text's forward axis at the camera, and the 180 degree turn flips it so
         // the text reads the right way.

@@ -198,10 +198,10 @@ class CNpcMgr : Singleton<CNpcMgr>
 			// 해당 구간의 Param에 대한 스테이지 정보를 셋팅한다...
 			// 해당 스테이지에 대한 전체 Group을 가져온다... 
 
-			CNPCStage pNpc = new CNPCStage();			// 해당 스테이지에 
+			CNPCStage pNpcStage = new CNPCStage();			// 해당 스테이지에 
 			// NPC 오브젝트를 새로 생성해서 입력해준다... 
-			pNpc.m_iStageindex = i+1;
-			pNpc.m_vPos	= new Vector3(pStage.transform.position.x+vPos.x,
+			pNpcStage.m_iStageindex = i+1;
+			pNpcStage.m_vPos	= new Vector3(pStage.transform.position.x+vPos.x,
 									  pStage.transform.position.y+vPos.y,
 									  pStage.transform.position.z+vPos.z);
 			// The stage is moved to the origin only after its offset is stored in m_vPos.
@@ -209,15 +209,15 @@ class CNpcMgr : Singleton<CNpcMgr>
 			
 			// 시작 위치를 받아온다..
 			GameObject pStartPoint = GameObject.Find ("NPCOBJ/"+szObjectName+"/StartPoint");
-			pNpc.m_pStartPoint = pStartPoint;
+			pNpcStage.m_pStartPoint = pStartPoint;
 			// The start point moves by the stage offset, because its parent stage was just moved
 			// to the origin.
-			pNpc.m_pStartPoint.transform.position += pNpc.m_vPos;
+			pNpcStage.m_pStartPoint.transform.position += pNpcStage.m_vPos;
 
 			// Group에 대한 인덱스를 찾아낸다...
-			SetFindGroup(pNpc,szObjectName,pNpc.m_vPos);
+			SetFindGroup(pNpcStage,szObjectName,pNpcStage.m_vPos);
 			// 스테이지 정보를 셋팅해준다... 
-			m_mapNpcStage.Add(i+1,pNpc);
+			m_mapNpcStage.Add(i+1,pNpcStage);
 		}
 		SetFindStaticObject();
 		// 미션구간 서칭도 면서..
@@ -571,7 +571,7 @@ class CNpcMgr : Singleton<CNpcMgr>
 		// 필드 업데이트...
 		foreach(KeyValuePair<int,CNPCStage> _p in m_mapNpcStage)
 		{
-			iMaxCount = _p.Value.GetStageCount();
+			iMaxCount = _p.Value.GetGroupCount();
 
 			// Inactive stages are only counted if they have ended. Only the active stage gets its
 			// visibility and update calls.

@@ -82,9 +82,9 @@ class CParticleMgr : Singleton<CParticleMgr>
 
     public void AllClear()
     {
-        foreach (KeyValuePair<int, CParticleObject> obj in m_mapParticleResorce)
+        foreach (KeyValuePair<int, CParticleObject> pair in m_mapParticleResorce)
         {
-            CParticleObject pParticleObj = obj.Value;
+            CParticleObject pParticleObj = pair.Value;
             pParticleObj.AlllClear();
             pParticleObj = null;
         }

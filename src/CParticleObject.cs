@@ -35,9 +35,9 @@ class CParticleObject
     /// </summary>
     public void AlllClear()
     {
-        foreach (CParticleObj obj in m_ListParticle)
+        foreach (CParticleObj par in m_ListParticle)
         {
-            obj.AllClear();
+            par.AllClear();
         }
         m_ListParticle.Clear();
     }
@@ -99,20 +99,20 @@ class CParticleObject
         if (m_ListParticle.Count < m_iCacheCount + 1)
             return;
 		
-		CParticleObj Chile = null;
+		CParticleObj pParticle = null;
         foreach (CParticleObj par in m_ListParticle)
         {
             if (par.GetIndex() == iIndex)
             {
-                Chile = par;
+                pParticle = par;
                 break;
             }
         }
 
-        if (Chile != null)
+        if (pParticle != null)
 	    {
-            GameObject.Destroy(Chile.GetObject());
-            m_ListParticle.Remove(Chile);
+            GameObject.Destroy(pParticle.GetObject());
+            m_ListParticle.Remove(pParticle);
 	    }
     }
 
