@@ -16,7 +16,7 @@ class CEnemyNPC_TANK : CNpcBase
     {
         // This is the remaining HP fraction, for example 30 left of 120 gives 0.25. It assumes the
         // table HP is not zero.
-        return (float)m_iNpcHP / (float)m_pNpcAi.m_iHP;
+        return (float)m_iNpcHP / m_pNpcAi.m_iHP;
     }
 
     public override void SetTargetActive(bool bActive)
@@ -123,7 +123,7 @@ class CEnemyNPC_TANK : CNpcBase
         // The gauge is only refreshed when HP really changed, so a zero-damage hit sends nothing.
         if (m_iNpcHP != m_iOldHP)
         {
-            Singleton<CInGameStageMgr>.Instance.GetMyChar().UpdateNpcGageBar(this, (float)m_iNpcHP / (float)m_pNpcAi.m_iHP);
+            Singleton<CInGameStageMgr>.Instance.GetMyChar().UpdateNpcGageBar(this, (float)m_iNpcHP / m_pNpcAi.m_iHP);
 
             m_iOldHP = m_iNpcHP;
         }

@@ -15,7 +15,7 @@ class CEnemyNpc_AirBalloon : CNpcBase
 
     public override float GetNpcHp()
     {
-        return (float)m_iNpcHP / (float)m_pNpcAi.m_iHP;
+        return (float)m_iNpcHP / m_pNpcAi.m_iHP;
     }
 
     public override void SetTargetActive(bool bActive)
@@ -128,7 +128,7 @@ class CEnemyNpc_AirBalloon : CNpcBase
         // clamped, so the gauge may be sent a negative fraction once.
         if (m_iNpcHP != m_iOldHP)
         {
-            Singleton<CInGameStageMgr>.Instance.GetMyChar().UpdateNpcGageBar(this, (float)m_iNpcHP / (float)m_pNpcAi.m_iHP);
+            Singleton<CInGameStageMgr>.Instance.GetMyChar().UpdateNpcGageBar(this, (float)m_iNpcHP / m_pNpcAi.m_iHP);
 
             m_iOldHP = m_iNpcHP;
         }

@@ -39,7 +39,7 @@ class CEnemyNpc_Infarny : CNpcBase
 	{
 		// Current HP over the AI's max HP. With max 200 and 50 left this gives 0.25. Hit handling
 		// clamps HP to 0, so the shown code never gives less than 0.
-		return (float)m_iNpcHP / (float)m_pNpcAi.m_iHP;
+		return (float)m_iNpcHP / m_pNpcAi.m_iHP;
 	}
 	//-------------------------------------------------------------------------
 	/// <summary>
@@ -231,7 +231,7 @@ class CEnemyNpc_Infarny : CNpcBase
 		// 채력바 업데이트
 		if(m_iNpcHP != m_iOldHP)
 		{
-			Singleton<CInGameStageMgr>.Instance.GetMyChar().UpdateNpcGageBar(this, (float)m_iNpcHP / (float)m_pNpcAi.m_iHP);
+			Singleton<CInGameStageMgr>.Instance.GetMyChar().UpdateNpcGageBar(this, (float)m_iNpcHP / m_pNpcAi.m_iHP);
 			m_iOldHP = m_iNpcHP;
 		}
 	}

@@ -26,7 +26,7 @@ class CEnemyNpc_Intercepter : CNpcBase
 	//--------------------------------------------------------------------
 	public override float GetNpcHp()
 	{
-		return (float)m_iNpcHP / (float)m_pNpcAi.m_iHP;
+		return (float)m_iNpcHP / m_pNpcAi.m_iHP;
 	}
 	public override int GetNpcHpReal()
 	{
@@ -179,7 +179,7 @@ class CEnemyNpc_Intercepter : CNpcBase
 		if(m_iNpcHP != m_iOldHP)
 		{
 			// The bar updates before any clamping, so a lethal hit can send a negative ratio.
-			Singleton<CInGameStageMgr>.Instance.GetMyChar().UpdateNpcGageBar(this, (float)m_iNpcHP / (float)m_pNpcAi.m_iHP);
+			Singleton<CInGameStageMgr>.Instance.GetMyChar().UpdateNpcGageBar(this, (float)m_iNpcHP / m_pNpcAi.m_iHP);
 			m_iOldHP = m_iNpcHP;
 		}
 

@@ -73,7 +73,7 @@ class CNPCBossMeshSlice
 		{
 			// A dummy counts as seen if it lands inside the main camera's screen with positive
 			// depth. A point behind the camera has z less than or equal to 0 and is rejected.
-			if (Singleton<CInGameStageMgr>.Instance.GetMain3dCamera().GetObject().GetComponent<Camera>().WorldToScreenPoint(pDummy.transform.position).x < (float)Screen.width && Singleton<CInGameStageMgr>.Instance.GetMain3dCamera().GetObject().GetComponent<Camera>().WorldToScreenPoint(pDummy.transform.position).x > 0f && Singleton<CInGameStageMgr>.Instance.GetMain3dCamera().GetObject().GetComponent<Camera>().WorldToScreenPoint(pDummy.transform.position).y < (float)Screen.height && Singleton<CInGameStageMgr>.Instance.GetMain3dCamera().GetObject().GetComponent<Camera>().WorldToScreenPoint(pDummy.transform.position).y > 0f && Singleton<CInGameStageMgr>.Instance.GetMain3dCamera().GetObject().GetComponent<Camera>().WorldToScreenPoint(pDummy.transform.position).z > 0f)
+			if (Singleton<CInGameStageMgr>.Instance.GetMain3dCamera().GetObject().GetComponent<Camera>().WorldToScreenPoint(pDummy.transform.position).x < Screen.width && Singleton<CInGameStageMgr>.Instance.GetMain3dCamera().GetObject().GetComponent<Camera>().WorldToScreenPoint(pDummy.transform.position).x > 0f && Singleton<CInGameStageMgr>.Instance.GetMain3dCamera().GetObject().GetComponent<Camera>().WorldToScreenPoint(pDummy.transform.position).y < Screen.height && Singleton<CInGameStageMgr>.Instance.GetMain3dCamera().GetObject().GetComponent<Camera>().WorldToScreenPoint(pDummy.transform.position).y > 0f && Singleton<CInGameStageMgr>.Instance.GetMain3dCamera().GetObject().GetComponent<Camera>().WorldToScreenPoint(pDummy.transform.position).z > 0f)
 			{
 				bTargetView = true;
 				SetVisible(bTargetView);
@@ -109,7 +109,7 @@ class CEnemyNpc_SuperZepplein : CNpcBase
 
 	public override float GetNpcHp()
 	{
-		return (float)m_iNpcHP / (float)m_pNpcAi.m_iHP;
+		return (float)m_iNpcHP / m_pNpcAi.m_iHP;
 	}
 
 	public override void SetTargetActive(bool bActive)
@@ -182,7 +182,7 @@ class CEnemyNpc_SuperZepplein : CNpcBase
 			iAiIndex = 0;
 		}
 		m_pNpcAi = new CNPCAIZepplein();
-		m_pNpcAi.SetDelegateAIPatternEvent(new DelegateAIPatternEvent(OnDelegateAIPatternEvent));
+		m_pNpcAi.SetDelegateAIPatternEvent(OnDelegateAIPatternEvent);
 		AITbl pAiData = Singleton<GlobalTableMgr>.Instance.GetNpcObjAiPhyTableMgr().GetAI(enType, iAiIndex);
 		m_pNpcAi.SetAI(pAiData, m_pNpcObject.GetComponent<Rigidbody>() );
 		m_pNpcAi.SetWayPoint(vWayPoint);
@@ -269,7 +269,7 @@ class CEnemyNpc_SuperZepplein : CNpcBase
 		CBillboad3D billboard = Singleton<CBillboardMgr>.Instance.GetBillboard(m_iNpcGageBarIndex);
 		if (m_iNpcHP != m_iOldHP)
 		{
-			Singleton<CInGameStageMgr>.Instance.GetMyChar().UpdateNpcGageBar(this, (float)m_iNpcHP / (float)m_pNpcAi.m_iHP);
+			Singleton<CInGameStageMgr>.Instance.GetMyChar().UpdateNpcGageBar(this, (float)m_iNpcHP / m_pNpcAi.m_iHP);
 			m_iOldHP = m_iNpcHP;
 			// The billboard is refreshed only when HP actually changed, so a hit of 0 does not
 			// rebuild the gauge.

@@ -18,7 +18,7 @@ class CEnemyNpc_Zepplein : CNpcBase
 	/// </summary>
 	public override float GetNpcHp()
 	{
-		return (float)m_iNpcHP / (float)m_pNpcAi.m_iHP;
+		return (float)m_iNpcHP / m_pNpcAi.m_iHP;
 	}
 
 	public override void SetTargetActive(bool bActive)
@@ -53,7 +53,7 @@ class CEnemyNpc_Zepplein : CNpcBase
 		m_pNpcAi = new CNPCAIAir();
 		// The callback must be set before SetAI, in case the AI raises pattern events while it
 		// sets up.
-		m_pNpcAi.SetDelegateAIPatternEvent(new DelegateAIPatternEvent(OnDelegateAIPatternEvent));
+		m_pNpcAi.SetDelegateAIPatternEvent(OnDelegateAIPatternEvent);
 		AITbl pAiData = Singleton<GlobalTableMgr>.Instance.GetNpcObjAiPhyTableMgr().GetAI(enType, iAiIndex);
 		m_pNpcAi.SetAI(pAiData, m_pNpcObject.GetComponent<Rigidbody>());
 		m_pNpcAi.SetWayPoint(vWayPoint);
@@ -109,7 +109,7 @@ class CEnemyNpc_Zepplein : CNpcBase
 		m_iNpcHP -= iHit;
 		if (m_iNpcHP != m_iOldHP)
 		{
-			Singleton<CInGameStageMgr>.Instance.GetMyChar().UpdateNpcGageBar(this, (float)m_iNpcHP / (float)m_pNpcAi.m_iHP);
+			Singleton<CInGameStageMgr>.Instance.GetMyChar().UpdateNpcGageBar(this, (float)m_iNpcHP / m_pNpcAi.m_iHP);
 			m_iOldHP = m_iNpcHP;
 		}
 		// m_bNpcDeadRighing makes sure the kill message, the effects and the sound run only once,

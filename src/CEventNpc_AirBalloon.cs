@@ -11,7 +11,7 @@ class CEventNpc_AirBalloon : CNpcBase
         // Fraction of full health in the range 0 to 1, taken against the table HP held by the AI.
         // Dividing as floats matters: with integer division 40 of 100 HP would give 0 instead of
         // 0.4.
-        return (float)m_iNpcHP / (float)m_pNpcAi.m_iHP;
+        return (float)m_iNpcHP / m_pNpcAi.m_iHP;
     }
     public override void SetTargetActive(bool bActive)
     {
@@ -51,7 +51,7 @@ class CEventNpc_AirBalloon : CNpcBase
         m_pNpcAi = new CNPCAIEventAirBaloon();
         // The callback is wired up before SetAI, because SetAI ends in SetState(IDLE) and that
         // state's start handler already raises the pattern event.
-        m_pNpcAi.SetDelegateAIPatternEvent(new DelegateAIPatternEvent(OnDelegateAIPatternEvent));
+        m_pNpcAi.SetDelegateAIPatternEvent(OnDelegateAIPatternEvent);
 
         AITbl pData = Singleton<GlobalTableMgr>.Instance.GetNpcObjAiPhyTableMgr().GetAI(enType, iAiIndex);
         m_pNpcAi.SetAI(pData, m_pNpcObject.rigidbody);
@@ -141,7 +141,7 @@ class CEventNpc_AirBalloon : CNpcBase
         // The gauge is updated only when HP really moved, so a zero-damage hit does not redraw it.
         if (m_iNpcHP != m_iOldHP)
         {
-            Singleton<CInGameStageMgr>.Instance.GetMyChar().UpdateNpcGageBar(this, (float)m_iNpcHP / (float)m_pNpcAi.m_iHP);
+            Singleton<CInGameStageMgr>.Instance.GetMyChar().UpdateNpcGageBar(this, (float)m_iNpcHP / m_pNpcAi.m_iHP);
             m_iOldHP = m_iNpcHP;
         }
 

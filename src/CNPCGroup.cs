@@ -255,7 +255,7 @@ class CNPCGroup
         for (int i = 0; i < m_ListNpc.Count; i++)
         {
             // 여기선 관통탄을 제외하고 폭탄으로 피격시키자
-            GameObject pNpcObject = (GameObject)(m_ListNpc[i].GetObject());
+            GameObject pNpcObject = m_ListNpc[i].GetObject();
 
             float Dist = Vector3.Distance(pCollider.transform.position, pNpcObject.transform.position);
             // Only types 2 and 0 do splash damage. Other types hit nothing, and pNpc is not used
@@ -293,7 +293,7 @@ class CNPCGroup
         for (int i = 0; i < m_ListNpc.Count; i++)
         {
             // 여기선 관통탄을 제외하고 폭탄으로 피격시키자
-            GameObject pNpcObject = (GameObject)(m_ListNpc[i].GetObject());
+            GameObject pNpcObject = m_ListNpc[i].GetObject();
 
             float Dist = Vector3.Distance(pCollider.transform.position, pNpcObject.transform.position);
             if (iType == 2)
@@ -338,7 +338,7 @@ class CNPCGroup
 
 
 
-            GameObject pNpcObject = (GameObject)(m_ListNpc[i].GetObject());
+            GameObject pNpcObject = m_ListNpc[i].GetObject();
 
             //광역폭탄
             float fDist = Vector3.Distance(vPos, pNpcObject.transform.position);
@@ -378,7 +378,7 @@ class CNPCGroup
 
         for (int i = 0; i < m_ListNpc.Count; i++)
         {
-                GameObject pNpcObject = (GameObject)(m_ListNpc[i].GetObject());
+                GameObject pNpcObject = m_ListNpc[i].GetObject();
 
                 float Dist = Vector3.Distance(vPos, m_ListNpc[i].GetPos());
 

@@ -312,7 +312,7 @@ class CNpcBase
 
             }
 
-            Color color = (Color)m_pNpcObject.GetComponent<MeshRenderer>().material.color;
+            Color color = m_pNpcObject.GetComponent<MeshRenderer>().material.color;
             color.a = (m_fAlpha / 255);
 
             m_pNpcObject.GetComponent<MeshRenderer>().material.color = color;
@@ -329,7 +329,7 @@ class CNpcBase
                 m_pNpcObject.GetComponent<MeshRenderer>().enabled = false;
                 m_fAlpha = 0;
             }
-            Color color = (Color)m_pNpcObject.GetComponent<MeshRenderer>().material.color;
+            Color color = m_pNpcObject.GetComponent<MeshRenderer>().material.color;
             color.a = (m_fAlpha / 255);
             m_pNpcObject.GetComponent<MeshRenderer>().material.color = color;
         }

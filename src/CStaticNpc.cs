@@ -217,7 +217,7 @@ class CStaticNpc : CNpcBase
 					int hp = (int)(((float)pCollison.m_iRepairKitCount / 1000) * Singleton<CInGameStageMgr>.Instance.GetMyChar().GetAirCraftTbl().m_iHP) ;
 					Singleton<CInGameStageMgr>.Instance.GetUserInteface().SetInfoString(string.Format(
 						Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("ITEM_REPAIR"),
-						(int)hp));
+						hp));
 					Singleton<CInGameStageMgr>.Instance.GetMyChar().SetHealingHP(hp);
 				}
 
