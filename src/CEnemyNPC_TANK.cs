@@ -78,8 +78,7 @@ class CEnemyNPC_TANK : CNpcBase
 		m_pNpcObject.rigidbody.mass = m_pPhyTbl.m_fMass;
         m_pHPBar = GameObject.Find(this.m_pNpcObject.name + "/HPBar");
         m_iNpcPoint = Singleton<GlobalTableMgr>.Instance.GetNpcObjAiPhyTableMgr().GetAI(enType, iAiIndex).m_iPoint;
-		bool bStatic = false;
-        m_bStatic = bStatic;
+        m_bStatic = false;
         m_bVisible = false;
         SetVisible(false);
         m_pNpcObject.GetComponent<MeshRenderer>().enabled = false;

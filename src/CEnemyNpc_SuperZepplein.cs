@@ -174,9 +174,7 @@ class CEnemyNpc_SuperZepplein : CNpcBase
 		m_bNpcEventUnit = bEvent;
 		m_vWaypoint = vWayPoint;
 		m_pNpcObject = pObj;
-		Rigidbody component = m_pNpcObject.GetComponent<Rigidbody>();
-		Transform transform = component.transform;
-		transform.position += vParentPos;
+		m_pNpcObject.GetComponent<Rigidbody>().transform.position += vParentPos;
 		if (iAiIndex == -1)
 		{
 			iAiIndex = 0;

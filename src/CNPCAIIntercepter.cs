@@ -239,9 +239,8 @@ class CNPCAIIntercepter : CNPCAIBase
     // of fSinDeg < 20 means sin < 0.349, which is about 20 degrees. A value of fCosDeg > 30 means
     // cos > 0.524, which is under about 58 degrees. Since cos never exceeds 1, fCosDeg never
     // exceeds about 57.3, so the < 65 test always passes.
-    float fSin = cross.magnitude;
  
-    float fSinDeg = Mathf.Rad2Deg * fSin;
+    float fSinDeg = Mathf.Rad2Deg * cross.magnitude;
     float fCosDeg = Mathf.Rad2Deg * dot;
 
     if ((fSinDeg < 20) && (fCosDeg < 65 && fCosDeg > 30))

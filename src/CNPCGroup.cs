@@ -74,13 +74,11 @@ class CNPCGroup
         switch (enNpc)
         {
             case enNpcType.enCP_INFARNY:
-                CEnemyNpc_Infarny pNpcIF = new CEnemyNpc_Infarny();
-                return pNpcIF;
+                return new CEnemyNpc_Infarny();
             case enNpcType.enCP_AAGUN_H:
             case enNpcType.enCP_AAA_H:
             case enNpcType.enCP_AAA:
-                CEnemyNpc_AAAGun pNpcAA = new CEnemyNpc_AAAGun();
-                return pNpcAA;
+                return new CEnemyNpc_AAAGun();
            
             case enNpcType.enCP_AVEHICLE_1:
             case enNpcType.enCP_AVEHICLE_2:
@@ -91,39 +89,32 @@ class CNPCGroup
             case enNpcType.enCP_CARRY_VEHICLE_2:
             case enNpcType.enCP_CARRY_VEHICLE_3:
             case enNpcType.enCP_HIGHANGL_GUN:
-                CEnemyNPC_TANK pNpcTank = new CEnemyNPC_TANK();
-                return pNpcTank;
+                return new CEnemyNPC_TANK();
             case enNpcType.enCP_AIRBALOON_1:
             case enNpcType.enCP_AIRBALOON_2:
-                CEnemyNpc_AirBalloon pAirBalloon = new CEnemyNpc_AirBalloon();
-                return pAirBalloon;
+                return new CEnemyNpc_AirBalloon();
            
             case enNpcType.enCP_AIRBALOON_3:
-                CEventNpc_AirBalloon pEventAirBalloon = new CEventNpc_AirBalloon();
-                return pEventAirBalloon;
+                return new CEventNpc_AirBalloon();
             case enNpcType.enCP_AIRCRAFT:
             case enNpcType.enCP_INTERCEPTER_1:
             case enNpcType.enCP_INTERCEPTER_2:
             case enNpcType.enCP_INTERCEPTER_3:
-                CEnemyNpc_Intercepter pCEnemyNpc_Intercepter = new CEnemyNpc_Intercepter();
-                return pCEnemyNpc_Intercepter;
+                return new CEnemyNpc_Intercepter();
             case enNpcType.enCP_DRACHEN1:
             case enNpcType.enCP_DRACHEN2:
             case enNpcType.enCP_DRACHEN3 :
-                CEnemyNpc_AirBalloon pCEnemyNpc_Drachen = new CEnemyNpc_AirBalloon();
-                return pCEnemyNpc_Drachen;
+                return new CEnemyNpc_AirBalloon();
             case enNpcType.enCP_ZEPPELIN1:
             case enNpcType.enCP_ZEPPELIN2:
             case enNpcType.enCP_ZEPPELIN3:
             case enNpcType.enCP_SUPERZEPPELIN:
-                CEnemyNpc_SuperZepplein pCEnemyNpc_zeppelin = new CEnemyNpc_SuperZepplein();
-                return pCEnemyNpc_zeppelin;
+                return new CEnemyNpc_SuperZepplein();
 
             case enNpcType.enNPC_STATIC_ITEMBOX:
             case enNpcType.enNPC_STATIC_ITEMMONEY:
             case enNpcType.enNPC_STATIC_ITEMSTARPOINT:
-                CStaticNpc pStatic = new CStaticNpc();
-                return pStatic;
+                return new CStaticNpc();
             default:
                 return null;
         }
@@ -378,8 +369,6 @@ class CNPCGroup
 
         for (int i = 0; i < m_ListNpc.Count; i++)
         {
-                GameObject pNpcObject = m_ListNpc[i].GetObject();
-
                 float Dist = Vector3.Distance(vPos, m_ListNpc[i].GetPos());
 
                 if (Dist <= BaseSetting.m_fTargetLength && !m_ListNpc[i].ISDead())

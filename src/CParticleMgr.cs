@@ -155,8 +155,7 @@ class CParticleMgr : Singleton<CParticleMgr>
 
         foreach (KeyValuePair<int, BillboardParticle> objBill in m_mapBillboardParticle)
         {
-            BillboardParticle pBillboardPArticle = objBill.Value;
-            pBillboardPArticle.Update();
+            objBill.Value.Update();
         }
         
     }

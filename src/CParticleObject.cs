@@ -150,8 +150,7 @@ class CParticleObject
         // the manager.
         for (int i = m_ListParticle.Count -1; i >= 0; --i)
         {
-            CParticleObj pPar = m_ListParticle[i];
-            pPar.Update();
+            m_ListParticle[i].Update();
         }
     }
 
