@@ -74,7 +74,7 @@ class CEnemyNpc_AAAGun : CEnemyNPC_TANK
                     Singleton<CFireObjectMgr>.Instance.AddFireObject(
                         new Vector3(EFFECT_SHOT.transform.position.x, EFFECT_SHOT.transform.position.y, EFFECT_SHOT.transform.position.z), vTgt, vPos,
                         m_pNpcAi.m_fBulletSpeed, m_pNpcAi.m_ListShot[iFlag].m_fAttackDmg, 5.0f, enFireObjectType.enFT_AAAGUN);
-                    Singleton<CParticleMgr>.Instance.SetParticle(10,
+                    Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_NPCAIRGUN_BULLET_EFFECT,
                     new Vector3(EFFECT_SHOT.transform.position.x, EFFECT_SHOT.transform.position.y, EFFECT_SHOT.transform.position.z), m_pNpcObject.transform.forward, -1);
                 }
                 break;

@@ -141,11 +141,11 @@ class CEnemyNpc_AirBalloon : CNpcBase
             m_pNpcAi.SetState(enAIState.enAS_DEAD);
             m_bNpcDeadRighing = true;
 
-            Singleton<CParticleMgr>.Instance.SetParticle(7, 
+            Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_AIR_EXPLOSION, 
                     new Vector3(m_pNpcObject.transform.position.x, m_pNpcObject.transform.position.y, m_pNpcObject.transform.position.z), new Vector3(0.0f, 0.0f, 0.0f), m_iNpcIndex);
-            Singleton<CParticleMgr>.Instance.SetParticle(6,
+            Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_AIR_FIRE,
             new Vector3(m_pNpcObject.transform.position.x, m_pNpcObject.transform.position.y, m_pNpcObject.transform.position.z), new Vector3(0.0f, 0.0f, 0.0f), 0).GetTransform().parent = m_pNpcObject.transform;
-            Singleton<CSoundMgr>.Instance.PlayFX(3, m_pNpcObject);
+            Singleton<CSoundMgr>.Instance.PlayFX((int)enSoundFX.enSFX_EXPLOSION, m_pNpcObject);
 
             // 상자
             if (m_pItemBox != null)
@@ -185,7 +185,7 @@ class CEnemyNpc_AirBalloon : CNpcBase
                 CMyChar pMyChar = Singleton<CInGameStageMgr>.Instance.GetMyChar();
                 // iFlag selects the Dummy_Shot child by name and indexes the shot list. Both must
                 // exist for the same index; if no child is found, nothing is fired.
-                if (iShotType == 1)
+                if (iShotType == (int)enShotType.enST_SHOOT)
                 {
                     GameObject pShot = GameObject.Find(this.m_pNpcObject.name + "/Dummy_Shot" + iFlag);
                     if (pShot != null)
@@ -205,11 +205,11 @@ class CEnemyNpc_AirBalloon : CNpcBase
                         Singleton<CFireObjectMgr>.Instance.AddFireObject(new Vector3(pShot.transform.position.x, pShot.transform.position.y, pShot.transform.position.z),
                             vTgt, vMyCharPos, m_pNpcAi.m_fBulletSpeed, m_pNpcAi.m_ListShot[iFlag].m_fAttackDmg, 0.0f, enFireObjectType.enFT_NPCBULLET);
                     
-                        Singleton<CParticleMgr>.Instance.SetParticle(11,
+                        Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_NPC_BULLET_EFFECT,
                             new Vector3(pShot.transform.position.x, pShot.transform.position.y, pShot.transform.position.z), new Vector3(0.0f, 0.0f, 0.0f), -1);
                     }
                 }
-                else if (iShotType == 2)
+                else if (iShotType == (int)enShotType.enST_ROCKET)
                 {
                     GameObject pRocket = GameObject.Find(this.m_pNpcObject.name + "/Dummy_Rocket" + iFlag);
                     if (pRocket != null)

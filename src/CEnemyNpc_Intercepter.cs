@@ -54,9 +54,9 @@ class CEnemyNpc_Intercepter : CNpcBase
 		m_iNpcHP = 0;
 		m_pNpcAi.SetState(enAIState.enAS_DEAD);
 		m_bNpcDeadRighing = true;
-		Singleton<CParticleMgr>.Instance.SetParticle(7, new Vector3(m_pNpcObject.transform.position.x, m_pNpcObject.transform.position.y, m_pNpcObject.transform.position.z), Vector3.zero,m_iNpcIndex);
-		Singleton<CParticleMgr>.Instance.SetParticle(6, new Vector3(m_pNpcObject.transform.position.x, m_pNpcObject.transform.position.y, m_pNpcObject.transform.position.z), Vector3.zero, 0).GetTransform().parent = m_pNpcObject.transform;
-		Singleton<CSoundMgr>.Instance.PlayFX(3, m_pNpcObject);
+		Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_AIR_EXPLOSION, new Vector3(m_pNpcObject.transform.position.x, m_pNpcObject.transform.position.y, m_pNpcObject.transform.position.z), Vector3.zero,m_iNpcIndex);
+		Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_AIR_FIRE, new Vector3(m_pNpcObject.transform.position.x, m_pNpcObject.transform.position.y, m_pNpcObject.transform.position.z), Vector3.zero, 0).GetTransform().parent = m_pNpcObject.transform;
+		Singleton<CSoundMgr>.Instance.PlayFX((int)enSoundFX.enSFX_EXPLOSION, m_pNpcObject);
 	}	
 	//-------------------------------------------------------------------------
 	/// <summary>
@@ -189,10 +189,10 @@ class CEnemyNpc_Intercepter : CNpcBase
 			m_iNpcHP = 0;
 			m_pNpcAi.SetState(enAIState.enAS_DEAD);
 			m_bNpcDeadRighing = true;
-			Singleton<CParticleMgr>.Instance.SetParticle(7, new Vector3(m_pNpcObject.transform.position.x, m_pNpcObject.transform.position.y, m_pNpcObject.transform.position.z), Vector3.zero,m_iNpcIndex);
-			Singleton<CParticleMgr>.Instance.SetParticle(6, new Vector3(m_pNpcObject.transform.position.x, m_pNpcObject.transform.position.y, m_pNpcObject.transform.position.z), Vector3.zero, 0).GetTransform().parent = m_pNpcObject.transform;
+			Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_AIR_EXPLOSION, new Vector3(m_pNpcObject.transform.position.x, m_pNpcObject.transform.position.y, m_pNpcObject.transform.position.z), Vector3.zero,m_iNpcIndex);
+			Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_AIR_FIRE, new Vector3(m_pNpcObject.transform.position.x, m_pNpcObject.transform.position.y, m_pNpcObject.transform.position.z), Vector3.zero, 0).GetTransform().parent = m_pNpcObject.transform;
 
-			Singleton<CSoundMgr>.Instance.PlayFX(3, m_pNpcObject);
+			Singleton<CSoundMgr>.Instance.PlayFX((int)enSoundFX.enSFX_EXPLOSION, m_pNpcObject);
 
 			// The item is placed where the NPC died, and the reference is cleared so it cannot be
 			// dropped again.
@@ -237,7 +237,7 @@ class CEnemyNpc_Intercepter : CNpcBase
 				// 총알 발사
 				CMyChar pChar = Singleton<CInGameStageMgr>.Instance.GetMyChar();
 			
-				if(iShotType == 1)
+				if(iShotType == (int)enShotType.enST_SHOOT)
 				{
 					GameObject pShotDummy = GameObject.Find(m_pNpcObject.name + "/Dummy_Shot" + iFlag);
 
@@ -261,10 +261,10 @@ class CEnemyNpc_Intercepter : CNpcBase
 						// iFlag picks both the muzzle dummy and the damage entry, so m_ListShot
 						// must have an entry for every Dummy_Shot number.
 						Singleton<CFireObjectMgr>.Instance.AddFireObject(new Vector3(pShotDummy.transform.position.x, pShotDummy.transform.position.y, pShotDummy.transform.position.z), vShotDir, vMyCharPos, m_pNpcAi.m_fBulletSpeed, m_pNpcAi.m_ListShot[iFlag].m_fAttackDmg, 0, enFireObjectType.enFT_NPCBULLET);
-						Singleton<CParticleMgr>.Instance.SetParticle(11, new Vector3(pShotDummy.transform.position.x, pShotDummy.transform.position.y, pShotDummy.transform.position.z), Vector3.zero, -1).GetTransform().parent = GetObject().transform;
+						Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_NPC_BULLET_EFFECT, new Vector3(pShotDummy.transform.position.x, pShotDummy.transform.position.y, pShotDummy.transform.position.z), Vector3.zero, -1).GetTransform().parent = GetObject().transform;
 					}
 				}
-				else if(iShotType == 2)
+				else if(iShotType == (int)enShotType.enST_ROCKET)
 				{
 					GameObject pShotDummy = GameObject.Find(m_pNpcObject.name + "/Dummy_Rocket" + iFlag);
 

@@ -287,12 +287,12 @@ class CEnemyNpc_SuperZepplein : CNpcBase
 				GameObject effect = GameObject.Find(m_pNpcObject.name + "/Effect_" + i);
 				if (effect != null)
 				{
-					Singleton<CParticleMgr>.Instance.SetParticle(7, new Vector3(effect.transform.position.x, effect.transform.position.y, effect.transform.position.z), new Vector3(0f, 0f, 0f), m_iNpcIndex);
-					Singleton<CParticleMgr>.Instance.SetParticle(6, new Vector3(effect.transform.position.x, effect.transform.position.y, effect.transform.position.z), new Vector3(0f, 0f, 0f), 0).GetTransform().parent = m_pNpcObject.transform;
+					Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_AIR_EXPLOSION, new Vector3(effect.transform.position.x, effect.transform.position.y, effect.transform.position.z), new Vector3(0f, 0f, 0f), m_iNpcIndex);
+					Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_AIR_FIRE, new Vector3(effect.transform.position.x, effect.transform.position.y, effect.transform.position.z), new Vector3(0f, 0f, 0f), 0).GetTransform().parent = m_pNpcObject.transform;
 				}
 			}
 
-			Singleton<CSoundMgr>.Instance.PlayFX(3, m_pNpcObject);
+			Singleton<CSoundMgr>.Instance.PlayFX((int)enSoundFX.enSFX_EXPLOSION, m_pNpcObject);
 
 			if (m_pItemBox != null)
 			{
@@ -363,7 +363,7 @@ class CEnemyNpc_SuperZepplein : CNpcBase
 		case enAIState.enAS_ATTACK:
 		{
 			var pMyChar = Singleton<CInGameStageMgr>.Instance.GetMyChar();
-			if (iShotType == 1)
+			if (iShotType == (int)enShotType.enST_SHOOT)
 			{
 				var pShotDummy = GameObject.Find(m_pNpcObject.name + "/Dummy_Shot" + iFlag);
 				if (pShotDummy != null)
@@ -379,7 +379,7 @@ class CEnemyNpc_SuperZepplein : CNpcBase
 					Singleton<CFireObjectMgr>.Instance.AddFireObject(new Vector3(pShotDummy.transform.position.x, pShotDummy.transform.position.y, pShotDummy.transform.position.z), vDir, vAirPos, m_pNpcAi.m_fBulletSpeed, m_pNpcAi.m_ListShot[iFlag].m_fAttackDmg, 0f, enFireObjectType.enFT_NPCBULLET);
 				}
 			}
-			else if (iShotType == 2)
+			else if (iShotType == (int)enShotType.enST_ROCKET)
 			{
 				var pShotDummy = GameObject.Find(m_pNpcObject.name + "/Dummy_Rocket" + iFlag);
 				if (pShotDummy != null)

@@ -120,11 +120,11 @@ class CEnemyNpc_Zepplein : CNpcBase
 			m_iNpcHP = 0;
 			m_pNpcAi.SetState(enAIState.enAS_DEAD);
 			m_bNpcDeadRighing = true;
-			Singleton<CParticleMgr>.Instance.SetParticle(7, new Vector3(m_pNpcObject.transform.position.x, m_pNpcObject.transform.position.y, m_pNpcObject.transform.position.z), new Vector3(0f, 0f, 0f), m_iNpcIndex);
+			Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_AIR_EXPLOSION, new Vector3(m_pNpcObject.transform.position.x, m_pNpcObject.transform.position.y, m_pNpcObject.transform.position.z), new Vector3(0f, 0f, 0f), m_iNpcIndex);
 			// This particle is parented to the airship, so it moves with the wreck until the
 			// object is deactivated.
-			Singleton<CParticleMgr>.Instance.SetParticle(6, new Vector3(m_pNpcObject.transform.position.x, m_pNpcObject.transform.position.y, m_pNpcObject.transform.position.z), new Vector3(0f, 0f, 0f), 0).GetTransform().parent = m_pNpcObject.transform;
-			Singleton<CSoundMgr>.Instance.PlayFX(3, m_pNpcObject);
+			Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_AIR_FIRE, new Vector3(m_pNpcObject.transform.position.x, m_pNpcObject.transform.position.y, m_pNpcObject.transform.position.z), new Vector3(0f, 0f, 0f), 0).GetTransform().parent = m_pNpcObject.transform;
+			Singleton<CSoundMgr>.Instance.PlayFX((int)enSoundFX.enSFX_EXPLOSION, m_pNpcObject);
 		}
 	}
 
@@ -156,7 +156,7 @@ class CEnemyNpc_Zepplein : CNpcBase
 				{
 					
 					var pMyChar = Singleton<CInGameStageMgr>.Instance.GetMyChar();
-					if (iShotType == 1)
+					if (iShotType == (int)enShotType.enST_SHOOT)
 					{
 						var pShotDummy = GameObject.Find(m_pNpcObject.name + "/Dummy_Shot" + iFlag);
 						if (pShotDummy != null)
@@ -179,7 +179,7 @@ class CEnemyNpc_Zepplein : CNpcBase
 							Singleton<CFireObjectMgr>.Instance.AddFireObject(new Vector3(pShotDummy.transform.position.x, pShotDummy.transform.position.y, pShotDummy.transform.position.z), vDir, vAirPos, m_pNpcAi.m_fBulletSpeed, m_pNpcAi.m_ListShot[iFlag].m_fAttackDmg, 0f, enFireObjectType.enFT_NPCBULLET);
 						}
 					}
-					else if (iShotType == 2)
+					else if (iShotType == (int)enShotType.enST_ROCKET)
 					{
 						var pShotDummy = GameObject.Find(m_pNpcObject.name + "/Dummy_Rocket" + iFlag);
 						if (pShotDummy != null)

@@ -181,7 +181,7 @@ class CParticleObj
 
         if (m_iType == (int)CParticleMgr.enTableType.enTT_EXPLOSIONFLAK)
         {
-            Singleton<CSoundMgr>.Instance.PlayFX(9, m_pParticleObject);
+            Singleton<CSoundMgr>.Instance.PlayFX((int)enSoundFX.enSFX_AAAGUN, m_pParticleObject);
         }
         if (m_iType == (int)CParticleMgr.enTableType.enTT_MYHIT_2)
         {

@@ -133,10 +133,10 @@ class CStaticNpc : CNpcBase
 		m_bNpcDeadRighing = true;
 		Vector3 vMyCharPos = Singleton<CInGameStageMgr>.Instance.GetMyChar().GetObject().transform.position;
 
-		Singleton<CParticleMgr>.Instance.SetParticle(12,new Vector3(m_pNpcObject.transform.position.x,
+		Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_NPC_ITEM_GET,new Vector3(m_pNpcObject.transform.position.x,
 																	m_pNpcObject.transform.position.y,
 																	m_pNpcObject.transform.position.z), new Vector3(0.0f,0.0f,0.0f),m_iNpcIndex);
-		Singleton<CParticleMgr>.Instance.SetParticle(12,new Vector3(vMyCharPos.x,
+		Singleton<CParticleMgr>.Instance.SetParticle((int)CParticleMgr.enTableType.enTT_NPC_ITEM_GET,new Vector3(vMyCharPos.x,
 																		vMyCharPos.y,
 																		vMyCharPos.z), new Vector3(0.0f,0.0f,0.0f),m_iNpcIndex);
 
