@@ -40,12 +40,12 @@ class CNPCAIAir : CNPCAIBase {
       {
         if (m_pDelegateAIPatternEvent != null)
         {
-          m_pDelegateAIPatternEvent(AIPATTERN.enAIP_ATTACK, (int)enumATTACKTYPE.enATTACKTYPE_ENEMY, i);
+          m_pDelegateAIPatternEvent((int)enAIState.enAS_ATTACK, (int)enShotType.enST_SHOOT, i);
         }
       }
     }
 
-    // Rockets are reported as the HIDE attack type, unlike guns, so the listener can tell the two
+    // Rockets are reported as the rocket shot kind, unlike guns, so the listener can tell the two
     // weapon lists apart by type and index.
     for (int i = 0; i < m_ListRocket.Count; i++)
     {
@@ -54,7 +54,7 @@ class CNPCAIAir : CNPCAIBase {
       {
         if (m_pDelegateAIPatternEvent != null)
         {
-          m_pDelegateAIPatternEvent(AIPATTERN.enAIP_ATTACK, (int)enumATTACKTYPE.enATTACKTYPE_HIDE, i);
+          m_pDelegateAIPatternEvent((int)enAIState.enAS_ATTACK, (int)enShotType.enST_ROCKET, i);
         }
       }
     }
@@ -217,7 +217,7 @@ class CNPCAIAir : CNPCAIBase {
     // well.
     if (m_fDeadTimer > m_fReactionDead)
     {
-      m_pDelegateAIPatternEvent(AIPATTERN.enAIP_DEAD, 0, 0);
+      m_pDelegateAIPatternEvent((int)enAIState.enAS_DEAD, 0, 0);
     }
   }
 }

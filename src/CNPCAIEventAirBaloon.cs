@@ -142,7 +142,7 @@ class CNPCAIEventAirBaloon : CNPCAIBase
 
     if (m_fDeadTimer > m_fReactionDead)
     {
-      m_pDelegateAIPatternEvent(AIPATTERN.enAIP_DEAD, 0, 0);
+      m_pDelegateAIPatternEvent((int)enAIState.enAS_DEAD, 0, 0);
     }
   }
 }

@@ -261,7 +261,7 @@ class CNPCAIIntercepter : CNPCAIBase
       {
         if (m_pDelegateAIPatternEvent != null)
         {
-          m_pDelegateAIPatternEvent(AIPATTERN.enAIP_ATTACK, (int)enumATTACKTYPE.enATTACKTYPE_ENEMY, i);
+          m_pDelegateAIPatternEvent((int)enAIState.enAS_ATTACK, (int)enShotType.enST_SHOOT, i);
         }
       }
     }
@@ -272,7 +272,7 @@ class CNPCAIIntercepter : CNPCAIBase
       {
         if (m_pDelegateAIPatternEvent != null)
         {
-          m_pDelegateAIPatternEvent(AIPATTERN.enAIP_ATTACK, (int)enumATTACKTYPE.enATTACKTYPE_HIDE, i);
+          m_pDelegateAIPatternEvent((int)enAIState.enAS_ATTACK, (int)enShotType.enST_ROCKET, i);
         }
       }
     }
@@ -326,7 +326,7 @@ class CNPCAIIntercepter : CNPCAIBase
 
     if (m_fDeadTimer > m_fReactionDead)
     {
-      m_pDelegateAIPatternEvent(AIPATTERN.enAIP_DEAD, 0, 0);
+      m_pDelegateAIPatternEvent((int)enAIState.enAS_DEAD, 0, 0);
     }
   }
 }

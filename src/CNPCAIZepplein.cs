@@ -35,7 +35,7 @@ class CNPCAIZepplein : CNPCAIBase
       {
         if (m_pDelegateAIPatternEvent != null)
         {
-          m_pDelegateAIPatternEvent(AIPATTERN.enAIP_ATTACK, (int)enumATTACKTYPE.enATTACKTYPE_ENEMY, i);
+          m_pDelegateAIPatternEvent((int)enAIState.enAS_ATTACK, (int)enShotType.enST_SHOOT, i);
         }
       }
     }
@@ -47,7 +47,7 @@ class CNPCAIZepplein : CNPCAIBase
       {
         if (m_pDelegateAIPatternEvent != null)
         {
-          m_pDelegateAIPatternEvent(AIPATTERN.enAIP_ATTACK, (int)enumATTACKTYPE.enATTACKTYPE_HIDE, i);
+          m_pDelegateAIPatternEvent((int)enAIState.enAS_ATTACK, (int)enShotType.enST_ROCKET, i);
         }
       }
     }
@@ -187,7 +187,7 @@ class CNPCAIZepplein : CNPCAIBase
         {
           if (m_pDelegateAIPatternEvent != null)
           {
-            m_pDelegateAIPatternEvent(AIPATTERN.enAIP_ATTACK, (int)enumATTACKTYPE.enATTACKTYPE_ENEMY, i);
+            m_pDelegateAIPatternEvent((int)enAIState.enAS_ATTACK, (int)enShotType.enST_SHOOT, i);
           }
         }
       }
@@ -199,7 +199,7 @@ class CNPCAIZepplein : CNPCAIBase
         {
           if (m_pDelegateAIPatternEvent != null)
           {
-            m_pDelegateAIPatternEvent(AIPATTERN.enAIP_ATTACK, (int)enumATTACKTYPE.enATTACKTYPE_HIDE, i);
+            m_pDelegateAIPatternEvent((int)enAIState.enAS_ATTACK, (int)enShotType.enST_ROCKET, i);
           }
         }
       }
@@ -215,7 +215,7 @@ class CNPCAIZepplein : CNPCAIBase
 
     if (m_fDeadTimer > m_fReactionDead)
     {
-      m_pDelegateAIPatternEvent(AIPATTERN.enAIP_DEAD, 0, 0);
+      m_pDelegateAIPatternEvent((int)enAIState.enAS_DEAD, 0, 0);
     }
   }
 }

@@ -36,7 +36,7 @@ class NpcCollisonTest : MonoBehaviour
 
 		if (pOther.name.Contains("Bullet"))
 		{
-			m_pNpc.SetHitNPC(pFire.GetTransform().forward, pFire.GetTransform().position, 0, false, (int)pFire.GetDamage(), (int)enumATTACKTYPE.enATTACKTYPE_ENEMY);
+			m_pNpc.SetHitNPC(pFire.GetTransform().forward, pFire.GetTransform().position, 0, false, (int)pFire.GetDamage(), (int)enShotType.enST_SHOOT);
 			Singleton<CNpcMgr>.Instance.SetHitNumber(string.Empty + (int)pFire.GetDamage(), pFire.GetTransform().position);
 		}
 		else if (pOther.name.Contains("Rocket"))
