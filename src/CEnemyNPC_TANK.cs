@@ -16,7 +16,7 @@ class CEnemyNPC_TANK : CNpcBase
     {
         // This is the remaining HP fraction, for example 30 left of 120 gives 0.25. It assumes the
         // table HP is not zero.
-        return (float)m_iNpcHP / (float)m_pNpcAi.m_iHP;
+        return (float)m_iNpcHP / m_pNpcAi.m_iHP;
     }
 
     public override void SetTargetActive(bool bActive)
@@ -78,8 +78,7 @@ class CEnemyNPC_TANK : CNpcBase
 		m_pNpcObject.rigidbody.mass = m_pPhyTbl.m_fMass;
         m_pHPBar = GameObject.Find(this.m_pNpcObject.name + "/HPBar");
         m_iNpcPoint = Singleton<GlobalTableMgr>.Instance.GetNpcObjAiPhyTableMgr().GetAI(enType, iAiIndex).m_iPoint;
-		bool bStatic = false;
-        m_bStatic = bStatic;
+        m_bStatic = false;
         m_bVisible = false;
         SetVisible(false);
         m_pNpcObject.GetComponent<MeshRenderer>().enabled = false;
@@ -123,7 +122,7 @@ class CEnemyNPC_TANK : CNpcBase
         // The gauge is only refreshed when HP really changed, so a zero-damage hit sends nothing.
         if (m_iNpcHP != m_iOldHP)
         {
-            Singleton<CInGameStageMgr>.Instance.GetMyChar().UpdateNpcGageBar(this, (float)m_iNpcHP / (float)m_pNpcAi.m_iHP);
+            Singleton<CInGameStageMgr>.Instance.GetMyChar().UpdateNpcGageBar(this, (float)m_iNpcHP / m_pNpcAi.m_iHP);
 
             m_iOldHP = m_iNpcHP;
         }
@@ -181,8 +180,8 @@ class CEnemyNPC_TANK : CNpcBase
                 // forward direction, between 0.5x and 2x the current speed. The result is the
                 // direction from this unit, which is then normalized.
                 Vector3 vPos = new Vector3(pMyChar.GetPos().x, pMyChar.GetPos().y, pMyChar.GetPos().z);
-                Vector3 vPostmp = m_pNpcObject.rigidbody.transform.position;
-                Vector3 vTgt = vPos + ((pMyChar.GetTransForm().forward * (Random.Range(CMyChar.m_fCurSpeed, CMyChar.m_fCurSpeed * 4.0f)) / 2.0f) - vPostmp);
+                Vector3 vNpcPos = m_pNpcObject.rigidbody.transform.position;
+                Vector3 vTgt = vPos + ((pMyChar.GetTransForm().forward * (Random.Range(CMyChar.m_fCurSpeed, CMyChar.m_fCurSpeed * 4.0f)) / 2.0f) - vNpcPos);
                 // This adds sideways spread of up to ±1 unit before normalizing.
                 vTgt += Random.Range(-10.0f, 10.0f) * Vector3.right / 10.0f;
                 vTgt.Normalize();

@@ -39,7 +39,7 @@ class CEnemyNpc_Infarny : CNpcBase
 	{
 		// Current HP over the AI's max HP. With max 200 and 50 left this gives 0.25. Hit handling
 		// clamps HP to 0, so the shown code never gives less than 0.
-		return (float)m_iNpcHP / (float)m_pNpcAi.m_iHP;
+		return (float)m_iNpcHP / m_pNpcAi.m_iHP;
 	}
 	//-------------------------------------------------------------------------
 	/// <summary>
@@ -231,7 +231,7 @@ class CEnemyNpc_Infarny : CNpcBase
 		// 채력바 업데이트
 		if(m_iNpcHP != m_iOldHP)
 		{
-			Singleton<CInGameStageMgr>.Instance.GetMyChar().UpdateNpcGageBar(this, (float)m_iNpcHP / (float)m_pNpcAi.m_iHP);
+			Singleton<CInGameStageMgr>.Instance.GetMyChar().UpdateNpcGageBar(this, (float)m_iNpcHP / m_pNpcAi.m_iHP);
 			m_iOldHP = m_iNpcHP;
 		}
 	}
@@ -321,12 +321,12 @@ class CEnemyNpc_Infarny : CNpcBase
 				break;
 			
 			case enAIState.enAS_ATTACK:
-				CAnimationEventBase _pShotEvent2 = new CAnimationEventBase();
+				CAnimationEventBase pShotEvent = new CAnimationEventBase();
 				// This only schedules an empty callback, so an attack has no visible effect for
 				// this unit.
-				_pShotEvent2.AddEvent(new Vector2(1f, 0f), new Vector2(1f, 0f), CAnimationEventBase.enAnimationType.enANITYPE_SIN, null, 1f, 5f, 0.9f);
-				_pShotEvent2.SetAnimateDoneDelegate(OnDelegateUIAnimateEventInfarnyShot);
-				Singleton<CUIAnimationEventMgr>.Instance.AddEvent(_pShotEvent2);
+				pShotEvent.AddEvent(new Vector2(1f, 0f), new Vector2(1f, 0f), CAnimationEventBase.enAnimationType.enANITYPE_SIN, null, 1f, 5f, 0.9f);
+				pShotEvent.SetAnimateDoneDelegate(OnDelegateUIAnimateEventInfarnyShot);
+				Singleton<CUIAnimationEventMgr>.Instance.AddEvent(pShotEvent);
 				break;
 
 			case enAIState.enAS_DEAD:
