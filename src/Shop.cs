@@ -201,13 +201,13 @@ internal class Shop : SceneBase
                     ShopTbl shopTable = Singleton<GlobalTableMgr>.Instance.GetShopTable().GetStringToTable(szItemName);
                     Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().AddAirPlane(shopTable.m_iValue - 1);
                     long num1 = Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney();
-                    long num2 = num1 - (long)shopTable.m_iMissionMoney;
+                    long missionMoney = num1 - (long)shopTable.m_iMissionMoney;
                     this.m_pShopAirPlane.SetVisible(false);
-                    Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().SetMissionMoney(num2);
-                    CPopupMessageBox popupMessageBox1 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-                    popupMessageBox1.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
-                    Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox1, "MessageBox", "Table/UI/ASHMessageBox");
-                    popupMessageBox1.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SUC"));
+                    Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().SetMissionMoney(missionMoney);
+                    CPopupMessageBox doneBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+                    doneBox.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
+                    Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)doneBox, "MessageBox", "Table/UI/ASHMessageBox");
+                    doneBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SUC"));
                     break;
                 case enShopItem.enItem_CASH:
                     break;
@@ -242,20 +242,20 @@ internal class Shop : SceneBase
                     if (airplaneData.m_iMissionMoney > Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney())
                     {
                         this.m_pShopAirPlane.SetVisible(false);
-                        CPopupMessageBox popupMessageBox1 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-                        popupMessageBox1.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
-                        Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox1, "MessageBox", "Table/UI/ASHMessageBox");
-                        popupMessageBox1.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_MMONEY"));
+                        CPopupMessageBox errorBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+                        errorBox.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
+                        Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)errorBox, "MessageBox", "Table/UI/ASHMessageBox");
+                        errorBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_MMONEY"));
                         return;
                     }
                     this.m_pShopAirPlane.SetVisible(false);
                     this.m_iItemIndex = airplaneData.m_iIndex;
-                    CPopupMessageBox popupMessageBox2 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_OKNCANCEL);
-                    popupMessageBox2.SetDelegateMsgOK(new DelegateMessageBox(this.OnDelegatePurchaseMMoneyOK));
-                    popupMessageBox2.SetDelegateMsgCancel(new DelegateMessageBox(this.OnDelegatePurchaseCancel));
-                    Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox2, "MessageBox", "Table/UI/ASHMessageBox");
+                    CPopupMessageBox confirmBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_OKNCANCEL);
+                    confirmBox.SetDelegateMsgOK(new DelegateMessageBox(this.OnDelegatePurchaseMMoneyOK));
+                    confirmBox.SetDelegateMsgCancel(new DelegateMessageBox(this.OnDelegatePurchaseCancel));
+                    Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)confirmBox, "MessageBox", "Table/UI/ASHMessageBox");
                     string str1 = string.Format(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("SHOP_PURCHASE_MMONEY_OK"), (object)this.m_szItemIndex, (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney(), (object)airplaneData.m_iMissionMoney);
-                    popupMessageBox2.SetString(this.m_szItemIndex, str1);
+                    confirmBox.SetString(this.m_szItemIndex, str1);
                     break;
                 case enShopItem.enItem_CASH:
                     break;
@@ -278,22 +278,22 @@ internal class Shop : SceneBase
                     int cashPoint1 = Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint();
                     int num1 = cashPoint1 - shopTable.m_iCash;
                     Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().SetCashPoint(num1);
-                    CPopupMessageBox popupMessageBox1 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+                    CPopupMessageBox airplaneDoneBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
                     if (this.m_pCurShopBase.GetShopType() == enShopItem.enItem_AIRPLANE)
                     {
                         this.m_pShopAirPlane.SetVisible(false);
-                        popupMessageBox1.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
+                        airplaneDoneBox.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
                     }
-                    Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox1, "MessageBox", "Table/UI/ASHMessageBox");
-                    popupMessageBox1.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SUC"));
+                    Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)airplaneDoneBox, "MessageBox", "Table/UI/ASHMessageBox");
+                    airplaneDoneBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SUC"));
                     break;
                 case enShopItem.enItem_MISSIONMONEY:
                     int num2 = Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint() - shopTable.m_iCash;
                     Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().SetCashPoint(num2);
                     Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().SetMissionMoney(Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney() + (long)shopTable.m_iValue);
-                    CPopupMessageBox popupMessageBox2 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-                    Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox2, "MessageBox", "Table/UI/ASHMessageBox");
-                    popupMessageBox2.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SUC"));
+                    CPopupMessageBox mMoneyDoneBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+                    Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)mMoneyDoneBox, "MessageBox", "Table/UI/ASHMessageBox");
+                    mMoneyDoneBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SUC"));
                     break;
             }
         }
@@ -361,44 +361,44 @@ internal class Shop : SceneBase
                     this.m_szItemIndex = airplaneData.m_szName;
                     if (airplaneData.m_iCash > Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint())
                     {
-                        CPopupMessageBox popupMessageBox1 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+                        CPopupMessageBox airplaneErrorBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
                         if (this.m_pCurShopBase.GetShopType() == enShopItem.enItem_AIRPLANE)
                         {
                             this.m_pShopAirPlane.SetVisible(false);
-                            popupMessageBox1.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
+                            airplaneErrorBox.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
                         }
-                        Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox1, "MessageBox", "Table/UI/ASHMessageBox");
-                        popupMessageBox1.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_CASH"));
+                        Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)airplaneErrorBox, "MessageBox", "Table/UI/ASHMessageBox");
+                        airplaneErrorBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_CASH"));
                         return;
                     }
                     this.m_pShopAirPlane.SetVisible(false);
                     this.m_iItemIndex = airplaneData.m_iIndex;
-                    CPopupMessageBox popupMessageBox2 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_OKNCANCEL);
-                    Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox2, "MessageBox", "Table/UI/ASHMessageBox");
-                    popupMessageBox2.SetDelegateMsgOK(new DelegateMessageBox(this.OnDelegatePurchaseGoldOK));
-                    popupMessageBox2.SetDelegateMsgCancel(new DelegateMessageBox(this.OnDelegatePurchaseCancel));
+                    CPopupMessageBox airplaneConfirmBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_OKNCANCEL);
+                    Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)airplaneConfirmBox, "MessageBox", "Table/UI/ASHMessageBox");
+                    airplaneConfirmBox.SetDelegateMsgOK(new DelegateMessageBox(this.OnDelegatePurchaseGoldOK));
+                    airplaneConfirmBox.SetDelegateMsgCancel(new DelegateMessageBox(this.OnDelegatePurchaseCancel));
                     string str1 = string.Format(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("SHOP_PURCHASE_GOLD_OK"), (object)this.m_szItemIndex, (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint(), (object)airplaneData.m_iCash);
-                    popupMessageBox2.SetString(this.m_szItemIndex, str1);
+                    airplaneConfirmBox.SetString(this.m_szItemIndex, str1);
                     break;
                 case enShopItem.enItem_MISSIONMONEY:
-                    CShopMMoney pCurShopBase2 = (CShopMMoney)this.m_pCurShopBase;
-                    ShopTbl mMoneyData = Singleton<GlobalTableMgr>.Instance.GetShopTable().GetMMoneyData(pCurShopBase2.GetSelectItem());
-                    Debug.Log((object)(pCurShopBase2.GetSelectItem().ToString() + "||" + mMoneyData.m_szName));
+                    CShopMMoney mMoneyShop = (CShopMMoney)this.m_pCurShopBase;
+                    ShopTbl mMoneyData = Singleton<GlobalTableMgr>.Instance.GetShopTable().GetMMoneyData(mMoneyShop.GetSelectItem());
+                    Debug.Log((object)(mMoneyShop.GetSelectItem().ToString() + "||" + mMoneyData.m_szName));
                     this.m_szItemIndex = mMoneyData.m_szName;
                     if (mMoneyData.m_iCash > Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint())
                     {
-                        CPopupMessageBox popupMessageBox3 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-                        Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox3, "MessageBox", "Table/UI/ASHMessageBox");
-                        popupMessageBox3.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_CASH"));
+                        CPopupMessageBox mMoneyErrorBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+                        Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)mMoneyErrorBox, "MessageBox", "Table/UI/ASHMessageBox");
+                        mMoneyErrorBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_CASH"));
                         return;
                     }
                     this.m_iItemIndex = mMoneyData.m_iIndex;
-                    CPopupMessageBox popupMessageBox4 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_OKNCANCEL);
-                    popupMessageBox4.SetDelegateMsgOK(new DelegateMessageBox(this.OnDelegatePurchaseGoldOK));
-                    popupMessageBox4.SetDelegateMsgCancel(new DelegateMessageBox(this.OnDelegatePurchaseCancel));
-                    Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox4, "MessageBox", "Table/UI/ASHMessageBox");
+                    CPopupMessageBox mMoneyConfirmBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_OKNCANCEL);
+                    mMoneyConfirmBox.SetDelegateMsgOK(new DelegateMessageBox(this.OnDelegatePurchaseGoldOK));
+                    mMoneyConfirmBox.SetDelegateMsgCancel(new DelegateMessageBox(this.OnDelegatePurchaseCancel));
+                    Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)mMoneyConfirmBox, "MessageBox", "Table/UI/ASHMessageBox");
                     string str2 = string.Format(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("SHOP_PURCHASE_GOLD_OK"), (object)this.m_szItemIndex, (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint(), (object)mMoneyData.m_iCash);
-                    popupMessageBox4.SetString(this.m_szItemIndex, str2);
+                    mMoneyConfirmBox.SetString(this.m_szItemIndex, str2);
                     break;
             }
         }
@@ -432,65 +432,65 @@ internal class Shop : SceneBase
         this.m_pUserInterface = new CUserInterface();
         this.m_pUserInterface.Init("UICAMERA", -9f);
         this.m_pUserInterface.LoadUI("Table/UI/ASHShop");
-        BtnStringTbl btnString1 = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_OPTION_EXIT");
-        Color color1 = CMath.GetColor(btnString1.m_iColorA, btnString1.m_iColorR, btnString1.m_iColorG, btnString1.m_iColorB);
+        BtnStringTbl exitString = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_OPTION_EXIT");
+        Color exitColor = CMath.GetColor(exitString.m_iColorA, exitString.m_iColorR, exitString.m_iColorG, exitString.m_iColorB);
         ((CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 0)).SetButtonUpDelegate(new DelegateButtonUp(this.BtnClickDelegateBack));
-        BtnStringTbl btnString2 = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_TAB_AIRPLANE");
-        Color color2 = CMath.GetColor(btnString2.m_iColorA, btnString2.m_iColorR, btnString2.m_iColorG, btnString2.m_iColorB);
+        BtnStringTbl airplaneTabString = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_TAB_AIRPLANE");
+        Color tabColor = CMath.GetColor(airplaneTabString.m_iColorA, airplaneTabString.m_iColorR, airplaneTabString.m_iColorG, airplaneTabString.m_iColorB);
         this.m_pAirPlaneTAB = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 1);
         this.m_pAirPlaneTAB.SetButtonUpDelegate(new DelegateButtonUp(this.BtnClickAirPlaneTab));
-        this.m_pAirPlaneTAB.SetUIText(0, btnString2.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
-        this.m_pAirPlaneTAB.GetUIText().SetString(btnString2.szMsg);
+        this.m_pAirPlaneTAB.SetUIText(0, airplaneTabString.m_iFont, CUIText.enTextFontType.enFont_SHADOW, tabColor);
+        this.m_pAirPlaneTAB.GetUIText().SetString(airplaneTabString.szMsg);
         this.m_pAirPlaneTAB.SetVisible(false);
         this.m_pAirPlaneTAB_DISABLE = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 7);
-        this.m_pAirPlaneTAB_DISABLE.SetUIText(0, btnString2.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
-        this.m_pAirPlaneTAB_DISABLE.GetUIText().SetString(btnString2.szMsg);
-        BtnStringTbl btnString3 = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_TAB_CASH");
+        this.m_pAirPlaneTAB_DISABLE.SetUIText(0, airplaneTabString.m_iFont, CUIText.enTextFontType.enFont_SHADOW, tabColor);
+        this.m_pAirPlaneTAB_DISABLE.GetUIText().SetString(airplaneTabString.szMsg);
+        BtnStringTbl cashTabString = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_TAB_CASH");
         this.m_pCashTAB = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 2);
         this.m_pCashTAB.SetButtonUpDelegate(new DelegateButtonUp(this.BtnClickCashTab));
-        this.m_pCashTAB.SetUIText(0, btnString3.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
-        this.m_pCashTAB.GetUIText().SetString(btnString3.szMsg);
+        this.m_pCashTAB.SetUIText(0, cashTabString.m_iFont, CUIText.enTextFontType.enFont_SHADOW, tabColor);
+        this.m_pCashTAB.GetUIText().SetString(cashTabString.szMsg);
         this.m_pCashTAB_DISABLE = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 8);
-        this.m_pCashTAB_DISABLE.SetUIText(0, btnString3.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
-        this.m_pCashTAB_DISABLE.GetUIText().SetString(btnString3.szMsg);
+        this.m_pCashTAB_DISABLE.SetUIText(0, cashTabString.m_iFont, CUIText.enTextFontType.enFont_SHADOW, tabColor);
+        this.m_pCashTAB_DISABLE.GetUIText().SetString(cashTabString.szMsg);
         this.m_pCashTAB_DISABLE.SetVisible(false);
-        BtnStringTbl btnString4 = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_TAB_MMONEY");
+        BtnStringTbl mMoneyTabString = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_TAB_MMONEY");
         this.m_pMMoneyTAB = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 3);
         this.m_pMMoneyTAB.SetButtonUpDelegate(new DelegateButtonUp(this.BtnClickMMoneyTab));
-        this.m_pMMoneyTAB.SetUIText(0, btnString4.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
-        this.m_pMMoneyTAB.GetUIText().SetString(btnString4.szMsg);
+        this.m_pMMoneyTAB.SetUIText(0, mMoneyTabString.m_iFont, CUIText.enTextFontType.enFont_SHADOW, tabColor);
+        this.m_pMMoneyTAB.GetUIText().SetString(mMoneyTabString.szMsg);
         this.m_pMMoneyTAB_DISABLE = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 9);
-        this.m_pMMoneyTAB_DISABLE.SetUIText(0, btnString4.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
-        this.m_pMMoneyTAB_DISABLE.GetUIText().SetString(btnString4.szMsg);
+        this.m_pMMoneyTAB_DISABLE.SetUIText(0, mMoneyTabString.m_iFont, CUIText.enTextFontType.enFont_SHADOW, tabColor);
+        this.m_pMMoneyTAB_DISABLE.GetUIText().SetString(mMoneyTabString.szMsg);
         this.m_pMMoneyTAB_DISABLE.SetVisible(false);
-        BtnStringTbl btnString5 = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_PURCHASE");
+        BtnStringTbl purchaseString = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_PURCHASE");
         this.m_pPurchase = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 4);
         this.m_pPurchase.SetButtonUpDelegate(new DelegateButtonUp(this.BtnClickPurchase));
-        this.m_pPurchase.SetUIText(0, btnString5.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
-        this.m_pPurchase.GetUIText().SetString(btnString5.szMsg);
-        BtnStringTbl btnString6 = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_PURCHASE_MMONEY");
+        this.m_pPurchase.SetUIText(0, purchaseString.m_iFont, CUIText.enTextFontType.enFont_SHADOW, tabColor);
+        this.m_pPurchase.GetUIText().SetString(purchaseString.szMsg);
+        BtnStringTbl mMoneyPurchaseString = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_PURCHASE_MMONEY");
         this.m_pMMoneyPurchase = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 5);
         this.m_pMMoneyPurchase.SetButtonUpDelegate(new DelegateButtonUp(this.BtnClickPurchaseMMoney));
-        this.m_pMMoneyPurchase.SetUIText(0, btnString6.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
-        this.m_pMMoneyPurchase.GetUIText().SetString(btnString6.szMsg);
-        BtnStringTbl btnString7 = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_PURCHASE_CASH");
+        this.m_pMMoneyPurchase.SetUIText(0, mMoneyPurchaseString.m_iFont, CUIText.enTextFontType.enFont_SHADOW, tabColor);
+        this.m_pMMoneyPurchase.GetUIText().SetString(mMoneyPurchaseString.szMsg);
+        BtnStringTbl cashPurchaseString = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_PURCHASE_CASH");
         this.m_pCashPurchase = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 6);
         this.m_pCashPurchase.SetButtonUpDelegate(new DelegateButtonUp(this.BtnClickPurchaseCash));
-        this.m_pCashPurchase.SetUIText(0, btnString7.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
-        this.m_pCashPurchase.GetUIText().SetString(btnString7.szMsg);
-        CUIBase ui2 = this.m_pUserInterface.GetUI(enUIType.enUIAREA, 0);
-        BtnStringTbl btnString8 = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_SHOP");
-        Color color3 = CMath.GetColor(btnString8.m_iColorA, btnString8.m_iColorR, btnString8.m_iColorG, btnString8.m_iColorB);
-        CUIText cuiText2 = this.m_pUserInterface.AddTextFont(0, 1, CUIText.enTextFontType.enFont_SHADOW, (int)ui2.GetPosX(), (int)ui2.GetPosY(), color3, TextAnchor.MiddleCenter);
-        cuiText2.SetString(btnString8.szMsg);
-        CUIBase ui3 = this.m_pUserInterface.GetUI(enUIType.enUIAREA, 1);
-        this.m_pTextStarPoint = this.m_pUserInterface.AddTextFont(1, 12, CUIText.enTextFontType.enFont_SHADOW, (int)ui3.GetPosX(), (int)ui3.GetPosY(), color3, TextAnchor.MiddleRight);
+        this.m_pCashPurchase.SetUIText(0, cashPurchaseString.m_iFont, CUIText.enTextFontType.enFont_SHADOW, tabColor);
+        this.m_pCashPurchase.GetUIText().SetString(cashPurchaseString.szMsg);
+        CUIBase curStateArea = this.m_pUserInterface.GetUI(enUIType.enUIAREA, 0);
+        BtnStringTbl shopString = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_SHOP");
+        Color textColor = CMath.GetColor(shopString.m_iColorA, shopString.m_iColorR, shopString.m_iColorG, shopString.m_iColorB);
+        CUIText shopText = this.m_pUserInterface.AddTextFont(0, 1, CUIText.enTextFontType.enFont_SHADOW, (int)curStateArea.GetPosX(), (int)curStateArea.GetPosY(), textColor, TextAnchor.MiddleCenter);
+        shopText.SetString(shopString.szMsg);
+        CUIBase starPointArea = this.m_pUserInterface.GetUI(enUIType.enUIAREA, 1);
+        this.m_pTextStarPoint = this.m_pUserInterface.AddTextFont(1, 12, CUIText.enTextFontType.enFont_SHADOW, (int)starPointArea.GetPosX(), (int)starPointArea.GetPosY(), textColor, TextAnchor.MiddleRight);
         this.m_pTextStarPoint.SetString(string.Format("{0:n0}", (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetStarPoint()));
-        CUIBase ui4 = this.m_pUserInterface.GetUI(enUIType.enUIAREA, 2);
-        this.m_pTextMMMoney = this.m_pUserInterface.AddTextFont(2, 13, CUIText.enTextFontType.enFont_SHADOW, (int)ui4.GetPosX(), (int)ui4.GetPosY(), color3, TextAnchor.MiddleRight);
+        CUIBase mMoneyArea = this.m_pUserInterface.GetUI(enUIType.enUIAREA, 2);
+        this.m_pTextMMMoney = this.m_pUserInterface.AddTextFont(2, 13, CUIText.enTextFontType.enFont_SHADOW, (int)mMoneyArea.GetPosX(), (int)mMoneyArea.GetPosY(), textColor, TextAnchor.MiddleRight);
         this.m_pTextMMMoney.SetString(string.Format("{0:n0}", (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney()));
-        CUIBase ui5 = this.m_pUserInterface.GetUI(enUIType.enUIAREA, 3);
-        this.m_pTextCashPoint = this.m_pUserInterface.AddTextFont(3, 11, CUIText.enTextFontType.enFont_SHADOW, (int)ui5.GetPosX(), (int)ui5.GetPosY(), color3, TextAnchor.MiddleRight);
+        CUIBase cashPointArea = this.m_pUserInterface.GetUI(enUIType.enUIAREA, 3);
+        this.m_pTextCashPoint = this.m_pUserInterface.AddTextFont(3, 11, CUIText.enTextFontType.enFont_SHADOW, (int)cashPointArea.GetPosX(), (int)cashPointArea.GetPosY(), textColor, TextAnchor.MiddleRight);
         this.m_pTextCashPoint.SetString(string.Format("{0:n0}", (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint()));
         this.m_pShopAirPlane = new CShopAirplane();
         this.m_pShopAirPlane.Init(this);
@@ -501,8 +501,8 @@ internal class Shop : SceneBase
         this.m_pShopMMoney = new CShopMMoney();
         this.m_pShopMMoney.Init(this);
         this.m_pShopMMoney.SetActive(false);
-        Color color4 = CMath.GetColor((int)byte.MaxValue, 0, (int)byte.MaxValue, (int)byte.MaxValue);
-        this.m_pDebugText = this.m_pUserInterface.AddTextFont(1000, 10, CUIText.enTextFontType.enFont_SHADOW, 20, 250, color4, TextAnchor.MiddleLeft);
+        Color debugColor = CMath.GetColor((int)byte.MaxValue, 0, (int)byte.MaxValue, (int)byte.MaxValue);
+        this.m_pDebugText = this.m_pUserInterface.AddTextFont(1000, 10, CUIText.enTextFontType.enFont_SHADOW, 20, 250, debugColor, TextAnchor.MiddleLeft);
         if (!tableActive)
         {
             SoundFXTable soundFx = Singleton<GlobalTableMgr>.Instance.GetSoundInfoTableMgr().GetSoundFX();
@@ -523,11 +523,11 @@ internal class Shop : SceneBase
     {
         if (Convert.ToInt32(LitJson.JsonMapper.ToObject(szString)["Result"].ToString()) != 0)
             return;
-        string str1 = LitJson.JsonMapper.ToObject(szString)["Sku"].ToString();
+        string sku = LitJson.JsonMapper.ToObject(szString)["Sku"].ToString();
         int index = 0;
         while (index < this.m_szShopKey.Length)
         {
-            if (this.m_szShopKey[index] == str1)
+            if (this.m_szShopKey[index] == sku)
             {
                 int num1 = Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint();
                 int num2 = num1 + Singleton<GlobalTableMgr>.Instance.GetShopTable().GetCashData(index).m_iValue;
@@ -553,14 +553,14 @@ internal class Shop : SceneBase
         switch (iResult)
         {
             case -1005:
-                CPopupMessageBox popupMessageBox1 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-                Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox1, "MessageBox", "Table/UI/ASHMessageBox");
-                popupMessageBox1.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_CANCEL"));
+                CPopupMessageBox cancelBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+                Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)cancelBox, "MessageBox", "Table/UI/ASHMessageBox");
+                cancelBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_CANCEL"));
                 break;
             default:
-                CPopupMessageBox popupMessageBox2 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-                Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox2, "MessageBox", "Table/UI/ASHMessageBox");
-                popupMessageBox2.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_FAIL"));
+                CPopupMessageBox failBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+                Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)failBox, "MessageBox", "Table/UI/ASHMessageBox");
+                failBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_FAIL"));
                 break;
         }
     }
@@ -620,17 +620,17 @@ internal class Shop : SceneBase
     public override void OnAndroidTouchEvent(string szStr)
     {
         string[] strArray = szStr.Split('_');
-        int num1 = Convert.ToInt32(strArray[1]);
-        int num2 = Convert.ToInt32(strArray[2]);
-        int iTouchIndex = Convert.ToInt32(strArray[3]);
+        int iType = Convert.ToInt32(strArray[1]);
+        int iTouchIndex = Convert.ToInt32(strArray[2]);
+        int iPosX = Convert.ToInt32(strArray[3]);
         int iPosY = Screen.height - Convert.ToInt32(strArray[4]);
     }
 
     public void OnTouchEvent(int iType, int iTouchIndex, int iPosX, int iPosY)
     {
-        float num1 = GlobalData.g_fBaseWidth / (float)Screen.width;
-        float num2 = GlobalData.g_fBaseHeight / (float)Screen.height;
-        Vector2 pos = new Vector2((float)iPosX * num1, (float)iPosY * num2);
+        float fScaleX = GlobalData.g_fBaseWidth / (float)Screen.width;
+        float fScaleY = GlobalData.g_fBaseHeight / (float)Screen.height;
+        Vector2 pos = new Vector2((float)iPosX * fScaleX, (float)iPosY * fScaleY);
         switch (iType)
         {
             case 0:
