@@ -3,27 +3,27 @@ using UnityEngine;
 
 internal class Shop : SceneBase
 {
-    private CUIText m_pTextNickName = (CUIText)null;
-    private CUserInterface m_pUserInterface = (CUserInterface)null;
-    private CUIButtonEX m_pAirPlaneTAB = (CUIButtonEX)null;
-    private CUIButtonEX m_pAirPlaneTAB_DISABLE = (CUIButtonEX)null;
-    private CUIButtonEX m_pCashTAB = (CUIButtonEX)null;
-    private CUIButtonEX m_pCashTAB_DISABLE = (CUIButtonEX)null;
-    private CUIButtonEX m_pMMoneyTAB = (CUIButtonEX)null;
-    private CUIButtonEX m_pMMoneyTAB_DISABLE = (CUIButtonEX)null;
-    private CUIButtonEX m_pPurchase = (CUIButtonEX)null;
-    private CUIButtonEX m_pMMoneyPurchase = (CUIButtonEX)null;
-    private CUIButtonEX m_pCashPurchase = (CUIButtonEX)null;
+    private CUIText m_pTextNickName = null;
+    private CUserInterface m_pUserInterface = null;
+    private CUIButtonEX m_pAirPlaneTAB = null;
+    private CUIButtonEX m_pAirPlaneTAB_DISABLE = null;
+    private CUIButtonEX m_pCashTAB = null;
+    private CUIButtonEX m_pCashTAB_DISABLE = null;
+    private CUIButtonEX m_pMMoneyTAB = null;
+    private CUIButtonEX m_pMMoneyTAB_DISABLE = null;
+    private CUIButtonEX m_pPurchase = null;
+    private CUIButtonEX m_pMMoneyPurchase = null;
+    private CUIButtonEX m_pCashPurchase = null;
     private float m_fElapsedTimer = 0.0f;
     private int m_iCurTab = 0;
-    private ShopBase m_pCurShopBase = (ShopBase)null;
-    private CShopAirplane m_pShopAirPlane = (CShopAirplane)null;
-    private CShopCash m_pShopCash = (CShopCash)null;
-    private CShopMMoney m_pShopMMoney = (CShopMMoney)null;
+    private ShopBase m_pCurShopBase = null;
+    private CShopAirplane m_pShopAirPlane = null;
+    private CShopCash m_pShopCash = null;
+    private CShopMMoney m_pShopMMoney = null;
     private bool m_bLock = false;
-    private CUIText m_pTextStarPoint = (CUIText)null;
-    private CUIText m_pTextCashPoint = (CUIText)null;
-    private CUIText m_pTextMMMoney = (CUIText)null;
+    private CUIText m_pTextStarPoint = null;
+    private CUIText m_pTextCashPoint = null;
+    private CUIText m_pTextMMMoney = null;
     private string[] m_szShopKey = new string[4]{ "gold_50_0", "gold_110_1", "gold_300_2", "gold_650_3" };
     private int m_iSelectItem = -1;
     private string m_szItemIndex = string.Empty;
@@ -52,9 +52,9 @@ internal class Shop : SceneBase
         this.SetVisiblePurchase(false);
         this.SetVisibleCash(false);
         this.SetVisibleMMoney(false);
-        if (!object.ReferenceEquals((object)this.m_pCurShopBase, (object)this.m_pShopAirPlane) && this.m_pCurShopBase != null)
+        if (!object.ReferenceEquals(this.m_pCurShopBase, this.m_pShopAirPlane) && this.m_pCurShopBase != null)
             this.m_pCurShopBase.SetActive(false);
-        this.m_pCurShopBase = (ShopBase)this.m_pShopAirPlane;
+        this.m_pCurShopBase = this.m_pShopAirPlane;
         this.m_pCurShopBase.SetActive(true);
         this.m_pShopAirPlane.UdpateInfo();
         this.m_pAirPlaneTAB.SetVisible(false);
@@ -70,9 +70,9 @@ internal class Shop : SceneBase
         this.SetVisiblePurchase(false);
         this.SetVisibleCash(false);
         this.SetVisibleMMoney(false);
-        if (!object.ReferenceEquals((object)this.m_pCurShopBase, (object)this.m_pShopCash) && this.m_pCurShopBase != null)
+        if (!object.ReferenceEquals(this.m_pCurShopBase, this.m_pShopCash) && this.m_pCurShopBase != null)
             this.m_pCurShopBase.SetActive(false);
-        this.m_pCurShopBase = (ShopBase)this.m_pShopCash;
+        this.m_pCurShopBase = this.m_pShopCash;
         this.m_pCurShopBase.SetActive(true);
         this.m_pShopCash.UdpateInfo();
         this.m_pAirPlaneTAB.SetVisible(true);
@@ -88,9 +88,9 @@ internal class Shop : SceneBase
         this.SetVisiblePurchase(false);
         this.SetVisibleCash(false);
         this.SetVisibleMMoney(false);
-        if (!object.ReferenceEquals((object)this.m_pCurShopBase, (object)this.m_pShopMMoney) && this.m_pCurShopBase != null)
+        if (!object.ReferenceEquals(this.m_pCurShopBase, this.m_pShopMMoney) && this.m_pCurShopBase != null)
             this.m_pCurShopBase.SetActive(false);
-        this.m_pCurShopBase = (ShopBase)this.m_pShopMMoney;
+        this.m_pCurShopBase = this.m_pShopMMoney;
         this.m_pCurShopBase.SetActive(true);
         this.m_pShopMMoney.UdpateInfo();
         this.m_pAirPlaneTAB.SetVisible(true);
@@ -106,14 +106,14 @@ internal class Shop : SceneBase
         if (this.m_pCurShopBase.GetSelectItem() == -1)
         {
             CPopupMessageBox popupMessageBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-            Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
+            Singleton<CPopupMgr>.Instance.AddPopup(popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
             popupMessageBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SELECT_FAIL"));
         }
         else
         {
             this.m_szItemIndex = this.m_szShopKey[this.m_pCurShopBase.GetSelectItem()];
             if (Application.platform == RuntimePlatform.Android)
-                AndroidActivity.GetInstance().GetCurActivity().Call("InAppBuyItem_U", (object)this.m_szShopKey[this.m_pCurShopBase.GetSelectItem()]);
+                AndroidActivity.GetInstance().GetCurActivity().Call("InAppBuyItem_U", this.m_szShopKey[this.m_pCurShopBase.GetSelectItem()]);
             this.m_pCurShopBase.SetPuchaseItem(enPay.enPay_GOOGLE);
         }
     }
@@ -130,7 +130,7 @@ internal class Shop : SceneBase
                 this.m_pShopAirPlane.SetVisible(false);
                 popupMessageBox.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
             }
-            Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
+            Singleton<CPopupMgr>.Instance.AddPopup(popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
             popupMessageBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SELECT_FAIL"));
         }
         else
@@ -156,7 +156,7 @@ internal class Shop : SceneBase
                 this.m_pShopAirPlane.SetVisible(false);
                 popupMessageBox.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
             }
-            Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
+            Singleton<CPopupMgr>.Instance.AddPopup(popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
             popupMessageBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SELECT_FAIL"));
         }
         else
@@ -190,7 +190,7 @@ internal class Shop : SceneBase
                 this.m_pShopAirPlane.SetVisible(false);
                 popupMessageBox.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
             }
-            Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
+            Singleton<CPopupMgr>.Instance.AddPopup(popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
             popupMessageBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SELECT_FAIL"));
         }
         else
@@ -200,13 +200,12 @@ internal class Shop : SceneBase
                 case enShopItem.enItem_AIRPLANE:
                     ShopTbl shopTable = Singleton<GlobalTableMgr>.Instance.GetShopTable().GetStringToTable(szItemName);
                     Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().AddAirPlane(shopTable.m_iValue - 1);
-                    long num1 = Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney();
-                    long missionMoney = num1 - (long)shopTable.m_iMissionMoney;
+                    long missionMoney = Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney() - shopTable.m_iMissionMoney;
                     this.m_pShopAirPlane.SetVisible(false);
                     Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().SetMissionMoney(missionMoney);
                     CPopupMessageBox doneBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
                     doneBox.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
-                    Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)doneBox, "MessageBox", "Table/UI/ASHMessageBox");
+                    Singleton<CPopupMgr>.Instance.AddPopup(doneBox, "MessageBox", "Table/UI/ASHMessageBox");
                     doneBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SUC"));
                     break;
                 case enShopItem.enItem_CASH:
@@ -228,7 +227,7 @@ internal class Shop : SceneBase
                 this.m_pShopAirPlane.SetVisible(false);
                 popupMessageBox.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
             }
-            Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
+            Singleton<CPopupMgr>.Instance.AddPopup(popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
             popupMessageBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SELECT_FAIL"));
         }
         else
@@ -236,15 +235,14 @@ internal class Shop : SceneBase
             switch (this.m_pCurShopBase.m_enShopItemType)
             {
                 case enShopItem.enItem_AIRPLANE:
-                    CShopAirplane pCurShopBase1 = (CShopAirplane)this.m_pCurShopBase;
-                    ShopTbl airplaneData = Singleton<GlobalTableMgr>.Instance.GetShopTable().GetAirplaneData(pCurShopBase1.GetSelectItem());
+                    ShopTbl airplaneData = Singleton<GlobalTableMgr>.Instance.GetShopTable().GetAirplaneData(this.m_pCurShopBase.GetSelectItem());
                     this.m_szItemIndex = airplaneData.m_szName;
                     if (airplaneData.m_iMissionMoney > Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney())
                     {
                         this.m_pShopAirPlane.SetVisible(false);
                         CPopupMessageBox errorBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
                         errorBox.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
-                        Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)errorBox, "MessageBox", "Table/UI/ASHMessageBox");
+                        Singleton<CPopupMgr>.Instance.AddPopup(errorBox, "MessageBox", "Table/UI/ASHMessageBox");
                         errorBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_MMONEY"));
                         return;
                     }
@@ -253,9 +251,8 @@ internal class Shop : SceneBase
                     CPopupMessageBox confirmBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_OKNCANCEL);
                     confirmBox.SetDelegateMsgOK(new DelegateMessageBox(this.OnDelegatePurchaseMMoneyOK));
                     confirmBox.SetDelegateMsgCancel(new DelegateMessageBox(this.OnDelegatePurchaseCancel));
-                    Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)confirmBox, "MessageBox", "Table/UI/ASHMessageBox");
-                    string str1 = string.Format(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("SHOP_PURCHASE_MMONEY_OK"), (object)this.m_szItemIndex, (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney(), (object)airplaneData.m_iMissionMoney);
-                    confirmBox.SetString(this.m_szItemIndex, str1);
+                    Singleton<CPopupMgr>.Instance.AddPopup(confirmBox, "MessageBox", "Table/UI/ASHMessageBox");
+                    confirmBox.SetString(this.m_szItemIndex, string.Format(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("SHOP_PURCHASE_MMONEY_OK"), this.m_szItemIndex, Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney(), airplaneData.m_iMissionMoney));
                     break;
                 case enShopItem.enItem_CASH:
                     break;
@@ -275,24 +272,21 @@ internal class Shop : SceneBase
                 case enShopItem.enItem_AIRPLANE:
                     this.m_pShopAirPlane.SetVisible(false);
                     Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().AddAirPlane(shopTable.m_iValue - 1);
-                    int cashPoint1 = Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint();
-                    int num1 = cashPoint1 - shopTable.m_iCash;
-                    Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().SetCashPoint(num1);
+                    Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().SetCashPoint(Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint() - shopTable.m_iCash);
                     CPopupMessageBox airplaneDoneBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
                     if (this.m_pCurShopBase.GetShopType() == enShopItem.enItem_AIRPLANE)
                     {
                         this.m_pShopAirPlane.SetVisible(false);
                         airplaneDoneBox.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
                     }
-                    Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)airplaneDoneBox, "MessageBox", "Table/UI/ASHMessageBox");
+                    Singleton<CPopupMgr>.Instance.AddPopup(airplaneDoneBox, "MessageBox", "Table/UI/ASHMessageBox");
                     airplaneDoneBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SUC"));
                     break;
                 case enShopItem.enItem_MISSIONMONEY:
-                    int num2 = Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint() - shopTable.m_iCash;
-                    Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().SetCashPoint(num2);
-                    Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().SetMissionMoney(Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney() + (long)shopTable.m_iValue);
+                    Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().SetCashPoint(Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint() - shopTable.m_iCash);
+                    Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().SetMissionMoney(Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney() + shopTable.m_iValue);
                     CPopupMessageBox mMoneyDoneBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-                    Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)mMoneyDoneBox, "MessageBox", "Table/UI/ASHMessageBox");
+                    Singleton<CPopupMgr>.Instance.AddPopup(mMoneyDoneBox, "MessageBox", "Table/UI/ASHMessageBox");
                     mMoneyDoneBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SUC"));
                     break;
             }
@@ -304,9 +298,9 @@ internal class Shop : SceneBase
     {
         this.m_bLock = true;
         this.m_pCurShopBase.UpdateInfo();
-        this.m_pTextStarPoint.SetString(string.Format("{0:n0}", (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetStarPoint()));
-        this.m_pTextMMMoney.SetString(string.Format("{0:n0}", (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney()));
-        this.m_pTextCashPoint.SetString(string.Format("{0:n0}", (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint()));
+        this.m_pTextStarPoint.SetString(string.Format("{0:n0}", Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetStarPoint()));
+        this.m_pTextMMMoney.SetString(string.Format("{0:n0}", Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney()));
+        this.m_pTextCashPoint.SetString(string.Format("{0:n0}", Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint()));
         this.BtnClickDelegateSaveGame();
     }
 
@@ -337,7 +331,7 @@ internal class Shop : SceneBase
         if (!bFlag)
         {
             CPopupMessageBox popupMessageBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-            Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
+            Singleton<CPopupMgr>.Instance.AddPopup(popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
             popupMessageBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ERROR_SAVE"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("SAVE_GAME_FAIL"));
         }
         this.m_bLock = false;
@@ -348,7 +342,7 @@ internal class Shop : SceneBase
         if (this.m_pCurShopBase.GetSelectItem() == -1)
         {
             CPopupMessageBox popupMessageBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-            Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
+            Singleton<CPopupMgr>.Instance.AddPopup(popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
             popupMessageBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SELECT_FAIL"));
         }
         else
@@ -356,8 +350,7 @@ internal class Shop : SceneBase
             switch (this.m_pCurShopBase.m_enShopItemType)
             {
                 case enShopItem.enItem_AIRPLANE:
-                    CShopAirplane pCurShopBase1 = (CShopAirplane)this.m_pCurShopBase;
-                    ShopTbl airplaneData = Singleton<GlobalTableMgr>.Instance.GetShopTable().GetAirplaneData(pCurShopBase1.GetSelectItem());
+                    ShopTbl airplaneData = Singleton<GlobalTableMgr>.Instance.GetShopTable().GetAirplaneData(this.m_pCurShopBase.GetSelectItem());
                     this.m_szItemIndex = airplaneData.m_szName;
                     if (airplaneData.m_iCash > Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint())
                     {
@@ -367,28 +360,27 @@ internal class Shop : SceneBase
                             this.m_pShopAirPlane.SetVisible(false);
                             airplaneErrorBox.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
                         }
-                        Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)airplaneErrorBox, "MessageBox", "Table/UI/ASHMessageBox");
+                        Singleton<CPopupMgr>.Instance.AddPopup(airplaneErrorBox, "MessageBox", "Table/UI/ASHMessageBox");
                         airplaneErrorBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_CASH"));
                         return;
                     }
                     this.m_pShopAirPlane.SetVisible(false);
                     this.m_iItemIndex = airplaneData.m_iIndex;
                     CPopupMessageBox airplaneConfirmBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_OKNCANCEL);
-                    Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)airplaneConfirmBox, "MessageBox", "Table/UI/ASHMessageBox");
+                    Singleton<CPopupMgr>.Instance.AddPopup(airplaneConfirmBox, "MessageBox", "Table/UI/ASHMessageBox");
                     airplaneConfirmBox.SetDelegateMsgOK(new DelegateMessageBox(this.OnDelegatePurchaseGoldOK));
                     airplaneConfirmBox.SetDelegateMsgCancel(new DelegateMessageBox(this.OnDelegatePurchaseCancel));
-                    string str1 = string.Format(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("SHOP_PURCHASE_GOLD_OK"), (object)this.m_szItemIndex, (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint(), (object)airplaneData.m_iCash);
-                    airplaneConfirmBox.SetString(this.m_szItemIndex, str1);
+                    airplaneConfirmBox.SetString(this.m_szItemIndex, string.Format(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("SHOP_PURCHASE_GOLD_OK"), this.m_szItemIndex, Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint(), airplaneData.m_iCash));
                     break;
                 case enShopItem.enItem_MISSIONMONEY:
                     CShopMMoney mMoneyShop = (CShopMMoney)this.m_pCurShopBase;
                     ShopTbl mMoneyData = Singleton<GlobalTableMgr>.Instance.GetShopTable().GetMMoneyData(mMoneyShop.GetSelectItem());
-                    Debug.Log((object)(mMoneyShop.GetSelectItem().ToString() + "||" + mMoneyData.m_szName));
+                    Debug.Log(mMoneyShop.GetSelectItem().ToString() + "||" + mMoneyData.m_szName);
                     this.m_szItemIndex = mMoneyData.m_szName;
                     if (mMoneyData.m_iCash > Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint())
                     {
                         CPopupMessageBox mMoneyErrorBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-                        Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)mMoneyErrorBox, "MessageBox", "Table/UI/ASHMessageBox");
+                        Singleton<CPopupMgr>.Instance.AddPopup(mMoneyErrorBox, "MessageBox", "Table/UI/ASHMessageBox");
                         mMoneyErrorBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_CASH"));
                         return;
                     }
@@ -396,9 +388,8 @@ internal class Shop : SceneBase
                     CPopupMessageBox mMoneyConfirmBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_OKNCANCEL);
                     mMoneyConfirmBox.SetDelegateMsgOK(new DelegateMessageBox(this.OnDelegatePurchaseGoldOK));
                     mMoneyConfirmBox.SetDelegateMsgCancel(new DelegateMessageBox(this.OnDelegatePurchaseCancel));
-                    Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)mMoneyConfirmBox, "MessageBox", "Table/UI/ASHMessageBox");
-                    string str2 = string.Format(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("SHOP_PURCHASE_GOLD_OK"), (object)this.m_szItemIndex, (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint(), (object)mMoneyData.m_iCash);
-                    mMoneyConfirmBox.SetString(this.m_szItemIndex, str2);
+                    Singleton<CPopupMgr>.Instance.AddPopup(mMoneyConfirmBox, "MessageBox", "Table/UI/ASHMessageBox");
+                    mMoneyConfirmBox.SetString(this.m_szItemIndex, string.Format(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("SHOP_PURCHASE_GOLD_OK"), this.m_szItemIndex, Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint(), mMoneyData.m_iCash));
                     break;
             }
         }
@@ -432,8 +423,6 @@ internal class Shop : SceneBase
         this.m_pUserInterface = new CUserInterface();
         this.m_pUserInterface.Init("UICAMERA", -9f);
         this.m_pUserInterface.LoadUI("Table/UI/ASHShop");
-        BtnStringTbl exitString = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_OPTION_EXIT");
-        Color exitColor = CMath.GetColor(exitString.m_iColorA, exitString.m_iColorR, exitString.m_iColorG, exitString.m_iColorB);
         ((CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 0)).SetButtonUpDelegate(new DelegateButtonUp(this.BtnClickDelegateBack));
         BtnStringTbl airplaneTabString = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_TAB_AIRPLANE");
         Color tabColor = CMath.GetColor(airplaneTabString.m_iColorA, airplaneTabString.m_iColorR, airplaneTabString.m_iColorG, airplaneTabString.m_iColorB);
@@ -481,17 +470,16 @@ internal class Shop : SceneBase
         CUIBase curStateArea = this.m_pUserInterface.GetUI(enUIType.enUIAREA, 0);
         BtnStringTbl shopString = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_SHOP");
         Color textColor = CMath.GetColor(shopString.m_iColorA, shopString.m_iColorR, shopString.m_iColorG, shopString.m_iColorB);
-        CUIText shopText = this.m_pUserInterface.AddTextFont(0, 1, CUIText.enTextFontType.enFont_SHADOW, (int)curStateArea.GetPosX(), (int)curStateArea.GetPosY(), textColor, TextAnchor.MiddleCenter);
-        shopText.SetString(shopString.szMsg);
+        this.m_pUserInterface.AddTextFont(0, 1, CUIText.enTextFontType.enFont_SHADOW, (int)curStateArea.GetPosX(), (int)curStateArea.GetPosY(), textColor, TextAnchor.MiddleCenter).SetString(shopString.szMsg);
         CUIBase starPointArea = this.m_pUserInterface.GetUI(enUIType.enUIAREA, 1);
         this.m_pTextStarPoint = this.m_pUserInterface.AddTextFont(1, 12, CUIText.enTextFontType.enFont_SHADOW, (int)starPointArea.GetPosX(), (int)starPointArea.GetPosY(), textColor, TextAnchor.MiddleRight);
-        this.m_pTextStarPoint.SetString(string.Format("{0:n0}", (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetStarPoint()));
+        this.m_pTextStarPoint.SetString(string.Format("{0:n0}", Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetStarPoint()));
         CUIBase mMoneyArea = this.m_pUserInterface.GetUI(enUIType.enUIAREA, 2);
         this.m_pTextMMMoney = this.m_pUserInterface.AddTextFont(2, 13, CUIText.enTextFontType.enFont_SHADOW, (int)mMoneyArea.GetPosX(), (int)mMoneyArea.GetPosY(), textColor, TextAnchor.MiddleRight);
-        this.m_pTextMMMoney.SetString(string.Format("{0:n0}", (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney()));
+        this.m_pTextMMMoney.SetString(string.Format("{0:n0}", Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney()));
         CUIBase cashPointArea = this.m_pUserInterface.GetUI(enUIType.enUIAREA, 3);
         this.m_pTextCashPoint = this.m_pUserInterface.AddTextFont(3, 11, CUIText.enTextFontType.enFont_SHADOW, (int)cashPointArea.GetPosX(), (int)cashPointArea.GetPosY(), textColor, TextAnchor.MiddleRight);
-        this.m_pTextCashPoint.SetString(string.Format("{0:n0}", (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint()));
+        this.m_pTextCashPoint.SetString(string.Format("{0:n0}", Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint()));
         this.m_pShopAirPlane = new CShopAirplane();
         this.m_pShopAirPlane.Init(this);
         this.m_pShopAirPlane.SetActive(false);
@@ -501,7 +489,7 @@ internal class Shop : SceneBase
         this.m_pShopMMoney = new CShopMMoney();
         this.m_pShopMMoney.Init(this);
         this.m_pShopMMoney.SetActive(false);
-        Color debugColor = CMath.GetColor((int)byte.MaxValue, 0, (int)byte.MaxValue, (int)byte.MaxValue);
+        Color debugColor = CMath.GetColor(byte.MaxValue, 0, byte.MaxValue, byte.MaxValue);
         this.m_pDebugText = this.m_pUserInterface.AddTextFont(1000, 10, CUIText.enTextFontType.enFont_SHADOW, 20, 250, debugColor, TextAnchor.MiddleLeft);
         if (!tableActive)
         {
@@ -529,16 +517,14 @@ internal class Shop : SceneBase
         {
             if (this.m_szShopKey[index] == sku)
             {
-                int num1 = Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint();
-                int num2 = num1 + Singleton<GlobalTableMgr>.Instance.GetShopTable().GetCashData(index).m_iValue;
-                Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().SetCashPoint(num2);
+                Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().SetCashPoint(Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint() + Singleton<GlobalTableMgr>.Instance.GetShopTable().GetCashData(index).m_iValue);
                 this.UpdateInfo();
                 break;
             }
             ++index;
         }
         CPopupMessageBox popupMessageBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-        Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
+        Singleton<CPopupMgr>.Instance.AddPopup(popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
         popupMessageBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SUC"));
     }
 
@@ -554,12 +540,12 @@ internal class Shop : SceneBase
         {
             case -1005:
                 CPopupMessageBox cancelBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-                Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)cancelBox, "MessageBox", "Table/UI/ASHMessageBox");
+                Singleton<CPopupMgr>.Instance.AddPopup(cancelBox, "MessageBox", "Table/UI/ASHMessageBox");
                 cancelBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_CANCEL"));
                 break;
             default:
                 CPopupMessageBox failBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-                Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)failBox, "MessageBox", "Table/UI/ASHMessageBox");
+                Singleton<CPopupMgr>.Instance.AddPopup(failBox, "MessageBox", "Table/UI/ASHMessageBox");
                 failBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_FAIL"));
                 break;
         }
@@ -582,14 +568,10 @@ internal class Shop : SceneBase
             }
             else
             {
-                float num1 = 1f;
-                float num2 = 1f;
-                Vector2 vector2 = new Vector2(Input.mousePosition.x * num1, Input.mousePosition.y * num2);
                 for (int index = 0; index < Input.touchCount; ++index)
                 {
                     Touch touch = Input.GetTouch(index);
-                    Vector2 position = touch.position;
-                    Vector2 pos = new Vector2(position.x * num1, position.y * num2);
+                    Vector2 pos = touch.position;
                     if (touch.phase == TouchPhase.Began)
                         this.m_pUserInterface.MouseTouchBtnCheck(0, (int)pos.x, (int)pos.y, touch.fingerId);
                     else if (touch.phase == TouchPhase.Moved)
@@ -614,7 +596,7 @@ internal class Shop : SceneBase
         this.m_pUserInterface.AllClearUI();
         Singleton<UI.CUITextureMgr>.Instance.AllClear();
         Resources.UnloadUnusedAssets();
-        UnityEngine.Object.Destroy((UnityEngine.Object)this);
+        UnityEngine.Object.Destroy(this);
     }
 
     public override void OnAndroidTouchEvent(string szStr)
@@ -628,9 +610,9 @@ internal class Shop : SceneBase
 
     public void OnTouchEvent(int iType, int iTouchIndex, int iPosX, int iPosY)
     {
-        float fScaleX = GlobalData.g_fBaseWidth / (float)Screen.width;
-        float fScaleY = GlobalData.g_fBaseHeight / (float)Screen.height;
-        Vector2 pos = new Vector2((float)iPosX * fScaleX, (float)iPosY * fScaleY);
+        float fScaleX = GlobalData.g_fBaseWidth / Screen.width;
+        float fScaleY = GlobalData.g_fBaseHeight / Screen.height;
+        Vector2 pos = new Vector2(iPosX * fScaleX, iPosY * fScaleY);
         switch (iType)
         {
             case 0:
