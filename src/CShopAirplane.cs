@@ -151,9 +151,9 @@ class CShopAirplane : ShopBase
 		{
 			ShopTbl pShopTbl = Singleton<GlobalTableMgr>.Instance.GetShopTable().GetAirplaneData(m_iSelectItem);
 
-			m_pShopBase.SetVisiblePurchase(false);
-			m_pShopBase.SetVisibleCash(false);
-			m_pShopBase.SetVisibleMMoney(false);
+			m_pShop.SetVisiblePurchase(false);
+			m_pShop.SetVisibleCash(false);
+			m_pShop.SetVisibleMMoney(false);
 
 			List<UserInfo.CAirplaneIventory> pListItem	= Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetAirplane();
 			// Every unowned inventory entry triggers the check, but the prices tested are always
@@ -164,15 +164,15 @@ class CShopAirplane : ShopBase
 				{
 					if (pShopTbl.m_iCash != 0)
 					{
-						m_pShopBase.SetVisibleCash(true);
+						m_pShop.SetVisibleCash(true);
 					}
 					if (pShopTbl.m_iMissionMoney != 0)
 					{
-						m_pShopBase.SetVisibleMMoney(true);
+						m_pShop.SetVisibleMMoney(true);
 					}
 					if (pShopTbl.m_iRealCadh != 0)
 					{
-						m_pShopBase.SetVisiblePurchase(true);
+						m_pShop.SetVisiblePurchase(true);
 					}
 				}
 			}
@@ -312,24 +312,24 @@ class CShopAirplane : ShopBase
 		
 		// All three purchase buttons start hidden so nothing stays from the previously selected
 		// item.
-		m_pShopBase.SetVisiblePurchase(false);
-		m_pShopBase.SetVisibleCash(false);
-		m_pShopBase.SetVisibleMMoney(false);
+		m_pShop.SetVisiblePurchase(false);
+		m_pShop.SetVisibleCash(false);
+		m_pShop.SetVisibleMMoney(false);
 
 		//아이템이 없으면 해당 가격을 보내준다.
 		if (Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetAirplane()[m_iSelectItem].m_bHave == false)
 		{
 			if (pShopTbl.m_iCash != 0)
 			{
-				m_pShopBase.SetVisibleCash(true);
+				m_pShop.SetVisibleCash(true);
 			}
 			if (pShopTbl.m_iMissionMoney != 0)
 			{
-				m_pShopBase.SetVisibleMMoney(true);
+				m_pShop.SetVisibleMMoney(true);
 			}
 			if (pShopTbl.m_iRealCadh != 0)
 			{
-				m_pShopBase.SetVisiblePurchase(true);
+				m_pShop.SetVisiblePurchase(true);
 			}
 		}
 	}
@@ -355,19 +355,19 @@ class CShopAirplane : ShopBase
 
 		if (m_iSelectItem != -1 && pListItem[m_iSelectItem].m_bHave == true)
 		{
-			m_pShopBase.SetVisiblePurchase(false);
-			m_pShopBase.SetVisibleCash(false);
-			m_pShopBase.SetVisibleMMoney(false);
+			m_pShop.SetVisiblePurchase(false);
+			m_pShop.SetVisibleCash(false);
+			m_pShop.SetVisibleMMoney(false);
 		}
 	}
 	
 	/// <summary>
 	/// Loads the airplane tab layout; must run before any other method because all UI fields and
-	/// m_pShopBase are set here.
+	/// m_pShop are set here.
 	/// </summary>
-	public override void Init(Shop pBase)
+	public override void Init(Shop pShop)
 	{
-		m_pShopBase = pBase;
+		m_pShop = pShop;
 		m_enShopItemType	= enShopItem.enItem_AIRPLANE;
 
 		m_pUserInterface = new CUserInterface();

@@ -121,21 +121,21 @@ class CShopCash : ShopBase
 		{
 			ShopTbl pShopTbl = Singleton<GlobalTableMgr>.Instance.GetShopTable().GetCashData(m_iSelectItem);
 
-			m_pShopBase.SetVisiblePurchase(false);
-			m_pShopBase.SetVisibleCash(false);
-			m_pShopBase.SetVisibleMMoney(false);
+			m_pShop.SetVisiblePurchase(false);
+			m_pShop.SetVisibleCash(false);
+			m_pShop.SetVisibleMMoney(false);
 
 			if (pShopTbl.m_iCash != 0)
 			{
-				m_pShopBase.SetVisibleCash(true);
+				m_pShop.SetVisibleCash(true);
 			}
 			if (pShopTbl.m_iMissionMoney != 0)
 			{
-				m_pShopBase.SetVisibleMMoney(true);
+				m_pShop.SetVisibleMMoney(true);
 			}
 			if (pShopTbl.m_iRealCadh != 0)
 			{
-				m_pShopBase.SetVisiblePurchase(true);
+				m_pShop.SetVisiblePurchase(true);
 			}
 		}
 		
@@ -209,27 +209,27 @@ class CShopCash : ShopBase
 
 		m_pItemContainer[m_iSelectItem].SetVisible(true);
 		
-		m_pShopBase.SetVisiblePurchase(false);
-		m_pShopBase.SetVisibleCash(false);
-		m_pShopBase.SetVisibleMMoney(false);
+		m_pShop.SetVisiblePurchase(false);
+		m_pShop.SetVisibleCash(false);
+		m_pShop.SetVisibleMMoney(false);
 
 		if (pShopTbl.m_iCash != 0)
 		{
-			m_pShopBase.SetVisibleCash(true);
+			m_pShop.SetVisibleCash(true);
 		}
 		if (pShopTbl.m_iMissionMoney != 0)
 		{
-			m_pShopBase.SetVisibleMMoney(true);
+			m_pShop.SetVisibleMMoney(true);
 		}
 		if (pShopTbl.m_iRealCadh != 0)
 		{
-			m_pShopBase.SetVisiblePurchase(true);
+			m_pShop.SetVisiblePurchase(true);
 		}
 	}
 	
-	public override void Init(Shop pBase)
+	public override void Init(Shop pShop)
 	{
-		m_pShopBase = pBase;
+		m_pShop = pShop;
 		m_enShopItemType	= enShopItem.enItem_CASH;
 
 		m_pUserInterface = new CUserInterface();

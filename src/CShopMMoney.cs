@@ -134,13 +134,13 @@ internal class CShopMMoney : ShopBase
             ShopTbl data = Singleton<GlobalTableMgr>.Instance.GetShopTable().GetMMoneyData(m_iSelectItem);
 
             if (data.m_iCash != 0)
-                m_pShopBase.SetVisibleCash(true);
+                m_pShop.SetVisibleCash(true);
 
             if (data.m_iMissionMoney != 0)
-                m_pShopBase.SetVisibleMMoney(true);
+                m_pShop.SetVisibleMMoney(true);
 
             if (data.m_iRealCadh != 0)
-                m_pShopBase.SetVisiblePurchase(true);
+                m_pShop.SetVisiblePurchase(true);
 
         }
 
@@ -177,21 +177,21 @@ internal class CShopMMoney : ShopBase
 
         // All three are hidden first so that flags left from the previously selected item do not
         // stay on.
-        m_pShopBase.SetVisiblePurchase(false);
-        m_pShopBase.SetVisibleCash(false);
-        m_pShopBase.SetVisibleMMoney(false);
+        m_pShop.SetVisiblePurchase(false);
+        m_pShop.SetVisibleCash(false);
+        m_pShop.SetVisibleMMoney(false);
 
 
         // Each widget shows only for a nonzero price in its currency, so an item can show several
         // at once.
         if (data.m_iCash != 0)
-            m_pShopBase.SetVisibleCash(true);
+            m_pShop.SetVisibleCash(true);
 
         if (data.m_iMissionMoney != 0)
-            m_pShopBase.SetVisibleMMoney(true);
+            m_pShop.SetVisibleMMoney(true);
 
         if (data.m_iRealCadh != 0)
-            m_pShopBase.SetVisiblePurchase(true);
+            m_pShop.SetVisiblePurchase(true);
 
     }
 
@@ -199,9 +199,9 @@ internal class CShopMMoney : ShopBase
     /// Builds the tab from the ASHShopMMoney layout and the shop table. Init must run before any
     /// click or SetActive.
     /// </summary>
-    public override void Init(Shop pBase)
+    public override void Init(Shop pShop)
     {
-        m_pShopBase = pBase;
+        m_pShop = pShop;
         m_enShopItemType = enShopItem.enItem_MISSIONMONEY;
 
         m_pUserInterface = new CUserInterface();

@@ -12,7 +12,7 @@ class ShopBase
 	public enShopItem 	m_enShopItemType;
 	protected CUserInterface								m_pUserInterface		= null;
 	protected bool	 										m_bActive				= false;
-	protected Shop 											m_pShopBase				= null;
+	protected Shop 											m_pShop				= null;
 	
 	/// <summary>
 	/// -1 means nothing selected; the tabs test for -1, but this field starts at 0 unless set
@@ -74,7 +74,7 @@ class ShopBase
 	{
 		
 	}
-	public virtual void Init(Shop pBase)
+	public virtual void Init(Shop pShop)
 	{
 
 	}
