@@ -50,8 +50,8 @@ class CCharSelect
         
         // Aircraft 0 is always added, and never checked against the inventory.
         AddCharIndex(0);
-        List<UserInfo.CAirplaneIventory> m_pAirplaneInventory = Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetAirplane();
-        for(int i = 0; i < m_pAirplaneInventory.Count; i++)
+        List<UserInfo.CAirplaneIventory> pAirplaneInventory = Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetAirplane();
+        for(int i = 0; i < pAirplaneInventory.Count; i++)
         {   
             AddCharIndex(i+1);
         }

@@ -6,7 +6,7 @@ class Logo : SceneBase
     /// 0 while sign-in or loading is pending, 1 after a load attempt, 2 after sign-in failure; the
     /// logo only moves on by itself when nonzero.
     /// </summary>
-    int m_bPass = 0;
+    int m_iPass = 0;
     /// <summary>
     /// True after the second logo fades in; loads happening earlier wait for it before changing
     /// scene.
@@ -57,10 +57,10 @@ class Logo : SceneBase
 
     public void ExitLogo()
     {
-        CPopupMessageBox objMsgBoxPause = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-        objMsgBoxPause.SetDelegateMsgConfirm(DelegateMsgDirectExit);
-        Singleton<CPopupMgr>.Instance.AddPopup(objMsgBoxPause, "MessageBox", "Table/UI/ASHMessageBox");
-        objMsgBoxPause.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("AUTEN_GAME_FAIL"));
+        CPopupMessageBox objMsgBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+        objMsgBox.SetDelegateMsgConfirm(DelegateMsgDirectExit);
+        Singleton<CPopupMgr>.Instance.AddPopup(objMsgBox, "MessageBox", "Table/UI/ASHMessageBox");
+        objMsgBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("AUTEN_GAME_FAIL"));
 
     }
 
@@ -70,7 +70,7 @@ class Logo : SceneBase
     /// </summary>
     protected void BtnClickDelegateLoadGame()
     {
-        m_bPass = 1;
+        m_iPass = 1;
         if (Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().Load())
         {
             if (m_bLogoEnd == true)
@@ -80,10 +80,10 @@ class Logo : SceneBase
         }
         else
         {
-            CPopupMessageBox objMsgBoxPause = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-            objMsgBoxPause.SetDelegateMsgConfirm(DelegateMsgBoxConfirm);
-            Singleton<CPopupMgr>.Instance.AddPopup(objMsgBoxPause, "MessageBox", "Table/UI/ASHMessageBox");
-            objMsgBoxPause.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("LOAD_GAME_FAIL"));
+            CPopupMessageBox objMsgBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+            objMsgBox.SetDelegateMsgConfirm(DelegateMsgBoxConfirm);
+            Singleton<CPopupMgr>.Instance.AddPopup(objMsgBox, "MessageBox", "Table/UI/ASHMessageBox");
+            objMsgBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("LOAD_GAME_FAIL"));
             return;
         }
     }
@@ -102,7 +102,7 @@ class Logo : SceneBase
 
     protected void OnDelegateLoadResult(bool bFlag)
     {
-        m_bPass = 1;
+        m_iPass = 1;
         if (bFlag == true)
         {
             if (m_bLogoEnd == true)
@@ -112,10 +112,10 @@ class Logo : SceneBase
         }
         else
         {
-            CPopupMessageBox objMsgBoxPause = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-            objMsgBoxPause.SetDelegateMsgConfirm(DelegateMsgBoxConfirm);
-            Singleton<CPopupMgr>.Instance.AddPopup(objMsgBoxPause, "MessageBox", "Table/UI/ASHMessageBox");
-            objMsgBoxPause.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("LOAD_GAME_FAIL"));
+            CPopupMessageBox objMsgBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+            objMsgBox.SetDelegateMsgConfirm(DelegateMsgBoxConfirm);
+            Singleton<CPopupMgr>.Instance.AddPopup(objMsgBox, "MessageBox", "Table/UI/ASHMessageBox");
+            objMsgBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("LOAD_GAME_FAIL"));
             return;
         }
     }
@@ -135,11 +135,11 @@ class Logo : SceneBase
         }
         else
         {
-            m_bPass = 2;
-            CPopupMessageBox objMsgBoxPause = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-            objMsgBoxPause.SetDelegateMsgConfirm(DelegateMsgBoxConfirm);
-            Singleton<CPopupMgr>.Instance.AddPopup(objMsgBoxPause, "MessageBox", "Table/UI/ASHMessageBox");
-            objMsgBoxPause.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("AUTEN_GAME_FAIL"));
+            m_iPass = 2;
+            CPopupMessageBox objMsgBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+            objMsgBox.SetDelegateMsgConfirm(DelegateMsgBoxConfirm);
+            Singleton<CPopupMgr>.Instance.AddPopup(objMsgBox, "MessageBox", "Table/UI/ASHMessageBox");
+            objMsgBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("AUTEN_GAME_FAIL"));
             return;
         }
     }
@@ -263,7 +263,7 @@ class Logo : SceneBase
     void OnDelegateUIAnimateEventLogoDone_2(CUIBase p, int iIndex)
     {
         m_bLogoEnd = true;
-        if (m_bPass != 0)
+        if (m_iPass != 0)
         {
             if (Singleton<CPopupMgr>.Instance.ISPopup() == false)
             {

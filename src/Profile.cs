@@ -477,11 +477,11 @@ internal class Profile : SceneBase
 	
 	public override void OnAndroidTouchEvent(string szStr)
 	{
-		string[] szScript = szStr.Split('_');
-		int iType = Convert.ToInt32(szScript[1]);
-		int iPosX = Convert.ToInt32(szScript[2]);
-		int iPosY = Convert.ToInt32(szScript[3]);
-		int iIndex = Screen.height - Convert.ToInt32(szScript[4]);
+		string[] szToken = szStr.Split('_');
+		int iType = Convert.ToInt32(szToken[1]);
+		int iIndex = Convert.ToInt32(szToken[2]);
+		int iPosX = Convert.ToInt32(szToken[3]);
+		int iPosY = Screen.height - Convert.ToInt32(szToken[4]);
 	}
 	
 	public void OnTouchEvent(int iType, int iTouchIndex, int iPosX, int iPosY)

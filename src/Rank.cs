@@ -100,12 +100,12 @@ class Rank : SceneBase
 	/// changes m_iCurPage by one and resets the offset, so the 12 rows never move more than one row
 	/// from home.
 	/// </summary>
-	public void SetRankPos(float iPosY)
+	public void SetRankPos(float fMoveY)
 	{
 		// On the first page, a drag in the negative direction moves the list back to its top at
 		// most, so the list cannot scroll past the top.
-		if(m_iCurPage==0 && m_fPosY+iPosY<0) iPosY = -m_fPosY;
-		m_fPosY += iPosY;
+		if(m_iCurPage==0 && m_fPosY+fMoveY<0) fMoveY = -m_fPosY;
+		m_fPosY += fMoveY;
 
 		if(m_fPosY >= 52)
 		{
@@ -251,14 +251,14 @@ class Rank : SceneBase
 		m_pImgLoadingBar = (CUIImage )m_pUserInterface.GetUI(enUIType.enUIIMG , (int)enUIImage.enIMG_LOADINGBAR);
 		m_pImgLoadingBar.SetVisible(false);
 
-		CUIImage Top = (CUIImage ) m_pUserInterface.GetUI(enUIType.enUIIMG , (int)enUIImage.enIMG_TOP);
+		CUIImage pBar = (CUIImage ) m_pUserInterface.GetUI(enUIType.enUIIMG , (int)enUIImage.enIMG_TOP);
 		// Top and bottom bars get depth -2, so they draw in front of the list rows, which are
 		// built at depth -10.
-		Top.m_fDepth =  -2.0f;
-		Top.SetPos(Top.GetPosX() , Top.GetPosY());
-		Top = (CUIImage ) m_pUserInterface.GetUI(enUIType.enUIIMG , (int)enUIImage.enIMG_BOTTOM);
-		Top.m_fDepth =  -2.0f;
-		Top.SetPos(Top.GetPosX() , Top.GetPosY());
+		pBar.m_fDepth =  -2.0f;
+		pBar.SetPos(pBar.GetPosX() , pBar.GetPosY());
+		pBar = (CUIImage ) m_pUserInterface.GetUI(enUIType.enUIIMG , (int)enUIImage.enIMG_BOTTOM);
+		pBar.m_fDepth =  -2.0f;
+		pBar.SetPos(pBar.GetPosX() , pBar.GetPosY());
 
 		CUIBase pBase= (CUIBase ) m_pUserInterface.GetUI(enUIType.enUIIMG , (int)enUIImage.enIMG_BOTTOM);
 		pBase.m_fDepth =  -2.0f;

@@ -340,28 +340,28 @@ internal class TutorialScene : SceneBase
 		
 		// Scale of 1 keeps raw screen pixels, unlike OnTouchEvent which scales to the base
 		// resolution.
-		float fWidthHalf = 1f;
-		float fHeightHalf = 1f;			
-		Vector2 v2MouseWorldPos = new Vector2(Input.mousePosition.x*fWidthHalf, (Input.mousePosition.y)*fHeightHalf);
+		float fWidthRatio = 1f;
+		float fHeightRatio = 1f;			
+		Vector2 v2MousePos = new Vector2(Input.mousePosition.x*fWidthRatio, (Input.mousePosition.y)*fHeightRatio);
 		
 		// Each touch is sent with its phase mapped to 0 for began, 1 for moved and 2 for ended or
 		// cancelled, the codes MouseTouchBtnCheck expects.
 		for(int i = 0; i<Input.touchCount; ++i)
 		{
 			Touch tch = Input.GetTouch(i);
-			v2MouseWorldPos = new Vector2(tch.position.x*fWidthHalf, (tch.position.y)*fHeightHalf);
+			v2MousePos = new Vector2(tch.position.x*fWidthRatio, (tch.position.y)*fHeightRatio);
 			
 			if(tch.phase == TouchPhase.Began)
 			{
-				int iResult = m_pUserInterface.MouseTouchBtnCheck(0, (int)v2MouseWorldPos.x, (int)v2MouseWorldPos.y, tch.fingerId);
+				int iResult = m_pUserInterface.MouseTouchBtnCheck(0, (int)v2MousePos.x, (int)v2MousePos.y, tch.fingerId);
 			}
 			else if(tch.phase == TouchPhase.Moved)
 			{
-				int iResult = m_pUserInterface.MouseTouchBtnCheck(1, (int)v2MouseWorldPos.x, (int)v2MouseWorldPos.y, tch.fingerId);
+				int iResult = m_pUserInterface.MouseTouchBtnCheck(1, (int)v2MousePos.x, (int)v2MousePos.y, tch.fingerId);
 			}
 			else if(tch.phase == TouchPhase.Ended || tch.phase == TouchPhase.Canceled)
 			{				
-				int iResult = m_pUserInterface.MouseTouchBtnCheck(2, (int)v2MouseWorldPos.x, (int)v2MouseWorldPos.y, tch.fingerId);
+				int iResult = m_pUserInterface.MouseTouchBtnCheck(2, (int)v2MousePos.x, (int)v2MousePos.y, tch.fingerId);
 			}
 		}				
 	}
@@ -405,27 +405,27 @@ internal class TutorialScene : SceneBase
 	{		
 		// Converts device pixels to the base resolution; for example a base width of 800 on a 1600
 		// pixel wide screen gives 0.5, so x 1000 becomes 500.
-		float fWidthHalf = GlobalData.g_fBaseWidth / Screen.width;
-		float fHeightHalf = GlobalData.g_fBaseHeight / Screen.height;		
+		float fWidthRatio = GlobalData.g_fBaseWidth / Screen.width;
+		float fHeightRatio = GlobalData.g_fBaseHeight / Screen.height;		
 		
-		Vector2 v2MouseWorldPos = new Vector2(iPosX*fWidthHalf, iPosY*fHeightHalf);
+		Vector2 v2MousePos = new Vector2(iPosX*fWidthRatio, iPosY*fHeightRatio);
 		
 		// Any type other than 0, 1 or 2 is ignored.
 		switch(iType)
 		{
 			case 0:
 			{
-				int iResult = m_pUserInterface.MouseTouchBtnCheck(0, (int)v2MouseWorldPos.x, (int)v2MouseWorldPos.y, iTouchIndex);
+				int iResult = m_pUserInterface.MouseTouchBtnCheck(0, (int)v2MousePos.x, (int)v2MousePos.y, iTouchIndex);
 				break;
 			}
 			case 1:
 			{
-				int iResult = m_pUserInterface.MouseTouchBtnCheck(1, (int)v2MouseWorldPos.x, (int)v2MouseWorldPos.y, iTouchIndex);
+				int iResult = m_pUserInterface.MouseTouchBtnCheck(1, (int)v2MousePos.x, (int)v2MousePos.y, iTouchIndex);
 				break;
 			}
 			case 2:
 			{
-				int iResult = m_pUserInterface.MouseTouchBtnCheck(2, (int)v2MouseWorldPos.x, (int)v2MouseWorldPos.y, iTouchIndex);
+				int iResult = m_pUserInterface.MouseTouchBtnCheck(2, (int)v2MousePos.x, (int)v2MousePos.y, iTouchIndex);
 				break;
 			}
 		}
