@@ -60,7 +60,7 @@ internal class CShopMMoney : ShopBase
     /// <summary>
     /// One container per item button. The size 4 matches the four CASH images and the four buttons.
     /// </summary>
-    private CUIImage[] m_pItemContainer = new CUIImage[(int)4];
+    private CUIImage[] m_pItemContainer = new CUIImage[4];
     private CUIText[] m_pItemText = new CUIText[(int)enUIText.enTEXT_MAX];
     private CUIButtonEX[] m_pBtn = new CUIButtonEX[(int)enUIButton.enBTN_MAX];
 
@@ -230,14 +230,14 @@ internal class CShopMMoney : ShopBase
 
         // The argument order is alpha, red, green, blue. The same colour is reused for every text
         // below.
-        Color col = CMath.GetColor((int)btnTile.m_iColorA, (int)btnTile.m_iColorR,
-                                                      (int)btnTile.m_iColorG, (int)btnTile.m_iColorB);
+        Color col = CMath.GetColor(btnTile.m_iColorA, btnTile.m_iColorR,
+                                                      btnTile.m_iColorG, btnTile.m_iColorB);
 
         for (int i = 0; i < 4; ++i)
         {
             CUIButtonEX btn = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIButton.enBTN_ITEM_1 + i);
 
-            btn.SetUIText(0, (int)btnTile.m_iFont, CUIText.enTextFontType.enFont_SHADOW, col);
+            btn.SetUIText(0, btnTile.m_iFont, CUIText.enTextFontType.enFont_SHADOW, col);
             // Buttons beyond the number of shop rows are still stored but hidden, so the four
             // delegate registrations below never hit a null slot.
             if (i < Singleton<GlobalTableMgr>.Instance.GetShopTable().GetMMoneyDataSize())

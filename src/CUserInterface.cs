@@ -176,7 +176,7 @@ public class CUserInterface : CSVParser
 
     public CUIBase GetUI(CUIBase.enUIType enType, int iIndex)
     {
-        return GetUI((enUIType)(int)enType, iIndex);
+        return GetUI((enUIType)enType, iIndex);
     }
 
     /// <summary>

@@ -542,8 +542,8 @@ class MissionStart : SceneBase
 		//-----------------------------------
 		//Convert Screen Coordinate
 		//-----------------------------------
-		float fWidthRatio  = (float)GlobalData.g_fBaseWidth/(float)Screen.width;
-		float fHeightRatio = (float)GlobalData.g_fBaseHeight/(float)Screen.height;
+		float fWidthRatio  = GlobalData.g_fBaseWidth/Screen.width;
+		float fHeightRatio = GlobalData.g_fBaseHeight/Screen.height;
 
 		Vector2 mousePos = new Vector2((float)iPosX*fWidthRatio ,(float)iPosY*fHeightRatio);
 

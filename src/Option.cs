@@ -498,7 +498,7 @@ internal class Option : SceneBase
 		colorText = CMath.GetColor(testTbl.m_iColorA, testTbl.m_iColorR, testTbl.m_iColorG, testTbl.m_iColorB);		
 		m_pBtnCountryKor = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIButton.enBTN_COUNTRY_KOR);
 		m_pBtnCountryKor.SetButtonUpDelegate(BtnClickDelegateCountyKor);
-		m_pBtnCountryKor.SetUIText(0, (int)testTbl.m_iFont, CUIText.enTextFontType.enFont_SHADOW, colorText);
+		m_pBtnCountryKor.SetUIText(0, testTbl.m_iFont, CUIText.enTextFontType.enFont_SHADOW, colorText);
 		m_pBtnCountryKor.GetUIText().SetString(testTbl.szMsg);
 		
 		
@@ -506,7 +506,7 @@ internal class Option : SceneBase
 		colorText = CMath.GetColor(testTbl.m_iColorA, testTbl.m_iColorR, testTbl.m_iColorG, testTbl.m_iColorB);		
 		m_pBtnCountryEng = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIButton.enBTN_COUNTRY_ENG );
 		m_pBtnCountryEng.SetButtonUpDelegate(BtnClickDelegateCountyEng);
-		m_pBtnCountryEng.SetUIText(0, (int)testTbl.m_iFont, CUIText.enTextFontType.enFont_SHADOW, colorText);
+		m_pBtnCountryEng.SetUIText(0, testTbl.m_iFont, CUIText.enTextFontType.enFont_SHADOW, colorText);
 		m_pBtnCountryEng.GetUIText().SetString(testTbl.szMsg);
 		
 		
@@ -514,28 +514,28 @@ internal class Option : SceneBase
 		colorText = CMath.GetColor(testTbl.m_iColorA, testTbl.m_iColorR, testTbl.m_iColorG, testTbl.m_iColorB);		
 		m_pBtnBgmON = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIButton.enBTN_BGMON);
 		m_pBtnBgmON.SetButtonUpDelegate(BtnClickDelegateBGMON);
-		m_pBtnBgmON.SetUIText(0, (int)testTbl.m_iFont, CUIText.enTextFontType.enFont_SHADOW, colorText);
+		m_pBtnBgmON.SetUIText(0, testTbl.m_iFont, CUIText.enTextFontType.enFont_SHADOW, colorText);
 		m_pBtnBgmON.GetUIText().SetString(testTbl.szMsg);
 		
 		testTbl = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_OPTION_OFF");
 		colorText = CMath.GetColor(testTbl.m_iColorA, testTbl.m_iColorR, testTbl.m_iColorG, testTbl.m_iColorB);		
 		m_pBtnBgmOFF = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIButton.enBTN_BGMOFF);
 		m_pBtnBgmOFF.SetButtonUpDelegate(BtnClickDelegateBGMOff);
-		m_pBtnBgmOFF.SetUIText(0, (int)testTbl.m_iFont, CUIText.enTextFontType.enFont_SHADOW, colorText);
+		m_pBtnBgmOFF.SetUIText(0, testTbl.m_iFont, CUIText.enTextFontType.enFont_SHADOW, colorText);
 		m_pBtnBgmOFF.GetUIText().SetString(testTbl.szMsg);
 		
 		testTbl = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_OPTION_ON");
 		colorText = CMath.GetColor(testTbl.m_iColorA, testTbl.m_iColorR, testTbl.m_iColorG, testTbl.m_iColorB);		
 		m_pBtnFxON = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIButton.enBTN_FXON);
 		m_pBtnFxON.SetButtonUpDelegate(BtnClickDelegateFXON);
-		m_pBtnFxON.SetUIText(0, (int)testTbl.m_iFont, CUIText.enTextFontType.enFont_SHADOW, colorText);
+		m_pBtnFxON.SetUIText(0, testTbl.m_iFont, CUIText.enTextFontType.enFont_SHADOW, colorText);
 		m_pBtnFxON.GetUIText().SetString(testTbl.szMsg);
 		
 		testTbl = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_OPTION_OFF");
 		colorText = CMath.GetColor(testTbl.m_iColorA, testTbl.m_iColorR, testTbl.m_iColorG, testTbl.m_iColorB);		
 		m_pBtnFxOFF = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIButton.enBTN_FXOFF);
 		m_pBtnFxOFF.SetButtonUpDelegate(BtnClickDelegateFXOFF);
-		m_pBtnFxOFF.SetUIText(0, (int)testTbl.m_iFont, CUIText.enTextFontType.enFont_SHADOW, colorText);
+		m_pBtnFxOFF.SetUIText(0, testTbl.m_iFont, CUIText.enTextFontType.enFont_SHADOW, colorText);
 		m_pBtnFxOFF.GetUIText().SetString(testTbl.szMsg);
 		
 		
@@ -544,21 +544,21 @@ internal class Option : SceneBase
 		colorText = CMath.GetColor(testTbl.m_iColorA, testTbl.m_iColorR, testTbl.m_iColorG, testTbl.m_iColorB);		
 		m_pBtnJoyON = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIButton.enBTN_JOY_ON );
 		m_pBtnJoyON.SetButtonUpDelegate(BtnClickDelegateJoyON);
-		m_pBtnJoyON.SetUIText(0, (int)testTbl.m_iFont, CUIText.enTextFontType.enFont_SHADOW, colorText);
+		m_pBtnJoyON.SetUIText(0, testTbl.m_iFont, CUIText.enTextFontType.enFont_SHADOW, colorText);
 		m_pBtnJoyON.GetUIText().SetString(testTbl.szMsg);	
 		
 		testTbl = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_OPTION_OFF");
 		colorText = CMath.GetColor(testTbl.m_iColorA, testTbl.m_iColorR, testTbl.m_iColorG, testTbl.m_iColorB);		
 		m_pBtnJoyOFF = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIButton.enBTN_JOY_OFF );
 		m_pBtnJoyOFF.SetButtonUpDelegate(BtnClickDelegateJoyOFF);
-		m_pBtnJoyOFF.SetUIText(0, (int)testTbl.m_iFont, CUIText.enTextFontType.enFont_SHADOW, colorText);
+		m_pBtnJoyOFF.SetUIText(0, testTbl.m_iFont, CUIText.enTextFontType.enFont_SHADOW, colorText);
 		m_pBtnJoyOFF.GetUIText().SetString(testTbl.szMsg);		
 		
 		testTbl = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_OPTION_GYRO_DEFAULT");
 		colorText = CMath.GetColor(testTbl.m_iColorA, testTbl.m_iColorR, testTbl.m_iColorG, testTbl.m_iColorB);		
 		m_pBtnGyro_Default = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIButton.enBTN_GYRO_DEFAULT );
 		m_pBtnGyro_Default.SetButtonUpDelegate(BtnClickDelegateGyro_Default);
-		m_pBtnGyro_Default.SetUIText(0, (int)testTbl.m_iFont, CUIText.enTextFontType.enFont_SHADOW, colorText);
+		m_pBtnGyro_Default.SetUIText(0, testTbl.m_iFont, CUIText.enTextFontType.enFont_SHADOW, colorText);
 		m_pBtnGyro_Default.GetUIText().SetString(testTbl.szMsg);
 
 		m_pBtnGyro_LandScape_DeadZone = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIButton.enBTN_GYRO_LANDSCAPE_DEADZONE);

@@ -260,7 +260,7 @@ class Rank : SceneBase
 		pBar.m_fDepth =  -2.0f;
 		pBar.SetPos(pBar.GetPosX() , pBar.GetPosY());
 
-		CUIBase pBase= (CUIBase ) m_pUserInterface.GetUI(enUIType.enUIIMG , (int)enUIImage.enIMG_BOTTOM);
+		CUIBase pBase= m_pUserInterface.GetUI(enUIType.enUIIMG , (int)enUIImage.enIMG_BOTTOM);
 		pBase.m_fDepth =  -2.0f;
 
 		BtnStringTbl etext = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_OPTION_EXIT");
@@ -418,13 +418,13 @@ class Rank : SceneBase
 		float fWidthRatio = 1.0f;
 		float fHeightRatio = 1.0f;
 		
-		Vector2 pMousePos =  new Vector2((float)Input.mousePosition.x * fWidthRatio ,  (float)Input.mousePosition.y * fHeightRatio);
+		Vector2 pMousePos =  new Vector2(Input.mousePosition.x * fWidthRatio ,  Input.mousePosition.y * fHeightRatio);
 
 
 		for(int i = 0 ; i < Input.touchCount; i++)
 		{
 			Touch pTouch = Input.GetTouch(i);
-			pMousePos = new Vector2((float)pTouch.position.x * fWidthRatio ,  (float)pTouch.position.y * fHeightRatio);
+			pMousePos = new Vector2(pTouch.position.x * fWidthRatio ,  pTouch.position.y * fHeightRatio);
 			if(pTouch.phase == TouchPhase.Began)
 			{
 				int index = m_pUserInterface.MouseTouchBtnCheck(0 , (int)pMousePos.x , (int)pMousePos.y , pTouch.fingerId);
@@ -497,14 +497,14 @@ class Rank : SceneBase
 	
 	public void OnTouchEvent(int iType ,int iTouchIndex, int iPosX , int iPosY)
 	{
-		float fOriWidth	= (float)GlobalData.g_fBaseWidth;
-		float fOriHeight	= (float)GlobalData.g_fBaseHeight;
+		float fOriWidth	= GlobalData.g_fBaseWidth;
+		float fOriHeight	= GlobalData.g_fBaseHeight;
 		
 		
 		// Scales screen pixels to the base layout resolution. Example: a base width of 800 on a
 		// 1600-pixel screen gives a ratio of 0.5.
-		float fWidthRatio = ((float)fOriWidth / (float)Screen.width) ;
-		float fHeightRatio = ((float)fOriHeight / (float)Screen.height);
+		float fWidthRatio = (fOriWidth / Screen.width) ;
+		float fHeightRatio = (fOriHeight / Screen.height);
 		Vector2 pMousePos =  new Vector2((float)iPosX * fWidthRatio ,  (float)iPosY * fHeightRatio);
 		
 		switch(iType)
