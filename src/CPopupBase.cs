@@ -17,11 +17,11 @@ public class CPopupBase : CUserInterface
 
    public virtual void SetPopup( int iindex, string szName, string szLoadUIName, Transform pParents, float fDepth )
    {
-     GameObject obj = GameObject.Find(szName);
+     GameObject pCameraObj = GameObject.Find(szName);
 
 		 // Scale is 2 / screen height, so the root's units follow screen pixels; at 720 high each
 		 // axis is about 0.00278.
-		 obj.transform.localScale = new Vector3(1.0f / Screen.height * 2, 1.0f / Screen.height * 2, 1.0f / Screen.height * 2);
+		 pCameraObj.transform.localScale = new Vector3(1.0f / Screen.height * 2, 1.0f / Screen.height * 2, 1.0f / Screen.height * 2);
 
      // Expects a child named "CAMERA" under the named object; Find returns null if it is absent
      // and the next lines throw.

@@ -44,8 +44,8 @@ public class CUserInterface : CSVParser
     /// </summary>
     public void Init(string szName, float fDepth)
     {
-        GameObject obj = GameObject.Find(szName);
-        obj.transform.localScale = new Vector3(1.0f / Screen.height * 2, 1.0f / Screen.height * 2, 1.0f / Screen.height * 2);
+        GameObject pCameraObj = GameObject.Find(szName);
+        pCameraObj.transform.localScale = new Vector3(1.0f / Screen.height * 2, 1.0f / Screen.height * 2, 1.0f / Screen.height * 2);
 
         GameObject pObj = GameObject.Find(szName + "/CAMERA");
         m_pBaseUI = new CUIBase();
