@@ -303,8 +303,6 @@ class Logo : SceneBase
         GameObject.Destroy(GameObject.Find("UICAMERA"));
         m_pUserInterface.AllClearUI();
         Singleton<UI.CUITextureMgr>.Instance.AllClear();
-        // Logo animation stops running once this popup opens, because Update returns early from
-        // here on.
         Object.Destroy(this);
     }
 
