@@ -304,7 +304,7 @@ class MissionStart : SceneBase
 		
 		//Cash
 		CUIBase pUI = m_pUserInterface.GetUI (CUIBase.enUIType.enUIAREA, (int)enUIAREA.enAREA_CASH) ;
-		CUIText pText = m_pUserInterface.AddTextFont (0, 11, 
+		CUIText pText = m_pUserInterface.AddTextFont ((int)enUITEXT.enTEXT_CASH, 11, 
 		                                              CUIText.enTextFontType.enFont_SHADOW,
 		                                              (int)pUI.GetPosX(), (int)pUI.GetPosY(),
 		                                              txtCol, TextAnchor.MiddleRight);
@@ -314,7 +314,7 @@ class MissionStart : SceneBase
 
 		//MissionMoney
 		pUI = m_pUserInterface.GetUI (CUIBase.enUIType.enUIAREA, (int)enUIAREA.enAREA_MISSIONMONEY) ;
-		pText = m_pUserInterface.AddTextFont (1, 13, 
+		pText = m_pUserInterface.AddTextFont ((int)enUITEXT.enTEXT_MISSIONMONEY, 13, 
 		                                      CUIText.enTextFontType.enFont_SHADOW,
 		                                      (int)pUI.GetPosX(), (int)pUI.GetPosY(),
 		                                      txtCol, TextAnchor.MiddleRight);
@@ -322,7 +322,7 @@ class MissionStart : SceneBase
 
 		//StarPoint
 		pUI = m_pUserInterface.GetUI (CUIBase.enUIType.enUIAREA, (int)enUIAREA.enAREA_STARPOINT) ;
-		pText = m_pUserInterface.AddTextFont (2, 12, 
+		pText = m_pUserInterface.AddTextFont ((int)enUITEXT.enTEXT_STARPOINT, 12, 
 		                                      CUIText.enTextFontType.enFont_SHADOW,
 		                                      (int)pUI.GetPosX(), (int)pUI.GetPosY(),
 		                                      txtCol, TextAnchor.MiddleRight);
@@ -330,7 +330,7 @@ class MissionStart : SceneBase
 
 		//Plane Description
 		pUI = m_pUserInterface.GetUI (CUIBase.enUIType.enUIAREA, (int)enUIAREA.enAREA_AIRPLANENAME) ;
-		m_pAirPlaneText = m_pUserInterface.AddTextFont (3, 8, 
+		m_pAirPlaneText = m_pUserInterface.AddTextFont ((int)enUITEXT.enTEXT_AIRPLANENAME, 8, 
 		                                                       CUIText.enTextFontType.enFont_SHADOW,
 		                                                       (int)pUI.GetPosX(), (int)pUI.GetPosY(),
 		                                                        txtCol, TextAnchor.MiddleLeft);
@@ -338,12 +338,12 @@ class MissionStart : SceneBase
 
 		//Plane Bounuse Time
 		pUI = m_pUserInterface.GetUI (CUIBase.enUIType.enUIAREA, (int)enUIAREA.enAREA_BOUNUS_TIME) ;
-		pText = m_pUserInterface.AddTextFont (4, 6, 
+		pText = m_pUserInterface.AddTextFont ((int)enUITEXT.enTEXT_BOUNUS_TIME, 6, 
 		                                      CUIText.enTextFontType.enFont_SHADOW,
 		                                      (int)pUI.GetPosX(), (int)pUI.GetPosY(),
 		                                      txtCol, TextAnchor.MiddleLeft);
 		pText.SetString (Singleton <GlobalTableMgr> .Instance.GetStringMgr().GetGameString ("MI_AIRPLANE_TIME"));
-		m_pBounusTime = m_pUserInterface.AddTextFont (5, 9, 
+		m_pBounusTime = m_pUserInterface.AddTextFont ((int)enUITEXT.enTEXT_BOUNUS_TIME_TEXT, 9, 
 		                                                       CUIText.enTextFontType.enFont_SHADOW,
 		                                                       (int)pUI.GetPosX() + 220, (int)pUI.GetPosY(),
 		                                                        txtCol, TextAnchor.MiddleLeft);
@@ -351,12 +351,12 @@ class MissionStart : SceneBase
 
 		//Plane HP
 		pUI = m_pUserInterface.GetUI (CUIBase.enUIType.enUIAREA, (int)enUIAREA.enAREA_HP) ;
-		pText = m_pUserInterface.AddTextFont (6, 6, 
+		pText = m_pUserInterface.AddTextFont ((int)enUITEXT.enTEXT_HP, 6, 
 		                                      CUIText.enTextFontType.enFont_SHADOW,
 		                                      (int)pUI.GetPosX(), (int)pUI.GetPosY(),
 		                                      txtCol, TextAnchor.MiddleLeft);
 		pText.SetString (Singleton <GlobalTableMgr> .Instance.GetStringMgr().GetGameString ("MI_AIRPLANE_HP"));
-		m_pHP = m_pUserInterface.AddTextFont (7, 9, 
+		m_pHP = m_pUserInterface.AddTextFont ((int)enUITEXT.enTEXT_HP_TEXT, 9, 
 		                                           CUIText.enTextFontType.enFont_SHADOW,
 		                                           (int)pUI.GetPosX() + 220, (int)pUI.GetPosY(),
 		                                           txtCol, TextAnchor.MiddleLeft);
@@ -364,12 +364,12 @@ class MissionStart : SceneBase
 
 		//PLANE MAX SPEED
 		pUI = m_pUserInterface.GetUI (CUIBase.enUIType.enUIAREA, (int)enUIAREA.enAREA_MAX_SPEED) ;
-		pText = m_pUserInterface.AddTextFont (8, 6, 
+		pText = m_pUserInterface.AddTextFont ((int)enUITEXT.enTEXT_MAX_SPEED, 6, 
 		                                      CUIText.enTextFontType.enFont_SHADOW,
 		                                      (int)pUI.GetPosX(), (int)pUI.GetPosY(),
 		                                      txtCol, TextAnchor.MiddleLeft);
 		pText.SetString (Singleton <GlobalTableMgr> .Instance.GetStringMgr().GetGameString ("MI_AIRPLANE_MAXSPEED"));
-		m_pMAXSpeed = m_pUserInterface.AddTextFont (9, 9, 
+		m_pMAXSpeed = m_pUserInterface.AddTextFont ((int)enUITEXT.enTEXT_MAX_SPEED_TEXT, 9, 
 		                                            CUIText.enTextFontType.enFont_SHADOW,
 		                                            (int)pUI.GetPosX() + 220, (int)pUI.GetPosY(),
 		                                            txtCol, TextAnchor.MiddleLeft);
@@ -378,7 +378,7 @@ class MissionStart : SceneBase
 
 		//Bullet Plus
 		pUI = m_pUserInterface.GetUI (CUIBase.enUIType.enUIAREA, (int)enUIAREA.enAREA_BULLET_PLUS) ;
-		m_pBulletPlus = m_pUserInterface.AddTextFont (10, 10, 
+		m_pBulletPlus = m_pUserInterface.AddTextFont ((int)enUITEXT.enTEXT_BULLET_PLUS, 10, 
 		                                            CUIText.enTextFontType.enFont_SHADOW,
 		                                            (int)pUI.GetPosX(), (int)pUI.GetPosY(),
 		                                            txtCol, TextAnchor.MiddleLeft);
@@ -386,7 +386,7 @@ class MissionStart : SceneBase
 
 		//Rocket Plus
 		pUI = m_pUserInterface.GetUI (CUIBase.enUIType.enUIAREA, (int)enUIAREA.enAREA_ROCKET_PLUS) ;
-		m_pRocketPlus = m_pUserInterface.AddTextFont (11, 10, 
+		m_pRocketPlus = m_pUserInterface.AddTextFont ((int)enUITEXT.enTEXT_ROCKET_PLUS, 10, 
 		                                              CUIText.enTextFontType.enFont_SHADOW,
 		                                              (int)pUI.GetPosX(), (int)pUI.GetPosY(),
 		                                              txtCol, TextAnchor.MiddleLeft);

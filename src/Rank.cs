@@ -306,27 +306,27 @@ class Rank : SceneBase
 		pUi = m_pUserInterface.GetUI(enUIType.enUIAREA,(int)enUIAREA.enAREA_CURSTATE);
 		etext = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_SHOP");
 		inColor = CMath.GetColor(etext.m_iColorA , etext.m_iColorR,  etext.m_iColorG , etext.m_iColorB );
-		pText =  m_pUserInterface.AddTextFont(0, 1 , CUIText.enTextFontType.enFont_SHADOW, (int)pUi.GetPosX(), (int)pUi.GetPosY(),inColor,TextAnchor.MiddleCenter);
+		pText =  m_pUserInterface.AddTextFont((int)enUITEXT.enTEXT_CURSTATE_TEXT, 1 , CUIText.enTextFontType.enFont_SHADOW, (int)pUi.GetPosX(), (int)pUi.GetPosY(),inColor,TextAnchor.MiddleCenter);
 		pText.SetString( etext.szMsg  );
 
 		pUi = m_pUserInterface.GetUI(enUIType.enUIAREA,(int)enUIAREA.enAREA_CASH);
-		pText =  m_pUserInterface.AddTextFont(3, 11 , CUIText.enTextFontType.enFont_SHADOW, (int)pUi.GetPosX(), (int)pUi.GetPosY(),inColor,TextAnchor.MiddleRight);
+		pText =  m_pUserInterface.AddTextFont((int)enUITEXT.enTEXT_CASH_TEXT, 11 , CUIText.enTextFontType.enFont_SHADOW, (int)pUi.GetPosX(), (int)pUi.GetPosY(),inColor,TextAnchor.MiddleRight);
 		pText.SetString( string.Format("{0:n0}",Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint()));
 		pText.SetPos(pUi.GetPosX() , pUi.GetPosY());
 	
 
 		pUi = m_pUserInterface.GetUI(enUIType.enUIAREA,(int)enUIAREA.enAREA_MISSIONMONEY);
-		pText =  m_pUserInterface.AddTextFont(2, 13 , CUIText.enTextFontType.enFont_SHADOW, (int)pUi.GetPosX(), (int)pUi.GetPosY(),inColor,TextAnchor.MiddleRight);
+		pText =  m_pUserInterface.AddTextFont((int)enUITEXT.enTEXT_MISSIONMONEY_TEXT, 13 , CUIText.enTextFontType.enFont_SHADOW, (int)pUi.GetPosX(), (int)pUi.GetPosY(),inColor,TextAnchor.MiddleRight);
 		pText.SetString( string.Format("{0:n0}",Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney()));
 		
 		pUi = m_pUserInterface.GetUI(enUIType.enUIAREA,(int)enUIAREA.enAREA_STARPOINT);
-		pText =  m_pUserInterface.AddTextFont(1, 12 , CUIText.enTextFontType.enFont_SHADOW, (int)pUi.GetPosX(), (int)pUi.GetPosY(),inColor,TextAnchor.MiddleRight);
+		pText =  m_pUserInterface.AddTextFont((int)enUITEXT.enTEXT_STARPOINT_TEXT, 12 , CUIText.enTextFontType.enFont_SHADOW, (int)pUi.GetPosX(), (int)pUi.GetPosY(),inColor,TextAnchor.MiddleRight);
 		pText.SetString( string.Format("{0:n0}",Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetStarPoint()));
 
 
 		pUi = m_pUserInterface.GetUI(enUIType.enUIAREA,(int)enUIAREA.enAREA_MYRANK);
 		// Depth -2.1 places the rank text in front of the -2 top and bottom bars.
-		m_pMyRankText =  m_pUserInterface.AddTextFont(4, 19 , CUIText.enTextFontType.enFont_SHADOW, (int)pUi.GetPosX(), (int)pUi.GetPosY(),inColor,TextAnchor.MiddleLeft);
+		m_pMyRankText =  m_pUserInterface.AddTextFont((int)enUITEXT.enTEXT_MYRANK_TEXT, 19 , CUIText.enTextFontType.enFont_SHADOW, (int)pUi.GetPosX(), (int)pUi.GetPosY(),inColor,TextAnchor.MiddleLeft);
 		m_pMyRankText.m_fDepth = -2.1f;
 		m_pMyRankText.SetPos(pUi.GetPosX(),pUi.GetPosY());
 
