@@ -60,7 +60,7 @@ internal class CShopMMoney : ShopBase
     /// <summary>
     /// One container per item button. The size 4 matches the four CASH images and the four buttons.
     /// </summary>
-    private CUIImage[] m_pItemContainer = new CUIImage[(int)4];
+    private CUIImage[] m_pItemContainer = new CUIImage[4];
     private CUIText[] m_pItemText = new CUIText[(int)enUIText.enTEXT_MAX];
     private CUIButtonEX[] m_pBtn = new CUIButtonEX[(int)enUIButton.enBTN_MAX];
 
@@ -134,13 +134,13 @@ internal class CShopMMoney : ShopBase
             ShopTbl data = Singleton<GlobalTableMgr>.Instance.GetShopTable().GetMMoneyData(m_iSelectItem);
 
             if (data.m_iCash != 0)
-                m_pShopBase.SetVisibleCash(true);
+                m_pShop.SetVisibleCash(true);
 
             if (data.m_iMissionMoney != 0)
-                m_pShopBase.SetVisibleMMoney(true);
+                m_pShop.SetVisibleMMoney(true);
 
             if (data.m_iRealCadh != 0)
-                m_pShopBase.SetVisiblePurchase(true);
+                m_pShop.SetVisiblePurchase(true);
 
         }
 
@@ -177,21 +177,21 @@ internal class CShopMMoney : ShopBase
 
         // All three are hidden first so that flags left from the previously selected item do not
         // stay on.
-        m_pShopBase.SetVisiblePurchase(false);
-        m_pShopBase.SetVisibleCash(false);
-        m_pShopBase.SetVisibleMMoney(false);
+        m_pShop.SetVisiblePurchase(false);
+        m_pShop.SetVisibleCash(false);
+        m_pShop.SetVisibleMMoney(false);
 
 
         // Each widget shows only for a nonzero price in its currency, so an item can show several
         // at once.
         if (data.m_iCash != 0)
-            m_pShopBase.SetVisibleCash(true);
+            m_pShop.SetVisibleCash(true);
 
         if (data.m_iMissionMoney != 0)
-            m_pShopBase.SetVisibleMMoney(true);
+            m_pShop.SetVisibleMMoney(true);
 
         if (data.m_iRealCadh != 0)
-            m_pShopBase.SetVisiblePurchase(true);
+            m_pShop.SetVisiblePurchase(true);
 
     }
 
@@ -199,9 +199,9 @@ internal class CShopMMoney : ShopBase
     /// Builds the tab from the ASHShopMMoney layout and the shop table. Init must run before any
     /// click or SetActive.
     /// </summary>
-    public override void Init(Shop pBase)
+    public override void Init(Shop pShop)
     {
-        m_pShopBase = pBase;
+        m_pShop = pShop;
         m_enShopItemType = enShopItem.enItem_MISSIONMONEY;
 
         m_pUserInterface = new CUserInterface();
@@ -230,14 +230,14 @@ internal class CShopMMoney : ShopBase
 
         // The argument order is alpha, red, green, blue. The same colour is reused for every text
         // below.
-        Color col = CMath.GetColor((int)btnTile.m_iColorA, (int)btnTile.m_iColorR,
-                                                      (int)btnTile.m_iColorG, (int)btnTile.m_iColorB);
+        Color col = CMath.GetColor(btnTile.m_iColorA, btnTile.m_iColorR,
+                                                      btnTile.m_iColorG, btnTile.m_iColorB);
 
         for (int i = 0; i < 4; ++i)
         {
             CUIButtonEX btn = (CUIButtonEX)m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIButton.enBTN_ITEM_1 + i);
 
-            btn.SetUIText(0, (int)btnTile.m_iFont, CUIText.enTextFontType.enFont_SHADOW, col);
+            btn.SetUIText(0, btnTile.m_iFont, CUIText.enTextFontType.enFont_SHADOW, col);
             // Buttons beyond the number of shop rows are still stored but hidden, so the four
             // delegate registrations below never hit a null slot.
             if (i < Singleton<GlobalTableMgr>.Instance.GetShopTable().GetMMoneyDataSize())

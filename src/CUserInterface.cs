@@ -44,8 +44,8 @@ public class CUserInterface : CSVParser
     /// </summary>
     public void Init(string szName, float fDepth)
     {
-        GameObject obj = GameObject.Find(szName);
-        obj.transform.localScale = new Vector3(1.0f / Screen.height * 2, 1.0f / Screen.height * 2, 1.0f / Screen.height * 2);
+        GameObject pCameraObj = GameObject.Find(szName);
+        pCameraObj.transform.localScale = new Vector3(1.0f / Screen.height * 2, 1.0f / Screen.height * 2, 1.0f / Screen.height * 2);
 
         GameObject pObj = GameObject.Find(szName + "/CAMERA");
         m_pBaseUI = new CUIBase();
@@ -176,7 +176,7 @@ public class CUserInterface : CSVParser
 
     public CUIBase GetUI(CUIBase.enUIType enType, int iIndex)
     {
-        return GetUI((enUIType)(int)enType, iIndex);
+        return GetUI((enUIType)enType, iIndex);
     }
 
     /// <summary>

@@ -100,12 +100,12 @@ class Rank : SceneBase
 	/// changes m_iCurPage by one and resets the offset, so the 12 rows never move more than one row
 	/// from home.
 	/// </summary>
-	public void SetRankPos(float iPosY)
+	public void SetRankPos(float fMoveY)
 	{
 		// On the first page, a drag in the negative direction moves the list back to its top at
 		// most, so the list cannot scroll past the top.
-		if(m_iCurPage==0 && m_fPosY+iPosY<0) iPosY = -m_fPosY;
-		m_fPosY += iPosY;
+		if(m_iCurPage==0 && m_fPosY+fMoveY<0) fMoveY = -m_fPosY;
+		m_fPosY += fMoveY;
 
 		if(m_fPosY >= 52)
 		{
@@ -251,16 +251,16 @@ class Rank : SceneBase
 		m_pImgLoadingBar = (CUIImage )m_pUserInterface.GetUI(enUIType.enUIIMG , (int)enUIImage.enIMG_LOADINGBAR);
 		m_pImgLoadingBar.SetVisible(false);
 
-		CUIImage Top = (CUIImage ) m_pUserInterface.GetUI(enUIType.enUIIMG , (int)enUIImage.enIMG_TOP);
+		CUIImage pBar = (CUIImage ) m_pUserInterface.GetUI(enUIType.enUIIMG , (int)enUIImage.enIMG_TOP);
 		// Top and bottom bars get depth -2, so they draw in front of the list rows, which are
 		// built at depth -10.
-		Top.m_fDepth =  -2.0f;
-		Top.SetPos(Top.GetPosX() , Top.GetPosY());
-		Top = (CUIImage ) m_pUserInterface.GetUI(enUIType.enUIIMG , (int)enUIImage.enIMG_BOTTOM);
-		Top.m_fDepth =  -2.0f;
-		Top.SetPos(Top.GetPosX() , Top.GetPosY());
+		pBar.m_fDepth =  -2.0f;
+		pBar.SetPos(pBar.GetPosX() , pBar.GetPosY());
+		pBar = (CUIImage ) m_pUserInterface.GetUI(enUIType.enUIIMG , (int)enUIImage.enIMG_BOTTOM);
+		pBar.m_fDepth =  -2.0f;
+		pBar.SetPos(pBar.GetPosX() , pBar.GetPosY());
 
-		CUIBase pBase= (CUIBase ) m_pUserInterface.GetUI(enUIType.enUIIMG , (int)enUIImage.enIMG_BOTTOM);
+		CUIBase pBase= m_pUserInterface.GetUI(enUIType.enUIIMG , (int)enUIImage.enIMG_BOTTOM);
 		pBase.m_fDepth =  -2.0f;
 
 		BtnStringTbl etext = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_OPTION_EXIT");
@@ -306,27 +306,27 @@ class Rank : SceneBase
 		pUi = m_pUserInterface.GetUI(enUIType.enUIAREA,(int)enUIAREA.enAREA_CURSTATE);
 		etext = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_SHOP");
 		inColor = CMath.GetColor(etext.m_iColorA , etext.m_iColorR,  etext.m_iColorG , etext.m_iColorB );
-		pText =  m_pUserInterface.AddTextFont(0, 1 , CUIText.enTextFontType.enFont_SHADOW, (int)pUi.GetPosX(), (int)pUi.GetPosY(),inColor,TextAnchor.MiddleCenter);
+		pText =  m_pUserInterface.AddTextFont((int)enUITEXT.enTEXT_CURSTATE_TEXT, 1 , CUIText.enTextFontType.enFont_SHADOW, (int)pUi.GetPosX(), (int)pUi.GetPosY(),inColor,TextAnchor.MiddleCenter);
 		pText.SetString( etext.szMsg  );
 
 		pUi = m_pUserInterface.GetUI(enUIType.enUIAREA,(int)enUIAREA.enAREA_CASH);
-		pText =  m_pUserInterface.AddTextFont(3, 11 , CUIText.enTextFontType.enFont_SHADOW, (int)pUi.GetPosX(), (int)pUi.GetPosY(),inColor,TextAnchor.MiddleRight);
+		pText =  m_pUserInterface.AddTextFont((int)enUITEXT.enTEXT_CASH_TEXT, 11 , CUIText.enTextFontType.enFont_SHADOW, (int)pUi.GetPosX(), (int)pUi.GetPosY(),inColor,TextAnchor.MiddleRight);
 		pText.SetString( string.Format("{0:n0}",Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint()));
 		pText.SetPos(pUi.GetPosX() , pUi.GetPosY());
 	
 
 		pUi = m_pUserInterface.GetUI(enUIType.enUIAREA,(int)enUIAREA.enAREA_MISSIONMONEY);
-		pText =  m_pUserInterface.AddTextFont(2, 13 , CUIText.enTextFontType.enFont_SHADOW, (int)pUi.GetPosX(), (int)pUi.GetPosY(),inColor,TextAnchor.MiddleRight);
+		pText =  m_pUserInterface.AddTextFont((int)enUITEXT.enTEXT_MISSIONMONEY_TEXT, 13 , CUIText.enTextFontType.enFont_SHADOW, (int)pUi.GetPosX(), (int)pUi.GetPosY(),inColor,TextAnchor.MiddleRight);
 		pText.SetString( string.Format("{0:n0}",Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney()));
 		
 		pUi = m_pUserInterface.GetUI(enUIType.enUIAREA,(int)enUIAREA.enAREA_STARPOINT);
-		pText =  m_pUserInterface.AddTextFont(1, 12 , CUIText.enTextFontType.enFont_SHADOW, (int)pUi.GetPosX(), (int)pUi.GetPosY(),inColor,TextAnchor.MiddleRight);
+		pText =  m_pUserInterface.AddTextFont((int)enUITEXT.enTEXT_STARPOINT_TEXT, 12 , CUIText.enTextFontType.enFont_SHADOW, (int)pUi.GetPosX(), (int)pUi.GetPosY(),inColor,TextAnchor.MiddleRight);
 		pText.SetString( string.Format("{0:n0}",Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetStarPoint()));
 
 
 		pUi = m_pUserInterface.GetUI(enUIType.enUIAREA,(int)enUIAREA.enAREA_MYRANK);
 		// Depth -2.1 places the rank text in front of the -2 top and bottom bars.
-		m_pMyRankText =  m_pUserInterface.AddTextFont(4, 19 , CUIText.enTextFontType.enFont_SHADOW, (int)pUi.GetPosX(), (int)pUi.GetPosY(),inColor,TextAnchor.MiddleLeft);
+		m_pMyRankText =  m_pUserInterface.AddTextFont((int)enUITEXT.enTEXT_MYRANK_TEXT, 19 , CUIText.enTextFontType.enFont_SHADOW, (int)pUi.GetPosX(), (int)pUi.GetPosY(),inColor,TextAnchor.MiddleLeft);
 		m_pMyRankText.m_fDepth = -2.1f;
 		m_pMyRankText.SetPos(pUi.GetPosX(),pUi.GetPosY());
 
@@ -418,13 +418,13 @@ class Rank : SceneBase
 		float fWidthRatio = 1.0f;
 		float fHeightRatio = 1.0f;
 		
-		Vector2 pMousePos =  new Vector2((float)Input.mousePosition.x * fWidthRatio ,  (float)Input.mousePosition.y * fHeightRatio);
+		Vector2 pMousePos =  new Vector2(Input.mousePosition.x * fWidthRatio ,  Input.mousePosition.y * fHeightRatio);
 
 
 		for(int i = 0 ; i < Input.touchCount; i++)
 		{
 			Touch pTouch = Input.GetTouch(i);
-			pMousePos = new Vector2((float)pTouch.position.x * fWidthRatio ,  (float)pTouch.position.y * fHeightRatio);
+			pMousePos = new Vector2(pTouch.position.x * fWidthRatio ,  pTouch.position.y * fHeightRatio);
 			if(pTouch.phase == TouchPhase.Began)
 			{
 				int index = m_pUserInterface.MouseTouchBtnCheck(0 , (int)pMousePos.x , (int)pMousePos.y , pTouch.fingerId);
@@ -497,14 +497,14 @@ class Rank : SceneBase
 	
 	public void OnTouchEvent(int iType ,int iTouchIndex, int iPosX , int iPosY)
 	{
-		float fOriWidth	= (float)GlobalData.g_fBaseWidth;
-		float fOriHeight	= (float)GlobalData.g_fBaseHeight;
+		float fOriWidth	= GlobalData.g_fBaseWidth;
+		float fOriHeight	= GlobalData.g_fBaseHeight;
 		
 		
 		// Scales screen pixels to the base layout resolution. Example: a base width of 800 on a
 		// 1600-pixel screen gives a ratio of 0.5.
-		float fWidthRatio = ((float)fOriWidth / (float)Screen.width) ;
-		float fHeightRatio = ((float)fOriHeight / (float)Screen.height);
+		float fWidthRatio = (fOriWidth / Screen.width) ;
+		float fHeightRatio = (fOriHeight / Screen.height);
 		Vector2 pMousePos =  new Vector2((float)iPosX * fWidthRatio ,  (float)iPosY * fHeightRatio);
 		
 		switch(iType)

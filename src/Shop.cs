@@ -3,27 +3,27 @@ using UnityEngine;
 
 internal class Shop : SceneBase
 {
-    private CUIText m_pTextNickName = (CUIText)null;
-    private CUserInterface m_pUserInterface = (CUserInterface)null;
-    private CUIButtonEX m_pAirPlaneTAB = (CUIButtonEX)null;
-    private CUIButtonEX m_pAirPlaneTAB_DISABLE = (CUIButtonEX)null;
-    private CUIButtonEX m_pCashTAB = (CUIButtonEX)null;
-    private CUIButtonEX m_pCashTAB_DISABLE = (CUIButtonEX)null;
-    private CUIButtonEX m_pMMoneyTAB = (CUIButtonEX)null;
-    private CUIButtonEX m_pMMoneyTAB_DISABLE = (CUIButtonEX)null;
-    private CUIButtonEX m_pPurchase = (CUIButtonEX)null;
-    private CUIButtonEX m_pMMoneyPurchase = (CUIButtonEX)null;
-    private CUIButtonEX m_pCashPurchase = (CUIButtonEX)null;
+    private CUIText m_pTextNickName = null;
+    private CUserInterface m_pUserInterface = null;
+    private CUIButtonEX m_pAirPlaneTAB = null;
+    private CUIButtonEX m_pAirPlaneTAB_DISABLE = null;
+    private CUIButtonEX m_pCashTAB = null;
+    private CUIButtonEX m_pCashTAB_DISABLE = null;
+    private CUIButtonEX m_pMMoneyTAB = null;
+    private CUIButtonEX m_pMMoneyTAB_DISABLE = null;
+    private CUIButtonEX m_pPurchase = null;
+    private CUIButtonEX m_pMMoneyPurchase = null;
+    private CUIButtonEX m_pCashPurchase = null;
     private float m_fElapsedTimer = 0.0f;
     private int m_iCurTab = 0;
-    private ShopBase m_pCurShopBase = (ShopBase)null;
-    private CShopAirplane m_pShopAirPlane = (CShopAirplane)null;
-    private CShopCash m_pShopCash = (CShopCash)null;
-    private CShopMMoney m_pShopMMoney = (CShopMMoney)null;
+    private ShopBase m_pCurShopBase = null;
+    private CShopAirplane m_pShopAirPlane = null;
+    private CShopCash m_pShopCash = null;
+    private CShopMMoney m_pShopMMoney = null;
     private bool m_bLock = false;
-    private CUIText m_pTextStarPoint = (CUIText)null;
-    private CUIText m_pTextCashPoint = (CUIText)null;
-    private CUIText m_pTextMMMoney = (CUIText)null;
+    private CUIText m_pTextStarPoint = null;
+    private CUIText m_pTextCashPoint = null;
+    private CUIText m_pTextMMMoney = null;
     private string[] m_szShopKey = new string[4]{ "gold_50_0", "gold_110_1", "gold_300_2", "gold_650_3" };
     private int m_iSelectItem = -1;
     private string m_szItemIndex = string.Empty;
@@ -52,9 +52,9 @@ internal class Shop : SceneBase
         this.SetVisiblePurchase(false);
         this.SetVisibleCash(false);
         this.SetVisibleMMoney(false);
-        if (!object.ReferenceEquals((object)this.m_pCurShopBase, (object)this.m_pShopAirPlane) && this.m_pCurShopBase != null)
+        if (!object.ReferenceEquals(this.m_pCurShopBase, this.m_pShopAirPlane) && this.m_pCurShopBase != null)
             this.m_pCurShopBase.SetActive(false);
-        this.m_pCurShopBase = (ShopBase)this.m_pShopAirPlane;
+        this.m_pCurShopBase = this.m_pShopAirPlane;
         this.m_pCurShopBase.SetActive(true);
         this.m_pShopAirPlane.UdpateInfo();
         this.m_pAirPlaneTAB.SetVisible(false);
@@ -70,9 +70,9 @@ internal class Shop : SceneBase
         this.SetVisiblePurchase(false);
         this.SetVisibleCash(false);
         this.SetVisibleMMoney(false);
-        if (!object.ReferenceEquals((object)this.m_pCurShopBase, (object)this.m_pShopCash) && this.m_pCurShopBase != null)
+        if (!object.ReferenceEquals(this.m_pCurShopBase, this.m_pShopCash) && this.m_pCurShopBase != null)
             this.m_pCurShopBase.SetActive(false);
-        this.m_pCurShopBase = (ShopBase)this.m_pShopCash;
+        this.m_pCurShopBase = this.m_pShopCash;
         this.m_pCurShopBase.SetActive(true);
         this.m_pShopCash.UdpateInfo();
         this.m_pAirPlaneTAB.SetVisible(true);
@@ -88,9 +88,9 @@ internal class Shop : SceneBase
         this.SetVisiblePurchase(false);
         this.SetVisibleCash(false);
         this.SetVisibleMMoney(false);
-        if (!object.ReferenceEquals((object)this.m_pCurShopBase, (object)this.m_pShopMMoney) && this.m_pCurShopBase != null)
+        if (!object.ReferenceEquals(this.m_pCurShopBase, this.m_pShopMMoney) && this.m_pCurShopBase != null)
             this.m_pCurShopBase.SetActive(false);
-        this.m_pCurShopBase = (ShopBase)this.m_pShopMMoney;
+        this.m_pCurShopBase = this.m_pShopMMoney;
         this.m_pCurShopBase.SetActive(true);
         this.m_pShopMMoney.UdpateInfo();
         this.m_pAirPlaneTAB.SetVisible(true);
@@ -106,14 +106,14 @@ internal class Shop : SceneBase
         if (this.m_pCurShopBase.GetSelectItem() == -1)
         {
             CPopupMessageBox popupMessageBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-            Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
+            Singleton<CPopupMgr>.Instance.AddPopup(popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
             popupMessageBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SELECT_FAIL"));
         }
         else
         {
             this.m_szItemIndex = this.m_szShopKey[this.m_pCurShopBase.GetSelectItem()];
             if (Application.platform == RuntimePlatform.Android)
-                AndroidActivity.GetInstance().GetCurActivity().Call("InAppBuyItem_U", (object)this.m_szShopKey[this.m_pCurShopBase.GetSelectItem()]);
+                AndroidActivity.GetInstance().GetCurActivity().Call("InAppBuyItem_U", this.m_szShopKey[this.m_pCurShopBase.GetSelectItem()]);
             this.m_pCurShopBase.SetPuchaseItem(enPay.enPay_GOOGLE);
         }
     }
@@ -130,7 +130,7 @@ internal class Shop : SceneBase
                 this.m_pShopAirPlane.SetVisible(false);
                 popupMessageBox.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
             }
-            Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
+            Singleton<CPopupMgr>.Instance.AddPopup(popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
             popupMessageBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SELECT_FAIL"));
         }
         else
@@ -156,7 +156,7 @@ internal class Shop : SceneBase
                 this.m_pShopAirPlane.SetVisible(false);
                 popupMessageBox.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
             }
-            Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
+            Singleton<CPopupMgr>.Instance.AddPopup(popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
             popupMessageBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SELECT_FAIL"));
         }
         else
@@ -190,7 +190,7 @@ internal class Shop : SceneBase
                 this.m_pShopAirPlane.SetVisible(false);
                 popupMessageBox.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
             }
-            Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
+            Singleton<CPopupMgr>.Instance.AddPopup(popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
             popupMessageBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SELECT_FAIL"));
         }
         else
@@ -200,14 +200,13 @@ internal class Shop : SceneBase
                 case enShopItem.enItem_AIRPLANE:
                     ShopTbl shopTable = Singleton<GlobalTableMgr>.Instance.GetShopTable().GetStringToTable(szItemName);
                     Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().AddAirPlane(shopTable.m_iValue - 1);
-                    long num1 = Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney();
-                    long num2 = num1 - (long)shopTable.m_iMissionMoney;
+                    long missionMoney = Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney() - shopTable.m_iMissionMoney;
                     this.m_pShopAirPlane.SetVisible(false);
-                    Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().SetMissionMoney(num2);
-                    CPopupMessageBox popupMessageBox1 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-                    popupMessageBox1.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
-                    Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox1, "MessageBox", "Table/UI/ASHMessageBox");
-                    popupMessageBox1.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SUC"));
+                    Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().SetMissionMoney(missionMoney);
+                    CPopupMessageBox doneBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+                    doneBox.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
+                    Singleton<CPopupMgr>.Instance.AddPopup(doneBox, "MessageBox", "Table/UI/ASHMessageBox");
+                    doneBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SUC"));
                     break;
                 case enShopItem.enItem_CASH:
                     break;
@@ -228,7 +227,7 @@ internal class Shop : SceneBase
                 this.m_pShopAirPlane.SetVisible(false);
                 popupMessageBox.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
             }
-            Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
+            Singleton<CPopupMgr>.Instance.AddPopup(popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
             popupMessageBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SELECT_FAIL"));
         }
         else
@@ -236,26 +235,24 @@ internal class Shop : SceneBase
             switch (this.m_pCurShopBase.m_enShopItemType)
             {
                 case enShopItem.enItem_AIRPLANE:
-                    CShopAirplane pCurShopBase1 = (CShopAirplane)this.m_pCurShopBase;
-                    ShopTbl airplaneData = Singleton<GlobalTableMgr>.Instance.GetShopTable().GetAirplaneData(pCurShopBase1.GetSelectItem());
+                    ShopTbl airplaneData = Singleton<GlobalTableMgr>.Instance.GetShopTable().GetAirplaneData(this.m_pCurShopBase.GetSelectItem());
                     this.m_szItemIndex = airplaneData.m_szName;
                     if (airplaneData.m_iMissionMoney > Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney())
                     {
                         this.m_pShopAirPlane.SetVisible(false);
-                        CPopupMessageBox popupMessageBox1 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-                        popupMessageBox1.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
-                        Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox1, "MessageBox", "Table/UI/ASHMessageBox");
-                        popupMessageBox1.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_MMONEY"));
+                        CPopupMessageBox errorBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+                        errorBox.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
+                        Singleton<CPopupMgr>.Instance.AddPopup(errorBox, "MessageBox", "Table/UI/ASHMessageBox");
+                        errorBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_MMONEY"));
                         return;
                     }
                     this.m_pShopAirPlane.SetVisible(false);
                     this.m_iItemIndex = airplaneData.m_iIndex;
-                    CPopupMessageBox popupMessageBox2 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_OKNCANCEL);
-                    popupMessageBox2.SetDelegateMsgOK(new DelegateMessageBox(this.OnDelegatePurchaseMMoneyOK));
-                    popupMessageBox2.SetDelegateMsgCancel(new DelegateMessageBox(this.OnDelegatePurchaseCancel));
-                    Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox2, "MessageBox", "Table/UI/ASHMessageBox");
-                    string str1 = string.Format(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("SHOP_PURCHASE_MMONEY_OK"), (object)this.m_szItemIndex, (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney(), (object)airplaneData.m_iMissionMoney);
-                    popupMessageBox2.SetString(this.m_szItemIndex, str1);
+                    CPopupMessageBox confirmBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_OKNCANCEL);
+                    confirmBox.SetDelegateMsgOK(new DelegateMessageBox(this.OnDelegatePurchaseMMoneyOK));
+                    confirmBox.SetDelegateMsgCancel(new DelegateMessageBox(this.OnDelegatePurchaseCancel));
+                    Singleton<CPopupMgr>.Instance.AddPopup(confirmBox, "MessageBox", "Table/UI/ASHMessageBox");
+                    confirmBox.SetString(this.m_szItemIndex, string.Format(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("SHOP_PURCHASE_MMONEY_OK"), this.m_szItemIndex, Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney(), airplaneData.m_iMissionMoney));
                     break;
                 case enShopItem.enItem_CASH:
                     break;
@@ -275,25 +272,22 @@ internal class Shop : SceneBase
                 case enShopItem.enItem_AIRPLANE:
                     this.m_pShopAirPlane.SetVisible(false);
                     Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().AddAirPlane(shopTable.m_iValue - 1);
-                    int cashPoint1 = Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint();
-                    int num1 = cashPoint1 - shopTable.m_iCash;
-                    Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().SetCashPoint(num1);
-                    CPopupMessageBox popupMessageBox1 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+                    Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().SetCashPoint(Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint() - shopTable.m_iCash);
+                    CPopupMessageBox airplaneDoneBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
                     if (this.m_pCurShopBase.GetShopType() == enShopItem.enItem_AIRPLANE)
                     {
                         this.m_pShopAirPlane.SetVisible(false);
-                        popupMessageBox1.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
+                        airplaneDoneBox.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
                     }
-                    Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox1, "MessageBox", "Table/UI/ASHMessageBox");
-                    popupMessageBox1.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SUC"));
+                    Singleton<CPopupMgr>.Instance.AddPopup(airplaneDoneBox, "MessageBox", "Table/UI/ASHMessageBox");
+                    airplaneDoneBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SUC"));
                     break;
                 case enShopItem.enItem_MISSIONMONEY:
-                    int num2 = Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint() - shopTable.m_iCash;
-                    Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().SetCashPoint(num2);
-                    Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().SetMissionMoney(Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney() + (long)shopTable.m_iValue);
-                    CPopupMessageBox popupMessageBox2 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-                    Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox2, "MessageBox", "Table/UI/ASHMessageBox");
-                    popupMessageBox2.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SUC"));
+                    Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().SetCashPoint(Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint() - shopTable.m_iCash);
+                    Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().SetMissionMoney(Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney() + shopTable.m_iValue);
+                    CPopupMessageBox mMoneyDoneBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+                    Singleton<CPopupMgr>.Instance.AddPopup(mMoneyDoneBox, "MessageBox", "Table/UI/ASHMessageBox");
+                    mMoneyDoneBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SUC"));
                     break;
             }
         }
@@ -304,9 +298,9 @@ internal class Shop : SceneBase
     {
         this.m_bLock = true;
         this.m_pCurShopBase.UpdateInfo();
-        this.m_pTextStarPoint.SetString(string.Format("{0:n0}", (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetStarPoint()));
-        this.m_pTextMMMoney.SetString(string.Format("{0:n0}", (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney()));
-        this.m_pTextCashPoint.SetString(string.Format("{0:n0}", (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint()));
+        this.m_pTextStarPoint.SetString(string.Format("{0:n0}", Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetStarPoint()));
+        this.m_pTextMMMoney.SetString(string.Format("{0:n0}", Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney()));
+        this.m_pTextCashPoint.SetString(string.Format("{0:n0}", Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint()));
         this.BtnClickDelegateSaveGame();
     }
 
@@ -337,7 +331,7 @@ internal class Shop : SceneBase
         if (!bFlag)
         {
             CPopupMessageBox popupMessageBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-            Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
+            Singleton<CPopupMgr>.Instance.AddPopup(popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
             popupMessageBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ERROR_SAVE"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("SAVE_GAME_FAIL"));
         }
         this.m_bLock = false;
@@ -348,7 +342,7 @@ internal class Shop : SceneBase
         if (this.m_pCurShopBase.GetSelectItem() == -1)
         {
             CPopupMessageBox popupMessageBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-            Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
+            Singleton<CPopupMgr>.Instance.AddPopup(popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
             popupMessageBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SELECT_FAIL"));
         }
         else
@@ -356,49 +350,46 @@ internal class Shop : SceneBase
             switch (this.m_pCurShopBase.m_enShopItemType)
             {
                 case enShopItem.enItem_AIRPLANE:
-                    CShopAirplane pCurShopBase1 = (CShopAirplane)this.m_pCurShopBase;
-                    ShopTbl airplaneData = Singleton<GlobalTableMgr>.Instance.GetShopTable().GetAirplaneData(pCurShopBase1.GetSelectItem());
+                    ShopTbl airplaneData = Singleton<GlobalTableMgr>.Instance.GetShopTable().GetAirplaneData(this.m_pCurShopBase.GetSelectItem());
                     this.m_szItemIndex = airplaneData.m_szName;
                     if (airplaneData.m_iCash > Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint())
                     {
-                        CPopupMessageBox popupMessageBox1 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+                        CPopupMessageBox airplaneErrorBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
                         if (this.m_pCurShopBase.GetShopType() == enShopItem.enItem_AIRPLANE)
                         {
                             this.m_pShopAirPlane.SetVisible(false);
-                            popupMessageBox1.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
+                            airplaneErrorBox.SetDelegateMsgConfirm(new DelegateMessageBox(this.DelegateMsgBoxConfirm));
                         }
-                        Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox1, "MessageBox", "Table/UI/ASHMessageBox");
-                        popupMessageBox1.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_CASH"));
+                        Singleton<CPopupMgr>.Instance.AddPopup(airplaneErrorBox, "MessageBox", "Table/UI/ASHMessageBox");
+                        airplaneErrorBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_CASH"));
                         return;
                     }
                     this.m_pShopAirPlane.SetVisible(false);
                     this.m_iItemIndex = airplaneData.m_iIndex;
-                    CPopupMessageBox popupMessageBox2 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_OKNCANCEL);
-                    Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox2, "MessageBox", "Table/UI/ASHMessageBox");
-                    popupMessageBox2.SetDelegateMsgOK(new DelegateMessageBox(this.OnDelegatePurchaseGoldOK));
-                    popupMessageBox2.SetDelegateMsgCancel(new DelegateMessageBox(this.OnDelegatePurchaseCancel));
-                    string str1 = string.Format(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("SHOP_PURCHASE_GOLD_OK"), (object)this.m_szItemIndex, (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint(), (object)airplaneData.m_iCash);
-                    popupMessageBox2.SetString(this.m_szItemIndex, str1);
+                    CPopupMessageBox airplaneConfirmBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_OKNCANCEL);
+                    Singleton<CPopupMgr>.Instance.AddPopup(airplaneConfirmBox, "MessageBox", "Table/UI/ASHMessageBox");
+                    airplaneConfirmBox.SetDelegateMsgOK(new DelegateMessageBox(this.OnDelegatePurchaseGoldOK));
+                    airplaneConfirmBox.SetDelegateMsgCancel(new DelegateMessageBox(this.OnDelegatePurchaseCancel));
+                    airplaneConfirmBox.SetString(this.m_szItemIndex, string.Format(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("SHOP_PURCHASE_GOLD_OK"), this.m_szItemIndex, Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint(), airplaneData.m_iCash));
                     break;
                 case enShopItem.enItem_MISSIONMONEY:
-                    CShopMMoney pCurShopBase2 = (CShopMMoney)this.m_pCurShopBase;
-                    ShopTbl mMoneyData = Singleton<GlobalTableMgr>.Instance.GetShopTable().GetMMoneyData(pCurShopBase2.GetSelectItem());
-                    Debug.Log((object)(pCurShopBase2.GetSelectItem().ToString() + "||" + mMoneyData.m_szName));
+                    CShopMMoney mMoneyShop = (CShopMMoney)this.m_pCurShopBase;
+                    ShopTbl mMoneyData = Singleton<GlobalTableMgr>.Instance.GetShopTable().GetMMoneyData(mMoneyShop.GetSelectItem());
+                    Debug.Log(mMoneyShop.GetSelectItem().ToString() + "||" + mMoneyData.m_szName);
                     this.m_szItemIndex = mMoneyData.m_szName;
                     if (mMoneyData.m_iCash > Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint())
                     {
-                        CPopupMessageBox popupMessageBox3 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-                        Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox3, "MessageBox", "Table/UI/ASHMessageBox");
-                        popupMessageBox3.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_CASH"));
+                        CPopupMessageBox mMoneyErrorBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+                        Singleton<CPopupMgr>.Instance.AddPopup(mMoneyErrorBox, "MessageBox", "Table/UI/ASHMessageBox");
+                        mMoneyErrorBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_PURCHASE_ERROR"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("MESSAGEBOX_PURCHASE_ERROR_CASH"));
                         return;
                     }
                     this.m_iItemIndex = mMoneyData.m_iIndex;
-                    CPopupMessageBox popupMessageBox4 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_OKNCANCEL);
-                    popupMessageBox4.SetDelegateMsgOK(new DelegateMessageBox(this.OnDelegatePurchaseGoldOK));
-                    popupMessageBox4.SetDelegateMsgCancel(new DelegateMessageBox(this.OnDelegatePurchaseCancel));
-                    Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox4, "MessageBox", "Table/UI/ASHMessageBox");
-                    string str2 = string.Format(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("SHOP_PURCHASE_GOLD_OK"), (object)this.m_szItemIndex, (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint(), (object)mMoneyData.m_iCash);
-                    popupMessageBox4.SetString(this.m_szItemIndex, str2);
+                    CPopupMessageBox mMoneyConfirmBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_OKNCANCEL);
+                    mMoneyConfirmBox.SetDelegateMsgOK(new DelegateMessageBox(this.OnDelegatePurchaseGoldOK));
+                    mMoneyConfirmBox.SetDelegateMsgCancel(new DelegateMessageBox(this.OnDelegatePurchaseCancel));
+                    Singleton<CPopupMgr>.Instance.AddPopup(mMoneyConfirmBox, "MessageBox", "Table/UI/ASHMessageBox");
+                    mMoneyConfirmBox.SetString(this.m_szItemIndex, string.Format(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("SHOP_PURCHASE_GOLD_OK"), this.m_szItemIndex, Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint(), mMoneyData.m_iCash));
                     break;
             }
         }
@@ -432,66 +423,63 @@ internal class Shop : SceneBase
         this.m_pUserInterface = new CUserInterface();
         this.m_pUserInterface.Init("UICAMERA", -9f);
         this.m_pUserInterface.LoadUI("Table/UI/ASHShop");
-        BtnStringTbl btnString1 = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_OPTION_EXIT");
-        Color color1 = CMath.GetColor(btnString1.m_iColorA, btnString1.m_iColorR, btnString1.m_iColorG, btnString1.m_iColorB);
-        ((CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 0)).SetButtonUpDelegate(new DelegateButtonUp(this.BtnClickDelegateBack));
-        BtnStringTbl btnString2 = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_TAB_AIRPLANE");
-        Color color2 = CMath.GetColor(btnString2.m_iColorA, btnString2.m_iColorR, btnString2.m_iColorG, btnString2.m_iColorB);
-        this.m_pAirPlaneTAB = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 1);
+        ((CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIButton.enBTN_BACK)).SetButtonUpDelegate(new DelegateButtonUp(this.BtnClickDelegateBack));
+        BtnStringTbl airplaneTabString = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_TAB_AIRPLANE");
+        Color tabColor = CMath.GetColor(airplaneTabString.m_iColorA, airplaneTabString.m_iColorR, airplaneTabString.m_iColorG, airplaneTabString.m_iColorB);
+        this.m_pAirPlaneTAB = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIButton.enBTN_TAB_AIRPLANE_TAB);
         this.m_pAirPlaneTAB.SetButtonUpDelegate(new DelegateButtonUp(this.BtnClickAirPlaneTab));
-        this.m_pAirPlaneTAB.SetUIText(0, btnString2.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
-        this.m_pAirPlaneTAB.GetUIText().SetString(btnString2.szMsg);
+        this.m_pAirPlaneTAB.SetUIText(0, airplaneTabString.m_iFont, CUIText.enTextFontType.enFont_SHADOW, tabColor);
+        this.m_pAirPlaneTAB.GetUIText().SetString(airplaneTabString.szMsg);
         this.m_pAirPlaneTAB.SetVisible(false);
-        this.m_pAirPlaneTAB_DISABLE = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 7);
-        this.m_pAirPlaneTAB_DISABLE.SetUIText(0, btnString2.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
-        this.m_pAirPlaneTAB_DISABLE.GetUIText().SetString(btnString2.szMsg);
-        BtnStringTbl btnString3 = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_TAB_CASH");
-        this.m_pCashTAB = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 2);
+        this.m_pAirPlaneTAB_DISABLE = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIButton.enBTN_TAB_AIRPLANE_DISABLE);
+        this.m_pAirPlaneTAB_DISABLE.SetUIText(0, airplaneTabString.m_iFont, CUIText.enTextFontType.enFont_SHADOW, tabColor);
+        this.m_pAirPlaneTAB_DISABLE.GetUIText().SetString(airplaneTabString.szMsg);
+        BtnStringTbl cashTabString = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_TAB_CASH");
+        this.m_pCashTAB = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIButton.enBTN_TAB_CASH_TAB);
         this.m_pCashTAB.SetButtonUpDelegate(new DelegateButtonUp(this.BtnClickCashTab));
-        this.m_pCashTAB.SetUIText(0, btnString3.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
-        this.m_pCashTAB.GetUIText().SetString(btnString3.szMsg);
-        this.m_pCashTAB_DISABLE = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 8);
-        this.m_pCashTAB_DISABLE.SetUIText(0, btnString3.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
-        this.m_pCashTAB_DISABLE.GetUIText().SetString(btnString3.szMsg);
+        this.m_pCashTAB.SetUIText(0, cashTabString.m_iFont, CUIText.enTextFontType.enFont_SHADOW, tabColor);
+        this.m_pCashTAB.GetUIText().SetString(cashTabString.szMsg);
+        this.m_pCashTAB_DISABLE = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIButton.enBTN_TAB_CASH_DISABLE);
+        this.m_pCashTAB_DISABLE.SetUIText(0, cashTabString.m_iFont, CUIText.enTextFontType.enFont_SHADOW, tabColor);
+        this.m_pCashTAB_DISABLE.GetUIText().SetString(cashTabString.szMsg);
         this.m_pCashTAB_DISABLE.SetVisible(false);
-        BtnStringTbl btnString4 = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_TAB_MMONEY");
-        this.m_pMMoneyTAB = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 3);
+        BtnStringTbl mMoneyTabString = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_TAB_MMONEY");
+        this.m_pMMoneyTAB = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIButton.enBTN_TAB_MMONEY_TAB);
         this.m_pMMoneyTAB.SetButtonUpDelegate(new DelegateButtonUp(this.BtnClickMMoneyTab));
-        this.m_pMMoneyTAB.SetUIText(0, btnString4.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
-        this.m_pMMoneyTAB.GetUIText().SetString(btnString4.szMsg);
-        this.m_pMMoneyTAB_DISABLE = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 9);
-        this.m_pMMoneyTAB_DISABLE.SetUIText(0, btnString4.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
-        this.m_pMMoneyTAB_DISABLE.GetUIText().SetString(btnString4.szMsg);
+        this.m_pMMoneyTAB.SetUIText(0, mMoneyTabString.m_iFont, CUIText.enTextFontType.enFont_SHADOW, tabColor);
+        this.m_pMMoneyTAB.GetUIText().SetString(mMoneyTabString.szMsg);
+        this.m_pMMoneyTAB_DISABLE = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIButton.enBTN_TAB_MMONEY_DISABLE);
+        this.m_pMMoneyTAB_DISABLE.SetUIText(0, mMoneyTabString.m_iFont, CUIText.enTextFontType.enFont_SHADOW, tabColor);
+        this.m_pMMoneyTAB_DISABLE.GetUIText().SetString(mMoneyTabString.szMsg);
         this.m_pMMoneyTAB_DISABLE.SetVisible(false);
-        BtnStringTbl btnString5 = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_PURCHASE");
-        this.m_pPurchase = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 4);
+        BtnStringTbl purchaseString = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_PURCHASE");
+        this.m_pPurchase = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIButton.enBTN_TAB_PURCHASE);
         this.m_pPurchase.SetButtonUpDelegate(new DelegateButtonUp(this.BtnClickPurchase));
-        this.m_pPurchase.SetUIText(0, btnString5.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
-        this.m_pPurchase.GetUIText().SetString(btnString5.szMsg);
-        BtnStringTbl btnString6 = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_PURCHASE_MMONEY");
-        this.m_pMMoneyPurchase = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 5);
+        this.m_pPurchase.SetUIText(0, purchaseString.m_iFont, CUIText.enTextFontType.enFont_SHADOW, tabColor);
+        this.m_pPurchase.GetUIText().SetString(purchaseString.szMsg);
+        BtnStringTbl mMoneyPurchaseString = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_PURCHASE_MMONEY");
+        this.m_pMMoneyPurchase = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIButton.enBTN_TAB_MMONEYPURCHASE);
         this.m_pMMoneyPurchase.SetButtonUpDelegate(new DelegateButtonUp(this.BtnClickPurchaseMMoney));
-        this.m_pMMoneyPurchase.SetUIText(0, btnString6.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
-        this.m_pMMoneyPurchase.GetUIText().SetString(btnString6.szMsg);
-        BtnStringTbl btnString7 = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_PURCHASE_CASH");
-        this.m_pCashPurchase = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, 6);
+        this.m_pMMoneyPurchase.SetUIText(0, mMoneyPurchaseString.m_iFont, CUIText.enTextFontType.enFont_SHADOW, tabColor);
+        this.m_pMMoneyPurchase.GetUIText().SetString(mMoneyPurchaseString.szMsg);
+        BtnStringTbl cashPurchaseString = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_PURCHASE_CASH");
+        this.m_pCashPurchase = (CUIButtonEX)this.m_pUserInterface.GetUI(enUIType.enUIBTN, (int)enUIButton.enBTN_TAB_CASHPURCHASE);
         this.m_pCashPurchase.SetButtonUpDelegate(new DelegateButtonUp(this.BtnClickPurchaseCash));
-        this.m_pCashPurchase.SetUIText(0, btnString7.m_iFont, CUIText.enTextFontType.enFont_SHADOW, color2);
-        this.m_pCashPurchase.GetUIText().SetString(btnString7.szMsg);
-        CUIBase ui2 = this.m_pUserInterface.GetUI(enUIType.enUIAREA, 0);
-        BtnStringTbl btnString8 = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_SHOP");
-        Color color3 = CMath.GetColor(btnString8.m_iColorA, btnString8.m_iColorR, btnString8.m_iColorG, btnString8.m_iColorB);
-        CUIText cuiText2 = this.m_pUserInterface.AddTextFont(0, 1, CUIText.enTextFontType.enFont_SHADOW, (int)ui2.GetPosX(), (int)ui2.GetPosY(), color3, TextAnchor.MiddleCenter);
-        cuiText2.SetString(btnString8.szMsg);
-        CUIBase ui3 = this.m_pUserInterface.GetUI(enUIType.enUIAREA, 1);
-        this.m_pTextStarPoint = this.m_pUserInterface.AddTextFont(1, 12, CUIText.enTextFontType.enFont_SHADOW, (int)ui3.GetPosX(), (int)ui3.GetPosY(), color3, TextAnchor.MiddleRight);
-        this.m_pTextStarPoint.SetString(string.Format("{0:n0}", (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetStarPoint()));
-        CUIBase ui4 = this.m_pUserInterface.GetUI(enUIType.enUIAREA, 2);
-        this.m_pTextMMMoney = this.m_pUserInterface.AddTextFont(2, 13, CUIText.enTextFontType.enFont_SHADOW, (int)ui4.GetPosX(), (int)ui4.GetPosY(), color3, TextAnchor.MiddleRight);
-        this.m_pTextMMMoney.SetString(string.Format("{0:n0}", (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney()));
-        CUIBase ui5 = this.m_pUserInterface.GetUI(enUIType.enUIAREA, 3);
-        this.m_pTextCashPoint = this.m_pUserInterface.AddTextFont(3, 11, CUIText.enTextFontType.enFont_SHADOW, (int)ui5.GetPosX(), (int)ui5.GetPosY(), color3, TextAnchor.MiddleRight);
-        this.m_pTextCashPoint.SetString(string.Format("{0:n0}", (object)Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint()));
+        this.m_pCashPurchase.SetUIText(0, cashPurchaseString.m_iFont, CUIText.enTextFontType.enFont_SHADOW, tabColor);
+        this.m_pCashPurchase.GetUIText().SetString(cashPurchaseString.szMsg);
+        CUIBase curStateArea = this.m_pUserInterface.GetUI(enUIType.enUIAREA, (int)enUIArea.enAREA_CURSTATE);
+        BtnStringTbl shopString = Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetBtnString("BTN_SHOP_SHOP");
+        Color textColor = CMath.GetColor(shopString.m_iColorA, shopString.m_iColorR, shopString.m_iColorG, shopString.m_iColorB);
+        this.m_pUserInterface.AddTextFont((int)enUIText.enTEXT_CURSTATE, 1, CUIText.enTextFontType.enFont_SHADOW, (int)curStateArea.GetPosX(), (int)curStateArea.GetPosY(), textColor, TextAnchor.MiddleCenter).SetString(shopString.szMsg);
+        CUIBase starPointArea = this.m_pUserInterface.GetUI(enUIType.enUIAREA, (int)enUIArea.enAREA_STARPOINT);
+        this.m_pTextStarPoint = this.m_pUserInterface.AddTextFont((int)enUIText.enTEXT_STARPOINT, 12, CUIText.enTextFontType.enFont_SHADOW, (int)starPointArea.GetPosX(), (int)starPointArea.GetPosY(), textColor, TextAnchor.MiddleRight);
+        this.m_pTextStarPoint.SetString(string.Format("{0:n0}", Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetStarPoint()));
+        CUIBase mMoneyArea = this.m_pUserInterface.GetUI(enUIType.enUIAREA, (int)enUIArea.enAREA_MISSIONMONEY);
+        this.m_pTextMMMoney = this.m_pUserInterface.AddTextFont((int)enUIText.enTEXT_MISSIONMONEY, 13, CUIText.enTextFontType.enFont_SHADOW, (int)mMoneyArea.GetPosX(), (int)mMoneyArea.GetPosY(), textColor, TextAnchor.MiddleRight);
+        this.m_pTextMMMoney.SetString(string.Format("{0:n0}", Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetMissionMoney()));
+        CUIBase cashPointArea = this.m_pUserInterface.GetUI(enUIType.enUIAREA, (int)enUIArea.enAREA_CASHPOINT);
+        this.m_pTextCashPoint = this.m_pUserInterface.AddTextFont((int)enUIText.enTEXT_CASHPOINT, 11, CUIText.enTextFontType.enFont_SHADOW, (int)cashPointArea.GetPosX(), (int)cashPointArea.GetPosY(), textColor, TextAnchor.MiddleRight);
+        this.m_pTextCashPoint.SetString(string.Format("{0:n0}", Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint()));
         this.m_pShopAirPlane = new CShopAirplane();
         this.m_pShopAirPlane.Init(this);
         this.m_pShopAirPlane.SetActive(false);
@@ -501,8 +489,8 @@ internal class Shop : SceneBase
         this.m_pShopMMoney = new CShopMMoney();
         this.m_pShopMMoney.Init(this);
         this.m_pShopMMoney.SetActive(false);
-        Color color4 = CMath.GetColor((int)byte.MaxValue, 0, (int)byte.MaxValue, (int)byte.MaxValue);
-        this.m_pDebugText = this.m_pUserInterface.AddTextFont(1000, 10, CUIText.enTextFontType.enFont_SHADOW, 20, 250, color4, TextAnchor.MiddleLeft);
+        Color debugColor = CMath.GetColor(byte.MaxValue, 0, byte.MaxValue, byte.MaxValue);
+        this.m_pDebugText = this.m_pUserInterface.AddTextFont(1000, 10, CUIText.enTextFontType.enFont_SHADOW, 20, 250, debugColor, TextAnchor.MiddleLeft);
         if (!tableActive)
         {
             SoundFXTable soundFx = Singleton<GlobalTableMgr>.Instance.GetSoundInfoTableMgr().GetSoundFX();
@@ -523,22 +511,20 @@ internal class Shop : SceneBase
     {
         if (Convert.ToInt32(LitJson.JsonMapper.ToObject(szString)["Result"].ToString()) != 0)
             return;
-        string str1 = LitJson.JsonMapper.ToObject(szString)["Sku"].ToString();
+        string sku = LitJson.JsonMapper.ToObject(szString)["Sku"].ToString();
         int index = 0;
         while (index < this.m_szShopKey.Length)
         {
-            if (this.m_szShopKey[index] == str1)
+            if (this.m_szShopKey[index] == sku)
             {
-                int num1 = Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint();
-                int num2 = num1 + Singleton<GlobalTableMgr>.Instance.GetShopTable().GetCashData(index).m_iValue;
-                Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().SetCashPoint(num2);
+                Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().SetCashPoint(Singleton<UserInfo.UserInfoItem>.Instance.GetUserInfo().GetCashPoint() + Singleton<GlobalTableMgr>.Instance.GetShopTable().GetCashData(index).m_iValue);
                 this.UpdateInfo();
                 break;
             }
             ++index;
         }
         CPopupMessageBox popupMessageBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-        Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
+        Singleton<CPopupMgr>.Instance.AddPopup(popupMessageBox, "MessageBox", "Table/UI/ASHMessageBox");
         popupMessageBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_SUC"));
     }
 
@@ -553,14 +539,14 @@ internal class Shop : SceneBase
         switch (iResult)
         {
             case -1005:
-                CPopupMessageBox popupMessageBox1 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-                Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox1, "MessageBox", "Table/UI/ASHMessageBox");
-                popupMessageBox1.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_CANCEL"));
+                CPopupMessageBox cancelBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+                Singleton<CPopupMgr>.Instance.AddPopup(cancelBox, "MessageBox", "Table/UI/ASHMessageBox");
+                cancelBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_CANCEL"));
                 break;
             default:
-                CPopupMessageBox popupMessageBox2 = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
-                Singleton<CPopupMgr>.Instance.AddPopup((CPopupBase)popupMessageBox2, "MessageBox", "Table/UI/ASHMessageBox");
-                popupMessageBox2.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_FAIL"));
+                CPopupMessageBox failBox = new CPopupMessageBox(enUIPopupMessageBox.enUIPopupMessageBox_CONFIRM);
+                Singleton<CPopupMgr>.Instance.AddPopup(failBox, "MessageBox", "Table/UI/ASHMessageBox");
+                failBox.SetString(Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_TITLE_ITEM"), Singleton<GlobalTableMgr>.Instance.GetStringMgr().GetGameString("POPUP_MSG_ITEM_FAIL"));
                 break;
         }
     }
@@ -582,14 +568,10 @@ internal class Shop : SceneBase
             }
             else
             {
-                float num1 = 1f;
-                float num2 = 1f;
-                Vector2 vector2 = new Vector2(Input.mousePosition.x * num1, Input.mousePosition.y * num2);
                 for (int index = 0; index < Input.touchCount; ++index)
                 {
                     Touch touch = Input.GetTouch(index);
-                    Vector2 position = touch.position;
-                    Vector2 pos = new Vector2(position.x * num1, position.y * num2);
+                    Vector2 pos = touch.position;
                     if (touch.phase == TouchPhase.Began)
                         this.m_pUserInterface.MouseTouchBtnCheck(0, (int)pos.x, (int)pos.y, touch.fingerId);
                     else if (touch.phase == TouchPhase.Moved)
@@ -614,23 +596,23 @@ internal class Shop : SceneBase
         this.m_pUserInterface.AllClearUI();
         Singleton<UI.CUITextureMgr>.Instance.AllClear();
         Resources.UnloadUnusedAssets();
-        UnityEngine.Object.Destroy((UnityEngine.Object)this);
+        UnityEngine.Object.Destroy(this);
     }
 
     public override void OnAndroidTouchEvent(string szStr)
     {
         string[] strArray = szStr.Split('_');
-        int num1 = Convert.ToInt32(strArray[1]);
-        int num2 = Convert.ToInt32(strArray[2]);
-        int iTouchIndex = Convert.ToInt32(strArray[3]);
+        int iType = Convert.ToInt32(strArray[1]);
+        int iTouchIndex = Convert.ToInt32(strArray[2]);
+        int iPosX = Convert.ToInt32(strArray[3]);
         int iPosY = Screen.height - Convert.ToInt32(strArray[4]);
     }
 
     public void OnTouchEvent(int iType, int iTouchIndex, int iPosX, int iPosY)
     {
-        float num1 = GlobalData.g_fBaseWidth / (float)Screen.width;
-        float num2 = GlobalData.g_fBaseHeight / (float)Screen.height;
-        Vector2 pos = new Vector2((float)iPosX * num1, (float)iPosY * num2);
+        float fScaleX = GlobalData.g_fBaseWidth / Screen.width;
+        float fScaleY = GlobalData.g_fBaseHeight / Screen.height;
+        Vector2 pos = new Vector2(iPosX * fScaleX, iPosY * fScaleY);
         switch (iType)
         {
             case 0:
