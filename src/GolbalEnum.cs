@@ -167,16 +167,6 @@ internal enum enAIState
 };
 
 
-/// <summary>
-/// AI pattern events passed as int; each equals the enAIState its handlers switch on.
-/// </summary>
-internal static class AIPATTERN
-{
-	public const int enAIP_ATTACK = (int)enAIState.enAS_ATTACK;
-	public const int enAIP_DEAD = (int)enAIState.enAS_DEAD;
-};
-
-
 internal enum enActiveAim
 {
 	enActiveAim_NONE,
@@ -192,13 +182,6 @@ internal enum enShotType
 {
 	enST_SHOOT = 1,
 	enST_ROCKET = 2,
-};
-
-
-internal enum enumATTACKTYPE
-{
-	enATTACKTYPE_ENEMY = 1,
-	enATTACKTYPE_HIDE = 2,
 };
 
 
